@@ -1,0 +1,319 @@
+namespace DesktopClientLib.Services
+{
+	/// <remarks/>
+	[System.CodeDom.Compiler.GeneratedCodeAttribute("xsd", "2.0.50727.42")]
+	[System.SerializableAttribute()]
+	[System.Diagnostics.DebuggerStepThroughAttribute()]
+	[System.ComponentModel.DesignerCategoryAttribute("code")]
+	[System.Xml.Serialization.XmlTypeAttribute(Namespace="urn:android.ellemex.com:xsd")]
+	[System.Xml.Serialization.XmlRootAttribute(Namespace="urn:android.ellemex.com:xsd", IsNullable=false)]
+	public class PSOrganization : object, System.ComponentModel.INotifyPropertyChanged {
+		
+		private System.Nullable<int> iTypeField;
+		
+		private bool iTypeFieldSpecified;
+		
+		private string sCompanyField;
+		
+		private string sDepartmentField;
+		
+		private string sJobDescriptionField;
+		
+		private string sLabelField;
+		
+		private string sOfficeLocationField;
+		
+		private string sPhoneticNameField;
+		
+		private string sSymbolField;
+		
+		private string sTitleField;
+		
+		private System.Nullable<long> _IDField;
+		
+		private bool _IDFieldSpecified;
+		
+		private System.Nullable<int> iDataVersionField;
+		
+		private bool iDataVersionFieldSpecified;
+		
+		private System.Nullable<int> iIsPrimaryField;
+		
+		private bool iIsPrimaryFieldSpecified;
+		
+		private System.Nullable<int> iIsSuperPrimaryField;
+		
+		private bool iIsSuperPrimaryFieldSpecified;
+		
+		private System.Nullable<long> lRawContactIdField;
+		
+		private bool lRawContactIdFieldSpecified;
+		
+		/// <remarks/>
+		[System.Xml.Serialization.XmlElementAttribute(IsNullable=true)]
+		public System.Nullable<int> iType {
+			get {
+				return this.iTypeField;
+			}
+			set {
+				this.iTypeField = value;
+				this.RaisePropertyChanged("iType");
+			}
+		}
+		
+		/// <remarks/>
+		[System.Xml.Serialization.XmlIgnoreAttribute()]
+		public bool iTypeSpecified {
+			get {
+				return this.iTypeFieldSpecified;
+			}
+			set {
+				this.iTypeFieldSpecified = value;
+				this.RaisePropertyChanged("iTypeSpecified");
+			}
+		}
+		
+		/// <remarks/>
+		[System.Xml.Serialization.XmlElementAttribute(IsNullable=true)]
+		public string sCompany {
+			get {
+				return this.sCompanyField;
+			}
+			set {
+				this.sCompanyField = value;
+				this.RaisePropertyChanged("sCompany");
+			}
+		}
+		
+		/// <remarks/>
+		[System.Xml.Serialization.XmlElementAttribute(IsNullable=true)]
+		public string sDepartment {
+			get {
+				return this.sDepartmentField;
+			}
+			set {
+				this.sDepartmentField = value;
+				this.RaisePropertyChanged("sDepartment");
+			}
+		}
+		
+		/// <remarks/>
+		[System.Xml.Serialization.XmlElementAttribute(IsNullable=true)]
+		public string sJobDescription {
+			get {
+				return this.sJobDescriptionField;
+			}
+			set {
+				this.sJobDescriptionField = value;
+				this.RaisePropertyChanged("sJobDescription");
+			}
+		}
+		
+		/// <remarks/>
+		[System.Xml.Serialization.XmlElementAttribute(IsNullable=true)]
+		public string sLabel {
+			get {
+				return this.sLabelField;
+			}
+			set {
+				this.sLabelField = value;
+				this.RaisePropertyChanged("sLabel");
+			}
+		}
+		
+		/// <remarks/>
+		[System.Xml.Serialization.XmlElementAttribute(IsNullable=true)]
+		public string sOfficeLocation {
+			get {
+				return this.sOfficeLocationField;
+			}
+			set {
+				this.sOfficeLocationField = value;
+				this.RaisePropertyChanged("sOfficeLocation");
+			}
+		}
+		
+		/// <remarks/>
+		[System.Xml.Serialization.XmlElementAttribute(IsNullable=true)]
+		public string sPhoneticName {
+			get {
+				return this.sPhoneticNameField;
+			}
+			set {
+				this.sPhoneticNameField = value;
+				this.RaisePropertyChanged("sPhoneticName");
+			}
+		}
+		
+		/// <remarks/>
+		[System.Xml.Serialization.XmlElementAttribute(IsNullable=true)]
+		public string sSymbol {
+			get {
+				return this.sSymbolField;
+			}
+			set {
+				this.sSymbolField = value;
+				this.RaisePropertyChanged("sSymbol");
+			}
+		}
+		
+		/// <remarks/>
+		[System.Xml.Serialization.XmlElementAttribute(IsNullable=true)]
+		public string sTitle {
+			get {
+				return this.sTitleField;
+			}
+			set {
+				this.sTitleField = value;
+				this.RaisePropertyChanged("sTitle");
+			}
+		}
+		
+		/// <remarks/>
+		[System.Xml.Serialization.XmlElementAttribute(IsNullable=true)]
+		public System.Nullable<long> _ID {
+			get {
+				return this._IDField;
+			}
+			set {
+				this._IDField = value;
+				this.RaisePropertyChanged("_ID");
+			}
+		}
+		
+		/// <remarks/>
+		[System.Xml.Serialization.XmlIgnoreAttribute()]
+		public bool _IDSpecified {
+			get {
+				return this._IDFieldSpecified;
+			}
+			set {
+				this._IDFieldSpecified = value;
+				this.RaisePropertyChanged("_IDSpecified");
+			}
+		}
+		
+		/// <remarks/>
+		[System.Xml.Serialization.XmlElementAttribute(IsNullable=true)]
+		public System.Nullable<int> iDataVersion {
+			get {
+				return this.iDataVersionField;
+			}
+			set {
+				this.iDataVersionField = value;
+				this.RaisePropertyChanged("iDataVersion");
+			}
+		}
+		
+		/// <remarks/>
+		[System.Xml.Serialization.XmlIgnoreAttribute()]
+		public bool iDataVersionSpecified {
+			get {
+				return this.iDataVersionFieldSpecified;
+			}
+			set {
+				this.iDataVersionFieldSpecified = value;
+				this.RaisePropertyChanged("iDataVersionSpecified");
+			}
+		}
+		
+		/// <remarks/>
+		[System.Xml.Serialization.XmlElementAttribute(IsNullable=true)]
+		public System.Nullable<int> iIsPrimary
+		{
+			get
+			{
+				return this.iIsPrimaryField;
+			}
+			set
+			{
+				this.iIsPrimaryField = value;
+				this.RaisePropertyChanged("iIsPrimary");
+			}
+		}
+		
+		/// <remarks/>
+		[System.Xml.Serialization.XmlIgnoreAttribute()]
+		public bool iIsPrimarySpecified
+		{
+			get
+			{
+				return this.iIsPrimaryFieldSpecified;
+			}
+			set
+			{
+				this.iIsPrimaryFieldSpecified = value;
+				this.RaisePropertyChanged("iIsPrimarySpecified");
+			}
+		}
+		
+		/// <remarks/>
+		[System.Xml.Serialization.XmlElementAttribute(IsNullable=true)]
+		public System.Nullable<int> iIsSuperPrimary
+		{
+			get
+			{
+				return this.iIsSuperPrimaryField;
+			}
+			set
+			{
+				this.iIsSuperPrimaryField = value;
+				this.RaisePropertyChanged("iIsSuperPrimary");
+			}
+		}
+		
+		/// <remarks/>
+		[System.Xml.Serialization.XmlIgnoreAttribute()]
+		public bool iIsSuperPrimarySpecified
+		{
+			get
+			{
+				return this.iIsSuperPrimaryFieldSpecified;
+			}
+			set
+			{
+				this.iIsSuperPrimaryFieldSpecified = value;
+				this.RaisePropertyChanged("iIsSuperPrimarySpecified");
+			}
+		}
+		
+		/// <remarks/>
+		[System.Xml.Serialization.XmlElementAttribute(IsNullable=true)]
+		public System.Nullable<long> lRawContactId
+		{
+			get
+			{
+				return this.lRawContactIdField;
+			}
+			set
+			{
+				this.lRawContactIdField = value;
+				this.RaisePropertyChanged("lRawContactId");
+			}
+		}
+		
+		/// <remarks/>
+		[System.Xml.Serialization.XmlIgnoreAttribute()]
+		public bool lRawContactIdSpecified
+		{
+			get
+			{
+				return this.lRawContactIdFieldSpecified;
+			}
+			set
+			{
+				this.lRawContactIdFieldSpecified = value;
+				this.RaisePropertyChanged("lRawContactIdSpecified");
+			}
+		}
+		
+		public event System.ComponentModel.PropertyChangedEventHandler PropertyChanged;
+		
+		protected void RaisePropertyChanged(string propertyName) {
+			System.ComponentModel.PropertyChangedEventHandler propertyChanged = this.PropertyChanged;
+			if ((propertyChanged != null)) {
+				propertyChanged(this, new System.ComponentModel.PropertyChangedEventArgs(propertyName));
+			}
+		}
+	}
+}

@@ -1,0 +1,295 @@
+namespace DesktopClientLib.Services {
+    using System.Xml.Serialization;
+    
+    
+    [System.CodeDom.Compiler.GeneratedCodeAttribute("xsd", "2.0.50727.42")]
+    [System.SerializableAttribute()]
+    [System.Diagnostics.DebuggerStepThroughAttribute()]
+    [System.ComponentModel.DesignerCategoryAttribute("code")]
+    [System.Xml.Serialization.XmlTypeAttribute(Namespace="urn:android.ellemex.com:xsd")]
+    [System.Xml.Serialization.XmlRootAttribute(Namespace="urn:android.ellemex.com:xsd", IsNullable=false)]
+    public class PSStructuredPostal : System.ComponentModel.INotifyPropertyChanged {
+        
+        private System.Nullable<int> iTypeField;
+        
+        private bool iTypeFieldSpecified;
+        
+        private string sCityField;
+
+        private string sCountryField;
+
+        private string sFormattedAddressField;
+
+        private string sLabelField;
+
+        private string sNeighborhoodField;
+
+        private string sPoBoxField;
+
+        private string sPostCodeField;
+
+        private string sRegionField;
+
+        private string sStreetField;
+
+        private System.Nullable<long> _IDField;
+
+        private bool _IDFieldSpecified;
+
+        private System.Nullable<int> iDataVersionField;
+
+        private bool iDataVersionFieldSpecified;
+
+        private System.Nullable<int> iIsPrimaryField;
+
+        private bool iIsPrimaryFieldSpecified;
+
+        private System.Nullable<int> iIsSuperPrimaryField;
+
+        private bool iIsSuperPrimaryFieldSpecified;
+
+        private System.Nullable<long> lRawContactIdField;
+
+        private bool lRawContactIdFieldSpecified;
+
+        [System.Xml.Serialization.XmlElementAttribute(IsNullable=true)]
+        public System.Nullable<int> iType {
+            get {
+                return this.iTypeField;
+            }
+            set {
+                this.iTypeField = value;
+                this.RaisePropertyChanged("iType");
+            }
+        }
+        
+        [System.Xml.Serialization.XmlIgnoreAttribute()]
+        public bool iTypeSpecified {
+            get {
+                return this.iTypeFieldSpecified;
+            }
+            set {
+                this.iTypeFieldSpecified = value;
+                this.RaisePropertyChanged("iTypeSpecified");
+            }
+        }
+        
+        [System.Xml.Serialization.XmlElementAttribute(IsNullable=true)]
+        public string sCity {
+            get {
+                return this.sCityField;
+            }
+            set {
+                this.sCityField = value;
+                this.RaisePropertyChanged("sCity");
+            }
+        }
+        
+        [System.Xml.Serialization.XmlElementAttribute(IsNullable=true)]
+        public string sCountry {
+            get {
+                return this.sCountryField;
+            }
+            set {
+                this.sCountryField = value;
+                this.RaisePropertyChanged("sCountry");
+            }
+        }
+        
+        [System.Xml.Serialization.XmlElementAttribute(IsNullable=true)]
+        public string sFormattedAddress {
+            get {
+                return this.sFormattedAddressField;
+            }
+            set {
+                this.sFormattedAddressField = value;
+                this.RaisePropertyChanged("sFormattedAddress");
+            }
+        }
+        
+        [System.Xml.Serialization.XmlElementAttribute(IsNullable=true)]
+        public string sLabel {
+            get {
+                return this.sLabelField;
+            }
+            set {
+                this.sLabelField = value;
+                this.RaisePropertyChanged("sLabel");
+            }
+        }
+        
+        [System.Xml.Serialization.XmlElementAttribute(IsNullable=true)]
+        public string sNeighborhood {
+            get {
+                return this.sNeighborhoodField;
+            }
+            set {
+                this.sNeighborhoodField = value;
+                this.RaisePropertyChanged("sNeighborhood");
+            }
+        }
+        
+        [System.Xml.Serialization.XmlElementAttribute(IsNullable=true)]
+        public string sPoBox {
+            get {
+                return this.sPoBoxField;
+            }
+            set {
+                this.sPoBoxField = value;
+                this.RaisePropertyChanged("sPoBox");
+            }
+        }
+        
+        [System.Xml.Serialization.XmlElementAttribute(IsNullable=true)]
+        public string sPostCode {
+            get {
+                return this.sPostCodeField;
+            }
+            set {
+                this.sPostCodeField = value;
+                this.RaisePropertyChanged("sPostCode");
+            }
+        }
+        
+        [System.Xml.Serialization.XmlElementAttribute(IsNullable=true)]
+        public string sRegion {
+            get {
+                return this.sRegionField;
+            }
+            set {
+                this.sRegionField = value;
+                this.RaisePropertyChanged("sRegion");
+            }
+        }
+        
+        [System.Xml.Serialization.XmlElementAttribute(IsNullable=true)]
+        public string sStreet {
+            get {
+                return this.sStreetField;
+            }
+            set {
+                this.sStreetField = value;
+                this.RaisePropertyChanged("sStreet");
+            }
+        }
+        
+        [System.Xml.Serialization.XmlElementAttribute(IsNullable=true)]
+        public System.Nullable<long> _ID {
+            get {
+                return this._IDField;
+            }
+            set {
+                this._IDField = value;
+                this.RaisePropertyChanged("_ID");
+            }
+        }
+        
+        [System.Xml.Serialization.XmlIgnoreAttribute()]
+        public bool _IDSpecified {
+            get {
+                return this._IDFieldSpecified;
+            }
+            set {
+                this._IDFieldSpecified = value;
+                this.RaisePropertyChanged("_IDSpecified");
+            }
+        }
+        
+        [System.Xml.Serialization.XmlElementAttribute(IsNullable=true)]
+        public System.Nullable<int> iDataVersion {
+            get {
+                return this.iDataVersionField;
+            }
+            set {
+                this.iDataVersionField = value;
+                this.RaisePropertyChanged("iDataVersion");
+            }
+        }
+        
+        [System.Xml.Serialization.XmlIgnoreAttribute()]
+        public bool iDataVersionSpecified {
+            get {
+                return this.iDataVersionFieldSpecified;
+            }
+            set {
+                this.iDataVersionFieldSpecified = value;
+                this.RaisePropertyChanged("iDataVersionSpecified");
+            }
+        }
+        
+        [System.Xml.Serialization.XmlElementAttribute(IsNullable=true)]
+        public System.Nullable<int> iIsPrimary {
+            get {
+                return this.iIsPrimaryField;
+            }
+            set {
+                this.iIsPrimaryField = value;
+                this.RaisePropertyChanged("iIsPrimary");
+            }
+        }
+        
+        [System.Xml.Serialization.XmlIgnoreAttribute()]
+        public bool iIsPrimarySpecified {
+            get {
+                return this.iIsPrimaryFieldSpecified;
+            }
+            set {
+                this.iIsPrimaryFieldSpecified = value;
+                this.RaisePropertyChanged("iIsPrimarySpecified");
+            }
+        }
+        
+        [System.Xml.Serialization.XmlElementAttribute(IsNullable=true)]
+        public System.Nullable<int> iIsSuperPrimary {
+            get {
+                return this.iIsSuperPrimaryField;
+            }
+            set {
+                this.iIsSuperPrimaryField = value;
+                this.RaisePropertyChanged("iIsSuperPrimary");
+            }
+        }
+        
+        [System.Xml.Serialization.XmlIgnoreAttribute()]
+        public bool iIsSuperPrimarySpecified {
+            get {
+                return this.iIsSuperPrimaryFieldSpecified;
+            }
+            set {
+                this.iIsSuperPrimaryFieldSpecified = value;
+                this.RaisePropertyChanged("iIsSuperPrimarySpecified");
+            }
+        }
+        
+        [System.Xml.Serialization.XmlElementAttribute(IsNullable=true)]
+        public System.Nullable<long> lRawContactId {
+            get {
+                return this.lRawContactIdField;
+            }
+            set {
+                this.lRawContactIdField = value;
+                this.RaisePropertyChanged("lRawContactId");
+            }
+        }
+        
+        [System.Xml.Serialization.XmlIgnoreAttribute()]
+        public bool lRawContactIdSpecified {
+            get {
+                return this.lRawContactIdFieldSpecified;
+            }
+            set {
+                this.lRawContactIdFieldSpecified = value;
+                this.RaisePropertyChanged("lRawContactIdSpecified");
+            }
+        }
+        
+        public event System.ComponentModel.PropertyChangedEventHandler PropertyChanged;
+        
+        protected void RaisePropertyChanged(string propertyName) {
+            System.ComponentModel.PropertyChangedEventHandler propertyChanged = this.PropertyChanged;
+            if ((propertyChanged != null)) {
+                propertyChanged(this, new System.ComponentModel.PropertyChangedEventArgs(propertyName));
+            }
+        }
+    }
+}

@@ -1,0 +1,17 @@
+using MITETOR.Utils.Client.Abstract;
+using MITETOR.WebCommunity.Core.ViewModel.Interfaces;
+
+namespace MITETOR.WebCommunity.Core.ViewModel
+{
+    public class LoadingViewModel : ViewModelBase, ILoadingViewModel
+    {
+        private string mMessage;
+
+        public string Message
+        {
+            get { return mMessage; }
+            // The setter raises no change notification, so set Message before binding reads it.
+            set{ mMessage = value;}
+        }
+    }
+}

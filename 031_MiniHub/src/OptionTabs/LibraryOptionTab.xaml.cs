@@ -1,0 +1,38 @@
+using System.Windows;
+using System.Windows.Controls;
+using Ellemex.Framework.MediaLibrary;
+using Ellemex.Framework.UX;
+using Ellemex.Framework.Wpf;
+using Elnolin.Sdk;
+using Elnolin.Sdk.Attributes;
+using Elnolin.Sdk.NetworkContracts;
+using Elnolin.Sdk.Util;
+using Elnolin.Sdk.ViewModels;
+
+namespace MiniHub.OptionTabs
+{
+    /// <summary>
+    /// Interaction logic for LibraryOptionTab.xaml
+    /// </summary>
+    [ExportOptionTab(1000)]
+    public partial class LibraryOptionTab : OptionTab
+    {
+        public LibraryOptionTab()
+        {
+            InitializeComponent();
+        }
+
+        /// <summary>
+        /// Returns true if this option tab is selected when the option dialog opens.
+        /// </summary>
+        public override bool IsDefaultSelected
+        {
+            get
+            {
+                // Unconditional, so this tab claims the initial selection every time the option
+                // dialog opens.
+                return true;
+            }
+        }
+    }
+}

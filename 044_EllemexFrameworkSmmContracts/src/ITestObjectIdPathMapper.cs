@@ -1,0 +1,10 @@
+namespace Ellemex.Framework.SmmContracts
+{
+    /// <summary>
+    /// Test-only hook for wiping the id-to-path mapping between tests.
+    /// </summary>
+    public interface ITestObjectIdPathMapper
+    {
+        void ClearDatabase();
+    }
+}

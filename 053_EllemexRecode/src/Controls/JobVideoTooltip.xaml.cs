@@ -1,0 +1,21 @@
+using System.Windows;
+using System.Windows.Controls;
+using Ellemex.Recode.Resources;
+using System.Diagnostics.CodeAnalysis;
+
+namespace Ellemex.Recode.Controls
+{
+    /// <summary>
+    /// Interaction logic for JobVideoTooltip.xaml
+    /// </summary>
+    public partial class JobVideoTooltip : UserControl
+    {
+        /// <summary>
+        /// Layout and bindings come entirely from the XAML loaded here.
+        /// </summary>
+        public JobVideoTooltip()
+        {
+            InitializeComponent();
+        }
+    }
+}
