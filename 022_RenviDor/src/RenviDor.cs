@@ -183,7 +183,7 @@ namespace RenviDor
 		{
 			// This runs the finalization cleanup directly and then suppresses the finalizer, so
 			// the cleanup does not run a second time.
-			this.Finalize(); 
+			typeof(object).GetMethod("Finalize", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic).Invoke(this, null); 
 			System.GC.SuppressFinalize(this); 
 		}
 	}
@@ -455,7 +455,7 @@ namespace RenviDor
 		}
 		public void Dispose()
 		{
-			this.Finalize(); 
+			typeof(object).GetMethod("Finalize", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic).Invoke(this, null); 
 			System.GC.SuppressFinalize(this); 
 		}
 	}

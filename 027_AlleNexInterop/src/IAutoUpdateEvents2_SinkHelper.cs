@@ -20,13 +20,13 @@ namespace AlleNex.Interop
         public int m_dwCookie;
 
         /// <summary>
-        /// COM passes dwMajor and dwMinor by reference and the delegate fills them as out
-        /// parameters. With no delegate, they go back to the caller holding whatever values came
-        /// in.
+        /// COM passes dwMajor and dwMinor as out parameters and the delegate fills them. With no
+        /// delegate, both go back to the caller as 0.
         /// </summary>
-        public void GetClientContext(ref int dwMajor,
-            ref int dwMinor)
+        public void GetClientContext(out int dwMajor,
+            out int dwMinor)
         {
+            dwMajor = dwMinor = 0;
             if (m_GetClientContextDelegate != null)
                 m_GetClientContextDelegate(out dwMajor, out dwMinor);
         }

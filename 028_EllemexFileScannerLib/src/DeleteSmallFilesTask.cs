@@ -28,7 +28,7 @@ namespace Ellemex.FileScannerLib
         #endregion
 
         public DeleteSmallFilesTask(LibraryAdapter libraryAdapter, FileScannerSettings settings)
-            : base(TaskPriority.LowestPriority)
+            : base(TaskPriority.Lowest)
         {
             this.libraryAdapter = libraryAdapter;
             this.settings = settings;

@@ -61,7 +61,7 @@ namespace Ellemex.FileScannerLib
         {
             get
             {
-                return TaskId.ExtractThumbnail;
+                return TaskId.ThumbnailExtraction;
             }
         }
         #endregion

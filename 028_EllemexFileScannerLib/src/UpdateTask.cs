@@ -16,7 +16,7 @@ namespace Ellemex.FileScannerLib
     #endregion
 
     protected UpdateTask(LibraryAdapter libraryAdapter, IFileSystem fileSystem, Drive drive, IEnumerable<FileUpdateInfo> files)
-      : base(TaskPriority.LowestPriority, libraryAdapter, fileSystem, drive)
+      : base(TaskPriority.Lowest, libraryAdapter, fileSystem, drive)
     {
       if (files == null)
       {

@@ -27,7 +27,7 @@ namespace Ellemex.FileScannerLib
         // File whoes meta data doesn't be read in ComBase object, Avoiding to fetch the data infinity
         List<File> failedFiles = new List<File>();
 
-        public UserTagParserTask() : base(TaskPriority.Idle) { }
+        public UserTagParserTask() : base(TaskPriority.ApplicationIdle) { }
 
         /// <summary>
         /// Queries the files whose user tags have not been parsed yet and prepares the next chunk of them.

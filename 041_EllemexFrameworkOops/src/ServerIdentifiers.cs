@@ -1,5 +1,4 @@
 using Ellemex.Framework.Toolkit.Interface.Configuration;
-using Ellemex.Framework.Toolkit.Interface.Health;
 
 namespace Ellemex.Framework.Oops
 {

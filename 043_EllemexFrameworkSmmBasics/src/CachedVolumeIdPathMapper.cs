@@ -4,7 +4,6 @@ using System.Linq;
 using System.Text;
 using NMCoFoundationLib;
 using System.IO;
-using DriveInfoHelper;
 
 namespace Ellemex.Framework.SmmBasics
 {

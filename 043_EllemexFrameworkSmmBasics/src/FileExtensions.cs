@@ -111,7 +111,7 @@ namespace Ellemex.Framework.SmmBasics
         {
             if (IsImage(fileName))
             {
-                return MediaKind.Image;
+                return MediaKind.Picture;
             }
             if (IsVideo(fileName))
             {
@@ -119,9 +119,9 @@ namespace Ellemex.Framework.SmmBasics
             }
             if (IsAudio(fileName))
             {
-                return MediaKind.Audio;
+                return MediaKind.Music;
             }
-            return MediaKind.None;
+            return MediaKind.Unspecified;
         }
 
         /// <summary>

@@ -107,11 +107,11 @@ namespace Ellemex.Framework.SmmBasics
             // A path mismatch rejects the match before the more costly volume comparison.
             if (!PathOnVolume.Equals(other.PathOnVolume, StringComparison.OrdinalIgnoreCase))
             {
-                return MatchingScore.NoMatch;
+                return MatchingScore.SureMismatch;
             }
             if (other.IsDirectory != IsDirectory)
             {
-                return MatchingScore.NoMatch;
+                return MatchingScore.SureMismatch;
             }
             MatchingScore ret = Volume.CompareTo(other.Volume);
             return ret;
@@ -241,7 +241,7 @@ namespace Ellemex.Framework.SmmBasics
         {
             MatchingScore score = CompareTo(other);
             // Depends on MatchingScore being ordered so that larger values mean a closer match.
-            return score >= MatchingScore.PathIsEquivalent;
+            return score >= MatchingScore.ProbableMatch;
         }
     }
 }

@@ -245,24 +245,24 @@ namespace Ellemex.Framework.SmmBasics
             }
 
             MatchingScore result = TrytoCompareNetworkPath(other);
-            if (result == MatchingScore.ScoreNone)
+            if (result == MatchingScore.None)
             {
                 return result;
             }
 
             //Ticket Id: single.8623 compare the paths even if they differ by case
-            if (!PathOnVolume.Equals(other.PathOnVolume, StringComparison.OrdinalIgnoreCase) && result != MatchingScore.ScoreByURI)
+            if (!PathOnVolume.Equals(other.PathOnVolume, StringComparison.OrdinalIgnoreCase) && result != MatchingScore.ProbableMatch)
             {
-                return MatchingScore.ScoreNone;
+                return MatchingScore.None;
             }
             if (other.IsDirectory != IsDirectory)
             {
-                return MatchingScore.ScoreNone;
+                return MatchingScore.None;
             }
 
 
             // we only can find a higher matching score from the volume descriptors
-            MatchingScore volCmpRes = MatchingScore.ScoreNotInitialized;
+            MatchingScore volCmpRes = MatchingScore.Undefined;
             volCmpRes = volumeDescriptor.CompareTo(other.Volume);
             return volCmpRes;
         }
@@ -536,7 +536,7 @@ namespace Ellemex.Framework.SmmBasics
         public bool Matches(IMediaPath other)
         {
             MatchingScore result = CompareTo(other);
-            return result >= MatchingScore.ScoreByURI;
+            return result >= MatchingScore.ProbableMatch;
         }
 
         private static Uri UriFromWindowsPath(string path)
@@ -563,13 +563,13 @@ namespace Ellemex.Framework.SmmBasics
         /// These code is used to compare the network path relatively accurately.
         /// </summary>
         /// <returns>
-        /// If the objects are identical, there is will return ScoreByURI.
-        /// otherwise, return ScoreNone, mean no need to compare by object.
+        /// If the objects are identical, there is will return ProbableMatch.
+        /// otherwise, return None, mean no need to compare by object.
         /// </returns>
         /// <param name="other"></param>
         MatchingScore TrytoCompareNetworkPath(IMediaPath other)
         {
-            MatchingScore result = MatchingScore.ScoreNotInitialized;
+            MatchingScore result = MatchingScore.Undefined;
 
             string localDriveType = volumeDescriptor.GetPropertyValue("NMDS.Vid.DriveType");
             if (string.IsNullOrEmpty(localDriveType) || !remoteDriveType.Equals(localDriveType))
@@ -599,11 +599,11 @@ namespace Ellemex.Framework.SmmBasics
             var otherRootPath = Path.Combine(other.Volume.GetPropertyValue("NMDS.Vid.RootPath"), otherPathOnVolume);
             if (String.Compare(localRootPath, otherRootPath, StringComparison.OrdinalIgnoreCase) == 0)
             {
-                result = MatchingScore.ScoreByURI;
+                result = MatchingScore.ProbableMatch;
             }
             else
             {
-                result = MatchingScore.ScoreNone;
+                result = MatchingScore.None;
             }
 
             return result;

@@ -21,7 +21,7 @@ namespace Ellemex.Framework.SmmBasics
       StringList,
     }
 
-    public static void WritePropertiesToStream(IPropertyContainer propertyContainer, BinaryWriter binaryWriter, IBinaryDataHandler handler, string suffix, int binaryThreshold)
+    public static void WritePropertiesToStream(IPropertyContainer propertyContainer, BinaryWriter binaryWriter, IBinaryDataHandler handler = null, string suffix = null, int binaryThreshold = 0)
     {
       if (propertyContainer == null) {
         throw new ArgumentNullException("propertyContainer");
@@ -32,7 +32,7 @@ namespace Ellemex.Framework.SmmBasics
       binaryWriter.Write(propertyContainer.PropertyList.Count());
       foreach (IPropertyKey key in propertyContainer.PropertyList) {
         binaryWriter.Write((int)key.Key);
-        if (key.Key == PredefinedPropertyKey.CustomKey) {
+        if (key.Key == PredefinedPropertyKey.None) {
           binaryWriter.Write(key.PropertyName);
         }
 
@@ -131,7 +131,7 @@ namespace Ellemex.Framework.SmmBasics
           // Read out all the data
           PredefinedPropertyKey key = (PredefinedPropertyKey)binaryReader.ReadInt32();
           IPropertyKey propertyKey = null;
-          if (key != PredefinedPropertyKey.CustomKey) {
+          if (key != PredefinedPropertyKey.None) {
             try {
               propertyKey = PropertyKeyFactory.Create(key);
             }

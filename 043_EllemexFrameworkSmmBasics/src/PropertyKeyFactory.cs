@@ -60,11 +60,11 @@ namespace Ellemex.Framework.SmmBasics
             {
                 if (item.Value.Count == 2)
                 {
-                    if (item.Value[0].ExtractionLevel == ExtractionLevel.thorough)
+                    if (item.Value[0].ExtractionLevel == ExtractionLevel.Thorough)
                     {
                         multiMappedProperties[item.Value[0]] = item.Value[1];
                     }
-                    else if (item.Value[1].ExtractionLevel == ExtractionLevel.thorough)
+                    else if (item.Value[1].ExtractionLevel == ExtractionLevel.Thorough)
                     {
                         multiMappedProperties[item.Value[1]] = item.Value[0];
                     }
@@ -223,7 +223,7 @@ namespace Ellemex.Framework.SmmBasics
                 {
                     var _pathDependentKeys = new HashSet<IPropertyKey>();
                     _pathDependentKeys.Add(Create(PredefinedPropertyKey.Album));
-                    _pathDependentKeys.Add(Create(PredefinedPropertyKey.Artist));
+                    _pathDependentKeys.Add(Create(PredefinedPropertyKey.Creator));
                     _pathDependentKeys.Add(Create(PredefinedPropertyKey.Genre));
                     pathDependentKeys = _pathDependentKeys;
                 }

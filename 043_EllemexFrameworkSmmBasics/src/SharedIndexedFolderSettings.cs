@@ -115,7 +115,7 @@ namespace Ellemex.Framework.SmmBasics
         public IndexedFolderSettingsConsumer()
         {
             Id = SharedObjectId.IndexedFolderSettingsConsumer;
-            ChangeMessageId = SimpleIpcMessage.IndexedFolderSettingsConsumerChanged;
+            ChangeMessageId = SimpleIpcMessage.SharedDataStoreIndexedFolderSettingsConsumerChanged;
         }
 
         public override IndexedFolderSettings Create()
@@ -133,7 +133,7 @@ namespace Ellemex.Framework.SmmBasics
         public IndexedFolderSettingsAdvancedHobbyist()
         {
             Id = SharedObjectId.IndexedFolderSettingsAdvancedHobbyist;
-            ChangeMessageId = SimpleIpcMessage.IndexedFolderSettingsAdvancedHobbyistChanged;
+            ChangeMessageId = SimpleIpcMessage.SharedDataStoreIndexedFolderSettingsAdvancedHobbyistChanged;
         }
 
         public override IndexedFolderSettings Create()

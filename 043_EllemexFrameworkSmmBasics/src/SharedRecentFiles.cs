@@ -47,7 +47,7 @@ namespace Ellemex.Framework.SmmBasics
         {
             get
             {
-                return SharedObjectId.RecentFiles;
+                return SharedObjectId.RecentFilesList;
             }
         }
 
@@ -55,7 +55,7 @@ namespace Ellemex.Framework.SmmBasics
         {
             get
             {
-                return SimpleIpcMessage.RecentFilesChanged;
+                return SimpleIpcMessage.SharedDataStoreRecentFilesChanged;
             }
         }
 

@@ -11,10 +11,14 @@ namespace Ellemex.Framework.SmmBasics
         /// </summary>
         Invalid = 0,
         /// <summary>
-        /// Values rise from ApplicationIdle upward; inserting a member renumbers everything after
+        /// Values rise from Lowest upward; inserting a member renumbers everything after
         /// it.
         /// </summary>
+        Lowest,
         ApplicationIdle,
+        Background,
+        Low,
+        BelowNormal,
         UserTagParsing,
         FolderTagParsing,
         FaceDetection,
@@ -22,11 +26,13 @@ namespace Ellemex.Framework.SmmBasics
         ThumbnailExtraction,
         ThumbnailUpgrade,
         BackgroundScanning,
+        IndexDrives,
         BackgroundDeleting,
         FolderWatching,
         BlockBelowSmmSynchronize,
         SmmSynchronize,
         Import,
+        Custom,
         ForceFaceDetection,
         Render,
         Foreground,

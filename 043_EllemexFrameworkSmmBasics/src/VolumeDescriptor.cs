@@ -321,11 +321,11 @@ namespace Ellemex.Framework.SmmBasics
                 var thatPi = otherTyped.dictionary.GetValue("NMDS.Vid.PerfectIdentificator");   
                 if (pi != null && pi.Equals(thatPi)) //null.equals() throws
                 {
-                    return MatchingScore.PathMatched;
+                    return MatchingScore.PerfectMatch;
                 }
                 else if (pi != null && !pi.Equals(thatPi))
                 {
-                    return MatchingScore.NoMatch;
+                    return MatchingScore.SureMismatch;
                 }
                 // Else no perfect match - maybe a partial match covered by MediaPath.CompareTo - don't return yet.
             }

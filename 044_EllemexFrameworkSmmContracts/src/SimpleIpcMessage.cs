@@ -37,6 +37,7 @@ namespace Ellemex.Framework.SmmContracts
         KwikBlockThumbnailExtraction,                     // 18: Create a thumbnail, no matter what mediastatus says(sent by Flib)
         ThumbnailChanged,                                 // 19: A thumbnail has changed(sent by Flib)
         ThumbnailDatabaseCorrupted,                       // 20: client should restart Flib
+        MutexStillAlive,                                  // 21: a MutexTask still waits for the global mutex
 
         /// <summary>
         /// Start of a separate block at 240; the three Debug values follow as 241 to 243.

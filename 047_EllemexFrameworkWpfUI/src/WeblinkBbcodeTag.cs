@@ -1,5 +1,4 @@
 using Ellemex.Framework.UXLibrary.Helper.Bbcode;
-using Ellemex.Framework.UXLibrary.Resources;
 
 namespace Ellemex.Framework.Wpf.UI
 {
@@ -25,6 +24,12 @@ namespace Ellemex.Framework.Wpf.UI
 
     internal class WeblinkStartHandler : AbstractLinkStartHandler
     {
+        public WeblinkStartHandler(BbcodeBuffer inputStream, WeblinkAsyncOpen open)
+            : base(inputStream, new string[] { "WEBLINK" }, "ID")
+        {
+            this.open = open;
+        }
+
         protected override void OnRequestNavigate()
         {
             int number;
@@ -35,8 +40,6 @@ namespace Ellemex.Framework.Wpf.UI
                 throw new BbcodeException("Weblink ID must be an integer");
             }
 
-            // The open field is never assigned in this class, so the delegate passed to
-            // WeblinkBbcodeHandler does not reach it.
             open(number);
         }
         private WeblinkAsyncOpen open;

@@ -620,6 +620,9 @@ namespace Ellemex.Recode.CommonContracts.Encoding
 	}
 	#endregion
 
+	// ResizingMethod and VideoSignalType are built from their own files (ResizingMethod.cs,
+	// VideoSignalType.cs), whose members the callers use; these older copies stay out.
+#if false
 	#region ResizingMethod
 
 	/// <summary>
@@ -740,6 +743,7 @@ namespace Ellemex.Recode.CommonContracts.Encoding
 		HD_4K				= 1024
 	}
 	#endregion
+#endif
 
      #region ContainerFormat
 

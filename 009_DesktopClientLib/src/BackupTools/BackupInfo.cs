@@ -3,7 +3,6 @@ using InTheHand.Net.Sockets;
 using Google.ProtocolBuffers;
 using DesktopClientLib;
 using DesktopClientLib.ServiceHttpClient;
-using DesktopClientLib.Components.ExtendedPlatformSpecificStack.Contacts;
 
 namespace DesktopClientLib.BackupTools
 {	

@@ -1,7 +1,6 @@
 using System;
 using System.IO;
 using DesktopClientLib.ServiceHttpClient;
-using DesktopClientLib.ServiceHttpClient.XmlRpc;
 
 namespace DesktopClientLib.Services {
 	/// <summary>

@@ -2,7 +2,6 @@ using System;
 using System.IO;
 
 using DesktopClientLib.ServiceHttpClient;
-using DesktopClientLib.Services.Exceptions;
 
 namespace DesktopClientLib.Services
 {

@@ -1,6 +1,5 @@
 using System;
 using DesktopClientLib.ServiceHttpClient;
-using DesktopClientLib.ServiceHttpClient.XmlRpc;
 
 namespace DesktopClientLib.Services {
 	/// <summary>

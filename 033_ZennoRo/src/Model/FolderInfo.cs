@@ -743,7 +743,7 @@ namespace ZennoRo.Model
 
         public void StoptWatch() {
             if (_watcherHelper != null) {
-                _watcherHelper.StartWatch();
+                _watcherHelper.StopWatch();
             }
         }
 

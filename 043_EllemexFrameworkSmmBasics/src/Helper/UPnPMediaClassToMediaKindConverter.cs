@@ -18,7 +18,7 @@ namespace Ellemex.Framework.SmmBasics.Helper
         /// <summary>
         /// Matching is by prefix and case-sensitive, so subclasses such as
         /// "object.item.imageItem.photo" also map to Image. Null, empty or unknown classes give
-        /// MediaKind.None.
+        /// MediaKind.Unspecified.
         /// </summary>
         public static MediaKind Convert(string UPnPMediaClass)
         {
@@ -26,7 +26,7 @@ namespace Ellemex.Framework.SmmBasics.Helper
             {
                 if (UPnPMediaClass.StartsWith("object.item.imageItem", StringComparison.Ordinal))
                 {
-                    return MediaKind.Image;
+                    return MediaKind.Picture;
                 }
                 if (UPnPMediaClass.StartsWith("object.item.videoItem", StringComparison.Ordinal))
                 {
@@ -34,10 +34,10 @@ namespace Ellemex.Framework.SmmBasics.Helper
                 }
                 if (UPnPMediaClass.StartsWith("object.item.audioItem", StringComparison.Ordinal))
                 {
-                    return MediaKind.Audio;
+                    return MediaKind.Music;
                 }
             }
-            return MediaKind.None;
+            return MediaKind.Unspecified;
         }
     }
 }

@@ -122,7 +122,7 @@ namespace Ellemex.Framework.UXLibrary.Controls
                 return;
             }
             this._contentLoaded = true;
-            System.Uri resourceLocater = new System.Uri("/Elterix.UXLibrary;component/controls/startpagegroup.xaml", System.UriKind.Relative);
+            System.Uri resourceLocater = new System.Uri("/Nfx.UXLibrary;component/controls/startpagegroup.xaml", System.UriKind.Relative);
 
             System.Windows.Application.LoadComponent(this, resourceLocater);
         }

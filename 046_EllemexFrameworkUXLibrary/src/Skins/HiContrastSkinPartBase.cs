@@ -279,7 +279,7 @@ namespace Ellemex.Framework.UXLibrary.Skins {
     }
 
     internal class CompiledUXLibXamlSkinPart : CompiledXamlSkinPart {
-        internal CompiledUXLibXamlSkinPart(string name, string xamlFile) : base(name, xamlFile, "Elterix.UXLibrary") {
+        internal CompiledUXLibXamlSkinPart(string name, string xamlFile) : base(name, xamlFile, "Nfx.UXLibrary") {
         }
     }
 

@@ -15,7 +15,7 @@ namespace Ellemex.Framework.UXLibrary.Skins
             lock (this)
             {
                 if (isCreated)
-                    throw new SkinException(
+                    throw new SkinExceptionBase(
                         "It is not allowed to create SkinBase multiple times.");
                 isCreated = true;
 

@@ -102,7 +102,7 @@ namespace Ellemex.Framework.UXLibrary.Skins {
 			}
 			
 			if (innerException != null) {
-				throw new SkinException ("skinInfo is not a ComposedSkin", innerException);
+				throw new SkinExceptionBase ("skinInfo is not a ComposedSkin", innerException);
 			}
 		}
 		
@@ -147,7 +147,7 @@ namespace Ellemex.Framework.UXLibrary.Skins {
 		static ResourceDictionary CreateResources () {
 			NamedResourceDictionary rd = new NamedResourceDictionary ("ThreadsResourcesCreated");
 			
-			AddResourceDictionary (rd, "pack://application:,,,/Elterix.UXLibrary;Component/UXStylesAsDefault.xaml");
+			AddResourceDictionary (rd, "pack://application:,,,/Nfx.UXLibrary;Component/UXStylesAsDefault.xaml");
 
 			return rd;
 		}

@@ -132,7 +132,7 @@ namespace MITETOR.Utils.Client.Abstract
         /// action ends. Called on the target thread itself, this still works because the nested
         /// frame processes the queued item.
         /// </summary>
-        protected virtual void PerformInMainThread(Action actionToPerform, bool waitForAction)
+        protected virtual void PerformInMainThread(Action actionToPerform, bool waitForAction = true)
         {
             Dispatcher activeDispatcher = null;
             if (MainDispatcher != null)
@@ -158,7 +158,7 @@ namespace MITETOR.Utils.Client.Abstract
                 Dispatcher.PushFrame(frame);
         }
 
-        protected virtual void PerformInConstructionThread(Action actionToPerform, bool waitForAction)
+        protected virtual void PerformInConstructionThread(Action actionToPerform, bool waitForAction = true)
         {
             var frame = new DispatcherFrame();
 

@@ -16,7 +16,7 @@ namespace MITETOR.Utils.Client.NotificationCenter
             /// instantPost chooses between immediate and deferred delivery.
             /// </summary>
             void Post(INotifier notifier, string notificationName, IDictionary<string, object> data, bool instantPost);
-            void Post(INotifier notifier, string notificationName, IDictionary<string, object> data);
+            void Post(INotifier notifier, string notificationName, IDictionary<string, object> data = null);
         }
     }
 }

@@ -339,7 +339,7 @@ namespace MITETOR.Utils.Client.NotificationCenter
                 }
         }
 
-        public void Post(INotifier notifier, string notificationName, IDictionary<string, object> data)
+        public void Post(INotifier notifier, string notificationName, IDictionary<string, object> data = null)
         {
             Post(notifier, notificationName, data, false);
         }

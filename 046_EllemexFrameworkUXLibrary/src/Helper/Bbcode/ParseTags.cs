@@ -201,6 +201,10 @@ namespace Ellemex.Framework.UXLibrary.Helper.Bbcode
 
 	internal class HrefStartHandler : HttpLinkStartHandler
 	{
+		public HrefStartHandler(BbcodeBuffer inputStream)
+			: base(inputStream, new string[] { "HREF" }, "HREF")
+		{ }
+
 		protected override string Href
 		{
 			get

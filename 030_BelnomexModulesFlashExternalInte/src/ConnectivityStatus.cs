@@ -1,0 +1,9 @@
+namespace Belnomex.Modules.Flash.ExternalInterface
+{
+	public enum ConnectivityStatus
+	{
+		Failure,
+		Down,
+		Up
+	}
+}

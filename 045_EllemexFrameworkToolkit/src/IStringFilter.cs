@@ -1,0 +1,10 @@
+namespace Ellemex.Framework.Toolkit
+{
+    /// <summary>
+    /// Decides whether a string is let through.
+    /// </summary>
+    public interface IStringFilter
+    {
+        bool Allow(string s);
+    }
+}

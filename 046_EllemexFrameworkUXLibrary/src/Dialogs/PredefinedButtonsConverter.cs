@@ -1,0 +1,40 @@
+using System;
+using System.ComponentModel;
+using System.Globalization;
+using System.Linq;
+
+namespace Ellemex.Framework.UXLibrary.Dialogs
+    {
+    /// <summary>
+    /// Lets XAML write PredefinedButtons as a list of ids, e.g. PredefinedButtons="Ok, Cancel"
+    /// (comma or space separated, case-insensitive); an unknown name throws. Converts back to the
+    /// same comma-separated form.
+    /// </summary>
+    public class PredefinedButtonsConverter : TypeConverter
+        {
+        public override bool CanConvertFrom(ITypeDescriptorContext context, Type sourceType)
+            {
+            return sourceType == typeof(string) || base.CanConvertFrom(context, sourceType);
+            }
+
+        public override object ConvertFrom(ITypeDescriptorContext context, CultureInfo culture, object value)
+            {
+            var text = value as string;
+            if (text == null)
+                return base.ConvertFrom(context, culture, value);
+
+            return text.Split(new[] { ',', ' ' }, StringSplitOptions.RemoveEmptyEntries)
+                .Select(name => (PredefinedButtonId)Enum.Parse(typeof(PredefinedButtonId), name.Trim(), true))
+                .ToArray();
+            }
+
+        public override object ConvertTo(ITypeDescriptorContext context, CultureInfo culture, object value, Type destinationType)
+            {
+            var ids = value as PredefinedButtonId[];
+            if (ids != null && destinationType == typeof(string))
+                return string.Join(", ", ids.Select(id => id.ToString()).ToArray());
+
+            return base.ConvertTo(context, culture, value, destinationType);
+            }
+        }
+    }

@@ -1,0 +1,44 @@
+// Stand-in for the suite's licence library (Ellemex.License), which the first commit lacks.
+// The stand-in answers "not licensed" (trial not started, no valid serial), makes no key,
+// and only a test's own call may set another state.
+// CApplicationLicenseAdapter: the licence Global.CheckAndInitLicense returns. No serial is installed:
+// it gives no application or product name (the names come with a serial), the end-of-list brand,
+// and allows no language.
+
+using System.Globalization;
+
+namespace Ellemex.License
+{
+    internal sealed class CApplicationLicenseAdapter : IApplicationLicense
+    {
+        public string GetApplicationName()
+        {
+            return null;
+        }
+
+        public string GetApplicationNameEx(GetApplicationNameEx_Flag flag)
+        {
+            return null;
+        }
+
+        public string GetProductName()
+        {
+            return null;
+        }
+
+        public void GetBranding(out EnumBrandingId brandingId, out EnumSubBrandId subBrandId)
+        {
+            brandingId = EnumBrandingId.BrandingIdBrandingIdEnd;
+            subBrandId = EnumSubBrandId.SubBrandIdEnd;
+        }
+
+        public bool IsLanguageAllowed(CultureInfo culture)
+        {
+            return false;
+        }
+
+        public void Dispose()
+        {
+        }
+    }
+}

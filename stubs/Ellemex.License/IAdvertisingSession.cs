@@ -1,0 +1,14 @@
+// Stand-in for the suite's licence library (Ellemex.License), which the first commit lacks.
+// The stand-in answers "not licensed" (trial not started, no valid serial), makes no key,
+// and only a test's own call may set another state.
+// IAdvertisingSession: an advertising session of the licence library.
+
+using System;
+
+namespace Ellemex.License
+{
+    public interface IAdvertisingSession : IDisposable
+    {
+        void ResetSession();
+    }
+}

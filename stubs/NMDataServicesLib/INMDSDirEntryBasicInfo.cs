@@ -1,0 +1,10 @@
+// Stand-in for the native NMDataServices component's COM interop: INMDSDirEntryBasicInfo, the attributes
+// and file times of a directory entry.
+namespace NMDataServicesLib
+{
+    public interface INMDSDirEntryBasicInfo
+    {
+        uint GetAttributes();
+        void GetFileTimes(out NMDSTimeStamp creationTime, out NMDSTimeStamp lastWriteTime, out NMDSTimeStamp lastChangedTime);
+    }
+}

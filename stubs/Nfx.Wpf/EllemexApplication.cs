@@ -1,0 +1,204 @@
+// Stand-in for the suite's application library (assembly Nfx.Wpf, namespace Ellemex.Framework.Wpf),
+// which the first commit lacks. Only what the parts call is here.
+// EllemexApplication: the application base of the suite's programs. Init hands the start-up to the
+// application policy (licence and trial gate): the policy's Initialize runs at once, and its
+// Startup handler decides the start. A refusal is not passed over: when Initialize fails the
+// exception leaves the constructor, and when the Startup handler throws, OnStartupFailed ends the
+// application before any main window is loaded. FirstWindowShow and LastWindowClose are raised
+// for the first window shown and for the last open window closed.
+
+using System;
+using System.Collections.Generic;
+using System.ComponentModel;
+using System.Diagnostics;
+using System.Globalization;
+using System.Threading;
+using System.Windows;
+using Ellemex.Framework.Toolkit;
+
+namespace Ellemex.Framework.Wpf
+{
+    public class EllemexApplication : Application, IEllemexApplicationEssential
+    {
+        private readonly List<Window> openWindows = new List<Window>();
+        private bool firstWindowShown;
+        private CultureInfo uiCulture = CultureInfo.CurrentUICulture;
+
+        static EllemexApplication()
+        {
+            EventManager.RegisterClassHandler(typeof(Window), FrameworkElement.LoadedEvent,
+                                              new RoutedEventHandler(OnWindowLoaded));
+        }
+
+        public EllemexApplication()
+        {
+        }
+
+        public EllemexApplication(IApplicationPolicy policy)
+        {
+            Init(policy);
+        }
+
+        public static new EllemexApplication Current
+        {
+            get { return Application.Current as EllemexApplication; }
+        }
+
+        public IApplicationPolicy ApplicationPolicy { get; private set; }
+
+        public string Name
+        {
+            get { return ApplicationPolicy != null ? ApplicationPolicy.GetApplicationName() : null; }
+        }
+
+        public string ProductName
+        {
+            get { return ApplicationPolicy != null ? ApplicationPolicy.GetProductName() : null; }
+        }
+
+        /// <summary>Whether high-contrast and colour changes of the system are followed.</summary>
+        public bool EnableSystemPrefsEvents { get; set; } = true;
+
+        public event UICultureChangedEventHandler UICultureChanged;
+        public event EventHandler<FirstWindowShowEventArgs> FirstWindowShow;
+        public event EventHandler<LastWindowCloseEventArgs> LastWindowClose;
+
+        public CultureInfo UICulture
+        {
+            get { return uiCulture; }
+            set
+            {
+                if (value == null)
+                    throw new ArgumentNullException("value");
+                if (value.Equals(uiCulture))
+                    return;
+                uiCulture = value;
+                Thread.CurrentThread.CurrentUICulture = value;
+                UICultureChangedEventHandler handler = UICultureChanged;
+                if (handler != null)
+                    handler(this, new OldNewCultureEventArgs(value));
+            }
+        }
+
+        /// <summary>
+        /// Initializes the policy (licence set-up); its exceptions reach the caller unchanged.
+        /// </summary>
+        protected void Init(IApplicationPolicy policy)
+        {
+            if (!policy.Initialize())
+                throw new ImmediateExitException("Application policy initialization failed");
+            ApplicationPolicy = policy;
+        }
+
+        /// <summary>Opens the licence web link with the given id in the browser, without waiting.</summary>
+        public void OpenLicenseLink(int id)
+        {
+            Uri link = ApplicationPolicy != null ? ApplicationPolicy.GetLicenseWeblink(id, UICulture) : null;
+            if (link == null)
+            {
+                Logger.Warn("No licence web link", id);
+                return;
+            }
+            ThrowAway.Invoke(() =>
+            {
+                try
+                {
+                    Process.Start(link.AbsoluteUri);
+                }
+                catch (Win32Exception e)
+                {
+                    Logger.Warn("Opening licence web link failed", link, e);
+                }
+            });
+        }
+
+        protected override void OnStartup(StartupEventArgs e)
+        {
+            try
+            {
+                // Raises Startup, where the policy asks the licence whether the application may start.
+                base.OnStartup(e);
+            }
+            catch (FrameworkException ex)
+            {
+                OnStartupFailed(ex);
+            }
+        }
+
+        /// <summary>
+        /// The start was refused or failed: no main window is loaded and the application ends.
+        /// </summary>
+        protected virtual void OnStartupFailed(FrameworkException ex)
+        {
+            Logger.Error("Application start failed", ex);
+            StartupUri = null;
+            Shutdown(1);
+        }
+
+        protected override void OnExit(ExitEventArgs e)
+        {
+            try
+            {
+                // Raises Exit, where the policy tells the licence that the application ends.
+                base.OnExit(e);
+            }
+            finally
+            {
+                if (ApplicationPolicy != null)
+                    ApplicationPolicy.Uninitialize();
+            }
+        }
+
+        private static void OnWindowLoaded(object sender, RoutedEventArgs e)
+        {
+            EllemexApplication app = Current;
+            Window window = sender as Window;
+            if (app == null || window == null || app.openWindows.Contains(window))
+                return;
+
+            app.openWindows.Add(window);
+            window.Closed += app.OnWindowClosed;
+            if (app.firstWindowShown)
+                return;
+
+            app.firstWindowShown = true;
+            EventHandler<FirstWindowShowEventArgs> handler = app.FirstWindowShow;
+            if (handler != null)
+                app.RunGuarded(() => handler(app, new FirstWindowShowEventArgs(window)));
+        }
+
+        private void OnWindowClosed(object sender, EventArgs e)
+        {
+            Window window = (Window)sender;
+            window.Closed -= OnWindowClosed;
+            openWindows.Remove(window);
+            if (openWindows.Count > 0)
+                return;
+
+            EventHandler<LastWindowCloseEventArgs> handler = LastWindowClose;
+            if (handler != null)
+                RunGuarded(() => handler(this, new LastWindowCloseEventArgs(window)));
+        }
+
+        /// <summary>
+        /// A policy refusal (ImmediateExitException) ends the application; other framework errors
+        /// are logged.
+        /// </summary>
+        private void RunGuarded(Action raise)
+        {
+            try
+            {
+                raise();
+            }
+            catch (ImmediateExitException ex)
+            {
+                Logger.Error("Application ends", ex);
+                Shutdown(1);
+            }
+            catch (FrameworkException ex)
+            {
+                Logger.Error("Application policy failed", ex);
+            }
+        }
+    }
+}
