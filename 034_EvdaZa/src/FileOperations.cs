@@ -310,7 +310,7 @@ namespace EvdaZa {
 			const FileAttributes DirectoryOrTemporary = FileAttributes.Directory | FileAttributes.Temporary;
 			var dirEntry = UriAccessFactory.OpenUriAs<INMDSDirEntryBasicInfo>(uri);
 			if (dirEntry != null) {
-				int attributes = dirEntry.GetAttributes();
+				int attributes = (int)dirEntry.GetAttributes();
 				if ((attributes & (int)FileAttributes.ReadOnly) != 0) {
 					return ((attributes & (int)DirectoryOrTemporary) != 0);
 				}

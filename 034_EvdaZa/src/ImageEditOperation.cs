@@ -112,7 +112,7 @@ namespace EvdaZa
                 // without this edit.
                 var operation = CreateOperation(image);
                 // Preview(ipfBGRXIntel) is not supported by ImageManipulationLib
-                image.Preview(operation, ImageProcess_ImageFormat.ipfBMP, image.CalculateTargetSize(frameSize), stream);
+                image.Preview(operation, ImageProcess_ImageFormat.ImageProcess_ImageFormat_Bmp, image.CalculateTargetSize(frameSize), stream);
 
                 if (operation != null)
                     Marshal.ReleaseComObject(operation);

@@ -120,7 +120,7 @@ namespace EvdaZa
         static string GetDisplayNameFromPidl(IntPtr pidl)
         {
             string result;
-            Library.ShellLib.IShellFolder folder = null;
+            ShellLib.IShellFolder folder = null;
             try
             {
                 IntPtr itemID = IntPtr.Zero;

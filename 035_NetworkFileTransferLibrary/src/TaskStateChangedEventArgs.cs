@@ -16,7 +16,10 @@ namespace NetworkFileTransferLibrary
         Suspended,
         Aborted,
         TimedOut,
-        Failed
+        Failed,
+        Paused,
+        Stopped,
+        NotEnoughSpace
     }
 
     public class TaskStateChangedEventArgs : TaskEventArgs

@@ -26,7 +26,13 @@ namespace NetworkFileTransferLibrary
         PathUnkonwn,
         TimedOut,
         Aborted,
-        WriteFileTimeOut
+        WriteFileTimeOut,
+        Successful,
+        Failed,
+        FailedToConnect,
+        FailToRename,
+        NotEnoughSpace,
+        Stopped
     }
 
     /// <summary>

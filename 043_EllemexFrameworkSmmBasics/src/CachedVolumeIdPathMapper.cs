@@ -68,7 +68,8 @@ namespace Ellemex.Framework.SmmBasics
                 sb.Append("öö");
             }
 
-            System.Runtime.InteropServices.Marshal.ReleaseComObject(e);
+            if (System.Runtime.InteropServices.Marshal.IsComObject(e))
+                System.Runtime.InteropServices.Marshal.ReleaseComObject(e);
             return sb.ToString();
         }
 

@@ -29,6 +29,10 @@ namespace Ellemex.Framework.SmmContracts
         Extraction = 0x1000,
         OutOfProcess = 0x2000,
         DiffIsMultipleOfOneHour = 0x4000,
-        Failed2GetUriFromSourceId = 0x8000
+        Failed2GetUriFromSourceId = 0x8000,
+        ThumbPoisoned = 0x10000,
+        ThumbNotFound = 0x20000,
+        OnDemand = 0x40000,
+        ExtractionUnavailable = 0x80000
     }
 }

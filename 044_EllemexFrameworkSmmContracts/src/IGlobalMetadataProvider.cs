@@ -32,7 +32,9 @@ namespace Ellemex.Framework.SmmContracts
         /// Server will return metadata it has and, if the object would need other metadata to complete, it will asynchronously update/extract that
         /// metadata, accumulating it for later use.
         /// </summary>
-        Lazy
+        Lazy,
+        NeverUpdate,
+        UpdatingDone
     }
 
     /// <summary>

@@ -607,5 +607,11 @@ namespace Ellemex.Framework.SmmContracts
         /// </summary>
         [MetadataIdMapping("NMDS.MetaData.MP4CreationTime", ExtractionLevel.Fast)]
         MP4CreationTime,
+
+        [MetadataIdMapping("NMDS.MetaData.FileType", ExtractionLevel.Fast)]
+        FileType,
+
+        [MetadataIdMapping("NMDS.MetaData.ObjectSourceName", ExtractionLevel.Fast)]
+        ObjectSourceName,
     }
 }

@@ -26,6 +26,11 @@ namespace Ellemex.Framework.SmmContracts
         /// Unknown source, i.e. properties for which the metadata system is unable to
         /// determine whether they are extracted from the multimedia file
         /// </summary>
-        Unknown
+        Unknown,
+
+        /// <summary>
+        /// No source recorded for the property.
+        /// </summary>
+        None
     }
 }

@@ -38,6 +38,7 @@ namespace Ellemex.Framework.SmmContracts
         ThumbnailChanged,                                 // 19: A thumbnail has changed(sent by Flib)
         ThumbnailDatabaseCorrupted,                       // 20: client should restart Flib
         MutexStillAlive,                                  // 21: a MutexTask still waits for the global mutex
+        OnLocalDataChangedEvent,                          // 22: the global metadata store raised its MetadataChanged event
 
         /// <summary>
         /// Start of a separate block at 240; the three Debug values follow as 241 to 243.

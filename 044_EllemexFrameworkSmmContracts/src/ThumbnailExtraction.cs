@@ -33,6 +33,11 @@ namespace Ellemex.Framework.SmmContracts
         /// <summary>
         /// Extract no matter what the age of the existing Thumbnail is.
         /// </summary>
-        IgnoreTimestamp = 8
+        IgnoreTimestamp = 8,
+
+        /// <summary>
+        /// An existing thumbnail counts as current whatever its age.
+        /// </summary>
+        Forced = 16
     }
 }

@@ -5,5 +5,7 @@ namespace NMCoFoundationLib
     public interface INMCFMediaObjectMetaData
     {
         INMCFPropertyContainer GetGeneralMetaData();
+        int GetStreamCount();
+        INMCFPropertyContainer GetStreamMetaData(int index);
     }
 }

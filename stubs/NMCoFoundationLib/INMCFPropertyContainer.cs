@@ -5,5 +5,6 @@ namespace NMCoFoundationLib
     public interface INMCFPropertyContainer
     {
         void SetProperty(string id, object value);
+        INMCFPropertyValueTypeRegistry GetPropertyValueTypeRegistry();
     }
 }

@@ -9,5 +9,14 @@ namespace NMCoFoundationLib
         int GetLong(string id);
         void SetLong(string id, int value);
         object GetBytes(string id);
+        bool HasProperty(string id);
+        INMCFConstStringList GetPropertyList();
+        NMCFBasicPropertyValueType GetBasicTypeInfo(string id);
+        NMCFPropertyValueType GetExactTypeInfo(string id);
+        long GetInt64(string id);
+        double GetDouble(string id);
+        bool GetBoolean(string id);
+        int GetDimension(string id, ref int width);
+        _FILETIME GetTimeStamp(string id);
     }
 }

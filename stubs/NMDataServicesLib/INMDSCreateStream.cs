@@ -1,8 +1,11 @@
-// Stand-in for the native NMDataServices component's COM interop: INMDSCreateStream, an accessor interface
-// that SmmBasics names only as a key of its accessor map; other helpers will add to these stand-ins later.
+// Stand-in for the native NMDataServices component's COM interop: INMDSCreateStream, the accessor that
+// opens the content of a media object as a COM stream; other helpers will add to these stand-ins later.
+using System.Runtime.InteropServices.ComTypes;
+
 namespace NMDataServicesLib
 {
     public interface INMDSCreateStream
     {
+        IStream CreateStream();
     }
 }

@@ -1,5 +1,5 @@
 // Stand-in for the native NMDataServices component's COM interop: the NMDSFoundVolumeInfoList coclass.
-// A new list is empty; this stand-in's volume mapper finds no volumes, so nothing is ever added.
+// A new list is empty; the stand-in volume mapper adds the volumes it finds.
 using System.Collections.Generic;
 
 namespace NMDataServicesLib
@@ -7,6 +7,11 @@ namespace NMDataServicesLib
     public class NMDSFoundVolumeInfoListClass : NMDSFoundVolumeInfoList
     {
         private readonly List<NMDSFoundVolumeInfo> _volumes = new List<NMDSFoundVolumeInfo>();
+
+        internal void Add(NMDSFoundVolumeInfo volumeInfo)
+        {
+            _volumes.Add(volumeInfo);
+        }
 
         public void GetCount(out uint count)
         {

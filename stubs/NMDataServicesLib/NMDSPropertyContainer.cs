@@ -46,6 +46,63 @@ namespace NMDataServicesLib
             return (INMCFPropertyValueBytes)Find(id);
         }
 
+        public bool HasProperty(string id)
+        {
+            return Values.ContainsKey(id);
+        }
+
+        // Listing properties and creating typed values are native work that is not stood in for.
+        public INMCFConstStringList GetPropertyList()
+        {
+            throw NMDataServicesNotAvailable.Create();
+        }
+
+        public INMCFPropertyValueTypeRegistry GetPropertyValueTypeRegistry()
+        {
+            throw NMDataServicesNotAvailable.Create();
+        }
+
+        // The basic type follows the value kept: string, int and byte values are what this
+        // container holds.
+        public NMCFBasicPropertyValueType GetBasicTypeInfo(string id)
+        {
+            object value = Find(id);
+            if (value is string) return NMCFBasicPropertyValueType.NMCF_PVBT_STRING;
+            if (value is int) return NMCFBasicPropertyValueType.NMCF_PVBT_INTEGER;
+            if (value is INMCFPropertyValueBytes) return NMCFBasicPropertyValueType.NMCF_PVBT_BYTES;
+            return NMCFBasicPropertyValueType.NMCF_PVBT_NONE;
+        }
+
+        public NMCFPropertyValueType GetExactTypeInfo(string id)
+        {
+            throw new COMException("The property is not a complex value.", unchecked((int)0x80070057));
+        }
+
+        public long GetInt64(string id)
+        {
+            return (long)Find(id);
+        }
+
+        public double GetDouble(string id)
+        {
+            return (double)Find(id);
+        }
+
+        public bool GetBoolean(string id)
+        {
+            return (bool)Find(id);
+        }
+
+        public int GetDimension(string id, ref int width)
+        {
+            throw new COMException("The property is not a dimension.", unchecked((int)0x80070057));
+        }
+
+        public _FILETIME GetTimeStamp(string id)
+        {
+            throw new COMException("The property is not a time.", unchecked((int)0x80070057));
+        }
+
         private object Find(string id)
         {
             object value;

@@ -1,6 +1,6 @@
 using System.Windows;
 using System.Windows.Media.Imaging;
-using MITETOR.Utils.Client.Extension;
+using MITETOR.Utils.Client.Extensions;
 using MITETOR.Utils.Client.Tools;
 using MITETOR.WebCommunity.Core.Interfaces;
 using MITETOR.WebCommunity.Core.Model.Data;

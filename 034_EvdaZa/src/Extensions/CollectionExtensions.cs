@@ -1,5 +1,6 @@
 using System;
 using System.Collections;
+using System.Collections.Generic;
 using System.Diagnostics.CodeAnalysis;
 using System.Linq;
 
@@ -39,6 +40,31 @@ namespace EvdaZa.Extensions
 
 			// Valid indexes run from 0 to Count - 1, so an empty collection has none.
 			return (index >= 0 && index < self.Count);
+		}
+
+		/// <summary>
+		/// Determines whether the specified collection has no elements.
+		/// </summary>
+		public static bool IsEmpty(this IEnumerable self)
+		{
+			if (self == null)
+				throw new ArgumentNullException("self");
+
+			return !self.Cast<object>().Any();
+		}
+
+		/// <summary>
+		/// Adds the items to the collection in their order.
+		/// </summary>
+		public static void AddRange<T>(this ICollection<T> self, IEnumerable<T> items)
+		{
+			if (self == null)
+				throw new ArgumentNullException("self");
+			if (items == null)
+				throw new ArgumentNullException("items");
+
+			foreach (var item in items)
+				self.Add(item);
 		}
 	}
 }

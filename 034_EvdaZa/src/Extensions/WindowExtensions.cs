@@ -6,6 +6,14 @@ namespace EvdaZa.Extensions
 {
   public static class WindowExtensions
   {
+    /// <summary>
+    /// The window's native handle; IntPtr.Zero for null or a window not yet shown.
+    /// </summary>
+    public static IntPtr GetHandle(this Window window)
+    {
+      return window == null ? IntPtr.Zero : new WindowInteropHelper(window).Handle;
+    }
+
     public static bool EnableWindow(this Window window, bool enable)
     {
       return NativeMethods.EnableWindow(window.GetHandle(), enable);

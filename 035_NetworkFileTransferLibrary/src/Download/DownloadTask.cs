@@ -286,8 +286,8 @@ namespace NetworkFileTransferLibrary.Download
 
             lock (SyncObject)
             {
-                // Once the retry limit is reached, every later finish event is ignored. Canceled
-                // and all-finished both set the counter to the limit, so completion is reported at
+                // Once the retry limit is reached, every later finish event is ignored.
+                // All-finished also sets the counter to the limit, so completion is reported at
                 // most once from this path.
                 if (this.FailedConnectionTimes >= Settings.Default.MaxTryConnectCount)
                 {
@@ -308,13 +308,16 @@ namespace NetworkFileTransferLibrary.Download
                 }
                 else if (e.Result == DownloadResult.Canceled)
                 {
-                    FailedConnectionTimes = Settings.Default.MaxTryConnectCount;
+                    // Only Stop, Pause, Terminate and Restart abort a request, and they set the
+                    // state themselves. Ending the task here closed the file under the segments
+                    // still running, so their data was lost while their positions were saved.
+                    return;
                 }
                 else if (e.Result == DownloadResult.Successful)
                 {
                     // A success counts only if the segment was still InProgress here. A segment
-                    // already reset by StopAllInProessSegments is not marked finished and does not
-                    // start others.
+                    // already reset by StopAllInProessSegments is not marked finished, does not
+                    // start others and does not end the task.
                     if (TryRemoveFromInProgress(data))
                     {
                         FileStream stream = this.localFileStream;
@@ -338,6 +341,10 @@ namespace NetworkFileTransferLibrary.Download
                         {
                             return;
                         }
+                    }
+                    else
+                    {
+                        return;
                     }
                 }
             }

@@ -59,7 +59,7 @@ namespace Ellemex.Framework.SmmBasics.Extensions
       /// </summary>
       /// <param name="file">The file.</param>
       /// <returns>The last write time, or <see cref="DateTime.MinValue"/> if it cannot be read.</returns>
-      public static DateTime SafeGetLastWriteTimeUtc(string file)
+      public static DateTime SafeGetLastWriteTimeUtc(this string file)
       {
          DateTime result = DateTime.MinValue;
          try
@@ -79,7 +79,7 @@ namespace Ellemex.Framework.SmmBasics.Extensions
       /// </summary>
       /// <param name="filePath">The file path.</param>
       /// <param name="time">The time.</param>
-      public static void SafeSetLastWriteTimeUtc(string filePath, DateTime time)
+      public static void SafeSetLastWriteTimeUtc(this string filePath, DateTime time)
       {
          try
          {

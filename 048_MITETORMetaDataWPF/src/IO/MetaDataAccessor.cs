@@ -2,7 +2,6 @@ using System;
 using System.IO;
 using System.Runtime.InteropServices;
 
-using Nfx.UX;
 using MITETOR.MetaDataWPF.Interface;
 using NMCoFoundationLib;
 using NMDataServicesLib;

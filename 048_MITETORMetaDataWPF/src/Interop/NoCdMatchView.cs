@@ -6,7 +6,6 @@ using MITETOR.MetaDataWPF.Data;
 using MITETOR.Utils.Client.Abstract;
 using MITETOR.Utils.Client.Interface;
 using MITETOR.MetaDataWPF.Interface;
-using MITETOR.MetaDataWPF.ViewModels;
 
 namespace MITETOR.MetaDataWPF.Interop
 {

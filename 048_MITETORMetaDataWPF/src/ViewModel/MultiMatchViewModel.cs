@@ -6,11 +6,9 @@ using System.Windows.Input;
 using MITETOR.StringResources;
 using MITETOR.Utils.Client.Abstract;
 using MITETOR.Utils.Client.Interface;
-using MITETOR.Utils.Client.Resources;
 using MITETOR.Utils.Client.Tools;
 using MITETOR.MetaDataWPF.Data;
 using MITETOR.MetaDataWPF.ViewModel.Interfaces;
-using MITETOR.UX.Client.UXLibrary.Constants;
 
 namespace MITETOR.MetaDataWPF.ViewModel
 {

@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using System.Windows;
-using MITETOR.Utils.Client.Resources;
 using MITETOR.MetaDataWPF.ViewModel.Interfaces;
 
 namespace MITETOR.MetaDataWPF.ViewModel

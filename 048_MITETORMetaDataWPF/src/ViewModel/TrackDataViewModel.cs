@@ -4,7 +4,6 @@ using System.Windows;
 using System.Windows.Threading;
 using MITETOR.StringResources;
 using MITETORMetaDataLib;
-using MITETOR.UX.Client.UXLibrary.Constants;
 using MITETOR.Utils.Client.Abstract;
 using MITETOR.Utils.Client.NotificationCenter;
 using MITETOR.Utils.Client.NotificationCenter.Interfaces;
@@ -17,7 +16,7 @@ namespace MITETOR.MetaDataWPF.ViewModel
     /// One track row; it switches between the original and the matched values, keeps the user's
     /// edits across switches and talks to other parts of the application through notifications.
     /// </summary>
-    public class TrackDataViewModel : ViewModelBase, ITrackDataViewModel
+    public class TrackDataViewModel : ViewModelBase, ITrackDataViewModel, INotifier, IObserver
     {
         #region Fields
 

@@ -32,7 +32,7 @@ namespace MITETOR.StringResources
                     // absolute one. The "/Assembly;component/path" form resolves inside the named
                     // assembly, which must be loadable at runtime.
                     var resourceUri = new Uri(
-                        "/ValbeNix.Core;component/Resources/ValbeNix.Strings.xaml", UriKind.RelativeOrAbsolute);
+                        "/MITETORWebCommunity.Core;component/Resources/ValbeNix.Strings.xaml", UriKind.RelativeOrAbsolute);
                     _stringResource = Application.LoadComponent(resourceUri) as ResourceDictionary;
                 }
 

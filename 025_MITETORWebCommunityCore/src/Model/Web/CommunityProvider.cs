@@ -3,7 +3,7 @@ using System.Linq;
 using System.Windows;
 using System.Collections.Generic;
 using MITETOR.Utils.Client.Interface;
-using MITETOR.Utils.Client.Extension;
+using MITETOR.Utils.Client.Extensions;
 using MITETOR.WebCommunity.Core.Extensions;
 using MITETOR.WebCommunity.Core.Interfaces;
 using WebAccountType = MITETOR.WebCommunity.Core.Model.Data.AuthType;

@@ -18,7 +18,7 @@ namespace MITETOR.StringResources
                 // The check is not locked, so two threads arriving first could each load it.
                 if (_stringResource == null)
                 {
-                    Uri resourcePack = new Uri("/VelbeDex;component/Resources/VelbeDex.Strings.xaml", UriKind.RelativeOrAbsolute);
+                    Uri resourcePack = new Uri("/MITETORMetaDataWPF;component/Resources/VelbeDex.Strings.xaml", UriKind.RelativeOrAbsolute);
                     // If the resource does not load as a ResourceDictionary, the field stays null,
                     // so the next access tries again and the Contains call below throws.
                     _stringResource = Application.LoadComponent(resourcePack) as ResourceDictionary;
