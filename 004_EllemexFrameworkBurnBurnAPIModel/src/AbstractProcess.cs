@@ -103,7 +103,7 @@ namespace Ellemex.Framework.Burn.BurnAPIModel
 		protected void ProcessCompleted(object sender,
 			RunWorkerCompletedEventArgs e)
 		{
-			// On cancel, the result is always BURN_ERROR_INTERNAL, whatever the engine reports.
+			// On cancel, the result is always InternalError, whatever the engine reports.
 			if (e.Cancelled)
 			{
 				if (BurnEngineProgress is IBurnProgress)
@@ -111,17 +111,17 @@ namespace Ellemex.Framework.Burn.BurnAPIModel
 					parentContext.LastError.FinalErrorReport = ((IBurnProgress)(object)BurnEngineProgress).GetFinalErrorReport();
 				}
 
-				parentContext.LastError.FinalResult = BurnError.BURN_ERROR_INTERNAL;
+				parentContext.LastError.FinalResult = BurnError.InternalError;
 				parentAction.ProcessFinished(false);
 				Logger.Warn("Process.ProcessCompleted", "Process was canceled!");
 				return;
 			}
 			
-			// An exception from Polling maps to BURN_ERROR_GENERAL, and no error report is
+			// An exception from Polling maps to UndefinableError, and no error report is
 			// fetched.
 			if (e.Error != null)
 			{
-				parentContext.LastError.FinalResult = BurnError.BURN_ERROR_GENERAL;
+				parentContext.LastError.FinalResult = BurnError.UndefinableError;
 				parentAction.ProcessFinished(false);
 				Logger.Error("Process.ProcessCompleted", "Process Error:" + e.Error.Message);
 				return;
@@ -140,9 +140,9 @@ namespace Ellemex.Framework.Burn.BurnAPIModel
 				{
 					currentError = ((ISimpleProgress)(object)BurnEngineProgress).GetFinalError();
 				}
-				parentContext.LastError.FinalResult = currentError;
-				// Success only when the engine reports BURN_ERROR_NONE.
-				parentAction.ProcessFinished(parentContext.LastError.FinalResult == BurnError.BURN_ERROR_NONE);
+				parentContext.LastError.FinalResult = (BurnError)currentError;
+				// Success only when the engine reports NoError.
+				parentAction.ProcessFinished(parentContext.LastError.FinalResult == BurnError.NoError);
 			}
 			Logger.Debug("BurnProcess.BurnProcessCompleted", "BurnProcess completed!");
 		}

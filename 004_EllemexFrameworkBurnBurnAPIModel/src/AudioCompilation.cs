@@ -12,7 +12,7 @@ namespace Ellemex.Framework.Burn.BurnAPIModel
         /// An audio compilation only ever targets CD, so the set is fixed and the same instance is
         /// returned each time.
         /// </summary>
-        HashSet<MediaType> _supportedMediaTypes = new HashSet<MediaType>(new MediaType[] { MediaType.CD });
+        HashSet<MediaType> _supportedMediaTypes = new HashSet<MediaType>(new MediaType[] { MediaType.MT_CD_ANY });
 
         /// <summary>
         /// The COM object is created from its class ID at runtime. This fails if the burn engine is

@@ -41,7 +41,7 @@ namespace Ellemex.Framework.Burn.BurnAPIModel
             _updateVirtualDiscThread.RunWorkerCompleted += new RunWorkerCompletedEventHandler(UpdateVirtualDiscCompleted);
             // Set before the worker starts, so the reading state is visible while the image is
             // processed.
-            DiscRecognitionStatus = DiscRecognitionStatus.RECOGNITION_READING_mEDIA;
+            DiscRecognitionStatus = DiscRecognitionStatus.Analyzing;
             if (!_updateVirtualDiscThread.IsBusy)
             {
                 _updateVirtualDiscThread.RunWorkerAsync(imageCompilation);
@@ -90,14 +90,14 @@ namespace Ellemex.Framework.Burn.BurnAPIModel
         {
             if (e.Cancelled)
             {
-                // Both cancellation and failure end in RECOGNITION_ERROR. Only the log level tells
+                // Both cancellation and failure end in NoInformationAvailable. Only the log level tells
                 // them apart.
-                DiscRecognitionStatus = DiscRecognitionStatus.RECOGNITION_ERROR;
+                DiscRecognitionStatus = DiscRecognitionStatus.NoInformationAvailable;
                 Ellemex.Framework.Toolkit.Logger.Warn("BurnAPIImageRecorder.UpdateVirtualDiscCompleted", "UpdateVirtualDiscCompleted was canceled!");
             }
             else if (e.Error != null)
             {
-                DiscRecognitionStatus = DiscRecognitionStatus.RECOGNITION_ERROR;
+                DiscRecognitionStatus = DiscRecognitionStatus.NoInformationAvailable;
                 Ellemex.Framework.Toolkit.Logger.Error("BurnAPIImageRecorder.UpdateVirtualDiscCompleted", "UpdateVirtualDiscCompleted Error:" + e.Error.Message);
             }
             else
@@ -119,7 +119,7 @@ namespace Ellemex.Framework.Burn.BurnAPIModel
                 }
                 else
                 {
-                    DiscRecognitionStatus = DiscRecognitionStatus.RECOGNITION_DONE;
+                    DiscRecognitionStatus = DiscRecognitionStatus.DiscInDrive;
                 }
             }
             Ellemex.Framework.Toolkit.Logger.Debug("BurnAPIOpticalDevicesProvider", "UpdateDiscInfosCompleted done!");
@@ -135,10 +135,10 @@ namespace Ellemex.Framework.Burn.BurnAPIModel
         private static bool IsAudioCD(ImageCompilation imageComp, Disc.DiscInfos virtualDiscInfos)
         {
             bool audioCD = false;    // default
-            if ((virtualDiscInfos.currentMediaType == MediaType.MEDIA_CDROM
-                || virtualDiscInfos.currentMediaType == MediaType.MEDIA_CDRECORDABLE
-                || virtualDiscInfos.currentMediaType == MediaType.MEDIA_CDRERECORDABLE
-                || virtualDiscInfos.currentMediaType == MediaType.MEDIA_CDREWRITABLE))
+            if ((virtualDiscInfos.currentMediaType == MediaType.MT_CD_ROM
+                || virtualDiscInfos.currentMediaType == MediaType.MT_CD_R
+                || virtualDiscInfos.currentMediaType == MediaType.MT_CD_RW
+                || virtualDiscInfos.currentMediaType == MediaType.MT_CD_RW))
             {
                 // Only one- or two-session layouts are examined; any other count leaves the result
                 // false.
@@ -161,13 +161,13 @@ namespace Ellemex.Framework.Burn.BurnAPIModel
                         imageComp.GetTrackLayout(currentTrack, out currentSession, out trackNumber, out trackStart, out trackLength, out currentTrackType);
                         if (currentSession == 1)
                         {
-                            if (currentTrackType == TrackType.TRACK_TYPE_DATA)
+                            if (currentTrackType == TrackType.DataMode1 || currentTrackType == TrackType.DataMode2)
                             {
                                 mandatoryDataTrackPresent = true;
                             }
                             else
                             {
-                                // Any type other than TRACK_TYPE_DATA counts as audio in session
+                                // Any type other than DataMode1/DataMode2 counts as audio in session
                                 // 1.
                                 numberOfSession1AudioTracksPresent++;
                                 if (currentTrack == 0)
@@ -179,7 +179,7 @@ namespace Ellemex.Framework.Burn.BurnAPIModel
                         else if (currentSession == 2)
                         {
                             session2TracksPresent++;
-                            if ((currentTrackType == TrackType.TRACK_TYPE_AUDIO_WITH_PREEMPHASIS) || (currentTrackType == TrackType.TRACK_TYPE_AUDIO_WITHOUT_PREEMPHASIS))
+                            if (currentTrackType == TrackType.AudioMode)
                             {
                                 isThereAnySession2AudioTrack = true;
                             }
@@ -216,18 +216,18 @@ namespace Ellemex.Framework.Burn.BurnAPIModel
             virtualDiscInfos.sessionsOnDisc = new List<AbstractSession>();
             virtualDiscInfos.cdTextTrackInfoList = new List<CDTextInformation>();
             virtualDiscInfos.volumeLabel = "";
-            virtualDiscInfos.copyProtection = CopyProtectionStatus.COPY_PROTECTION_STATE_DONT_CARE;
-            virtualDiscInfos.currentDiscType = DiscType.DISC_TYPE_ROM;
+            virtualDiscInfos.copyProtection = CopyProtectionStatus.CopyProtectionStatusNotAvailable;
+            virtualDiscInfos.currentDiscType = DiscType.OriginalPressedMedia;
             imageComp.GetMediaType(out virtualDiscInfos.currentMediaType);
 
             // sessionStatus
             if (imageComp.ShallFinalize == true)
             {
-                virtualDiscInfos.sessionStatus = SessionStatus.SESSION_STATUS_COMPLETE;
+                virtualDiscInfos.sessionStatus = SessionStatus.SessionClosedDiscClosed;
             }
             else
             {
-                virtualDiscInfos.sessionStatus = SessionStatus.SESSION_STATUS_OPEN;
+                virtualDiscInfos.sessionStatus = SessionStatus.SessionOpen;
             }
 
             // discLayout
@@ -281,10 +281,10 @@ namespace Ellemex.Framework.Burn.BurnAPIModel
             {
                 FSInfo fsinfo = new FSInfo();
                 session._VolumeName = "";
-                fsinfo.FSType = FSType.FS_TYPE_UNDEFINED;
+                fsinfo.FSType = FSType.Unknown;
                 fsinfo.ISO9660Mode = ISO9660Mode.ISO9660_MODE_3;
-                fsinfo.UDFPartitionType = UDFPartitionType.UDF_PARTITION_TYPE_VAT;
-                fsinfo.UDFRevisionNumber = UDFRevisionNumber.UDF_REVISION_NUMBER_2_50;
+                fsinfo.UDFPartitionType = UDFPartitionType.partitionVirtual;
+                fsinfo.UDFRevisionNumber = UDFRevisionNumber.rev250;
 
                 session._FileSystemInfo = fsinfo;
             }

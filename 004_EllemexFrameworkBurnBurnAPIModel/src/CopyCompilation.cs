@@ -45,19 +45,19 @@ namespace Ellemex.Framework.Burn.BurnAPIModel
 
                 if( media.LogicalFormatType == LogicalFormatType.CompactDisc ||
                     media.LogicalFormatType == LogicalFormatType.HDDvdCompactDisc )
-                    _supportedMediaTypes.Add( MediaType.CD );
+                    _supportedMediaTypes.Add( MediaType.MT_CD_ANY );
                 else if( media.LogicalFormatType == LogicalFormatType.BDBaseMask)
                 {
                     // Read-only source discs are mapped to the general family (CD, DVD, BD), so
                     // that any writable medium of that family qualifies as a target. The DVD and
                     // BD comparisons go through int because those values appear only in the
                     // BurnAPIMediaType enum.
-                    if (MediaType.CD_ROM == media.CurrentMediaType)
-                        _supportedMediaTypes.Add(MediaType.CD);
+                    if (MediaType.MT_CD_ROM == media.CurrentMediaType)
+                        _supportedMediaTypes.Add(MediaType.MT_CD_ANY);
                     else if ((int)BurnAPIMediaType.BurnAPI_MT_DVD_ROM == (int)media.CurrentMediaType)
-                        _supportedMediaTypes.Add(MediaType.DVD);
+                        _supportedMediaTypes.Add(MediaType.MT_DVD_ANY);
                     else if ((int)BurnAPIMediaType.BurnAPI_MT_BD_ROM == (int)media.CurrentMediaType)
-                        _supportedMediaTypes.Add(MediaType.BD);
+                        _supportedMediaTypes.Add(MediaType.MT_BD_ANY);
                     else 
                         _supportedMediaTypes.Add(media.CurrentMediaType);
                 }

@@ -55,9 +55,9 @@ namespace Ellemex.Framework.Burn.BurnAPIModel
 					return _supportedMediaTypes;
 				// Blank and rewritable discs are offered as CD only; a write-once disc allows just
 				// its own media type; any other format falls back to Image.
-				if (currentMedia.LogicalFormatType == Burn.ViewModel.LogicalFormatType.Blank
+				if (currentMedia.LogicalFormatType == Burn.ViewModel.LogicalFormatType.Empty
 					|| currentMedia.LogicalFormatType == Burn.ViewModel.LogicalFormatType.Rewritable)
-					_supportedMediaTypes.Add(Burn.ViewModel.MediaType.CD);
+					_supportedMediaTypes.Add(Burn.ViewModel.MediaType.MT_CD_ANY);
 				else if (currentMedia.LogicalFormatType == Burn.ViewModel.LogicalFormatType.WriteOnce)
 					_supportedMediaTypes.Add(currentMedia.CurrentMediaType);
 				else
@@ -166,7 +166,7 @@ namespace Ellemex.Framework.Burn.BurnAPIModel
 		/// <param name="mediaType">out-param: the media type to use</param>
 		public void GetMediaType(out Burn.ViewModel.MediaType mediaType)
 		{
-			mediaType = Burn.ViewModel.MediaType.Unknown; // default type - overriden
+			mediaType = Burn.ViewModel.MediaType.MT_UNKNOWN; // default type - overriden
 			try
 			{
 				// A COM failure here is logged and rethrown as InvalidOperationException, so
@@ -195,7 +195,7 @@ namespace Ellemex.Framework.Burn.BurnAPIModel
 		/// </remarks>
 		static Burn.ViewModel.MediaType MapToInternalMediaType(BurnAPIMediaType[] burnAPIMediaTypes)
 		{
-			Burn.ViewModel.MediaType mediaType = Burn.ViewModel.MediaType.Unknown; // default type - overriden
+			Burn.ViewModel.MediaType mediaType = Burn.ViewModel.MediaType.MT_UNKNOWN; // default type - overriden
 			// An empty list is reported as Master, not Unknown.
 			if (burnAPIMediaTypes.Length == 0)
 				return Burn.ViewModel.MediaType.Master;
@@ -239,18 +239,18 @@ namespace Ellemex.Framework.Burn.BurnAPIModel
 				if (invalidTypeReq)
 					mediaType = Burn.ViewModel.MediaType.Image;
 				else if (cdReq && !dvdReq && !bdReq)
-					mediaType = Burn.ViewModel.MediaType.CD;
+					mediaType = Burn.ViewModel.MediaType.MT_CD_ANY;
 				else if (dvdReq && !cdReq && !bdReq)
-					mediaType = Burn.ViewModel.MediaType.DVD;
+					mediaType = Burn.ViewModel.MediaType.MT_DVD_ANY;
 				else if (bdReq && !cdReq && !dvdReq)
-					mediaType = Burn.ViewModel.MediaType.BD;
+					mediaType = Burn.ViewModel.MediaType.MT_BD_ANY;
 				else // mixed media types between CD/DVD/BD
-					mediaType = Burn.ViewModel.MediaType.Unknown;
+					mediaType = Burn.ViewModel.MediaType.MT_UNKNOWN;
 			} // else more than one BurnAPIMediaType given
 			// Invalid can only arrive through the single-value cast and is shown to callers as
 			// Unknown.
 			if (mediaType == Burn.ViewModel.MediaType.Invalid)
-				mediaType = Burn.ViewModel.MediaType.Unknown;
+				mediaType = Burn.ViewModel.MediaType.MT_UNKNOWN;
 			return (mediaType);
 		} // MapToInternalMediaType
 		#endregion GetMediaType()

@@ -135,5 +135,17 @@ namespace Ellemex.Framework.Burn.ViewModel
 		MaxTargetTracksExceeded = 1033,
 		NoSource = 1038,
 		DriveUsageForbidden = 1037,
+		/// <summary>
+		/// Results the burn model sets itself; they are not engine codes.
+		/// </summary>
+		CDWriteError = 2000,
+		CDWriteErrorDuringJobExecution = 2001,
+		CDWriteMediaRewritable = 2002,
+		CDWriteWaitForMedia = 2003,
+		CDWriteRewriteUserAbort = 2004,
+		HardReadWriteProblem = 2005,
+		MultiTrack = 2006,
+		RecorderBufferUnderrunError = 2007,
+		Unexpected = 2008,
 	}
 }

@@ -23,6 +23,11 @@ namespace Ellemex.Framework.Burn.ViewModel
 		/// <summary>
 		/// the status could not be determined.
 		/// </summary>
-		NoInformationAvailable
+		NoInformationAvailable,
+
+		/// <summary>
+		/// The medium in the drive is blank.
+		/// </summary>
+		RECOGNITION_BLANK
 	}
 }

@@ -33,6 +33,10 @@ namespace Ellemex.Framework.Burn.ViewModel
 		/// <summary>
 		/// No information available
 		/// </summary>
-		StatusNotAvailable
+		StatusNotAvailable,
+
+		// Disc types the UI (Burn.UI) tells apart in its capacity texts.
+		CD_Rewritable,
+		BD1024
 	}
 }

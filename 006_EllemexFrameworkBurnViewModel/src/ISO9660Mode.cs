@@ -20,5 +20,6 @@ namespace Ellemex.Framework.Burn.ViewModel
 		/// Marks an unset or unusable mode; not a real ISO mode.
 		/// </summary>
 		invalid,
+		ISO9660_MODE_3,
 	}
 }

@@ -56,6 +56,18 @@ namespace Ellemex.Framework.Burn.ViewModel
 		NoDisc,
 
 		// type of content on disc cannot be recognized.
-		Unknown
+		Unknown,
+
+		// Writability and disc-family kinds that the burn model asks for.
+		Rewritable,
+		WriteOnce,
+		CompactDisc,
+		HDDvdCompactDisc,
+		BDBaseMask,
+
+		// Format kinds the UI (Burn.UI) names in its icons and resource keys.
+		UnsupportedDisc,
+		Formatted,
+		UnFormatted
 	}
 }

@@ -32,6 +32,18 @@ namespace Ellemex.Framework.Burn.ViewModel
 		MT_CD_ANY = 400,		// any CD medium
 		MT_DVD_ANY = 401,		// any DVD medium
 		MT_BD_ANY = 402,		// any Blu-ray medium
-		MT_ANY = 403			// any medium
+		MT_ANY = 403,			// any medium
+
+		// Kinds of content rather than media, used by the burn model for images and masters.
+		Image = 500,
+		ISO = 501,
+		Master = 502,
+		MEDIA_BLANK = 503,
+		Invalid = -1,
+
+		// Double-density CD and dual-layer BD-ROM, which the UI (Burn.UI) names.
+		DDCD = 600,
+		DDCD_R = 601,
+		BD_ROM_DL = 602
 	}
 }

@@ -8,6 +8,7 @@ namespace Ellemex.Framework.Burn.ViewModel
 		DataMode1,
 		DataMode2,
 		AudioMode,
-		TrackLayoutNotAvailable
+		TrackLayoutNotAvailable,
+		Lead_Out
 	}
 }

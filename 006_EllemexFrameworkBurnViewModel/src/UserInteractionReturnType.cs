@@ -15,6 +15,7 @@ namespace Ellemex.Framework.Burn.ViewModel
 		Continue = 7,
 		Restart = 8,
 		Override = 9,
-		NotHandled = 10
+		NotHandled = 10,
+		ErrorFailed = 11
 	}
 }

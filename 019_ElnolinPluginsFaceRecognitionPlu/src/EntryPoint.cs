@@ -5,10 +5,7 @@ using System.Windows.Threading;
 using Ellemex.License;
 using Elnolin.Sdk;
 using Elnolin.Sdk.Attributes;
-using Elnolin.Sdk.CardBatch;
-using Elnolin.Sdk.CompositionPreview;
 using Elnolin.Sdk.Helper;
-using Elnolin.Sdk.InfoDb;
 using Elnolin.Sdk.ViewModels;
 
 namespace Elnolin.Plugins.FaceRecognition.Plugin

@@ -138,6 +138,15 @@ namespace Ellemex.Framework.Burn.ViewModel
             set;
         }
 
+        /// <summary>
+        /// The number of the copy being burned in a multi-copy job; 0 outside such a job.
+        /// </summary>
+        public int CopyNumber
+        {
+            get;
+            set;
+        }
+
         // for burn and erase error handling
         // contains the final result of the action
         public ActionFinishedArgs LastError
@@ -568,6 +577,8 @@ namespace Ellemex.Framework.Burn.ViewModel
             public HashSet<MediaType> ExpectedMediaTypes;
 
             public MediaType DetectedMediaType;
+
+            public BurnError ReasonForWait;
         }
 
         public delegate void UserInteractionEventHandler(object sender, UserInteractionEventArgs e);

@@ -184,7 +184,7 @@ namespace Ellemex.Framework.Burn.BurnAPIModel.Actions
 				{
 					Compilation = _cachedCompilation,
 					TargetDevice = (_cachedCompilation as CopyCompilation).temporaryImageRecorder,
-					Phase = MultiBurnProcessPhase.BurnImage,
+					Phase = MultiBurnProcessPhase.CreatingImage,
 					ActionIdentifier = WorkItem.ActionId.Burn
 				};
 
@@ -193,7 +193,7 @@ namespace Ellemex.Framework.Burn.BurnAPIModel.Actions
 					Compilation = _cachedCompilation,
 					TargetDevice = cachedTargetDevice,
 					TargetMediaTypes = _cachedCompilation.SupportedMediaTypes,
-					Phase = MultiBurnProcessPhase.Wait_For_Disc,
+					Phase = MultiBurnProcessPhase.WaitingForUserInteraction,
 					ActionIdentifier = WorkItem.ActionId.EjectAndWaitForDisc
 				};
 
@@ -203,7 +203,7 @@ namespace Ellemex.Framework.Burn.BurnAPIModel.Actions
 					Compilation = (_cachedCompilation as CopyCompilation).temporaryImageCompilation,
 					TargetDevice = cachedTargetDevice,
 					TemporaryImageCompilationFileName = (_cachedCompilation as CopyCompilation).CopyOverImageFileName,
-					Phase = MultiBurnProcessPhase.Burn,
+					Phase = MultiBurnProcessPhase.WritingToTargetRecorder,
 					ActionIdentifier = WorkItem.ActionId.Burn
 				};
 
@@ -250,7 +250,7 @@ namespace Ellemex.Framework.Burn.BurnAPIModel.Actions
 				{
 					Compilation = _cachedCompilation,
 					TargetDevice = (_cachedCompilation as CopyCompilation).temporaryImageRecorder,
-					Phase = MultiBurnProcessPhase.BurnImage,
+					Phase = MultiBurnProcessPhase.CreatingImage,
 					ActionIdentifier = WorkItem.ActionId.Burn
 				};
 
@@ -259,7 +259,7 @@ namespace Ellemex.Framework.Burn.BurnAPIModel.Actions
 					Compilation = _cachedCompilation,
 					TargetDevice = cachedTargetDevice,
 					TargetMediaTypes = _cachedCompilation.SupportedMediaTypes,
-					Phase = MultiBurnProcessPhase.Wait_For_Disc,
+					Phase = MultiBurnProcessPhase.WaitingForUserInteraction,
 					ActionIdentifier = WorkItem.ActionId.EjectAndWaitForDisc
 				};
 
@@ -269,7 +269,7 @@ namespace Ellemex.Framework.Burn.BurnAPIModel.Actions
 					Compilation = (_cachedCompilation as CopyCompilation).temporaryImageCompilation,
 					TargetDevice = cachedTargetDevice,
 					TemporaryImageCompilationFileName = (_cachedCompilation as CopyCompilation).CopyOverImageFileName,
-					Phase = MultiBurnProcessPhase.Burn,
+					Phase = MultiBurnProcessPhase.WritingToTargetRecorder,
 					ActionIdentifier = WorkItem.ActionId.Burn
 				};
 
@@ -391,19 +391,19 @@ namespace Ellemex.Framework.Burn.BurnAPIModel.Actions
 		}
 		/// <summary>
 		/// Returns true when the burn must not start: a sequential rewritable disc with a real file
-		/// system whose session is still open is reported as CDWriteRewriteNotFinalized, and
+		/// system whose session is still open is reported as DiscNotEmpty, and
 		/// ProcessFinished may then offer erasing.
 		/// </summary>
 		private bool AreEraseAndBurnRestartedForNonFinalizedCDRW()
 		{
 			// If the CD-RW media is non-finalized or erased or non-empty in different sense then random rewritable rewriting should not be allowed.
-			if (cachedTargetDevice.CurrentDiscInDrive != null && DiscType.SequentialRewritable == cachedTargetDevice.CurrentDiscInDrive.CurrentDiscType &&
-				(LogicalFormatType.Ignore != cachedTargetDevice.CurrentDiscInDrive.LogicalFormatType) && (LogicalFormatType.Unknown != cachedTargetDevice.CurrentDiscInDrive.LogicalFormatType)
-				&& (SessionStatus.ClosedOrFinalized != cachedTargetDevice.CurrentDiscInDrive.SessionStatus))
+			if (cachedTargetDevice.CurrentDiscInDrive != null && DiscType.Rewritable == cachedTargetDevice.CurrentDiscInDrive.CurrentDiscType &&
+				(LogicalFormatType.Empty != cachedTargetDevice.CurrentDiscInDrive.LogicalFormatType) && (LogicalFormatType.Unknown != cachedTargetDevice.CurrentDiscInDrive.LogicalFormatType)
+				&& (SessionStatus.SessionClosedDiscClosed != cachedTargetDevice.CurrentDiscInDrive.SessionStatus))
 			{
 				burnContext.LastError = new BurnContext.ActionFinishedArgs()
 				{
-					FinalResult = BurnError.CDWriteRewriteNotFinalized
+					FinalResult = BurnError.DiscNotEmpty
 				};
 				// Passing false sends the run through the retry logic in ProcessFinished.
 				ProcessFinished(false);
@@ -422,11 +422,11 @@ namespace Ellemex.Framework.Burn.BurnAPIModel.Actions
 		{
 			// Only random-access rewritable discs that already hold a known file system need the
 			// user's consent; everything else proceeds.
-			if (cachedTargetDevice.CurrentDiscInDrive == null || cachedTargetDevice.CurrentDiscInDrive.CurrentDiscType != DiscType.RandomAccessRewritable)
+			if (cachedTargetDevice.CurrentDiscInDrive == null || cachedTargetDevice.CurrentDiscInDrive.CurrentDiscType != DiscType.RandomAccessMedia)
 			{
 				return true;
 			}
-			if (cachedTargetDevice.CurrentDiscInDrive.LogicalFormatType == LogicalFormatType.Ignore || cachedTargetDevice.CurrentDiscInDrive.LogicalFormatType == LogicalFormatType.Unknown)
+			if (cachedTargetDevice.CurrentDiscInDrive.LogicalFormatType == LogicalFormatType.Empty || cachedTargetDevice.CurrentDiscInDrive.LogicalFormatType == LogicalFormatType.Unknown)
 			{
 				return true;
 			}
@@ -435,7 +435,7 @@ namespace Ellemex.Framework.Burn.BurnAPIModel.Actions
 			// The tray stays locked while the user is asked, so the disc cannot change during the
 			// question.
 			object userInteractionData = null;
-			UserInteractionReturnType returnType = burnContext.OnUserInteraction(UserInteractionInputType.EraseCDRW, ref userInteractionData);
+			UserInteractionReturnType returnType = burnContext.OnUserInteraction(UserInteractionInputType.EraseNonEmptyTargetMedium, ref userInteractionData);
 			(cachedTargetDevice as BurnAPIDevice).AssosiatedBurnEngineDeviceHandle.LockTray(false);
 			// Cancel or a failed dialog lets the burn continue; any other answer stops the job
 			// with a user-abort result.
@@ -474,8 +474,9 @@ namespace Ellemex.Framework.Burn.BurnAPIModel.Actions
 			}
 			OpticalDevice sourceDrive = (_cachedCompilation as ICopyCompilation).SourceDrive;
 			// A detected copy protection on the source disc ends the job with
-			// CopyProtectionEncountered before anything is burned.
-			if (sourceDrive.CurrentDiscInDrive != null && sourceDrive.CurrentDiscInDrive.CopyProtection == CopyProtectionStatus.Detected)
+			// ErrorSourceDiscCopyProtected before anything is burned.
+			if (sourceDrive.CurrentDiscInDrive != null && sourceDrive.CurrentDiscInDrive.CopyProtection != CopyProtectionStatus.NoCopyProtection
+				&& sourceDrive.CurrentDiscInDrive.CopyProtection != CopyProtectionStatus.CopyProtectionStatusNotAvailable)
 			{
 				if (_multiActionManager.ManagerState == System.Threading.ThreadState.Running)
 				{
@@ -488,7 +489,7 @@ namespace Ellemex.Framework.Burn.BurnAPIModel.Actions
 
 				burnContext.LastError = new ViewModel.BurnContext.ActionFinishedArgs()
 				{
-					FinalResult = ViewModel.BurnError.CopyProtectionEncountered
+					FinalResult = ViewModel.BurnError.ErrorSourceDiscCopyProtected
 				};
 				return true;
 			}
@@ -502,7 +503,7 @@ namespace Ellemex.Framework.Burn.BurnAPIModel.Actions
 		{
 			// While waiting for a disc no burn process exists, so stopping the manager is the
 			// whole abort.
-			if (_multiActionManager != null && MultiBurnProcessPhase.Wait_For_Disc == burnContext.MultiBurnProcessPhase)
+			if (_multiActionManager != null && MultiBurnProcessPhase.WaitingForUserInteraction == burnContext.MultiBurnProcessPhase)
 			{
 				_multiActionManager.Stop();
 				return;
@@ -525,7 +526,7 @@ namespace Ellemex.Framework.Burn.BurnAPIModel.Actions
 				}
 				_burnProcess.Abort();
 				CanAbort = false;
-				burnContext.MultiBurnProcessPhase = MultiBurnProcessPhase.AbortJob;
+				burnContext.MultiBurnProcessPhase = MultiBurnProcessPhase.Aborting;
 			}
 			catch (NullReferenceException)
 			{
@@ -577,8 +578,8 @@ namespace Ellemex.Framework.Burn.BurnAPIModel.Actions
 				imageRecorder.DestinationImageFileName = "";
 			}
 			burnContext.BurnProgress = 0;
-			burnContext.CurrentBurnPhase = BurnPhase.Unknown;
-			burnContext.CurrentSubBurnPhase = SubBurnPhase.Unknown;
+			burnContext.CurrentBurnPhase = BurnPhase.BurnPhase_Undefined;
+			burnContext.CurrentSubBurnPhase = SubBurnPhase.SubBurnPhase_Undefined;
 			burnContext.CurrentRecorderBufferState = new BurnContext.RecorderBufferState();
 			burnContext.TransferItem = "";
 			burnContext.TransferSpeed = 0;
@@ -624,21 +625,21 @@ namespace Ellemex.Framework.Burn.BurnAPIModel.Actions
 					// leaves both null, which marks the action as failed.
 					switch (burnContext.LastError.FinalResult)
 					{
-						case BurnError.CDWriteMissingRecorderOrMedia:
+						case BurnError.MediumNotPresent:
 						case BurnError.CDWriteMediaRewritable:
 							// do not use LockTray :(
 
 							// We are not updating drive info, so this only works in cases where the media is still inserted properly, 
 							// and a wrong CD-RW is inserted when we're about to burn to CD-R and wasn't erased yet (or ejected and 
 							// reinserted after the erasing before the burning has started)
-							if ((cachedTargetDevice.CurrentDiscInDrive != null) && (cachedTargetDevice.CurrentDiscInDrive.CurrentMediaType == MediaType.CDRW))
+							if ((cachedTargetDevice.CurrentDiscInDrive != null) && (cachedTargetDevice.CurrentDiscInDrive.CurrentMediaType == MediaType.MT_CD_RW))
 							{
 								// A CD-RW in the drive is handled like a non-finalized disc, so
 								// the erase path is tried first.
 								Logger.Warn("BurnAction.ProcessFinished", "Try to erase CD-RW");
 
 								// no break:  let's try to erase the disc first, then burn it
-								goto case BurnError.CDWriteRewriteNotFinalized;
+								goto case BurnError.DiscNotEmpty;
 							}
 							if (BurnError.CDWriteMediaRewritable == burnContext.LastError.FinalResult)
 							{
@@ -659,11 +660,11 @@ namespace Ellemex.Framework.Burn.BurnAPIModel.Actions
 								Compilation = _cachedCompilation,
 								TargetDevice = cachedTargetDevice,
 								TargetMediaTypes = _cachedCompilation.SupportedMediaTypes,
-								Phase = MultiBurnProcessPhase.Wait_For_Disc,
+								Phase = MultiBurnProcessPhase.WaitingForUserInteraction,
 								ActionIdentifier = WorkItem.ActionId.EjectAndWaitForDisc
 							};
 							break;
-						case BurnError.CDWriteRewriteNotFinalized:
+						case BurnError.DiscNotEmpty:
 							// Multi-session data discs are appended to, so they are never offered
 							// for erasing.
 							IDataCompilation dataCompilation = _cachedCompilation as IDataCompilation;
@@ -691,16 +692,16 @@ namespace Ellemex.Framework.Burn.BurnAPIModel.Actions
 										FinalErrorReport = "KM BurnAPIModel: capacity of erasable target disc is too low (thus no need to erase)\n\tsource sectors["
 															+ required_medialib + "]\n\ttarget sectors[" + available_medialib.Sectors + "]\nOriginal report for DiscNotEmpty:\n"
 															+ old_cause,
-										FinalResult = BurnError.CDWriteOverburn
+										FinalResult = BurnError.DiscTooSmallForCompilation
 									};
 									// The old error report is kept inside the new one so the
 									// original cause is not lost.
-									goto case BurnError.CDWriteOverburn;
+									goto case BurnError.DiscTooSmallForCompilation;
 								}
 
 								(cachedTargetDevice as BurnAPIDevice).AssosiatedBurnEngineDeviceHandle.LockTray(true);
 								object userInteractionData = null;
-								UserInteractionReturnType returnType = burnContext.OnUserInteraction(UserInteractionInputType.EraseCDRW, ref userInteractionData);
+								UserInteractionReturnType returnType = burnContext.OnUserInteraction(UserInteractionInputType.EraseNonEmptyTargetMedium, ref userInteractionData);
 								(cachedTargetDevice as BurnAPIDevice).AssosiatedBurnEngineDeviceHandle.LockTray(false);
 
 								// Erasing is queued only on Cancel or ErrorFailed; every other
@@ -711,7 +712,7 @@ namespace Ellemex.Framework.Burn.BurnAPIModel.Actions
 									{
 										Compilation = _cachedCompilation,
 										TargetDevice = cachedTargetDevice,
-										Phase = MultiBurnProcessPhase.EraseCDRW,
+										Phase = MultiBurnProcessPhase.EraseNonEmptyTarget,
 										ActionIdentifier = WorkItem.ActionId.Erase
 									};
 								}
@@ -725,7 +726,7 @@ namespace Ellemex.Framework.Burn.BurnAPIModel.Actions
 								}
 							}
 							break;
-						case BurnError.CDWriteOverburn:
+						case BurnError.DiscTooSmallForCompilation:
 						case BurnError.CDWriteWaitForMedia:
 							// This assumes a disc is still in the drive, since its media type is
 							// read without a null check.
@@ -742,12 +743,12 @@ namespace Ellemex.Framework.Burn.BurnAPIModel.Actions
 							{
 								Compilation = _cachedCompilation,
 								TargetDevice = cachedTargetDevice,
-								Phase = MultiBurnProcessPhase.Wait_For_Disc,
+								Phase = MultiBurnProcessPhase.WaitingForUserInteraction,
 								ActionIdentifier = WorkItem.ActionId.EjectAndWaitForDisc
 							};
 							break;
 						case BurnError.CDWriteErrorDuringJobExecution:
-						case BurnError.CopyProtectionEncountered:
+						case BurnError.ErrorSourceDiscCopyProtected:
 						case BurnError.Unexpected:
 						case BurnError.MultiTrack:
 						case BurnError.RecorderBufferUnderrunError:
@@ -763,7 +764,7 @@ namespace Ellemex.Framework.Burn.BurnAPIModel.Actions
 							{
 								_multiActionManager.Stop();
 							}
-							burnContext.MultiBurnProcessPhase = MultiBurnProcessPhase.Unknown;
+							burnContext.MultiBurnProcessPhase = MultiBurnProcessPhase.Undefined;
 							break;
 						//no user interaction
 						default:
@@ -784,7 +785,7 @@ namespace Ellemex.Framework.Burn.BurnAPIModel.Actions
 						{
 							Compilation = _cachedCompilation,
 							TargetDevice = cachedTargetDevice,
-							Phase = MultiBurnProcessPhase.Burn,
+							Phase = MultiBurnProcessPhase.WritingToTargetRecorder,
 							ActionIdentifier = WorkItem.ActionId.Burn
 						};
 						// The failed attempt is marked succeeded because the queued erase or wait
@@ -805,7 +806,7 @@ namespace Ellemex.Framework.Burn.BurnAPIModel.Actions
 						{
 							Compilation = _cachedCompilation,
 							TargetDevice = cachedTargetDevice,
-							Phase = MultiBurnProcessPhase.Burn,
+							Phase = MultiBurnProcessPhase.WritingToTargetRecorder,
 							ActionIdentifier = WorkItem.ActionId.Burn
 						};
 						burnContext.ActionSucceeded(this);
@@ -844,7 +845,7 @@ namespace Ellemex.Framework.Burn.BurnAPIModel.Actions
 				if (!IsMultiActionManagerReporting)
 				{
 					object userInteractionData = null;
-					burnContext.OnUserInteraction(UserInteractionInputType.EndOfBurnAction, ref userInteractionData);
+					burnContext.OnUserInteraction(UserInteractionInputType.EndOfBurning, ref userInteractionData);
 				}
 			}
 			IsMultiActionManagerReporting = false;
@@ -858,8 +859,8 @@ namespace Ellemex.Framework.Burn.BurnAPIModel.Actions
 		/// <returns></returns>
 		private MediaType CheckForNextBiggerMediaType(MediaType current, HashSet<MediaType> supported)
 		{
-			MediaType result = MediaType.Unknown;
-			MediaType next_possible_result = MediaType.Unknown;
+			MediaType result = MediaType.MT_UNKNOWN;
+			MediaType next_possible_result = MediaType.MT_UNKNOWN;
 			// Media types are grouped by hundreds of their enum value; group 3 is taken as the
 			// largest, so nothing bigger exists.
 			int transition = current.GetHashCode() / 100;
@@ -871,7 +872,7 @@ namespace Ellemex.Framework.Burn.BurnAPIModel.Actions
 			foreach (MediaType media_type in supported)
 			{
 				transition++;
-				if (media_type != MediaType.Any)
+				if (media_type != MediaType.MT_ANY)
 				{
 					int current_transition = current.GetHashCode() / 100;
 					while (transition != current_transition)
@@ -886,18 +887,18 @@ namespace Ellemex.Framework.Burn.BurnAPIModel.Actions
 				switch (transition)
 				{
 					case 2:
-						next_possible_result = MediaType.DVD;
+						next_possible_result = MediaType.MT_DVD_ANY;
 						break;
 					case 3:
-						next_possible_result = MediaType.CD;
+						next_possible_result = MediaType.MT_CD_ANY;
 						break;
 					default:
-						next_possible_result = MediaType.Unknown;
+						next_possible_result = MediaType.MT_UNKNOWN;
 						break;
 				}
 				//only use it, if the MediaType hash code is smaller than the current best one or it is the 
 				// first one
-				if (next_possible_result != MediaType.Unknown &&
+				if (next_possible_result != MediaType.MT_UNKNOWN &&
 					next_possible_result.GetHashCode() < result.GetHashCode())
 				{
 					result = next_possible_result;

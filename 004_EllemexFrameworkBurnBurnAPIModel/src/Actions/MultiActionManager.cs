@@ -347,7 +347,7 @@ namespace Ellemex.Framework.Burn.BurnAPIModel.Actions
                     else if (this._workItemsMultiBurn.Count >= 2)
                     {
                         // Handle waiting for a second medium for multiburn:1. Are we on a reinsert two workitems remain without doing anything.
-                        WaitForDiscRecognitionStatus(DiscRecognitionStatus.Known);
+                        WaitForDiscRecognitionStatus(DiscRecognitionStatus.DiscInDrive);
                         
                         // The pair is moved to the ordinary queue, so the following passes run
                         // both items in order. CopyNumber rises once per pair. For example, six
@@ -418,7 +418,7 @@ namespace Ellemex.Framework.Burn.BurnAPIModel.Actions
                                                 case WorkItem.ActionId.EjectAndWaitForDisc:
                                                     // Resetting this value makes the first WaitForMedia
                                                     // prompt report that no medium is detected.
-                                                    this._currentlyInsertedMediaType = MediaType.None;
+                                                    this._currentlyInsertedMediaType = MediaType.MT_NO_DISC;
                                                     this.BurnContext.Actions.Eject.Start();
                                                     break;
                                                 default:
@@ -460,9 +460,9 @@ namespace Ellemex.Framework.Burn.BurnAPIModel.Actions
                     // disc to report an empty session before it takes the next item.
                     if (WorkItem.ActionId.Erase == this._currentWorkItem.ActionIdentifier
                         && this.BurnContext.LastError != null
-                        && this.BurnContext.LastError.FinalResult == BurnError.Ok)
+                        && this.BurnContext.LastError.FinalResult == BurnError.NoError)
                     {
-                        WaitForSessionStatus(SessionStatus.Empty);
+                        WaitForSessionStatus(SessionStatus.EmptyDisc);
                     }
 
                     lock (this._syncWorkItemsAccess)
@@ -484,9 +484,9 @@ namespace Ellemex.Framework.Burn.BurnAPIModel.Actions
                             this.BurnContext.TargetDevice = this._orgiginalTargetdevice;
                             this.BurnContext.Compilation = this._orgiginalCompilation;
                             this.BurnContext.CopyNumber = 0;
-                            this.BurnContext.MultiBurnProcessPhase = MultiBurnProcessPhase.None;
+                            this.BurnContext.MultiBurnProcessPhase = MultiBurnProcessPhase.Undefined;
                             object args = null;
-                            this.BurnContext.OnUserInteraction(UserInteractionInputType.BurningFinished, ref args);
+                            this.BurnContext.OnUserInteraction(UserInteractionInputType.EndOfBurning, ref args);
                         }
                     );
             }
@@ -504,7 +504,7 @@ namespace Ellemex.Framework.Burn.BurnAPIModel.Actions
         private void WaitForDiscRecognitionStatus(DiscRecognitionStatus waitFor)
         {
             DateTime begin = DateTime.Now;
-            DiscRecognitionStatus discRecognitionStatus = DiscRecognitionStatus.Unknown;
+            DiscRecognitionStatus discRecognitionStatus = DiscRecognitionStatus.NoInformationAvailable;
 
             do
             {
@@ -519,7 +519,7 @@ namespace Ellemex.Framework.Burn.BurnAPIModel.Actions
             DateTime begin = DateTime.Now;
             // Starts at Complete, so the loop cannot end before the first read unless Complete
             // itself is awaited. While no disc is in the drive, the last read value is kept.
-            SessionStatus currentStatus = SessionStatus.Complete;
+            SessionStatus currentStatus = SessionStatus.SessionClosedDiscClosed;
 
             do
             {
@@ -573,7 +573,7 @@ namespace Ellemex.Framework.Burn.BurnAPIModel.Actions
                 // An empty target list, or one holding only Unknown or Invalid, gives nothing to
                 // wait for, so the worker is signalled at once.
                 if (this._currentWorkItem.TargetMediaTypes.Count == 0
-                    || (this._currentWorkItem.TargetMediaTypes.Count == 1 && (this._currentWorkItem.TargetMediaTypes.Contains(MediaType.Unknown) || this._currentWorkItem.TargetMediaTypes.Contains(MediaType.Invalid))))
+                    || (this._currentWorkItem.TargetMediaTypes.Count == 1 && (this._currentWorkItem.TargetMediaTypes.Contains(MediaType.MT_UNKNOWN) || this._currentWorkItem.TargetMediaTypes.Contains(MediaType.Invalid))))
                 {
                     Logger.Error("MultiActionManager.PhaseFinishedHandler", "ActionId.EjectAndWaitForDisc --> no media type specified to wait for!");
                     this._phaseFinished.Set();
@@ -603,7 +603,7 @@ namespace Ellemex.Framework.Burn.BurnAPIModel.Actions
                 if (this.IsInsertedDiscUsable(dev.CurrentDiscInDrive))
                 {
                     object args = null;
-                    this.BurnContext.OnUserInteraction(UserInteractionInputType.MediaLoaded, ref args);
+                    this.BurnContext.OnUserInteraction(UserInteractionInputType.WaitForMediaDone, ref args);
                     this._mediaWatch.RemoveValueChanged(this.BurnContext.TargetDevice, MediaChange);
                     this._phaseFinished.Set();
                 }
@@ -612,18 +612,18 @@ namespace Ellemex.Framework.Burn.BurnAPIModel.Actions
                     // A disc that is not usable triggers a new WaitForMedia prompt. Loaded and
                     // mismatch are reported only for a recognized media type.
                     object args = new BurnContext.WaitForMediaInfo() { DetectedMediaType = dev.CurrentDiscInDrive.CurrentMediaType, ExpectedMediaTypes = this._currentWorkItem.TargetMediaTypes };
-                    if (MediaType.None != dev.CurrentDiscInDrive.CurrentMediaType
-                        && MediaType.Unknown != dev.CurrentDiscInDrive.CurrentMediaType
+                    if (MediaType.MT_NO_DISC != dev.CurrentDiscInDrive.CurrentMediaType
+                        && MediaType.MT_UNKNOWN != dev.CurrentDiscInDrive.CurrentMediaType
                         && dev.CurrentDiscInDrive.CurrentMediaType != MediaType.Invalid)
                     {
-                        this.BurnContext.OnUserInteraction(UserInteractionInputType.MediaLoaded, ref args);
-                        this.BurnContext.OnUserInteraction(UserInteractionInputType.MediaMismatch, ref args);
+                        this.BurnContext.OnUserInteraction(UserInteractionInputType.WaitForMediaDone, ref args);
+                        this.BurnContext.OnUserInteraction(UserInteractionInputType.WrongMediumDetected, ref args);
                     }
                     this.BurnContext.OnUserInteraction(UserInteractionInputType.WaitForMedia, ref args);
 
                     // Any disc that is present is ejected, so the user can insert another one and
                     // trigger the next change.
-                    if (dev.CurrentDiscInDrive.CurrentMediaType != MediaType.None)
+                    if (dev.CurrentDiscInDrive.CurrentMediaType != MediaType.MT_NO_DISC)
                         (this.BurnContext.Actions.Eject as EjectAction).DoEject();
                 }
             }
@@ -642,8 +642,8 @@ namespace Ellemex.Framework.Burn.BurnAPIModel.Actions
             if (insertedDisc == null)
                 throw new ArgumentNullException("insertedDisc");
 
-            if (insertedDisc.CurrentMediaType == MediaType.None
-                || insertedDisc.CurrentMediaType == MediaType.Unknown
+            if (insertedDisc.CurrentMediaType == MediaType.MT_NO_DISC
+                || insertedDisc.CurrentMediaType == MediaType.MT_UNKNOWN
                 || insertedDisc.CurrentMediaType == MediaType.Invalid)
                 return(false);
 
@@ -652,8 +652,8 @@ namespace Ellemex.Framework.Burn.BurnAPIModel.Actions
             foreach (var targetDisc in this._currentWorkItem.TargetMediaTypes)
             {
                 // wrong discs
-                if (targetDisc == MediaType.None
-                    || targetDisc == MediaType.Unknown
+                if (targetDisc == MediaType.MT_NO_DISC
+                    || targetDisc == MediaType.MT_UNKNOWN
                     || targetDisc == MediaType.Invalid)
                     break;
 

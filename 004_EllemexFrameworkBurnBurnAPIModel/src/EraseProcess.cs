@@ -1,0 +1,41 @@
+using System.ComponentModel;
+using BurnAPILib;
+using Ellemex.Framework.Burn.ViewModel;
+
+namespace Ellemex.Framework.Burn.BurnAPIModel
+{
+	/// <summary>
+	/// Follows a running erase: the worker waits for the engine thread, and every half second the
+	/// erase progress is copied into the burn context on the thread that started the process.
+	/// </summary>
+	internal sealed class EraseProcess : AbstractProcess<ISimpleProgress>
+	{
+		private const uint PollingInterval = 500;
+
+		internal EraseProcess(BurnContext parent, IActionInternal action)
+			: base(parent, action)
+		{
+		}
+
+		protected override void Polling(object sender, DoWorkEventArgs e)
+		{
+			BackgroundWorker worker = (BackgroundWorker)sender;
+			while (!BurnEngineProgress.WaitForThreadEnd(PollingInterval))
+			{
+				if (worker.CancellationPending)
+				{
+					BurnEngineProgress.WaitForThreadEnd(uint.MaxValue);
+					e.Cancel = true;
+					return;
+				}
+				worker.ReportProgress(0);
+			}
+		}
+
+		protected override void UpdateProgress(object sender, ProgressChangedEventArgs e)
+		{
+			if (BurnEngineProgress != null)
+				parentContext.EraseProgress = BurnEngineProgress.GetProgress();
+		}
+	}
+}

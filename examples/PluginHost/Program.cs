@@ -1,0 +1,86 @@
+// Example host for the suite's plug-ins (Windows, WPF): PluginHost.exe [plug-in folder].
+// It does the main application's part of the plug-in contract and no more: a WPF Application,
+// the composition (CompositionHelper), the [ExportPlugin] EntryPoints of the folder's plug-in
+// assemblies (*.Plugin.dll) started with the UI dispatcher, IAppPluginsLoading completed after
+// all starts, and OnMainWindowClosing / OnShutdown at the end.
+
+using System;
+using System.Collections.Generic;
+using System.ComponentModel.Composition.Hosting;
+using System.Diagnostics;
+using System.IO;
+using System.Linq;
+using System.Reflection;
+using System.Threading.Tasks;
+using System.Windows;
+using System.Windows.Controls;
+using System.Windows.Threading;
+using Elnolin.Sdk;
+using Elnolin.Sdk.Helper;
+
+namespace PluginHost
+{
+    internal static class Program
+    {
+        [STAThread]
+        private static int Main(string[] args)
+        {
+            string folder = Path.GetFullPath(args.Length > 0 ? args[0] : AppDomain.CurrentDomain.BaseDirectory);
+            var app = new Application();
+
+            // The host's own exports and the plug-in EntryPoint assemblies; EntryPointBase adds
+            // each plug-in's payload assembly to the same catalog when it starts.
+            var catalog = new AggregateCatalog(new AssemblyCatalog(typeof(Program).Assembly));
+            foreach (string file in Directory.GetFiles(folder, "*.Plugin.dll"))
+            {
+                catalog.Catalogs.Add(new AssemblyCatalog(Assembly.LoadFrom(file)));
+            }
+            CompositionHelper.Default.CreateContainer(catalog);
+
+            CompositionContainer container = CompositionHelper.Default.Container;
+            var loading = (PluginsLoading)container.GetExportedValue<IAppPluginsLoading>();
+            List<EntryPointBase> plugins = container.GetExports<EntryPointBase, IDictionary<string, object>>()
+                .OrderBy(export => (double)export.Metadata["EuVersion"])
+                .Select(export => export.Value)
+                .ToList();
+
+            var status = new TextBlock { Margin = new Thickness(8), Text = "Starting " + plugins.Count + " plug-ins from " + folder };
+            var window = new Window { Title = "PluginHost", Width = 640, Height = 320, Content = status };
+            window.Closing += (sender, e) =>
+            {
+                foreach (EntryPointBase plugin in plugins.TakeWhile(plugin => !e.Cancel))
+                {
+                    plugin.OnMainWindowClosing(e);
+                }
+            };
+            app.Exit += (sender, e) => plugins.ForEach(plugin => plugin.OnShutdown());
+
+            app.Startup += (sender, e) =>
+            {
+                Dispatcher ui = app.Dispatcher;
+                // Plug-ins are started off the UI thread, as the main application does.
+                Task.Run(() =>
+                {
+                    foreach (EntryPointBase plugin in plugins)
+                    {
+                        try
+                        {
+                            plugin.OnStartup(ui);
+                        }
+                        catch (Exception ex)
+                        {
+                            Trace.TraceError("{0}: {1}", plugin.GetType().FullName, ex);
+                        }
+                    }
+                }).ContinueWith(task => ui.BeginInvoke(new Action(() =>
+                {
+                    loading.Complete();
+                    status.Text = string.Join(Environment.NewLine, plugins.Select(plugin =>
+                        plugin.GetType().FullName + (plugin.IsPluginAssemblyLoaded ? ": loaded" : ": off")));
+                })));
+            };
+
+            return app.Run(window);
+        }
+    }
+}
