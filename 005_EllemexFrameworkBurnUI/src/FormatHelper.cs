@@ -28,39 +28,39 @@ namespace Ellemex.Framework.Burn.UI
         {
             // The result is used as a suffix for icon names, such as "BlankDVD", so it must stay
             // unlocalized and match the icon keys.
-            if (mediaType == MediaType.CD ||
-                mediaType == MediaType.CD_R ||
-                mediaType == MediaType.CD_RE ||
-                mediaType == MediaType.CD_ROM)
+            if (mediaType == MediaType.MT_CD_ANY ||
+                mediaType == MediaType.MT_CD_R ||
+                mediaType == MediaType.MT_CD_RW ||
+                mediaType == MediaType.MT_CD_ROM)
             {
                 return "CD";
             }
             else if (mediaType == MediaType.DDCD ||
                      mediaType == MediaType.DDCD_R ||
-                     mediaType == MediaType.DVD_ROM ||
-                     mediaType == MediaType.DVD_R ||
-                     mediaType == MediaType.DVD_RAM ||
-                     mediaType == MediaType.DVD_R_DL ||
-                     mediaType == MediaType.DVD_PLUS_R ||
-                     mediaType == MediaType.DVD_PLUS_RW ||
-                     mediaType == MediaType.DVD_PLUS_R_DL)
+                     mediaType == MediaType.MT_DVD_ROM ||
+                     mediaType == MediaType.MT_DVD_P_R ||
+                     mediaType == MediaType.MT_DVD_RAM ||
+                     mediaType == MediaType.MT_DVD_P_R9 ||
+                     mediaType == MediaType.MT_DVD_M_R ||
+                     mediaType == MediaType.MT_DVD_M_RW ||
+                     mediaType == MediaType.MT_DVD_M_R9)
             {
                 return "DVD";
             }
-            else if (mediaType == MediaType.BDROM ||
+            else if (mediaType == MediaType.MT_BD_ROM ||
                  mediaType == MediaType.BD_ROM_DL)
             {
                 return "BD";
             }
-            else if (mediaType == MediaType.BDR)
+            else if (mediaType == MediaType.MT_BD_R)
             {
                 return "BD";
             }
-            else if (mediaType == MediaType.BDRE)
+            else if (mediaType == MediaType.MT_BD_RE)
             {
                 return "BD";
             }
-            else if (mediaType == MediaType.Unknown)
+            else if (mediaType == MediaType.MT_UNKNOWN)
             {
                 return "CD";
             }
@@ -80,19 +80,19 @@ namespace Ellemex.Framework.Burn.UI
 
             switch (formatType) 
             {
-                case LogicalFormatType.AudioCD:
+                case LogicalFormatType.Audio:
                         retval = "AudioCD"; 
                     break;
                 case LogicalFormatType.CDExtra:
                         retval = "CDExtra"; 
                     break;
-                case LogicalFormatType.DataCd:
+                case LogicalFormatType.DataMultisession:
                         retval = "MultiSession" + MediaTypeToUnlocalizedString(mediaType); 
                     break;
-                case LogicalFormatType.DataFormat:
+                case LogicalFormatType.DataSingleSession:
                         retval = "Data" + MediaTypeToUnlocalizedString(mediaType);
                     break;
-                case LogicalFormatType.EmptyData:
+                case LogicalFormatType.Empty:
                         retval = "Blank" + MediaTypeToUnlocalizedString(mediaType); 
                     break;
                 case LogicalFormatType.MixedMode:

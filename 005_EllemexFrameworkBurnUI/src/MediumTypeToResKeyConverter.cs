@@ -9,7 +9,7 @@ namespace Ellemex.Framework.Burn.UI
 		protected override string ConvertInternal(OpticalMedia disc)
 		{
 			// An unknown media type has no resource key, so it yields null.
-			if (disc.CurrentMediaType == MediaType.Unknown)
+			if (disc.CurrentMediaType == MediaType.MT_UNKNOWN)
 				return null;
 			
 			return "Ellemex.Framework.Burn.UI." + disc.CurrentMediaType.ToString();

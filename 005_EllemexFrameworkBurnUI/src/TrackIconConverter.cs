@@ -15,7 +15,7 @@ namespace Ellemex.Framework.Burn.UI
 			
 			string ret = "pack://application:,,,/Burn.UI;Component/LayoutInfoIcons/";
 			// Every track that is not audio and not lead-out uses the data icon.
-			if (track.Type == TrackType.Audio)
+			if (track.Type == TrackType.AudioMode)
 				ret += "TrackAudio.png";
 			else
 				ret += "TrackData.png";

@@ -150,7 +150,7 @@ namespace Ellemex.Framework.GlobalMetadataProvider
                 batchCounter++;
                 if (batchCounter % batchSize == 0)
                 {
-                    IEnumerable<IObjectMetadata> resultBatch = GetManyMetadataOneBatch(queryBatch, keySet, GmdsUpdate.Deferred);
+                    IEnumerable<IObjectMetadata> resultBatch = GetManyMetadataOneBatch(queryBatch, keySet, GmdsUpdate.Lazy);
                     result.AddRange(resultBatch);
 
                     queryBatch.Clear();
@@ -158,7 +158,7 @@ namespace Ellemex.Framework.GlobalMetadataProvider
             }
             if (queryBatch.Count() > 0)
             {
-                IEnumerable<IObjectMetadata> resultBatch = GetManyMetadataOneBatch(queryBatch, keySet, GmdsUpdate.Deferred);
+                IEnumerable<IObjectMetadata> resultBatch = GetManyMetadataOneBatch(queryBatch, keySet, GmdsUpdate.Lazy);
                 result.AddRange(resultBatch);
             }
                 return result;
@@ -266,12 +266,12 @@ namespace Ellemex.Framework.GlobalMetadataProvider
 
             // Invalid keys have no counterpart in the media data services and are dropped before
             // extraction. If only such keys remain, nothing is extracted or stored.
-            IEnumerable<IPropertyKey> neededKeysToExtract = keysToTryToExtract.Where(key => key.Key != PredefinedPropertyKey.Invalid);
+            IEnumerable<IPropertyKey> neededKeysToExtract = keysToTryToExtract.Where(key => key.Key != PredefinedPropertyKey.None);
 
             if (!neededKeysToExtract.Any())
                 return storedMetadata;
 
-            course |= GmdpCourse.RetrievedViaDataServicesSDK;
+            course |= GmdpCourse.Extraction;
 
             Uri itemUri = mediaPath.FindUri();
 
@@ -301,7 +301,7 @@ namespace Ellemex.Framework.GlobalMetadataProvider
             // ExtractedMetadata writes to the store at once. Every other mode goes through the
             // deferred writer created in the constructor, which writes later or on
             // ForceGmdsUpdate.
-            if (mode == GmdsUpdate.ExtractedMetadata)
+            if (mode == GmdsUpdate.Immediate)
             {
                 globalMetadataStore.Store(objectId, freshMetadata);
             }
@@ -396,7 +396,7 @@ namespace Ellemex.Framework.GlobalMetadataProvider
             ExtractionLevel extractionLevel = requestedKeys.Max(key => key.ExtractionLevel);
             // The highest extraction level among the keys chooses one of two request flags. The
             // flag bits below are always added.
-            uint NMDS_GET_META_DATA_FLAG = (extractionLevel >= ExtractionLevel.Full) ? 256u : 1024u;
+            uint NMDS_GET_META_DATA_FLAG = (extractionLevel >= ExtractionLevel.Thorough) ? 256u : 1024u;
 
             NMDS_GET_META_DATA_FLAG |= 136u;
 
@@ -616,7 +616,7 @@ namespace Ellemex.Framework.GlobalMetadataProvider
                 // The source type is recorded only for values that were converted. Stream copies
                 // pass null extraction info and never record it.
                 if (setSourceType && extractionInfo != null)
-                    extractionInfo.SetPropertySourceType(targetKey, PropertySource.File);
+                    extractionInfo.SetPropertySourceType(targetKey, PropertySource.ExtractedFromFile);
             }
             catch (Exception ex)
             {
@@ -777,7 +777,7 @@ namespace Ellemex.Framework.GlobalMetadataProvider
             foreach (PropertyAssignmentInfo propertyInfo in GetPropertyInformation(dataReceiver.GetType()))
             {
                 BasicMetadataIdentifierAttribute attribute = propertyInfo.Attribute;
-                if (attribute.Source == MetadataSource.LogicalFile)
+                if (attribute.Source == MetadataSource.General)
                 {
                     foreach (IPropertyKey key in attribute.Keys)
                     {
@@ -908,7 +908,7 @@ namespace Ellemex.Framework.GlobalMetadataProvider
             foreach (MethodInvocationInfo methodInfo in GetMethodInformation(dataReceiver.GetType()))
             {
                 BasicMetadataIdentifierAttribute attribute = methodInfo.Attribute;
-                if (attribute.Source == MetadataSource.LogicalFile)
+                if (attribute.Source == MetadataSource.General)
                 {
                     foreach (IPropertyKey key in attribute.Keys)
                     {
@@ -1017,7 +1017,7 @@ namespace Ellemex.Framework.GlobalMetadataProvider
                             if (generalContainer != null && StorePropertyInINMCFPropertyContainer(legacyId, objectToStore, generalContainer, propertyValueRegistry))
                             {
                                 writeMetadataToFile = true;
-                                propertySource = PropertySource.File;
+                                propertySource = PropertySource.ExtractedFromFile;
                             }
                         }
                     }
@@ -1170,7 +1170,7 @@ namespace Ellemex.Framework.GlobalMetadataProvider
                     {
                         // The id is mapped back only among the keys being stored, at Basic level.
                         // An unmapped id gives a key that the Contains check rejects.
-                        IPropertyKey notStoredKey = PropertyKeyFactory.TryCreateFromLegacyId(stringEnum.GetCurrent(), propertiesToStore.PropertyList, ExtractionLevel.Basic);
+                        IPropertyKey notStoredKey = PropertyKeyFactory.TryCreateFromLegacyId(stringEnum.GetCurrent(), propertiesToStore.PropertyList, ExtractionLevel.Fast);
                         if (propertiesToStore.PropertyList.Contains(notStoredKey))
                         {
                             objectMetadata.ExtractionInfo.SetPropertySourceType(notStoredKey, PropertySource.Unknown);
@@ -1569,7 +1569,7 @@ namespace Ellemex.Framework.GlobalMetadataProvider
                 var changePairs = changes.ToArray().Select(ToPathChangePair);
                 foreach (IMetadataParameter parameter in parameters)
                 {
-                    var changeKeyValue = changePairs.Where(pair => pair.Key.CompareTo(parameter.MediaPath) == MatchingScore.Matching).FirstOrDefault();
+                    var changeKeyValue = changePairs.Where(pair => pair.Key.CompareTo(parameter.MediaPath) == MatchingScore.PerfectMatch).FirstOrDefault();
 
                     // FirstOrDefault on a pair returns a default pair with a null Key when nothing
                     // matches.
@@ -1641,7 +1641,7 @@ namespace Ellemex.Framework.GlobalMetadataProvider
 
             Uri itemUri = mediaPath.FindUri();
 
-            IEnumerable<IPropertyKey> keysToTryToExtract = keySet.Where(key => key.Key != PredefinedPropertyKey.Invalid);
+            IEnumerable<IPropertyKey> keysToTryToExtract = keySet.Where(key => key.Key != PredefinedPropertyKey.None);
             return RetrieveMetadata(itemUri, lastChangeTime, globalMetadataStore.CreateEmptyObjectMetadata(), keysToTryToExtract);
         }
 
@@ -1670,7 +1670,7 @@ namespace Ellemex.Framework.GlobalMetadataProvider
         /// Stores a single value with source File. By default it is written at once; other modes go
         /// through the deferred writer.
         /// </summary>
-        public void WriteToGmds(IMediaPath mediaPath, IPropertyKey key, object data, DateTime lastChangeTime, GmdsUpdate mode = GmdsUpdate.ExtractedMetadata)
+        public void WriteToGmds(IMediaPath mediaPath, IPropertyKey key, object data, DateTime lastChangeTime, GmdsUpdate mode = GmdsUpdate.Immediate)
         {
             if (mediaPath == null)
                 throw new ArgumentNullException("mediaPath");
@@ -1681,10 +1681,10 @@ namespace Ellemex.Framework.GlobalMetadataProvider
             MediaObjectId objectId = pathMapper.GetObjectId(mediaPath);
             IObjectMetadata objectMetadata = globalMetadataStore.CreateEmptyObjectMetadata();
             objectMetadata.GeneralMetadata.SetObject(key, data);
-            objectMetadata.ExtractionInfo.SetPropertySourceType(key, PropertySource.File);
+            objectMetadata.ExtractionInfo.SetPropertySourceType(key, PropertySource.ExtractedFromFile);
             objectMetadata.ExtractionInfo.FileModificationTime = lastChangeTime;
 
-            if (mode == GmdsUpdate.ExtractedMetadata)
+            if (mode == GmdsUpdate.Immediate)
             {
                 globalMetadataStore.Store(objectId, objectMetadata);
             }

@@ -18,6 +18,7 @@ namespace Ellemex.Framework.GlobalMetadataStore
         private string dbBasePath;
         private Thread cleanerThread;
         volatile bool IsStopped;
+        internal const int CheckTimeDefaultMSeconds = 2 * 60 * 1000;
 
         /// <summary>
         /// waitTime is in milliseconds. The default of 120000 ms is spent in 300 ms sleeps, about

@@ -843,7 +843,7 @@ namespace Ellemex.Framework.GlobalMetadataStore
                             if (md.SourceTypes != null)
                             {
                                 Dictionary<IPropertyKey, PropertySource> sourceTypes = MetadataConverter.DeserializeSourceTypes(new MemoryStream(md.SourceTypes));
-                                if (sourceTypes.ContainsKey(propertyKey) && sourceTypes[propertyKey] == PropertySource.Agent)
+                                if (sourceTypes.ContainsKey(propertyKey) && sourceTypes[propertyKey] == PropertySource.Independent)
                                 {
                                     mediaPath = GetStorageFileMediaPath(mediaObjectId, propertyKey);
                                 }
@@ -1043,7 +1043,7 @@ namespace Ellemex.Framework.GlobalMetadataStore
                                 HashSet<IPropertyKey> hashKeys = new HashSet<IPropertyKey>(keys);
                                 foreach (var onePair in sourceTypes)
                                 {
-                                    if (onePair.Value == PropertySource.Agent && hashKeys.Contains(onePair.Key))
+                                    if (onePair.Value == PropertySource.Independent && hashKeys.Contains(onePair.Key))
                                     {
                                         keysToExtract.Add(onePair.Key);
                                     }
@@ -1130,7 +1130,7 @@ namespace Ellemex.Framework.GlobalMetadataStore
         /// </summary>
         private static IPropertyContainer GetStreamMetadataFromOriginalNumber(int number, ObjectMetadata metadata)
         {
-            IPropertyKey originPropertyKey = PropertyKeyFactory.Create(PredefinedPropertyKey.StreamOriginIndex);
+            IPropertyKey originPropertyKey = PropertyKeyFactory.Create(PredefinedPropertyKey.OriginalStreamNumber);
 
             IPropertyContainer retCont = null;
 
@@ -1223,7 +1223,7 @@ namespace Ellemex.Framework.GlobalMetadataStore
             List<IPropertyKey> removeList = null;
             HashSet<IPropertyKey> exceptKeys = null;
 
-            var notAgentPairs = sourceTypes.Where(onePair => onePair.Value == PropertySource.Agent);
+            var notAgentPairs = sourceTypes.Where(onePair => onePair.Value == PropertySource.Independent);
             if (notAgentPairs.Any())
             {
                 exceptKeys = new HashSet<IPropertyKey>();
@@ -1313,12 +1313,12 @@ namespace Ellemex.Framework.GlobalMetadataStore
                 // or -1 removes Size.
                 if (metadata.ExtractionInfo.IsStoring) //isavedonlyordersupercede && not empty overwritten
                 {
-                    IPropertyKey fileModificationTimeKeyUTC = PropertyKeyFactory.Create(PredefinedPropertyKey.FileModificationTimeUTC);
+                    IPropertyKey fileModificationTimeKeyUTC = PropertyKeyFactory.Create(PredefinedPropertyKey.ModificationTime);
                     if (resultMetadata.GeneralMetadata.HasProperty(fileModificationTimeKeyUTC))
                     {
                         resultMetadata.GeneralMetadata.SetTimestamp(fileModificationTimeKeyUTC, metadata.ExtractionInfo.FileModificationTime);
                     }
-                    IPropertyKey sizeKey = PropertyKeyFactory.Create(PredefinedPropertyKey.Size);
+                    IPropertyKey sizeKey = PropertyKeyFactory.Create(PredefinedPropertyKey.FileSizeInBytes);
                     if (resultMetadata.GeneralMetadata.HasProperty(sizeKey))
                     {
                         if (metadata.ExtractionInfo.Size != -1 && metadata.ExtractionInfo.Size != 0)
@@ -1335,7 +1335,7 @@ namespace Ellemex.Framework.GlobalMetadataStore
                 // Solve the problem: to SetProperty, there may existed original metadata of the stream, but the resultMetadata has beend initted
                 List<IPropertyContainer> newStreamList = new List<IPropertyContainer>();
 
-                IPropertyKey streamOriginIndexKey = PropertyKeyFactory.Create(PredefinedPropertyKey.StreamOriginIndex);
+                IPropertyKey streamOriginIndexKey = PropertyKeyFactory.Create(PredefinedPropertyKey.OriginalStreamNumber);
 
                 // Streams are matched by StreamOriginIndex. Stored streams with no incoming
                 // counterpart come first, then each incoming stream merged with its stored match.

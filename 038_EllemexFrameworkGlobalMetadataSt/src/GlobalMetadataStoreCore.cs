@@ -135,7 +135,7 @@ namespace Ellemex.Framework.GlobalMetadataStore
 
         public IMediaObjectId CreateEllemexConnectMediaObjectId(string ellemexConnectFileId)
         {
-            const MediaObjectIdType type = MediaObjectIdType.EllemexConnectFile;
+            const MediaObjectIdType type = MediaObjectIdType.EllemexConnectFileId;
             var result = new MediaObjectId(type, ellemexConnectFileId);
             return result;
         }

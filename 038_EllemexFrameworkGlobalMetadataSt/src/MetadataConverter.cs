@@ -197,7 +197,7 @@ namespace Ellemex.Framework.GlobalMetadataStore
                 bw.Write((int)pk.Key);
                 // Only custom keys carry a name; predefined keys are identified by their integer
                 // value alone.
-                if (pk.Key == PredefinedPropertyKey.Unknown)
+                if (pk.Key == PredefinedPropertyKey.None)
                 {
                     // if key is a custom key, write down its name 
                     bw.Write(pk.PropertyName);
@@ -240,7 +240,7 @@ namespace Ellemex.Framework.GlobalMetadataStore
                 IPropertyKey pk = null;
                 // The reader must make the same Unknown test as the writer, or the stream would
                 // fall out of step.
-                if (key != PredefinedPropertyKey.Unknown)
+                if (key != PredefinedPropertyKey.None)
                 {
                     pk = PropertyKeyFactory.Create(key);
                 }
@@ -282,7 +282,7 @@ namespace Ellemex.Framework.GlobalMetadataStore
             {
                 bw.Write((int)pk.Key);
                 // all predefined key should have key values greater than 0
-                if (pk.Key == PredefinedPropertyKey.Unknown)
+                if (pk.Key == PredefinedPropertyKey.None)
                 {
                     // if key is a custom key, write down its name 
                     bw.Write(pk.PropertyName);
@@ -326,7 +326,7 @@ namespace Ellemex.Framework.GlobalMetadataStore
                 var key = (PredefinedPropertyKey)br.ReadInt32();
                 IPropertyKey pk = null;
                 // if key is a custom key, read it's string
-                if (key != PredefinedPropertyKey.Unknown)
+                if (key != PredefinedPropertyKey.None)
                 {
                     pk = PropertyKeyFactory.Create(key);
                 }
@@ -435,7 +435,7 @@ namespace Ellemex.Framework.GlobalMetadataStore
                 writer.Write(pair.Value.Count);
                 foreach (var key in pair.Value)
                 {
-                    if (key.Key != PredefinedPropertyKey.Unknown)
+                    if (key.Key != PredefinedPropertyKey.None)
                     {
                         // A one-byte tag comes before each key; 0 means a predefined key followed
                         // by its int.

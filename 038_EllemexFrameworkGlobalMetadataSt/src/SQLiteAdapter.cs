@@ -225,11 +225,6 @@ namespace Ellemex.Framework.GlobalMetadataStore
 
                         cmd.CommandText = sqlScript;
 
-                        if (exists || !md.AvailableValues.ContainsKey("ObjectId"))
-                        {
-                            AddTextParameter(cmd, "@ObjectId", id);
-                        }
-
                         if (md.Metadata != null)
                         {
                             DbParameter parameter = cmd.CreateParameter();
@@ -264,6 +259,13 @@ namespace Ellemex.Framework.GlobalMetadataStore
                             parameter.DbType = System.Data.DbType.Binary;
                             parameter.Value = md.SourceTypes;
                             cmd.Parameters.Add(parameter);
+                        }
+
+                        // Added after the blobs: the unnamed "?" blob values bind by their position in
+                        // the parameter list, and only the named @ObjectId may come after them.
+                        if (exists || !md.AvailableValues.ContainsKey("ObjectId"))
+                        {
+                            AddTextParameter(cmd, "@ObjectId", id);
                         }
 
                         cmd.ExecuteNonQuery();
@@ -800,7 +802,7 @@ namespace Ellemex.Framework.GlobalMetadataStore
             string dbCodeDesc = string.Empty;
             if (sqlEx != null)
             {
-                switch (sqlEx.ErrorCode)
+                switch (sqlEx.ResultCode)
                 {
                     case System.Data.SQLite.SQLiteErrorCode.Ok:
                         // out of logic, should never happen
@@ -813,7 +815,7 @@ namespace Ellemex.Framework.GlobalMetadataStore
                     case System.Data.SQLite.SQLiteErrorCode.Busy:
                     case System.Data.SQLite.SQLiteErrorCode.Locked:
                     case System.Data.SQLite.SQLiteErrorCode.Interrupt:
-                    case System.Data.SQLite.SQLiteErrorCode.IOErr:
+                    case System.Data.SQLite.SQLiteErrorCode.IoErr:
                         dbCode = DBErrorCode.Busy;
                         dbCodeDesc = "The Operation can not be finished, please try it again later";
                         break;

@@ -243,7 +243,7 @@ namespace Ellemex.Framework.GlobalMetadataStore
 								metadataChanged = null;
 							}
 
-							messenger.Broadcast(SimpleIpcMessage.OnLocalDatabaseChanged);
+							messenger.Broadcast(SimpleIpcMessage.GlobalMetadataChanged);
 						}
 					}
 				}

@@ -170,7 +170,7 @@ namespace Ellemex.Framework.GlobalThumbnailProvider
             // preview.
             imageOption.JPEGQuality = 0.8;
             imageOption.AllowExifDataTransfer = false;
-            imageManager.ExportTo(ImageProcess_ImageFormat.ImageFormat_JPEG, memStream.StreamAdapter);
+            imageManager.ExportTo(ImageProcess_ImageFormat.ImageProcess_ImageFormat_Jpeg, memStream.StreamAdapter);
             // The stream is rewound so the caller reads the JPEG from its first byte.
             memStream.Seek(0, System.IO.SeekOrigin.Begin);
             return memStream;

@@ -445,7 +445,7 @@ namespace Ellemex.Framework.GlobalThumbnailProvider
             }
             // Tells the other processes that the journal grew, so they can call Update.
             if(ipc != null)
-                ipc.Broadcast(SimpleIpcMessage.ThumbnailsCreated);
+                ipc.Broadcast(SimpleIpcMessage.ThumbnailChanged);
         }
 
         private void AppendEntry(CatalogEntry c, long oldHash, long newHash)

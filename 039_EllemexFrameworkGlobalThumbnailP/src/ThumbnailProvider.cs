@@ -7,7 +7,6 @@ using Ellemex.Framework.SmmBasics.Extensions;
 using System.Linq;
 using Ellemex.Framework.SmmBasics;
 using System.Collections;
-using WIC;
 namespace Ellemex.Framework.GlobalThumbnailProvider
 {
     /// <summary>
@@ -109,10 +108,10 @@ namespace Ellemex.Framework.GlobalThumbnailProvider
 
                 // StdS scales to 160 px and StdL to 320 px. Each result goes to its own fresh temp
                 // file, which is deleted once both sizes are stored.
-                string midSizedThumbnailTempFileName = ScaleThumbnail(userThumbnail, ThumbnailSize.StdS);
-                string smallSizedThumbnailTempFileName = ScaleThumbnail(userThumbnail, ThumbnailSize.StdL);
-                StoreUserThumbnail(sourceFile, midSizedThumbnailTempFileName, ThumbnailSize.StdS, fileModificationTime);
-                StoreUserThumbnail(sourceFile, smallSizedThumbnailTempFileName, ThumbnailSize.StdL, fileModificationTime);
+                string midSizedThumbnailTempFileName = ScaleThumbnail(userThumbnail, ThumbnailSize.Small);
+                string smallSizedThumbnailTempFileName = ScaleThumbnail(userThumbnail, ThumbnailSize.Large);
+                StoreUserThumbnail(sourceFile, midSizedThumbnailTempFileName, ThumbnailSize.Small, fileModificationTime);
+                StoreUserThumbnail(sourceFile, smallSizedThumbnailTempFileName, ThumbnailSize.Large, fileModificationTime);
                 DeleteFile(midSizedThumbnailTempFileName);
                 DeleteFile(smallSizedThumbnailTempFileName);
             }
@@ -121,13 +120,13 @@ namespace Ellemex.Framework.GlobalThumbnailProvider
                 // With no user thumbnail, each size that currently has a stored thumbnail is
                 // re-extracted from the source itself, which replaces the user's image. Sizes
                 // without one are left alone.
-                if (IsThumbnailExisting(sourceFile, ThumbnailSize.StdL, fileModificationTime))
+                if (IsThumbnailExisting(sourceFile, ThumbnailSize.Large, fileModificationTime))
                 {
-                    ClearUserThumbnail(sourceFile, ThumbnailSize.StdL, fileModificationTime);
+                    ClearUserThumbnail(sourceFile, ThumbnailSize.Large, fileModificationTime);
                 }
-                if (IsThumbnailExisting(sourceFile, ThumbnailSize.StdS, fileModificationTime))
+                if (IsThumbnailExisting(sourceFile, ThumbnailSize.Small, fileModificationTime))
                 {
-                    ClearUserThumbnail(sourceFile, ThumbnailSize.StdS, fileModificationTime);
+                    ClearUserThumbnail(sourceFile, ThumbnailSize.Small, fileModificationTime);
                 }
             }
         }
@@ -139,7 +138,7 @@ namespace Ellemex.Framework.GlobalThumbnailProvider
         /// <exception cref="ArgumentNullException">sizes is null</exception>
         public IEnumerable<IMediaPath> GetThumbnails(MediaObjectId sourceId, IEnumerable<ThumbnailSize> sizes, DateTime fileModificationTime, GmdsUpdate updateMode, ThumbnailExtraction extractionMode)
         {
-            GtnpCourse course = GtnpCourse.OK;
+            GtnpCourse course = GtnpCourse.None;
             IEnumerable<IMediaPath> thumbPaths = GetThumbnailsWithCourseInfo(sourceId, sizes, fileModificationTime, updateMode, extractionMode, ref course);
             return thumbPaths;
         }
@@ -204,7 +203,7 @@ namespace Ellemex.Framework.GlobalThumbnailProvider
                 // Missing invoke data is handled like a poisoned extraction. It is then recorded
                 // in the metadata below instead of ending early.
                 ExtractionResult extractionResult = invokeData == null ? ExtractionResult.Poisoned : ExtractThumbnail(invokeData, extractionMode, ref course);
-                if (extractionResult != ExtractionResult.Success)
+                if (extractionResult != ExtractionResult.Ok)
                 {
                     // All-or-nothing: on any failure the caller gets an empty list, including the
                     // paths of sizes that were already current.
@@ -260,18 +259,18 @@ namespace Ellemex.Framework.GlobalThumbnailProvider
             // changes.
             foreach (ThumbnailSize s in Enum.GetValues(typeof(ThumbnailSize)))
             {
-                if (s != ThumbnailSize.StdN)
+                if (s != ThumbnailSize.None)
                 {
                     // Reset per size: IsThumbnailAlreadyExtracted writes course only when the
                     // thumbnail file exists. Without the reset, a FileExists flag from an earlier
                     // size would carry over.
-                    GtnpCourse outputCourse = GtnpCourse.OK;
+                    GtnpCourse outputCourse = GtnpCourse.None;
 
                     IPropertyKey key = null;
                     IMediaPath path = null;
                     // A thumbnail file that exists but is not current for this time is kept. It is
                     // restamped with the source's modification time instead of being re-extracted.
-                    if (!IsThumbnailAlreadyExtracted(sourceId, s, fileModificationTimeUtc, out path, out key, ref outputCourse) && outputCourse.HasFlag(GtnpCourse.FileExists))
+                    if (!IsThumbnailAlreadyExtracted(sourceId, s, fileModificationTimeUtc, out path, out key, ref outputCourse) && outputCourse.HasFlag(GtnpCourse.ThumbnailFileExists))
                     {
                         string fileName;
                         try
@@ -315,8 +314,8 @@ namespace Ellemex.Framework.GlobalThumbnailProvider
             {
                 // The query only carries the course flags into IsThumbnailCurrent. Its update and
                 // extraction modes do not come from the caller.
-                ThumbnailQuery query = new ThumbnailQuery(sourceId, fileModificationTime, size, GmdsUpdate.AlwaysUpdate, ThumbnailExtraction.Force);
-                query.Course |= GtnpCourse.FileExists;
+                ThumbnailQuery query = new ThumbnailQuery(sourceId, fileModificationTime, size, GmdsUpdate.Immediate, ThumbnailExtraction.IgnoreTimestamp);
+                query.Course |= GtnpCourse.ThumbnailFileExists;
                 DateTime thumbLastModificationTimeUtc = thumbMediaPath.FindUri().LocalPath.SafeGetLastWriteTimeUtc();
 
                 isExisting = IsThumbnailCurrent(query, thumbLastModificationTimeUtc);
@@ -329,7 +328,7 @@ namespace Ellemex.Framework.GlobalThumbnailProvider
         /// <exception cref="ArgumentNullException">sourceId is null</exception>
         public IMediaPath GetThumbnail(MediaObjectId sourceId, ThumbnailSize size, DateTime fileModificationTime, GmdsUpdate updateMode, ThumbnailExtraction extractionMode)
         {
-            GtnpCourse course = GtnpCourse.OK;
+            GtnpCourse course = GtnpCourse.None;
             IMediaPath returnPath = GetThumbnailWithCourseInfo(sourceId, size, fileModificationTime, updateMode, extractionMode, ref course);
             return returnPath;
         }
@@ -341,22 +340,22 @@ namespace Ellemex.Framework.GlobalThumbnailProvider
             int sizeInPixel = thumbnailSmallPixel;
             switch (size)
             {
-                case ThumbnailSize.StdL:
+                case ThumbnailSize.Large:
                     sizeInPixel = thumbnailLargePixel;
                     break;
-                case ThumbnailSize.StdS:
+                case ThumbnailSize.Small:
                     sizeInPixel = thumbnailSmallPixel;
                     break;
-                case ThumbnailSize.StdM:
+                case ThumbnailSize.Mini:
                     sizeInPixel = thumbnailMiniPixel;
                     break;
-                case ThumbnailSize.StdX:
+                case ThumbnailSize.Micro:
                     sizeInPixel = thumbnailMicroPixel;
                     break;
-                case ThumbnailSize.StdNano:
+                case ThumbnailSize.Nano:
                     sizeInPixel = thumbnailNanoPixel;
                     break;
-                case ThumbnailSize.StdPico:
+                case ThumbnailSize.Pico:
                     sizeInPixel = thumbnailPicoPixel;
                     break;
                 default:
@@ -391,7 +390,7 @@ namespace Ellemex.Framework.GlobalThumbnailProvider
 
         public IMediaPath GetThumbnail(IMediaPath sourceFile, ThumbnailSize size, DateTime fileModificationTime, GmdsUpdate updateMode, ThumbnailExtraction thumbnailExtractionMode)
         {
-            GtnpCourse course = GtnpCourse.OK;
+            GtnpCourse course = GtnpCourse.None;
             IEnumerable<IMediaPath> paths = GetThumbnailsForMediaPath(sourceFile, new ThumbnailSize[] { size }, fileModificationTime, updateMode, thumbnailExtractionMode, ref course);
             // Null when extraction failed, because the list is then empty.
             return paths.FirstOrDefault();
@@ -407,7 +406,7 @@ namespace Ellemex.Framework.GlobalThumbnailProvider
 
         public IMediaPath GetThumbnail(IMediaPath sourceFile, ThumbnailSize size, DateTime fileModificationTime, ThumbnailExtraction thumbnailExtractionMode)
         {
-            GtnpCourse course = GtnpCourse.OK;
+            GtnpCourse course = GtnpCourse.None;
             IEnumerable<IMediaPath> paths = GetThumbnailsForMediaPath(sourceFile, new ThumbnailSize[] { size }, fileModificationTime, GmdsUpdate.NeverUpdate, thumbnailExtractionMode, ref course);
             return paths.FirstOrDefault();
         }
@@ -577,6 +576,34 @@ namespace Ellemex.Framework.GlobalThumbnailProvider
         public long LastChangeIndex { get; set; }
 
         /// <summary>
+        /// The file store keeps no change journal, so there are never changes to report.
+        /// </summary>
+        public IEnumerable GetChangesBetweenIndexes(long firstIndex, long lastIndex)
+        {
+            return new long[0];
+        }
+
+        public IEnumerable<IMediaObjectId> GetChangesBetween(long firstIndex, long lastIndex)
+        {
+            return new IMediaObjectId[0];
+        }
+
+        /// <summary>
+        /// Writes the thumbnail to the storage file of its size, stamped with the source's time
+        /// like an extracted one.
+        /// </summary>
+        public void PutThumbnail(IMediaObjectId sourceId, ThumbnailSize size, DateTime fileModificationTime, Stream thumbnail)
+        {
+            string outputPath = GetFileUri(Gmds.GetStorageFile(sourceId as MediaObjectId, GetThumbnailPropertyKey(size))).LocalPath;
+            CreateDirectory(outputPath);
+            using (FileStream file = File.Create(outputPath))
+            {
+                thumbnail.CopyTo(file);
+            }
+            outputPath.SafeSetLastWriteTimeUtc(fileModificationTime);
+        }
+
+        /// <summary>
         /// Stores the user thumbnail.
         /// </summary>
         /// <param name="sourceFile">The source file.</param>
@@ -607,7 +634,7 @@ namespace Ellemex.Framework.GlobalThumbnailProvider
                     throw new ThumbnailProviderException("GetStorageFile returned NULL");
                 }
                 md.GeneralMetadata.SetString(propertyKey, String.Empty);
-                md.ExtractionInfo.SetPropertySourceType(propertyKey, PropertySource.UserDefined);
+                md.ExtractionInfo.SetPropertySourceType(propertyKey, PropertySource.Independent);
                 md.ExtractionInfo.IsPoisoned = false;
                 md.ExtractionInfo.FileModificationTime = fileModificationTime;
                 Gmds.Store(sourceId, md);
@@ -635,7 +662,7 @@ namespace Ellemex.Framework.GlobalThumbnailProvider
             {
                 // A new entry is already marked user-defined above, so an existing entry only has
                 // its file flagged as changed.
-                Gmds.SetFileChanged(sourceId, GetThumbnailPropertyKey(size), fileModificationTime, PropertySource.UserDefined);
+                Gmds.SetFileChanged(sourceId, GetThumbnailPropertyKey(size), fileModificationTime, PropertySource.Independent);
             }
 
         }
@@ -660,11 +687,11 @@ namespace Ellemex.Framework.GlobalThumbnailProvider
             CreateDirectory(outputPath);
 
             IObjectMetadata md;
-            GtnpCourse course = GtnpCourse.OK;
+            GtnpCourse course = GtnpCourse.None;
             ExtractThumbnailInvokeData invokeData = GetExtractThumbnailInvokeData(sourceId, fileModificationTime, tempPath, size, out md, ref course);
             // Force extraction overwrites the user's image with one extracted from the source.
-            ExtractionResult extractionResult = ExtractThumbnail(invokeData, ThumbnailExtraction.Force, ref course);
-            if (extractionResult != ExtractionResult.Success)
+            ExtractionResult extractionResult = ExtractThumbnail(invokeData, ThumbnailExtraction.IgnoreTimestamp, ref course);
+            if (extractionResult != ExtractionResult.Ok)
             {
                 tempPath = null;
             }
@@ -731,7 +758,7 @@ namespace Ellemex.Framework.GlobalThumbnailProvider
             }
 
             ExtractionResult extractionResult = ExtractThumbnail(invokeData, extractionMode, ref course);
-            if (extractionResult != ExtractionResult.Success)
+            if (extractionResult != ExtractionResult.Ok)
             {
                 // Null is returned for any non-success result, but metadata is still stored below.
                 thumbMediaPath = null;

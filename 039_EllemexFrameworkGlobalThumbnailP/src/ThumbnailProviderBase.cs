@@ -57,15 +57,15 @@ namespace Ellemex.Framework.GlobalThumbnailProvider
             ExtractionResultData res = new ExtractionResultData();
             // A failure that is not a lock by another process keeps the Poisoned result set here.
             res.ExtractionResult = ExtractionResult.Poisoned;
-            course |= GtnpCourse.TriedExtraction;
+            course |= GtnpCourse.Extraction;
 
             try
             {
                 // Safe mode runs the extraction in a separate process, so a crash there cannot
                 // take this process down.
-                if (thumbnailExtractionMode.HasFlag(ThumbnailExtraction.Safe))
+                if (thumbnailExtractionMode.HasFlag(ThumbnailExtraction.OutOfProcess))
                 {
-                    course |= GtnpCourse.Oop;
+                    course |= GtnpCourse.OutOfProcess;
                     res = OutOfProcess.Default.Invoke<ExtractThumbnailInvokeData, ExtractionResultData>(
                         (ExtractThumbnailInvokeData data) => ExtractThumbnailImpl(data), invokeData);
                 }
@@ -88,13 +88,13 @@ namespace Ellemex.Framework.GlobalThumbnailProvider
             switch (res.ExtractionResult)
             {
                 case ExtractionResult.Ok:
-                    course |= GtnpCourse.ExtractionOk;
+                    course |= GtnpCourse.ExtractionResultOk;
                     break;
                 case ExtractionResult.NoAccess:
-                    course |= GtnpCourse.ExtractionNoAccess;
+                    course |= GtnpCourse.ExtractionResultNoAccess;
                     break;
                 case ExtractionResult.Poisoned:
-                    course |= GtnpCourse.ExtractionPoisoned;
+                    course |= GtnpCourse.ExtractionResultPoisoned;
                     break;
                 default:
                     // Any result outside these three throws.
@@ -337,7 +337,7 @@ namespace Ellemex.Framework.GlobalThumbnailProvider
             }
             else if (metadata.ExtractionInfo.IsPoisoned && metadata.ExtractionInfo.FileModificationTime == fileModificationTime)
             {
-                course |= GtnpCourse.InfectedWithFlu;
+                course |= GtnpCourse.PoisonedInGmds;
                 return null;
             }
 
@@ -346,31 +346,31 @@ namespace Ellemex.Framework.GlobalThumbnailProvider
             Uri uri = GetFileUri(monsterId);
             if (uri == null)
             {
-                course |= GtnpCourse.UriNf;
+                course |= GtnpCourse.Failed2GetUriFromSourceId;
                 return null;
             }
 
             string absuri = uri.AbsoluteUri;
-            MediaKind kind = MediaKind.Unknown;
+            MediaKind kind = MediaKind.Unspecified;
             if (metadata.GeneralMetadata.HasProperty(upnpMediaClassKey))
             {
                 kind = UPnPMediaClassToMediaKindConverter.Convert(metadata.GeneralMetadata.GetString(upnpMediaClassKey));
                 switch (kind)
                 {
-                    case MediaKind.Unknown:
-                        course |= GtnpCourse.GmdsGuessUnknown;
+                    case MediaKind.Unspecified:
+                        course |= GtnpCourse.MediaKindUnspecified;
                         break;
-                    case MediaKind.Audio:
-                        course |= GtnpCourse.GmdsGuessAudio;
+                    case MediaKind.Music:
+                        course |= GtnpCourse.MediaKindMusic;
                         break;
-                    case MediaKind.Image:
-                        course |= GtnpCourse.GmdsGuessImage;
+                    case MediaKind.Picture:
+                        course |= GtnpCourse.MediaKindPicture;
                         break;
                     case MediaKind.Video:
-                        course |= GtnpCourse.GmdsGuessVideo;
+                        course |= GtnpCourse.MediaKindVideo;
                         break;
                     default:
-                        course |= GtnpCourse.GmdsGuessFallback;
+                        course |= GtnpCourse.MediaKindOther;
                         break;
                 }
             }
@@ -458,7 +458,7 @@ namespace Ellemex.Framework.GlobalThumbnailProvider
             // The key is stored with an empty value and only marks that this thumbnail size
             // exists.
             metadata.GeneralMetadata.SetString(key, string.Empty);
-            metadata.ExtractionInfo.SetPropertySourceType(key, PropertySource.DiscreteMetadata);
+            metadata.ExtractionInfo.SetPropertySourceType(key, PropertySource.ExtractedFromFile);
         }
 
         /// <summary>
@@ -474,7 +474,7 @@ namespace Ellemex.Framework.GlobalThumbnailProvider
             metadata.ExtractionInfo.FileModificationTime = fileModificationTime;
             // Always stores directly, while other modes go through the writer, which
             // ForceGmdsUpdate can flush.
-            if (updateMode == GmdsUpdate.Always)
+            if (updateMode == GmdsUpdate.Immediate)
             {
                 gmds.Store(sourceId, metadata);
             }
@@ -496,7 +496,7 @@ namespace Ellemex.Framework.GlobalThumbnailProvider
             // ignoring modification times is a special mode for neroscout
             if (query.ExtractionMode.HasFlag(ThumbnailExtraction.Forced))
             {
-                query.Course |= GtnpCourse.UpToDate;
+                query.Course |= GtnpCourse.ThumbnailFileIsHereAndCurrent;
                 return true;
             }
 
@@ -506,7 +506,7 @@ namespace Ellemex.Framework.GlobalThumbnailProvider
             // <1s meaning close enough to FileTime granularity for the usecases here
             if (ts.TotalSeconds > -1 && ts.TotalSeconds < 1)
             {
-                query.Course |= GtnpCourse.UpToDate;
+                query.Course |= GtnpCourse.ThumbnailFileIsHereAndCurrent;
             }
             else
             {
@@ -515,14 +515,14 @@ namespace Ellemex.Framework.GlobalThumbnailProvider
                     double cmpSecs = (double)seconds;
                     if (ts.TotalSeconds > cmpSecs - 1 && ts.TotalSeconds < cmpSecs + 1)
                     {
-                        query.Course |= GtnpCourse.PoorInternals | GtnpCourse.UpToDate;
+                        query.Course |= GtnpCourse.DiffIsMultipleOfOneHour | GtnpCourse.ThumbnailFileIsHereAndCurrent;
                         break;
                     }
                 }
             }
             // The UpToDate flag may already be set on the query, which would make this return true
             // without a match.
-            return query.Course.HasFlag(GtnpCourse.UpToDate);
+            return query.Course.HasFlag(GtnpCourse.ThumbnailFileIsHereAndCurrent);
         }
     }
 }

@@ -166,7 +166,7 @@ namespace Ellemex.Framework.GlobalThumbnailProvider
             {
                 // With one size missing, extraction is forced for it alone, and success is read
                 // back from the course flags set on q.
-                q.ExtractionMode |= ThumbnailExtraction.ForceReExtract;
+                q.ExtractionMode |= ThumbnailExtraction.IgnoreTimestamp;
                 Provider(listOfThumbSizesToStore[0]).GetThumbnailStream(q);
                 ret = q.Course.HasFlag(GtnpCourse.OnDemand) || q.Course.HasFlag(GtnpCourse.ExtractionUnavailable);
             }
@@ -174,7 +174,7 @@ namespace Ellemex.Framework.GlobalThumbnailProvider
             {
                 //The size is not available in any of the two stores. 
 
-                q.ExtractionMode |= ThumbnailExtraction.ForceReExtract;
+                q.ExtractionMode |= ThumbnailExtraction.IgnoreTimestamp;
                 // With several sizes missing, one combined extraction serves them all under both
                 // store locks.
                 ret = CreateMultiThumbnails(q);
@@ -218,7 +218,7 @@ namespace Ellemex.Framework.GlobalThumbnailProvider
         private ExtractThumbnailInvokeData GetExtractThumbnailInvokeData(IThumbnailQuery query, out IObjectMetadata metadata)
         {
             List<ThumbnailFileAndSize> thumbnailFiles = new List<ThumbnailFileAndSize>();
-            foreach (var size in query.ComSizes)
+            foreach (ThumbnailSize size in query.ComSizes)
             {
                 // One set of current storage slots per requested COM size is passed to the
                 // extractor so it knows where to write each size.
@@ -247,7 +247,7 @@ namespace Ellemex.Framework.GlobalThumbnailProvider
             // erd is used without a null check below, so ExtractThumbnail must always return a
             // result.
             erd = ExtractThumbnail(tid, query.ExtractionMode, ref course, true);
-            if (erd.ExtractionResult != ExtractionResult.Success)
+            if (erd.ExtractionResult != ExtractionResult.Ok)
             {
                 //extraction failed
                 ret = false;

@@ -175,12 +175,33 @@ namespace Ellemex.Framework.GlobalThumbnailProvider
             bool okay = this.GetThumb(false, out resStream, query);
             // First try under the reader lock; only on a miss, and only when not poisoned and
             // extraction is allowed, retry under the writer lock to extract.
-            if (!okay && !query.Course.HasFlag(GtnpCourse.ThumbPoisoned) && !query.ExtractionMode.HasFlag(ThumbnailExtraction.ExtractOnly))
+            if (!okay && !query.Course.HasFlag(GtnpCourse.ThumbPoisoned) && !query.ExtractionMode.HasFlag(ThumbnailExtraction.DoNotCreate))
             {
                 okay = this.GetThumb(true, out resStream, query);
             }
 
             return resStream;
+        }
+
+        /// <summary>
+        /// One stream per id, null where there is none; each id gets its own copy of the query
+        /// and its course is OR-ed back.
+        /// </summary>
+        public IEnumerable<Stream> GetThumbnailStreams(IEnumerable<MediaObjectId> sourceIds, ThumbnailQuery query)
+        {
+            if (sourceIds == null)
+            {
+                throw new ArgumentNullException("sourceIds");
+            }
+            var streams = new List<Stream>();
+            foreach (var sourceId in sourceIds)
+            {
+                ThumbnailQuery q = new ThumbnailQuery(query, MySize);
+                q.SourceId = sourceId;
+                streams.Add(GetThumbnailStream(q));
+                query.Course |= q.Course;
+            }
+            return streams;
         }
 
         private bool GetThumb(bool writer, out Stream s, IThumbnailQuery query)
@@ -207,12 +228,12 @@ namespace Ellemex.Framework.GlobalThumbnailProvider
                     var currentState = IsThumbnailCurrent(query, te.FileModificationTimeUtc);
                     if (!te.IsPoisoned && currentState == true)
                     {
-                        query.Course |= GtnpCourse.ThumbFound;
+                        query.Course |= GtnpCourse.ThumbnailFileExists;
                         found = true;
                     }
                     else if (!te.IsPoisoned && currentState == false)
                     {
-                        query.Course |= GtnpCourse.ThumbFound;
+                        query.Course |= GtnpCourse.ThumbnailFileExists;
                         found = false;
                     }
                     else if (te.IsPoisoned && currentState == true)
@@ -233,7 +254,7 @@ namespace Ellemex.Framework.GlobalThumbnailProvider
                 {
                     if (writer && !query.Course.HasFlag(GtnpCourse.ThumbPoisoned))
                     {
-                        if (query.Course.HasFlag(GtnpCourse.ThumbFound))
+                        if (query.Course.HasFlag(GtnpCourse.ThumbnailFileExists))
                         {
                             Catalog.Delete(query.SourceId.LongHash, true);  // SMM-4004: can commit to disk here at once
                         }
@@ -241,7 +262,7 @@ namespace Ellemex.Framework.GlobalThumbnailProvider
                     }
                 }
 
-                if (found && !query.ExtractionMode.HasFlag(ThumbnailExtraction.DontReadStream))
+                if (found && !query.ExtractionMode.HasFlag(ThumbnailExtraction.CreateOnly))
                 {
                     this.ReadOnce(te, out s, query.SourceId.LongHash);
                     if (s == null)
@@ -400,7 +421,7 @@ namespace Ellemex.Framework.GlobalThumbnailProvider
                     fileModificationTime,
                     MySize,
                     GmdsUpdate.UpdatingDone,
-                    ThumbnailExtraction.ExtractOnly);
+                    ThumbnailExtraction.DoNotCreate);
                 rwlock.EnterWriter();
 
                 Delete(sourceId, true);
@@ -499,7 +520,7 @@ namespace Ellemex.Framework.GlobalThumbnailProvider
             ExtractThumbnailInvokeData itd = null;
             ExtractionResultData what = null;
 
-            if (query.ExtractionMode.HasFlag(ThumbnailExtraction.ExtractOnly))
+            if (query.ExtractionMode.HasFlag(ThumbnailExtraction.DoNotCreate))
             {
                 what = new ExtractionResultData();
 
@@ -683,8 +704,8 @@ namespace Ellemex.Framework.GlobalThumbnailProvider
                         fileModificationTime, 
                         MySize,
                         GmdsUpdate.UpdatingDone,
-                        ThumbnailExtraction.Default);
-                    thumbnailQuery.Course |= GtnpCourse.ThumbFound; 
+                        ThumbnailExtraction.None);
+                    thumbnailQuery.Course |= GtnpCourse.ThumbnailFileExists; 
                     done = IsThumbnailCurrent(thumbnailQuery, te.FileModificationTimeUtc);
                 }
                 thumbMediaPath = null;
@@ -729,8 +750,8 @@ namespace Ellemex.Framework.GlobalThumbnailProvider
                         fileModificationTime,
                         MySize,
                         GmdsUpdate.UpdatingDone,
-                        ThumbnailExtraction.Default);
-                    thumbnailQuery.Course |= GtnpCourse.ThumbFound; 
+                        ThumbnailExtraction.None);
+                    thumbnailQuery.Course |= GtnpCourse.ThumbnailFileExists; 
                     done = IsThumbnailCurrent(thumbnailQuery, te.FileModificationTimeUtc);
                 }
             }

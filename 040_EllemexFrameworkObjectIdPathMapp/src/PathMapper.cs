@@ -166,7 +166,7 @@ namespace Ellemex.Framework.ObjectIdPathMapper
         }
 
         /// <summary>
-        /// Files only. The volumes must compare Equal or SameDriveLetter and the directories must
+        /// Files only. The volumes must compare PerfectMatch or ProbableMatch and the directories must
         /// match ignoring case, so only the base name may differ. Both identifiers are resolved,
         /// creating rows if needed, before the change is recorded.
         /// </summary>
@@ -194,8 +194,8 @@ namespace Ellemex.Framework.ObjectIdPathMapper
             using (PathMapperLock pmLock = new PathMapperLock(this.mutex, data, true))
             {
                 MatchingScore matchingVolume = oldMediaPath.Volume.CompareTo(newMediaPath.Volume);
-                bool safe = (matchingVolume == MatchingScore.Equal ||
-                                matchingVolume == MatchingScore.SameDriveLetter);
+                bool safe = (matchingVolume == MatchingScore.PerfectMatch ||
+                                matchingVolume == MatchingScore.ProbableMatch);
                 if (!safe)
                     throw new PathMapperException("Volumes are not equal");
 
@@ -219,7 +219,7 @@ namespace Ellemex.Framework.ObjectIdPathMapper
 
                 // The listener may be null. The broadcast is sent while the lock is still held.
                 if (this.ipcListener != null)
-                    this.ipcListener.Broadcast(SimpleIpcMessage.SignalChange);
+                    this.ipcListener.Broadcast(SimpleIpcMessage.ObjectIdChanged);
             }
 
             return result;
@@ -252,9 +252,9 @@ namespace Ellemex.Framework.ObjectIdPathMapper
             using (PathMapperLock pmLock = new PathMapperLock(this.mutex, data, true))
             {
                 MatchingScore matchingVolume = oldMediaPath.Volume.CompareTo(newMediaPath.Volume);
-                // A move is rejected only when both the directory and the volume (Equal) match.
-                // The same directory on a SameDriveLetter volume is still accepted.
-                if (oldMediaPath.DirectoryName.Equals(newMediaPath.DirectoryName, StringComparison.OrdinalIgnoreCase) && matchingVolume == MatchingScore.Equal)
+                // A move is rejected only when both the directory and the volume (PerfectMatch) match.
+                // The same directory on a ProbableMatch volume is still accepted.
+                if (oldMediaPath.DirectoryName.Equals(newMediaPath.DirectoryName, StringComparison.OrdinalIgnoreCase) && matchingVolume == MatchingScore.PerfectMatch)
                     throw new PathMapperException("Paths are equal");
 
                 // This throws ArgumentException, not PathMapperException like the other checks
@@ -278,7 +278,7 @@ namespace Ellemex.Framework.ObjectIdPathMapper
                 data.AddMediaObjectIdChange(result);
                 
                 if (this.ipcListener != null)
-                    this.ipcListener.Broadcast(SimpleIpcMessage.SignalChange);
+                    this.ipcListener.Broadcast(SimpleIpcMessage.ObjectIdChanged);
             }
 
             return result;
@@ -310,8 +310,8 @@ namespace Ellemex.Framework.ObjectIdPathMapper
             using (PathMapperLock pmLock = new PathMapperLock(this.mutex, data, true))
             {
                 MatchingScore matchingVolume = oldPath.Volume.CompareTo(newPath.Volume);
-                bool safe = (matchingVolume == MatchingScore.Equal ||
-                                matchingVolume == MatchingScore.SameDriveLetter);
+                bool safe = (matchingVolume == MatchingScore.PerfectMatch ||
+                                matchingVolume == MatchingScore.ProbableMatch);
                 if (!safe)
                     throw new PathMapperException("Volumes are not equal");
 
@@ -330,7 +330,7 @@ namespace Ellemex.Framework.ObjectIdPathMapper
                 foreach (var folderItem in folderItemList)
                 {
                     var path = new MediaPath(oldPath.Volume, folderItem.FolderPath, true);
-                    if (oldPath.IsAncestorOf(path) || oldPath.CompareTo(path) == MatchingScore.Equal)
+                    if (oldPath.IsAncestorOf(path) || oldPath.CompareTo(path) == MatchingScore.PerfectMatch)
                     {
                         // Example: old "\A", new "\B", stored "\A\x" becomes "\B\x".
                         // String.Replace is ordinal and case-sensitive.
@@ -382,7 +382,7 @@ namespace Ellemex.Framework.ObjectIdPathMapper
                 {
                     var path = new MediaPath(oldPath.Volume, folderItem.FolderPath, true);
 
-                    if (oldPath.IsAncestorOf(path) || oldPath.CompareTo(path) == MatchingScore.Equal)
+                    if (oldPath.IsAncestorOf(path) || oldPath.CompareTo(path) == MatchingScore.PerfectMatch)
                     {
                         string newFolderPath = folderItem.FolderPath.Replace(oldPath.PathOnVolume, newPath.PathOnVolume);
                         data.UpdateFolder(folderItem.FolderId, newVolumeId, newFolderPath);
@@ -393,7 +393,7 @@ namespace Ellemex.Framework.ObjectIdPathMapper
 
         /// <summary>
         /// Removes the rows of the folder and all its stored descendants. If no stored volume
-        /// compares Equal, nothing happens and no error is raised.
+        /// compares PerfectMatch, nothing happens and no error is raised.
         /// </summary>
         public void DeleteFolder(IMediaPath path)
         {
@@ -416,7 +416,7 @@ namespace Ellemex.Framework.ObjectIdPathMapper
                     foreach (var folderItem in folderItemList)
                     {
                         var entryPath = new MediaPath(path.Volume, folderItem.FolderPath, true);
-                        if (path.IsAncestorOf(entryPath) || path.CompareTo(entryPath) == MatchingScore.Equal)
+                        if (path.IsAncestorOf(entryPath) || path.CompareTo(entryPath) == MatchingScore.PerfectMatch)
                         {
                             data.DeleteFolder(folderItem.VolumeId, folderItem.FolderId);
                         }

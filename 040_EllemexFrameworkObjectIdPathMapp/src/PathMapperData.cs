@@ -29,7 +29,7 @@ namespace Ellemex.Framework.ObjectIdPathMapper
         }
 
         /// <summary>
-        /// The first stored volume matching Equal, SameDriveLetter or SameRoot wins, so row order
+        /// The first stored volume matching PerfectMatch, ProbableMatch or MightMatch wins, so row order
         /// decides among several candidates. Descriptors that fail to deserialize are skipped. On a
         /// miss, the transaction is begun before the volume is added.
         /// </summary>
@@ -44,7 +44,7 @@ namespace Ellemex.Framework.ObjectIdPathMapper
                 if (v != null)
                 {
                     MatchingScore scor = v.CompareTo(volume);
-                    if (scor == MatchingScore.Equal || scor == MatchingScore.SameDriveLetter || scor == MatchingScore.SameRoot)
+                    if (scor == MatchingScore.PerfectMatch || scor == MatchingScore.ProbableMatch || scor == MatchingScore.MightMatch)
                     {
                         id = volItem.VolumeId;
                         break;
@@ -62,7 +62,7 @@ namespace Ellemex.Framework.ObjectIdPathMapper
         }
 
         /// <summary>
-        /// Read-only lookup: only an Equal match counts, it never inserts, and it returns -1 when
+        /// Read-only lookup: only a PerfectMatch counts, it never inserts, and it returns -1 when
         /// nothing matches.
         /// </summary>
         public long FindVolumeId(IVolumeDescriptor volume)
@@ -76,7 +76,7 @@ namespace Ellemex.Framework.ObjectIdPathMapper
                 if (v != null)
                 {
                     MatchingScore scor = v.CompareTo(volume);
-                    if (scor == MatchingScore.Equal)
+                    if (scor == MatchingScore.PerfectMatch)
                     {
                         id = volItem.VolumeId;
                         break;

@@ -135,7 +135,8 @@ namespace Ellemex.Framework.SmmBasics
         public static string NormalizePathOnVolume(string pathOnVolume, bool withLeadingSlash)
         {
             StringBuilder strPath = new StringBuilder(FileHelper.NormalizePath(pathOnVolume));
-            strPath.Replace(Path.DirectorySeparatorChar, Path.AltDirectorySeparatorChar);
+            // Literal separators: Mono with MONO_IOMAP sets AltDirectorySeparatorChar to '\\'.
+            strPath.Replace('\\', '/');
 
             if (withLeadingSlash)
             {
@@ -144,12 +145,12 @@ namespace Ellemex.Framework.SmmBasics
                     return "/";
                 }
 
-                if (strPath[0] != Path.AltDirectorySeparatorChar)
+                if (strPath[0] != '/')
                 {
-                    strPath.Insert(0, Path.AltDirectorySeparatorChar);
+                    strPath.Insert(0, '/');
                 }
             }
-            else if ((strPath.Length > 0) && (strPath[0] == Path.AltDirectorySeparatorChar))
+            else if ((strPath.Length > 0) && (strPath[0] == '/'))
             {
                 strPath.Remove(0, 1);
             }

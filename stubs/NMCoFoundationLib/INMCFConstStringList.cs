@@ -5,5 +5,7 @@ namespace NMCoFoundationLib
     public interface INMCFConstStringList
     {
         INMCFStringEnumerator GetEnumerator();
+        int GetCount();
+        string GetItem(int lIndex);
     }
 }

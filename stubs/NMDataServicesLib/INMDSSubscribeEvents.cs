@@ -1,8 +1,12 @@
-// Stand-in for the native NMDataServices component's COM interop: INMDSSubscribeEvents, an accessor interface
-// that SmmBasics names only as a key of its accessor map; other helpers will add to these stand-ins later.
+// Stand-in for the native NMDataServices component's COM interop: INMDSSubscribeEvents, the accessor of a
+// directory (a device root) through which an event queue subscribes to the events of its source; the
+// returned subscription lasts until Unsubscribe.
+using NMCoFoundationLib;
+
 namespace NMDataServicesLib
 {
     public interface INMDSSubscribeEvents
     {
+        INMCFEventSubscription SubscribeEvents(INMCFEventQueue eventQueue, object eventFilter, SUBSCRIBE_EVENT_FLAGS flags);
     }
 }
