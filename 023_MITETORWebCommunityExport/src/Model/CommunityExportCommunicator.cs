@@ -17,7 +17,7 @@ namespace MITETOR.WebCommunity.Export.Model
 	/// It shares events as well as the list of mediaitems with the plugin. The responsibility
 	/// to update the mediaitems lies within this communicator.
 	/// </summary>
-	public class CommunityExportCommunicator : ICommunityExportCommunicator
+	public class CommunityExportCommunicator : ICommunityExportCommunicator, IObserver, INotifier
 	{
 		/// <summary>
 		/// The same string serves as both observer and notifier id.

@@ -23,7 +23,7 @@ namespace MITETOR.WebCommunity.Export.Model
 	/// Directs the export, update and upload windows for one batch of media items and reports each
 	/// item's result once they close.
 	/// </summary>
-	public class CommunityExportDirector : BaseDirector<IWindow, IMainExportViewModel>, ICommunityExportDirector
+	public class CommunityExportDirector : BaseDirector<IWindow, IMainExportViewModel>, ICommunityExportDirector, IObserver
 	{
 		private static readonly string OBSERVER_ID = "MITETOR.WebCommunity.Export.CommunityExportDirector";
 		
@@ -172,11 +172,11 @@ namespace MITETOR.WebCommunity.Export.Model
 
 			var results = MediaItems.Select(item =>
 			{
-				// An item counts as successful only when its result is TransferNotExported; every
+				// An item counts as successful only when its result is Uploaded; every
 				// other result is reported as a failure.
-				bool success = item.Result == ResultType.TransferNotExported;
+				bool success = item.Result == ResultType.Uploaded;
 				return new TransferResultItem(item.URI, success, item.Result.ToString());
-			}).ToList();
+			}).ToList<ITransferResultItem>();
 
 			return results;
 		}

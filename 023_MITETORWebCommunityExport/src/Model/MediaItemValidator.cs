@@ -18,7 +18,7 @@ namespace MITETOR.WebCommunity.Export.Model
 				return;
 
 			// for now every item would upload ok
-			items.ToList().ForEach(item => item.Result = ResultType.OK);
+			items.ToList().ForEach(item => item.Result = ResultType.NotStarted);
 
 			ValidateMimeType( items, community );
 			ValidateSize( items, community );
@@ -42,8 +42,8 @@ namespace MITETOR.WebCommunity.Export.Model
 
 			// Items without a MIME type are never rejected here, nor are items needing transcoding
 			// when the site takes some video type.
-			List<IMediaItem> nonAcceptableItems = items.Where(item => ( null != item ) && (!string.IsNullOrEmpty(item.MimeType)) && (TreatNeedsTranscodingAsVideo(item, community) == false) && (acceptedMimeTypes.Contains(item.MimeType) == false) && (item.Result == ResultType.OK) ).ToList();
-			nonAcceptableItems.ForEach( item => item.Result = ResultType.NotSupported );
+			List<IMediaItem> nonAcceptableItems = items.Where(item => ( null != item ) && (!string.IsNullOrEmpty(item.MimeType)) && (TreatNeedsTranscodingAsVideo(item, community) == false) && (acceptedMimeTypes.Contains(item.MimeType) == false) && (item.Result == ResultType.NotStarted) ).ToList();
+			nonAcceptableItems.ForEach( item => item.Result = ResultType.UnsupportedType );
 		}
 
 		private bool TreatNeedsTranscodingAsVideo( IMediaItem item, ICommunity community )
@@ -63,8 +63,8 @@ namespace MITETOR.WebCommunity.Export.Model
 			if( community.MaxAllowedSize == 0 )
 				return;
 
-			List<IMediaItem> tooLargeItems = items.Where(item => ( null != item ) && ( item.Result == ResultType.OK ) && ( item.Size > community.MaxAllowedSize ) ).ToList();
-			tooLargeItems.ForEach( item => item.Result = ResultType.FileTooLarge );
+			List<IMediaItem> tooLargeItems = items.Where(item => ( null != item ) && ( item.Result == ResultType.NotStarted ) && ( item.Size > community.MaxAllowedSize ) ).ToList();
+			tooLargeItems.ForEach( item => item.Result = ResultType.SizeExceeded );
 		}
 		
 		private void ValidateDuration(IList<IMediaItem> items, ICommunity community)
@@ -72,8 +72,8 @@ namespace MITETOR.WebCommunity.Export.Model
 			if( community.MaxAllowedDuration == 0 )
 				return;
 
-			List<IMediaItem> tooLongItems = items.Where(item => ( null != item ) && ( item.Result == ResultType.OK ) && ( item.Duration > community.MaxAllowedDuration ) ).ToList();
-			tooLongItems.ForEach( item => item.Result = ResultType.FileTooLong );
+			List<IMediaItem> tooLongItems = items.Where(item => ( null != item ) && ( item.Result == ResultType.NotStarted ) && ( item.Duration > community.MaxAllowedDuration ) ).ToList();
+			tooLongItems.ForEach( item => item.Result = ResultType.DurationExceeded );
 		}
 	}
 }

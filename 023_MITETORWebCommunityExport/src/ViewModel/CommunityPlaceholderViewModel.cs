@@ -6,7 +6,6 @@ using System.Windows.Input;
 using System.Windows.Threading;
 using MITETOR.StringResources;
 using MITETOR.Utils.Client.Abstract;
-using MITETOR.Utils.Client.Exceptions;
 using MITETOR.Utils.Client.Tools;
 using MITETOR.WebCommunity.Core.Interfaces;
 using MITETOR.WebCommunity.Core.Model.Data;
@@ -70,7 +69,7 @@ namespace MITETOR.WebCommunity.Export.ViewModel
                 {
                     // Items whose result is not Playable are left out and get no cached view
                     // model.
-                    if (mediaItem.Result != ResultType.Playable)
+                    if (mediaItem.Result != ResultType.NotStarted)
                         continue;
                     // Duplicate ids in the source list share one cached view model and appear once
                     // per occurrence.

@@ -106,7 +106,7 @@ namespace MITETOR.WebCommunity.Export.ViewModel
 				{
 					switch (item.Result)
 					{
-						case ResultType.UnsupportedFormat:
+						case ResultType.UnsupportedType:
 						{
 							// For an unsupported format the MIME type is passed so the message can
 							// name it.

@@ -5,7 +5,6 @@ using System.Windows.Input;
 using System.Windows.Threading;
 using MITETOR.StringResources;
 using MITETOR.Utils.Client.Abstract;
-using MITETOR.Utils.Client.Exceptions;
 using MITETOR.Utils.Client.Tools;
 using MITETOR.WebCommunity.Core.Interfaces;
 using MITETOR.WebCommunity.Export.ViewModel.Interfaces;

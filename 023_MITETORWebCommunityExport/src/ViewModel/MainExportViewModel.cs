@@ -14,7 +14,6 @@ namespace MITETOR.WebCommunity.Export.ViewModel
     using Model;
     using Model.Interfaces;
     using StringResources;
-    using Tools;
     using Utils.Client.Abstract;
     using Utils.Client.NotificationCenter.Interfaces;
     using Utils.Client.Tools;
@@ -26,7 +25,7 @@ namespace MITETOR.WebCommunity.Export.ViewModel
     /// loading, login, format-not-supported and upload-details views as the selected community and
     /// sign-in state change.
     /// </summary>
-    public class MainExportViewModel : ViewModelBase, IMainExportViewModel
+    public class MainExportViewModel : ViewModelBase, IMainExportViewModel, INotifier
     {
         private ObservableCollection<IProviderViewModel> _providers;
         private bool _stillMainWindow;
@@ -262,7 +261,7 @@ namespace MITETOR.WebCommunity.Export.ViewModel
                                      new Action(
                                          () =>
                                          {
-                                             HandleError(Strings.IDS_AUTHENTICATION_LOGOIN_FAILED, null);
+                                             HandleError(Strings.IDS_AUTHENTICATION_LOGOIN_FAILED, null, true);
                                              // Reuses the logout path so the cached status and
                                              // placeholder are cleared and the login view is shown
                                              // again.
@@ -292,7 +291,7 @@ namespace MITETOR.WebCommunity.Export.ViewModel
                         {
                             // Lists items whose Result is not OK, as set by the most recent
                             // validation run.
-                            var errouneousMediaItems = MediaItemSource.GetMediaItems(item => item.Result != ResultType.OK);
+                            var errouneousMediaItems = MediaItemSource.GetMediaItems(item => item.Result != ResultType.NotStarted);
                             var message = String.Format("The following files can't be uploaded to {0}", WebExportProxy.CurrentCommunity.FriendlyName);
                             IDetailsViewModel viewModel = ViewModelFactory.CreateDetailsViewModel(errouneousMediaItems, message);
                             MITETOR.Utils.Client.Interface.IWindow view = this.ViewFactory.CreateDetailsView(viewModel);
@@ -442,13 +441,13 @@ namespace MITETOR.WebCommunity.Export.ViewModel
 
              // Any other authentication type leaves MainControl as it was, usually the loading
              // view.
-             if (this.WebExportProxy.CurrentCommunity.AuthenticationManager.AuthenticationType == AuthType.Password)
+             if (this.WebExportProxy.CurrentCommunity.AuthenticationManager.AuthenticationType == AuthType.Login)
              {
                  ILoginViewModel loginViewModel = this.ViewModelFactory.CreateLoginViewModel(this.WebExportProxy.CurrentCommunity);
                  this.MainControl = this.ViewFactory.CreateLoginView(loginViewModel);
              }
-             else if (this.WebExportProxy.CurrentCommunity.AuthenticationManager.AuthenticationType == AuthType.OAuth ||
-                       this.WebExportProxy.CurrentCommunity.AuthenticationManager.AuthenticationType == AuthType.OAuth2
+             else if (this.WebExportProxy.CurrentCommunity.AuthenticationManager.AuthenticationType == AuthType.Authorization ||
+                       this.WebExportProxy.CurrentCommunity.AuthenticationManager.AuthenticationType == AuthType.Authorization2
                       )
              {
                  IAuthorizationViewModel authorizationViewModel = this.ViewModelFactory.CreateAuthorizationViewModel(this.WebExportProxy.CurrentCommunity);
@@ -460,7 +459,7 @@ namespace MITETOR.WebCommunity.Export.ViewModel
          {
              this.IsUploadEnabled = false;
 
-             var mediaType = MediaType.None;
+             var mediaType = MediaType.Unknown;
              var title = String.Empty;
              // Throws when the media source is empty; this path is only reached when no items
              // passed validation.
@@ -470,7 +469,7 @@ namespace MITETOR.WebCommunity.Export.ViewModel
                  title = mediaItem.Title;
 
              // Anything that fails here, such as a null MIME type or a major type that is not a
-             // MediaType name, leaves MediaType.None.
+             // MediaType name, leaves MediaType.Unknown.
              try
              {
                  if (mediaItem.NeedsTranscoding)
@@ -559,7 +558,7 @@ namespace MITETOR.WebCommunity.Export.ViewModel
              // depends on it having run first.
              this.MediaItemValidator.ValidateMediaItems(this.MediaItemSource.GetMediaItems(),
                                                                                      this.WebExportProxy.CurrentCommunity);
-             return this.MediaItemSource.GetMediaItems(item => item.Result == ResultType.OK);
+             return this.MediaItemSource.GetMediaItems(item => item.Result == ResultType.NotStarted);
          }
 
          private bool IsCurrentProviderAuthenticated()

@@ -5,6 +5,7 @@ using System.Windows.Input;
 using System.Windows.Media.Imaging;
 using MITETOR.Utils.Client.Tools;
 using MITETOR.Utils.Client.Abstract;
+using MITETOR.Utils.Client.Interface;
 using MITETOR.WebCommunity.Export.View.Interfaces;
 using MITETOR.WebCommunity.Export.ViewModel.Interfaces;
 using MITETOR.WebCommunity.Core.Interfaces;

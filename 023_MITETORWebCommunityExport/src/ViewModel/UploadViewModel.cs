@@ -20,7 +20,7 @@ namespace MITETOR.WebCommunity.Export.ViewModel
 	/// view and to the notification center. Results are written into each item's Result so the
 	/// summary can read them afterwards.
 	/// </summary>
-	public class UploadViewModel : ViewModelBase, IUploadViewModel, IObserver
+	public class UploadViewModel : ViewModelBase, IUploadViewModel, IObserver, INotifier
 	{
 		#region MEMBER VARIABLES
 		int _currentItemNo = 0;
@@ -408,17 +408,17 @@ namespace MITETOR.WebCommunity.Export.ViewModel
 					IDictionary<UploadProperty, string> propertiesDictionary = GeneratePropertiesDictionary(mediaItem);
 
 					webUploadManager.Upload(WebExportProxy.CurrentCommunity, mediaItem.URI, propertiesDictionary);
-					mediaItem.Result = ResultType.Completed; //Assumes all done ok
+					mediaItem.Result = ResultType.Uploaded; //Assumes all done ok
 				}
 				catch (ApplicationException)
 				{
 					if (UploadCanceled)
 					{
-						mediaItem.Result = ResultType.Canceled;
+						mediaItem.Result = ResultType.Cancelled;
 					}
 					else
 					{
-						mediaItem.Result = ResultType.Failed;
+						mediaItem.Result = ResultType.ServerError;
 					}
 				}
 				catch (Exception ex)
@@ -455,7 +455,7 @@ namespace MITETOR.WebCommunity.Export.ViewModel
 					// A TranscodingFailed result set earlier is kept, so the summary shows the
 					// more specific cause.
 					if (mediaItem.Result != ResultType.TranscodingFailed)
-						mediaItem.Result = ResultType.OtherError;
+						mediaItem.Result = ResultType.Unknown;
 
 					// A skipped item does not advance CurrentItemNo or report bytes, so the
 					// progress counters lag behind.
@@ -470,28 +470,28 @@ namespace MITETOR.WebCommunity.Export.ViewModel
 					IDictionary<UploadProperty, string> propertiesDictionary = GeneratePropertiesDictionary(mediaItem);
 					webUploadManager.Upload(WebExportProxy.CurrentCommunity, _currentTransferStream, mediaItem.URI, propertiesDictionary);
 
-					mediaItem.Result = ResultType.Completed; //Assumes all done ok
+					mediaItem.Result = ResultType.Uploaded; //Assumes all done ok
 				}
 				catch (Core.Exceptions.ServerResponseErrorException ex)
 				{
 					mediaItem.ErrorDescription = ex.Message;
-					mediaItem.Result = ResultType.Error;
+					mediaItem.Result = ResultType.ServerError;
 				}
 				catch (ApplicationException)
 				{
 					// An ApplicationException caused by cancelling counts as Canceled, not Failed.
 					if (UploadCanceled)
 					{
-						mediaItem.Result = ResultType.Canceled;
+						mediaItem.Result = ResultType.Cancelled;
 					}
 					else
 					{
-						mediaItem.Result = ResultType.Failed;
+						mediaItem.Result = ResultType.ServerError;
 					}
 				}
 				catch (IOException)
 				{
-					mediaItem.Result = ResultType.OtherError;
+					mediaItem.Result = ResultType.Unknown;
 				}
 				catch (Exception ex)
 				{
@@ -580,9 +580,9 @@ namespace MITETOR.WebCommunity.Export.ViewModel
 
 			foreach (IMediaItem mediaItem in MediaItems)
 			{
-				if (mediaItem.Result == ResultType.Processing)
+				if (mediaItem.Result == ResultType.NotStarted)
 				{
-					mediaItem.Result = ResultType.Canceled;
+					mediaItem.Result = ResultType.Cancelled;
 				}
 			}
 

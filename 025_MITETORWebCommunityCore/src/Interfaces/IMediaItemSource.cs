@@ -8,6 +8,6 @@ namespace MITETOR.WebCommunity.Core.Interfaces
     /// </summary>
     public interface IMediaItemSource
     {
-        IList<IMediaItem> GetMediaItems(Predicate<IMediaItem> pred);
+        IList<IMediaItem> GetMediaItems(Predicate<IMediaItem> pred = null);
     }
 }

@@ -51,6 +51,11 @@ namespace Ellemex.Framework.UXLibrary.Dialogs
 		/// <summary>
 		/// Standard Continue button.
 		/// </summary>
-		Continue
+		Continue,
+
+		/// <summary>
+		/// Standard Close button.
+		/// </summary>
+		Close
 	}
 }
