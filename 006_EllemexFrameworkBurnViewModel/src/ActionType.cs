@@ -1,10 +1,10 @@
 namespace Ellemex.Framework.Burn.ViewModel
 {
 	/// <summary>
-	/// The three operations an IActionFactory hands out.
+	/// The operations an IActionFactory hands out, and ReadImage, the reading step of a disc copy.
 	/// </summary>
 	public enum ActionType
 	{
-		Burn, Erase, Eject
+		Burn, Erase, Eject, ReadImage
 	}	
 }

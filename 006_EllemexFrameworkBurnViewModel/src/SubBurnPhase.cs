@@ -10,6 +10,9 @@ namespace Ellemex.Framework.Burn.ViewModel
 		SubBurnPhase_WriteLeadIn,
 		SubBurnPhase_WriteUserData,
 		SubBurnPhase_WriteLeadOut,
-		SubBurnPhase_Reading
+		SubBurnPhase_Reading,
+		Prepare,
+		CreateTemporaryFileStructure,
+		Flush
 	}
 }

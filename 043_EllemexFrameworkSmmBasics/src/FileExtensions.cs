@@ -83,7 +83,7 @@ namespace Ellemex.Framework.SmmBasics
             }
         }
 
-        public static bool IsSupported(string fileName)
+        public static bool IsSupported(this string fileName)
         {
             return IsSupported(fileName, allExtensions);
         }

@@ -613,5 +613,8 @@ namespace Ellemex.Framework.SmmContracts
 
         [MetadataIdMapping("NMDS.MetaData.ObjectSourceName", ExtractionLevel.Fast)]
         ObjectSourceName,
+
+        [MetadataIdMapping("NMDS.UserData.UserFolderType", ExtractionLevel.Fast)]
+        UserFolderType,
     }
 }

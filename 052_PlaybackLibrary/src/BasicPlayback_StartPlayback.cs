@@ -12,9 +12,8 @@ namespace PlaybackLibrary
     using System.Windows.Forms;
     using System.Windows.Interop;
     using System.Windows.Threading;
-    using Ellemex.Core.Windows;
-    using NMCoFoundation;
-    using NMPlaybackComponent;
+    using NMCoFoundationLib;
+    using NMPlaybackComponentLib;
     using Ellemex.Framework.Toolkit;
     using Ellemex.Core;
 

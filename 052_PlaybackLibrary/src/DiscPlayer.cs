@@ -12,11 +12,10 @@ using System.Windows.Threading;
 using Ellemex.Framework.Wpf;
 using Ellemex.Framework.Toolkit;
 using EvdaZa;
-using Ellemex.Toolkit.Xml;
+using Ellemex.Framework.Toolkit.Xml;
 using System.Windows;
-using Ellemex.Toolkit;
 using Ellemex.License;
-using NMCoFoundation;
+using NMCoFoundationLib;
 using EvdaZa.Extensions;
 using System.Xml.Serialization;
 

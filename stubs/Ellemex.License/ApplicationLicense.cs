@@ -24,5 +24,13 @@ namespace Ellemex.License
         {
             return false;
         }
+
+        /// <summary>
+        /// The state of the limitation in the licence: without a valid serial, InvalidLicense.
+        /// </summary>
+        public EnumLicenseLimitationState GetLimitationState(LicenseLimitationId id)
+        {
+            return EnumLicenseLimitationState.InvalidLicense;
+        }
     }
 }

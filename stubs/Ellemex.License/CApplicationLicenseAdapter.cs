@@ -3,7 +3,7 @@
 // and only a test's own call may set another state.
 // CApplicationLicenseAdapter: the licence Global.CheckAndInitLicense returns. No serial is installed:
 // it gives no application or product name (the names come with a serial), the end-of-list brand,
-// and allows no language.
+// allows no language and grants no limitation.
 
 using System.Globalization;
 
@@ -35,6 +35,15 @@ namespace Ellemex.License
         public bool IsLanguageAllowed(CultureInfo culture)
         {
             return false;
+        }
+
+        /// <summary>
+        /// The amount of the limitation the licence grants: 0 (not granted), since no serial is
+        /// installed, whatever the request flags (a forced update or a promotion asks no one here).
+        /// </summary>
+        public int GetLimitation(LicenseLimitationId id, GetLimitation_Flag flag)
+        {
+            return 0;
         }
 
         public void Dispose()

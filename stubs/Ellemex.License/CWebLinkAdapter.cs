@@ -2,7 +2,7 @@
 // The stand-in answers "not licensed" (trial not started, no valid serial), makes no key,
 // and only a test's own call may set another state.
 // CWebLinkAdapter: the link table is part of the licence library's own data, which the stand-in
-// does not have: no link resolves (GetURL gives null).
+// does not have: no link resolves (GetURL gives null), so OpenPage opens nothing.
 
 using System.Globalization;
 
@@ -17,6 +17,19 @@ namespace Ellemex.License
         public string GetURL()
         {
             return null;
+        }
+
+        public void OpenPage()
+        {
+            string url = GetURL();
+            if (!string.IsNullOrEmpty(url))
+            {
+                System.Diagnostics.Process.Start(url);
+            }
+        }
+
+        public void Dispose()
+        {
         }
     }
 }

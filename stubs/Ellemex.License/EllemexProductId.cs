@@ -7,5 +7,10 @@ namespace Ellemex.License
 {
     public enum EllemexProductId
     {
+        MoviewizardDvdMoviebox,
+        MoviewizardBlurayMoviebox,
+        MoViewizard,
+        MoviewizardBluray,
+        Platinum,
     }
 }

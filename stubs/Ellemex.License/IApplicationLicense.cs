@@ -15,5 +15,6 @@ namespace Ellemex.License
         string GetProductName();
         void GetBranding(out EnumBrandingId brandingId, out EnumSubBrandId subBrandId);
         bool IsLanguageAllowed(CultureInfo culture);
+        int GetLimitation(LicenseLimitationId id, GetLimitation_Flag flag);
     }
 }

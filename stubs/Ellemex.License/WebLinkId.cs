@@ -9,5 +9,6 @@ namespace Ellemex.License
     {
         WEBLINK_NONE,
         None = WEBLINK_NONE,
+        WEBLINK_KWK_STARTPAGE_BUTTON_ADDITIONAL_LINK,
     }
 }

@@ -9,5 +9,7 @@ namespace Elnolin.Sdk
     public interface IAppStore
     {
         event EventHandler<ActivationEventArgs> SerialNumberActivated;
+
+        event EventHandler<ActivationEventArgs> SerialNumberInactivated;
     }
 }

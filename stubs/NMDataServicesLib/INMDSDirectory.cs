@@ -1,9 +1,10 @@
 // Stand-in for the native NMDataServices component's COM interop: INMDSDirectory, a directory opened
-// through NMDataServices that opens its entries as accessors.
+// through NMDataServices that opens its entries as accessors and lists the ids of its children.
 namespace NMDataServicesLib
 {
     public interface INMDSDirectory
     {
         object GetAccessorForId(string entryId, string accessorName);
+        NMCoFoundationLib.INMCFStringEnumerator EnumChildrenIds(int flags);
     }
 }

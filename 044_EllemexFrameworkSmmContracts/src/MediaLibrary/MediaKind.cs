@@ -32,6 +32,11 @@ namespace Ellemex.Framework.SmmContracts.MediaLibrary
         /// <summary>
         /// A document, such as .pdf, .doc, .nro...
         /// </summary>
-        Document
+        Document,
+        /// <summary>
+        /// Files of the anglive and angedit kinds, whose folder and user tags the tag parsers read.
+        /// </summary>
+        anglive,
+        angedit
     }
 }

@@ -11,7 +11,6 @@ namespace Elnolin.StartPage.Tasks
     using Elnolin.Sdk.Resources;
     using Elnolin.Sdk.ViewModels;
     using Elnolin.StartPage.Contracts;
-    using Elnolin.StartPage.Extensions;
     using Elnolin.StartPage.ViewModels;
     using EvdaZa.Helper;
 

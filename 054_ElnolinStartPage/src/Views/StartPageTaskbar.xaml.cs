@@ -1,11 +1,9 @@
 using System.ComponentModel.Composition;
 using System.Windows.Controls;
 
-using Elnolin.Media;
 using Elnolin.Sdk;
 using Elnolin.Sdk.ViewModels;
 using Elnolin.Sdk.Attributes;
-using Elnolin.Sdk.Commands;
 
 
 

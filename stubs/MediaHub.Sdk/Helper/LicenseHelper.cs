@@ -30,5 +30,10 @@ namespace Elnolin.Sdk.Helper
         {
             return License.IsTrialExpired(id);
         }
+
+        public static EnumLicenseLimitationState GetLimitationState(LicenseLimitationId id)
+        {
+            return License.GetLimitationState(id);
+        }
     }
 }

@@ -2,10 +2,20 @@
 // ActivationEventArgs: the data of IAppStore's serial number (in)activation events.
 
 using System;
+using Ellemex.License;
 
 namespace Elnolin.Sdk.ViewModels
 {
     public class ActivationEventArgs : EventArgs
     {
+        public ActivationEventArgs(IAbstractSerialNumber serialNumber)
+        {
+            SerialNumber = serialNumber;
+        }
+
+        /// <summary>
+        /// The serial number that was activated or inactivated.
+        /// </summary>
+        public IAbstractSerialNumber SerialNumber { get; private set; }
     }
 }

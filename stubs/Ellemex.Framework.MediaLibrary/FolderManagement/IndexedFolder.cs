@@ -1,0 +1,11 @@
+// Stand-in for the suite's media library, absent from the first commit: a folder the user has the
+// library index, on its drive.
+namespace Ellemex.Framework.MediaLibrary.FolderManagement
+{
+    public class IndexedFolder
+    {
+        public Drive Drive { get; set; }
+
+        public string FolderPath { get; set; }
+    }
+}

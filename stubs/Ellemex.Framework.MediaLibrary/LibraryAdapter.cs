@@ -1,0 +1,109 @@
+// Stand-in for the suite's media library, absent from the first commit: the access point of one
+// library. Invoke runs a call on the library and returns when it is done, one caller at a time
+// (the priority is the caller's hint and does not change the order here); BeginInvoke queues it on
+// the thread pool. The library's own files (thumbnails named by file Guid) live in its storage
+// folder.
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Threading;
+using System.Windows.Threading;
+using Ellemex.Framework.SmmContracts;
+using Ellemex.Framework.SmmContracts.MediaLibrary;
+using TaskScheduler = Ellemex.Framework.SmmBasics.TaskScheduler;
+
+namespace Ellemex.Framework.MediaLibrary
+{
+    public class LibraryAdapter
+    {
+        private readonly object sync = new object();
+        private readonly MediaLibrary mediaLibrary;
+        private readonly string storageFolder;
+
+        internal LibraryAdapter(string storageFolder)
+        {
+            this.storageFolder = storageFolder;
+            mediaLibrary = new MediaLibrary(this);
+            TaskScheduler = new TaskScheduler();
+        }
+
+        public event EventHandler<MediaLibraryFilesChangedEventArgs> FilesChanged;
+
+        public event EventHandler FileScannerSettingsChanged;
+
+        public TaskScheduler TaskScheduler { get; private set; }
+
+        public LibraryFeatures SupportedFeatures
+        {
+            get { return LibraryFeatures.FileScannerSettings; }
+        }
+
+        public FileScannerSettings FileScannerSettings
+        {
+            get { return Invoke(library => library.FileScannerSettings); }
+        }
+
+        public IEnumerable<string> AllFileStorageFolders
+        {
+            get { return new[] { storageFolder }; }
+        }
+
+        /// <summary>
+        /// Names are stored plain unless the library escapes them.
+        /// </summary>
+        public static bool IsNamePlainInDatabase(LibraryFeatures features)
+        {
+            return (features & LibraryFeatures.NameEscaped) == 0;
+        }
+
+        public string GetThumbnailPath(string guid, ThumbnailSize size)
+        {
+            return Path.Combine(Path.Combine(storageFolder, size.ToString()), guid + ".jpg");
+        }
+
+        public void Invoke(Action<MediaLibrary> action)
+        {
+            lock (sync)
+            {
+                action(mediaLibrary);
+            }
+        }
+
+        public void Invoke(Action<MediaLibrary> action, DispatcherPriority priority)
+        {
+            Invoke(action);
+        }
+
+        public T Invoke<T>(Func<MediaLibrary, T> function)
+        {
+            lock (sync)
+            {
+                return function(mediaLibrary);
+            }
+        }
+
+        public T Invoke<T>(Func<MediaLibrary, T> function, DispatcherPriority priority)
+        {
+            return Invoke(function);
+        }
+
+        public void BeginInvoke(Action<MediaLibrary> action)
+        {
+            ThreadPool.QueueUserWorkItem(state => Invoke(action));
+        }
+
+        internal void OnFilesChanged(MediaLibraryFilesChangedEventArgs e)
+        {
+            var handler = FilesChanged;
+            if (handler != null)
+                handler(this, e);
+        }
+
+        internal void OnFileScannerSettingsChanged(MediaLibrary sender)
+        {
+            var handler = FileScannerSettingsChanged;
+            if (handler != null)
+                handler(sender, EventArgs.Empty);
+        }
+    }
+}

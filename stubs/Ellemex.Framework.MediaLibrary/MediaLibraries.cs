@@ -1,0 +1,29 @@
+// Stand-in for the suite's media library, absent from the first commit: the libraries of this user.
+// LocalLibrary is the library of the local drives, with its files under the per-user application
+// data (Ellemex/MediaLibrary).
+using System;
+using System.Diagnostics;
+using System.IO;
+
+namespace Ellemex.Framework.MediaLibrary
+{
+    public static class MediaLibraries
+    {
+        private static readonly Lazy<LibraryAdapter> localLibrary = new Lazy<LibraryAdapter>(() =>
+            new LibraryAdapter(Path.Combine(Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.LocalApplicationData), "Ellemex"), "MediaLibrary")));
+
+        public static LibraryAdapter LocalLibrary
+        {
+            get { return localLibrary.Value; }
+        }
+
+        /// <summary>
+        /// Reports a failure of the shared media services.
+        /// </summary>
+        public static void ProcessSmmException(Exception exception)
+        {
+            if (exception != null)
+                Trace.TraceWarning("Shared media services: " + exception);
+        }
+    }
+}

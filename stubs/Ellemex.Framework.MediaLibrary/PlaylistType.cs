@@ -1,0 +1,8 @@
+// Stand-in for the suite's media library, absent from the first commit: the kinds of playlist rows.
+namespace Ellemex.Framework.MediaLibrary
+{
+    public enum PlaylistType : short
+    {
+        Album = 1
+    }
+}

@@ -1,0 +1,13 @@
+// Stand-in for the suite's licence library (Ellemex.License), which the first commit lacks.
+// The stand-in answers "not licensed" (trial not started, no valid serial), makes no key,
+// and only a test's own call may set another state.
+// IAbstractSerialNumber: a decoded serial number; GetProduct tells the product it activates. The
+// stand-in decodes no serial, so none is made here.
+
+namespace Ellemex.License
+{
+    public interface IAbstractSerialNumber
+    {
+        EllemexProductId GetProduct();
+    }
+}
