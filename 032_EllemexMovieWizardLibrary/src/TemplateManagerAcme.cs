@@ -1,14 +1,10 @@
 using ACME.Interop;
 using NAE;
 using Ellemex.Framework.Toolkit;
-using Ellemex.Invariant.Framework;
-using EvdaZa.Component;
-using EvdaZa.Config;
 using Elnolin.Sdk;
 using Elnolin.Sdk.Dialogs;
 using Elnolin.Sdk.Helper;
 using Elnolin.Sdk.ViewModels;
-using PowerEncoder;
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -512,7 +508,7 @@ namespace Ellemex.MovieWizardLibrary
         menuTemplateInfo.GuidPlus = guidPlus;
         // Bit 0x4 means 4:3, and any other key is recorded as 16:9. Bit 0x2 sets HD, so a 16:9 HD
         // menu has 0x2 set and 0x4 clear.
-        menuTemplateInfo.AspectRatio = ((flagg & 0x4) == 0x4) ? TemplateAspectRatio.SD4By3 : TemplateAspectRatio.SD16By9;
+        menuTemplateInfo.AspectRatio = ((flagg & 0x4) == 0x4) ? TemplateAspectRatio.FourByThree : TemplateAspectRatio.SixteenByNine;
         menuTemplateInfo.Quality = ((flagg & 0x2) == 0x2) ?
           TemplateQuality.HD : TemplateQuality.SD;
         menuTemplateInfo.TemplateFile = templateFile;

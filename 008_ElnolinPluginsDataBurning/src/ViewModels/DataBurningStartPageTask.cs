@@ -4,7 +4,6 @@ using System.Windows;
 using System.Windows.Media;
 using System.ComponentModel.Composition;
 using Elnolin.StartPage.Contracts;
-using Elnolin.StartPage.Events;
 using Elnolin.Sdk.Attributes;
 using Elnolin.Sdk;
 using Elnolin.Plugins.DataBurning.Resources;
@@ -14,12 +13,9 @@ using EvdaZa;
 using Elnolin.Sdk.ViewModels;
 using Elnolin.Sdk.Burning;
 using Elnolin.Sdk.Resources;
-using Elnolin.Sdk.Logging;
 using System.Windows.Controls;
 using System.Diagnostics.CodeAnalysis;
-using Microsoft.Practices.Prism.Events;
 using System.Windows.Interop;
-using Elnolin.Sdk.Win32;
 
 namespace Elnolin.Plugins.DataBurning.ViewModels
 {
@@ -63,7 +59,7 @@ namespace Elnolin.Plugins.DataBurning.ViewModels
                 // rather than keeping an earlier result.
                 return new GenericCommand()
                 {
-                    CanExecuteCallback = o => BurnApi.Engine.OpticalDevicesViewFactory().OfType<Ellemex.Framework.Burn.ViewModel.OpticalDevice>().Any(),
+                    CanExecuteCallback = o => BurnApi.Engine.OpticalDevicesViewFactory(Ellemex.Framework.Burn.ViewModel.BurnEngine.DevicesFilterMode.All, true).OfType<Ellemex.Framework.Burn.ViewModel.OpticalDevice>().Any(),
                     ExecuteCallback = o => 
                         {
                             // The main view model is fetched from the MEF container at click time,

@@ -53,7 +53,7 @@ namespace Elnolin.Plugins.DiscCopy.ViewModels
             }
 
             // A disc still being analysed ends the method before any media is read from the drive.
-            if (device.DiscRecognitionStatus == DiscRecognitionStatus.RecognisingInProgress)
+            if (device.DiscRecognitionStatus == DiscRecognitionStatus.Analyzing)
             {
                 deviceName += "Analyzing...";
                 return;
@@ -61,7 +61,7 @@ namespace Elnolin.Plugins.DiscCopy.ViewModels
 
             // Media details are read only once recognition has finished, and only if a disc is
             // actually in the drive.
-            if (DiscRecognitionStatus.Recognised == device.DiscRecognitionStatus)
+            if (DiscRecognitionStatus.DiscInDrive == device.DiscRecognitionStatus)
             {
                 var opticalMedia = device.CurrentDiscInDrive;
                 if (opticalMedia != null)

@@ -54,7 +54,7 @@ namespace Elnolin.Plugins.DiscCopy.ViewModels
                     {
                         // Enabled only while at least one real writer is found, queried anew on
                         // every check; with no writers it returns false.
-                        return BurnApi.Engine.OpticalDevicesViewFactory(BurnEngine.DevicesFilterMode.WritersOnlyReal, false).OfType<OpticalDevice>().Any();
+                        return BurnApi.Engine.OpticalDevicesViewFactory(BurnEngine.DevicesFilterMode.RecordersOnly, false).OfType<OpticalDevice>().Any();
                     },
                     ExecuteCallback = delegate(object e)
                     {

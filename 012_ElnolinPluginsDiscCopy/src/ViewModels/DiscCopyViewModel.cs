@@ -251,7 +251,7 @@ namespace Elnolin.Plugins.DiscCopy.ViewModels
             // add the same drives again.
             if (DiscCopyOperation != null && DiscCopyOperation.SourceDevicesView.IsNullOrEmpty() && DiscCopyOperation.TargetDevicesView.IsNullOrEmpty())
             {
-                DiscCopyOperation.AddDevices(BurnApi.Engine.OpticalDevicesViewFactory(BurnEngine.DevicesFilterMode.BurnDevices, false).OfType<OpticalDevice>());
+                DiscCopyOperation.AddDevices(BurnApi.Engine.OpticalDevicesViewFactory(BurnEngine.DevicesFilterMode.All, false).OfType<OpticalDevice>());
             }
 
             DiscCopyOperation.OnActivated();

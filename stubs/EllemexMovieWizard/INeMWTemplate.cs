@@ -1,0 +1,10 @@
+// Stand-in for the native movie wizard engine's COM interop (EllemexMovieWizard), which loads movie-wizard
+// templates. The engine is native and not installed here; the callers get its objects from the host,
+// so only the interfaces they call are declared.
+// INeMWTemplate: a template loaded into the movie wizard.
+namespace EllemexMovieWizard
+{
+    public interface INeMWTemplate
+    {
+    }
+}

@@ -1,0 +1,10 @@
+// Stand-in for the native authoring engine's COM interop (NAE), which builds disc menus. The engine is
+// native and not installed here; the callers get its objects from the host, so only the interfaces
+// they call are declared.
+// AEProject: an authoring project.
+namespace NAE
+{
+    public interface AEProject
+    {
+    }
+}
