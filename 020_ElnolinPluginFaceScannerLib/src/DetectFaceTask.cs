@@ -11,7 +11,6 @@ using System.Linq;
 using System.Runtime.CompilerServices;
 using System.Threading;
 using System.Windows.Threading;
-using Ellemex.Framework.Library;
 using EvdaZa.Extensions;
 using Ellemex.Framework.MediaLibrary;
 using Ellemex.Framework.MediaLibrary.Common.Constants;
@@ -98,12 +97,12 @@ namespace Elnolin.Plugin.FaceScannerLib
                 return;
             }
 
-            var mediaKindString = MediaKindClient.Photo.ToString();
+            var mediaKindString = MediaKindClient.Picture.ToString();
 
             IList<Photo> photoList = new List<Photo>();
             var unDetectedImageCount = 0L;
 
-            this.TaskDispatcher.LibraryAdapter(
+            TaskDispatcher.LibraryAdapter.Invoke(
                         (mediaLibrary) => 
                         {
                             var entities = mediaLibrary.Entities;
@@ -117,10 +116,10 @@ namespace Elnolin.Plugin.FaceScannerLib
 
                             var existFiles = entities.MediaCollectionMedia;
                             var files = (from file in entities.File
-                                         where file.Kind == mediaKindString && 
+                                         where file.MediaKindString == mediaKindString && 
                                          file.FKFileNavigation == null &&         // Note: Youtube缩略图被索引，但是电视上并无法打开
                                          file.IsRemoved == false &&
-                                         file.ModificationTime != null && 
+                                         file.FileModificationTime != null && 
                                          file.FileSize >= 0 && 
                                          !existFiles.Any(item => item.FKMedia == file.PKFile) 
                                          select file).Take(FaceScannerConstants.MaxQueryRecordCount);
@@ -131,13 +130,13 @@ namespace Elnolin.Plugin.FaceScannerLib
                             if (!detectFiles.Any())
                             {
                                 detectFiles = (from file in files
-                                               where file.Face.Any(face => face.StateInternal == (int)FaceInternalState.DetectWaitForIdentify &&
+                                               where file.Face.Any(face => face.StateInternal == (int)FaceStateInternal.Original &&
                                                                          (face.IsIgnored == false || face.IsIgnored == null))
                                                 select file);
 
 #if DEBUG
                                 var result = detectFiles.ToList();
-                                System.Diagnostics.Trace.TraceInformation("Need detect list: {0}", result.Select(item => item.Path).ToList());
+                                System.Diagnostics.Trace.TraceInformation("Need detect list: {0}", result.Select(item => item.Uri).ToList());
 #endif
                             }
 
@@ -348,7 +347,7 @@ namespace Elnolin.Plugin.FaceScannerLib
 
             var oldManualFaces = new List<FaceInfo>();  // Not to populate by FaceIdentifier
 
-            this.TaskDispatcher.LibraryAdapter(
+            TaskDispatcher.LibraryAdapter.Invoke(
                 (mediaLibrary) =>
                 {
                     var file = e.BasePhoto.PhotoEntity;
@@ -358,10 +357,10 @@ namespace Elnolin.Plugin.FaceScannerLib
                     this.existFaces = (from face in mediaLibrary.Entities.Face
                                       where (face.FKFile == e.BasePhoto.PhotoEntity.PKFile) &&
                                             (face.IsManual ?? false) == false &&
-                                          (face.StateInternal == (int)FaceInternalState.IdentifyConfirmed ||
-                                           face.StateInternal == (int)FaceInternalState.IdentifyWaitForConfirm ||
-                                            face.StateInternal == (int)FaceInternalState.IdentifyWaitForName ||
-                                            face.StateInternal == (int)FaceInternalState.DetectWaitForIdentify)
+                                          (face.StateInternal == (int)FaceStateInternal.Approved ||
+                                           face.StateInternal == (int)FaceStateInternal.IdentifyWaitForConfirm ||
+                                            face.StateInternal == (int)FaceStateInternal.IdentifyWaitForName ||
+                                            face.StateInternal == (int)FaceStateInternal.Original)
                                       select new FaceInfo 
                                       { 
                                           Face = new Face { FaceKey = face.PKFace, Guid = face.Guid}, 
@@ -371,10 +370,10 @@ namespace Elnolin.Plugin.FaceScannerLib
                     oldManualFaces = (from face in mediaLibrary.Entities.Face
                                      where (face.FKFile == e.BasePhoto.PhotoEntity.PKFile) &&
                                            (face.IsManual ?? false) == true &&
-                                         (face.StateInternal == (int)FaceInternalState.IdentifyConfirmed ||
-                                          face.StateInternal == (int)FaceInternalState.IdentifyWaitForConfirm ||
-                                           face.StateInternal == (int)FaceInternalState.IdentifyWaitForName ||
-                                           face.StateInternal == (int)FaceInternalState.DetectWaitForIdentify)
+                                         (face.StateInternal == (int)FaceStateInternal.Approved ||
+                                          face.StateInternal == (int)FaceStateInternal.IdentifyWaitForConfirm ||
+                                           face.StateInternal == (int)FaceStateInternal.IdentifyWaitForName ||
+                                           face.StateInternal == (int)FaceStateInternal.Original)
                                       select new FaceInfo
                                       {
                                           Face = new Face { FaceKey = face.PKFace, Guid = face.Guid },

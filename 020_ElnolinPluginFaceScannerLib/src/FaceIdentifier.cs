@@ -6,7 +6,6 @@ using System.Data.Objects.SqlClient;
 using System.Diagnostics.CodeAnalysis;
 using System.Runtime.CompilerServices;
 using System.Windows.Threading;
-using Ellemex.Framework.Library;
 using EvdaZa.Extensions;
 using Ellemex.Framework.MediaLibrary;
 using LibraryClient = Ellemex.Framework.MediaLibrary.MediaLibrary;

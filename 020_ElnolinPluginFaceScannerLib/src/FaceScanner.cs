@@ -329,7 +329,7 @@ namespace Elnolin.Plugin.FaceScannerLib
         private void InitializeThread(object state)
         {
             var setting = (FaceScannerSettings)state;
-            var result = (this.recognitionImplementor.Initialize(setting)) ? InitializeResultType.Succeed : InitializeResultType.Fail;
+            var result = (this.recognitionImplementor.Initialize(setting)) ? InitializeResultType.Success : InitializeResultType.Error;
             var handler = this.initializeFinished;
             if (handler != null)
             {
@@ -443,7 +443,7 @@ namespace Elnolin.Plugin.FaceScannerLib
                 {
                     if (this.powerManagement == null)
                     {
-                        this.powerManagement = new PowerManagement(PowerManagementModes.StandByOff);
+                        this.powerManagement = new PowerManagement(PowerManagementModes.PreventSystemSleep);
                     }
                 }
             });

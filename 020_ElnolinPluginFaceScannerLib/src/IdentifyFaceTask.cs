@@ -69,7 +69,7 @@ namespace Elnolin.Plugin.FaceScannerLib
             // materialised with ToList so the entity context isn't used after Invoke returns.
             TaskDispatcher.LibraryAdapter.Invoke(mediaLibrary =>
                    faces =
-                       mediaLibrary.Entities.Face.Where(face => face.StateInternal == FaceStateInternal.Original)
+                       mediaLibrary.Entities.Face.Where(face => face.StateInternal == (int)FaceStateInternal.Original)
                        .Select(face => new Face { FaceKey = face.PKFace, Guid = face.Guid })
                        .Take(chunkSize)
                        .ToList(), DispatcherPriority.Normal);
@@ -87,7 +87,7 @@ namespace Elnolin.Plugin.FaceScannerLib
             TaskDispatcher.LibraryAdapter.Invoke(mediaLibrary =>
                    comparedFaces =
                        mediaLibrary.Entities.Face
-                       .Where(face => face.StateInternal == FaceStateInternal.CurrentlyPresent || face.StateInternal == FaceStateInternal.PreviouslyPresent || face.StateInternal == FaceStateInternal.Approved || face.StateInternal == FaceStateInternal.Forbidden)
+                       .Where(face => face.StateInternal == (int)FaceStateInternal.CurrentlyPresent || face.StateInternal == (int)FaceStateInternal.PreviouslyPresent || face.StateInternal == (int)FaceStateInternal.Approved || face.StateInternal == (int)FaceStateInternal.Forbidden)
                        .Select(face => new Face { FaceKey = face.PKFace, Guid = face.Guid })
                        .ToList(), DispatcherPriority.Normal);
 

@@ -26,6 +26,16 @@ namespace Elnolin.Plugin.FaceScannerLib
         }
 
         /// <summary>
+        /// A photo for a library file row, keyed by the file's key.
+        /// </summary>
+        public Photo(File photoEntity)
+            : this()
+        {
+            this.PhotoKey = photoEntity.PKFile;
+            this.PhotoEntity = photoEntity;
+        }
+
+        /// <summary>
         /// The copy leaves path and modification time unset, so they are read again on first use.
         /// </summary>
         public Photo(Photo other)

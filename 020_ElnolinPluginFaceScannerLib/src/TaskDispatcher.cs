@@ -33,7 +33,7 @@ namespace Elnolin.Plugin.FaceScannerLib
             activeTasks = new List<BaseTask>();
         }
 
-        internal static LibraryAdapter LibraryAdapter { get { return Ellemex.MediaLibrary.MediaLibraries.LocalLibrary; } }
+        internal static LibraryAdapter LibraryAdapter { get { return Ellemex.Framework.MediaLibrary.MediaLibraries.LocalLibrary; } }
 
         /// <summary>
         /// Refuses a second waiting task of the same type, so at most one unscheduled task per type

@@ -62,7 +62,7 @@ namespace Ellemex.FileScannerLib
 			Expression<Func<Entities, IQueryable<string>>> query =
 				entities => entities.File.Select(file => file.Guid);
 
-			CleanUpQuery = new QueryAdapter0<Entities, IQueryable<string>>(query);
+			CleanUpQuery = new QueryAdapter0<Entities, IQueryable<string>>(query.Compile());
 		}
 
 		private void Initialize()

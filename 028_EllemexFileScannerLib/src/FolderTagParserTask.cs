@@ -5,9 +5,7 @@ using Ellemex.Framework.MediaLibrary;
 using Ellemex.Framework.Oops;
 using Ellemex.Framework.SmmBasics;
 using EvdaZa.Extensions;
-using EvdaZa.Threading;
 using Ellemex.MediaLibrary;
-using Ellemex.MediaLibrary.Framework;
 
 namespace Ellemex.FileScannerLib
 {

@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using Ellemex.Diagnostics;
 using Ellemex.Framework.MediaLibrary;
 using Ellemex.Framework.MediaLibrary.Helper;
 using Ellemex.Framework.SmmBasics;
@@ -165,7 +164,7 @@ namespace Ellemex.FileScannerLib
 			{
 				var metadata = MetadataProvider.Create(fileUpdateInfo.FileUri);
 				// A supported extension is not enough; the metadata must also report a media kind.
-				if (metadata.MediaKind != MediaKind.None)
+				if (metadata.MediaKind != MediaKind.Unspecified)
 				{
 					IFileInfo info = FileSystem.GetFileInfo(fileUpdateInfo.FileUri);
 					if (info != null)

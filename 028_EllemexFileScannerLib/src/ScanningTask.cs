@@ -14,7 +14,7 @@ namespace Ellemex.FileScannerLib
         protected IFileSystem FileSystem { get; private set; }
         public Drive Drive { get; private set; }
 
-        protected ScanningTask(TaskPriority priority, LibraryAdapter libraryAdapter, IFileSystem fileSystem, Drive drive)
+        protected ScanningTask(TaskPriority priority, LibraryAdapter libraryAdapter, IFileSystem fileSystem, Drive drive = null)
             : base(priority)
         {
             // The mark is set before argument checks, so even a construction that throws leaves a

@@ -6,15 +6,12 @@ using System.Linq;
 using System.Reflection;
 using Ellemex.Framework.MediaLibrary;
 using Ellemex.Framework.Oops;
-using Ellemex.Framework.Oops.DataTypes;
 using Ellemex.Framework.SmmBasics;
 using Ellemex.Framework.SmmContracts;
 using Ellemex.Framework.Toolkit;
 using EvdaZa;
 using EvdaZa.Extensions;
-using EvdaZa.Threading;
 using Ellemex.MediaLibrary;
-using Ellemex.MediaLibrary.Framework;
 using File = System.IO.File;
 
 namespace Ellemex.FileScannerLib
@@ -45,6 +42,24 @@ namespace Ellemex.FileScannerLib
 		private readonly IGlobalThumbnailProvider thumbnailProvider;
 
 		private readonly QueryAdapter0<Entities, IQueryable<ExtractionInfo>> scanThumbnailQuery;
+
+		/// <summary>
+		/// Upgrades every file not yet upgraded; a file whose move failed (NotQueried) is left to
+		/// the thumbnail extraction.
+		/// </summary>
+		public ThumbnailUpgradeTask(LibraryAdapter libraryAdapter)
+			: base(TaskPriority.ThumbnailUpgrade, libraryAdapter, null)
+		{
+			activeSubTask = QueryFiles;
+			itemsProcessed = new List<ExtractionInfo>(chunkSize);
+			thumbnailProvider = SmmComponents.GlobalThumbnailProvider;
+			bool isNamePlain = LibraryAdapter.IsNamePlainInDatabase(libraryAdapter.SupportedFeatures);
+			scanThumbnailQuery = entities =>
+				from file in entities.File
+				where file.ThumbnailState != ThumbnailState.Upgraded && file.ThumbnailState != ThumbnailState.NotQueried
+				select new ExtractionInfo { File = file, DriveName = file.Folder.Drive.DriveName, FolderName = file.Folder.FolderName,
+					FileName = file.FileName, Extension = file.Extension, Guid = file.Guid, MediaItemFolderId = file.Folder.MediaObjectFolderId, IsNamePlain = isNamePlain };
+		}
 
 		#region ProcessChunk
 

@@ -240,7 +240,7 @@ namespace Ellemex.FileScannerLib
                     var metadata = MetadataProvider.Create(fileUpdateInfo.FileUri);
                     // Files with MediaKind.None keep null metadata and are dropped from the update
                     // below.
-                    if (metadata.MediaKind != MediaKind.None)
+                    if (metadata.MediaKind != MediaKind.Unspecified)
                         fileUpdateInfo.Metadata = metadata;
                 }
 
@@ -400,7 +400,7 @@ namespace Ellemex.FileScannerLib
             // if a file is changed we have to manage tag updates
             // because there are some reference to file inside
             // the database with FK clause
-            if (file.MediaKind == MediaKind.Video || file.MediaKind == MediaKind.Audio)
+            if (file.MediaKind == MediaKind.Video || file.MediaKind == MediaKind.Music)
             {
                 // should only remove corresponding TagFile
                 Tag.UpdateOneFileTag(mediaLibrary, file, fileUpdateInfo.Metadata.Tags);

@@ -65,10 +65,12 @@ namespace Ellemex.Framework.MediaLibrary
         public void DeleteObject(object entity)
         {
             var folder = entity as Folder;
-            if (folder != null && folders.Remove(folder))
+            if (folder != null && folders.Contains(folder))
             {
                 foreach (var child in files.Where(f => f.Folder == folder).ToArray())
                     DeleteObject(child);
+                folders.Remove(folder);
+                folder.Drive = folder.Drive; // a removed row keeps its parent
                 folder.Context = null;
                 return;
             }
@@ -77,6 +79,7 @@ namespace Ellemex.Framework.MediaLibrary
             {
                 fileTags.RemoveAll(tag => file.PKFile != 0 && tag.PrimaryKey == file.PKFile);
                 playlistFiles.RemoveAll(item => file.PKFile != 0 && item.FKFile == file.PKFile);
+                file.Folder = file.Folder; // a removed row keeps its parent (for its Uri)
                 file.Context = null;
                 deletedFiles.Add(file);
                 return;

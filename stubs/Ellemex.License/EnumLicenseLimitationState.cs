@@ -11,5 +11,7 @@ namespace Ellemex.License
         None,
         Undefined,
         InvalidLicense,
+        // LLS_NO: the limitation is not granted; the same state as None.
+        LLS_NO = None,
     }
 }

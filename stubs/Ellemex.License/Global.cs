@@ -24,5 +24,23 @@ namespace Ellemex.License
         {
             return new CApplicationLicenseAdapter();
         }
+
+        /// <summary>
+        /// The licence set-up that stores serial numbers: it refuses every serial (see
+        /// CLicenseSetupAdapter).
+        /// </summary>
+        public static ILicenseSetup GetLicenseSetup(bool allUsers)
+        {
+            return new CLicenseSetupAdapter();
+        }
+
+        /// <summary>
+        /// Decodes a serial number. Decoding needs the licence library's keys, which the stand-in
+        /// does not have: no serial is found (null), whatever the text.
+        /// </summary>
+        public static IAbstractSerialNumber GetAbstractSerialNumber(string serialNumber)
+        {
+            return null;
+        }
     }
 }

@@ -10,5 +10,8 @@ namespace Ellemex.License
         WEBLINK_NONE,
         None = WEBLINK_NONE,
         WEBLINK_KWK_STARTPAGE_BUTTON_ADDITIONAL_LINK,
+        WL_MEDIAHOME_STORE,
+        AppStoreHomePage,
+        AttachFilesPage,
     }
 }

@@ -357,7 +357,7 @@ namespace Elnolin.Plugin.FaceScannerLib.FrSDKWrapper
         /// </summary>
         private static string GetFaceIdentifyFilePath(string itemGuid)
         {
-            return Ellemex.MediaLibrary.Extensions.GetFaceItemPath(Ellemex.MediaLibrary.MediaLibraries.LocalLibrary, itemGuid, FaceIdentifyExtension);
+            return Ellemex.MediaLibrary.Extensions.GetFaceItemPath(Ellemex.Framework.MediaLibrary.MediaLibraries.LocalLibrary, itemGuid, FaceIdentifyExtension);
         }
 
         protected override void Dispose(bool isDisposing)

@@ -11,6 +11,11 @@ namespace Elnolin.Sdk.Dialogs
 {
     public static class UXMessageBox
     {
+        public static MessageBoxResult Show(string messageBoxText, string caption, MessageBoxButton button)
+        {
+            return Show(messageBoxText, caption, button, null, MessageBoxResult.None);
+        }
+
         public static MessageBoxResult Show(string messageBoxText, string caption, MessageBoxButton button, ImageSource icon, MessageBoxResult defaultResult)
         {
             var messageBox = new Ellemex.Framework.UXLibrary.MessageBox(messageBoxText, caption)

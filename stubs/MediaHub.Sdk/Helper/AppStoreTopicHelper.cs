@@ -17,5 +17,16 @@ namespace Elnolin.Sdk.Helper
                 (int)topicId, Uri.EscapeDataString(countryCode ?? string.Empty));
             return Encoding.UTF8.GetBytes(form);
         }
+
+        /// <summary>
+        /// The same form data with the product generation (-1: none) and the caller's XML snippet
+        /// of further parameters (empty: none).
+        /// </summary>
+        public static byte[] GetPostDataOfTopicId(WebLinkId topicId, int generationId, string countryCode, string xmlSnippet)
+        {
+            string form = string.Format(CultureInfo.InvariantCulture, "topicid={0}&genid={1}&country={2}&xml={3}",
+                (int)topicId, generationId, Uri.EscapeDataString(countryCode ?? string.Empty), Uri.EscapeDataString(xmlSnippet ?? string.Empty));
+            return Encoding.UTF8.GetBytes(form);
+        }
     }
 }

@@ -2,6 +2,7 @@
 // LicenseHelper: the plug-ins' licence queries, answered by the application's licence
 // (Ellemex.License.ApplicationLicense).
 
+using System.Collections.Generic;
 using Ellemex.License;
 
 namespace Elnolin.Sdk.Helper
@@ -34,6 +35,23 @@ namespace Elnolin.Sdk.Helper
         public static EnumLicenseLimitationState GetLimitationState(LicenseLimitationId id)
         {
             return License.GetLimitationState(id);
+        }
+
+        /// <summary>
+        /// The serial numbers installed in the licence. The licence stand-in installs none (its
+        /// set-up refuses every serial), so the list is empty.
+        /// </summary>
+        public static IEnumerable<IAbstractSerialNumber> AbstractSerialNumbers
+        {
+            get { return new IAbstractSerialNumber[0]; }
+        }
+
+        /// <summary>
+        /// Makes the application re-read its licence after a serial was stored or removed. The
+        /// licence is asked afresh on every query, so there is nothing cached to drop.
+        /// </summary>
+        public static void ReloadLicense()
+        {
         }
     }
 }

@@ -33,5 +33,32 @@ namespace Elnolin.Sdk.Helper
         {
             return new CWebLinkAdapter(linkId, CultureInfo.CurrentUICulture);
         }
+
+        /// <summary>
+        /// The web link of the id; with requiresRunningNumber the licence's running number is part
+        /// of the link (the licence stand-in has none, and resolves no link anyway).
+        /// </summary>
+        public static IWebLink CreateWebLink(WebLinkId linkId, bool requiresRunningNumber)
+        {
+            return new CWebLinkAdapter(linkId, CultureInfo.CurrentUICulture);
+        }
+
+        /// <summary>
+        /// The web link of a link id the store page passes as a number.
+        /// </summary>
+        public static IWebLink CreateWebLink(int linkId, bool requiresRunningNumber)
+        {
+            return CreateWebLink((WebLinkId)linkId, requiresRunningNumber);
+        }
+
+        /// <summary>
+        /// The kinds of link the store page asks the application to open.
+        /// </summary>
+        public enum LinkType
+        {
+            kProductLink,
+            kEllemexForumLink,
+            kTutorialLink,
+        }
     }
 }

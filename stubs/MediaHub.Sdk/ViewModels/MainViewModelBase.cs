@@ -26,6 +26,19 @@ namespace Elnolin.Sdk.ViewModels
             get { return null; }
         }
 
+        public virtual string Subtitle
+        {
+            get { return null; }
+        }
+
+        /// <summary>
+        /// The host's main view model (exported by the host), which switches the view shown.
+        /// </summary>
+        protected IMainViewModel MainView
+        {
+            get { return CompositionHelper.Default.Container.GetExportedValueOrDefault<IMainViewModel>(); }
+        }
+
         public virtual bool HasTaskbarCenterButtonCutout
         {
             get { return false; }

@@ -19,6 +19,11 @@ namespace Elnolin.Sdk.ViewModels
             Proxy = proxy;
         }
 
+        protected SidebarCategory(string id, string title, string icon, string viewMode)
+            : this(id, title, icon, new ViewModelProxy(viewMode))
+        {
+        }
+
         public string Id { get; private set; }
 
         public string Title { get; private set; }
@@ -31,6 +36,11 @@ namespace Elnolin.Sdk.ViewModels
         /// A root entry that shows no child items.
         /// </summary>
         public bool IsChildlessRoot { get; protected set; }
+
+        /// <summary>
+        /// A separator line is drawn above the entry.
+        /// </summary>
+        public bool HasSeparator { get; protected set; }
 
         public virtual string AutomationId
         {

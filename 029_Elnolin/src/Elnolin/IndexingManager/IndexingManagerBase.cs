@@ -72,7 +72,7 @@ namespace Elnolin.IndexingManager
                                         }
                                         if (upgradeContent.Contains(UpgradeContent.Tag))
                                         {
-                                            var tagUpgradeTask = FolderTagExtensions.StartTagParserTask(TagParserTaskType.MediaLibraryUpgrade);
+                                            var tagUpgradeTask = FolderTagExtensions.StartTagParserTask(TagParserTaskType.TagUpgrade);
                                             tagUpgradeTask.Completed += TagUpgradeTask_TaskFinished;
                                             tempUpgradeContentDict.Add(UpgradeContent.Tag, tagUpgradeTask);
                                         }

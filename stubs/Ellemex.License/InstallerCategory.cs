@@ -1,0 +1,12 @@
+// Stand-in for the suite's licence library (Ellemex.License), which the first commit lacks.
+// The stand-in answers "not licensed" (trial not started, no valid serial), makes no key,
+// and only a test's own call may set another state.
+// InstallerCategory: the kind of installer a serial number is stored for.
+
+namespace Ellemex.License
+{
+    public enum InstallerCategory
+    {
+        ICA_MAIN,
+    }
+}
