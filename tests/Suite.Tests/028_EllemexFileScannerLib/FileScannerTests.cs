@@ -13,8 +13,8 @@ namespace Suite.Tests.P028
 {
     public class FileScannerTests : IDisposable
     {
-        // Not under the temp folder: LocalFileSystem leaves system folders (temp included) out.
-        private readonly string dir = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "p028-" + Guid.NewGuid().ToString("N"));
+        // In the user's own folder: LocalFileSystem leaves system folders (the temp folder included) out.
+        private readonly string dir = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.UserProfile), "p028-" + Guid.NewGuid().ToString("N"));
         private readonly LibraryAdapter library = MediaLibraries.LocalLibrary;
         private readonly IFileSystem fileSystem = new UnixShellFileSystem();
 
