@@ -28,9 +28,9 @@ namespace PluginHost
             string folder = Path.GetFullPath(args.Length > 0 ? args[0] : AppDomain.CurrentDomain.BaseDirectory);
             var app = new Application();
 
-            // The host's own exports and the plug-in EntryPoint assemblies; EntryPointBase adds
+            // The host's own exports, the SDK's and the plug-in EntryPoint assemblies; EntryPointBase adds
             // each plug-in's payload assembly to the same catalog when it starts.
-            var catalog = new AggregateCatalog(new AssemblyCatalog(typeof(Program).Assembly));
+            var catalog = new AggregateCatalog(new AssemblyCatalog(typeof(Program).Assembly), new AssemblyCatalog(typeof(EntryPointBase).Assembly));
             foreach (string file in Directory.GetFiles(folder, "*.Plugin.dll"))
             {
                 catalog.Catalogs.Add(new AssemblyCatalog(Assembly.LoadFrom(file)));

@@ -46,6 +46,30 @@ namespace Ellemex.License
             return 0;
         }
 
+        /// <summary>
+        /// Every limitation is shown: without a serial a feature is offered locked, not hidden.
+        /// </summary>
+        public bool IsLimitationVisible(LicenseLimitationId id)
+        {
+            return true;
+        }
+
+        /// <summary>
+        /// Without a valid serial every limitation is in the state InvalidLicense.
+        /// </summary>
+        public EnumLicenseLimitationState GetLimitationState(LicenseLimitationId id)
+        {
+            return EnumLicenseLimitationState.InvalidLicense;
+        }
+
+        /// <summary>
+        /// No variant of any application is licensed without a serial.
+        /// </summary>
+        public bool GetApplicationState(EllemexApplicationId applicationId, EllemexApplicationVariant variant)
+        {
+            return false;
+        }
+
         public void Dispose()
         {
         }

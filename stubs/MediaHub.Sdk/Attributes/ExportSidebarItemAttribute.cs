@@ -1,6 +1,9 @@
 // Stand-in for the suite's host SDK (MediaHub.Sdk), which the first commit lacks.
-// ExportSidebarItemAttribute: exports a sidebar category (SidebarCategory) to the host's sidebar.
-// SidebarCategory's own InheritedExport has the same contract, and MEF keeps one export per part.
+// ExportSidebarItemAttribute: marks a sidebar category the plug-in exports by itself. The host
+// already finds every category through SidebarCategory's InheritedExport; a second export under
+// that same contract would list the category twice (MEF does not merge a plain Export with an
+// inherited one), so this one exports it under the contract name "SidebarItem" (typed
+// SidebarCategory). Both exports give the same shared part instance.
 
 using System;
 using System.ComponentModel.Composition;
@@ -12,7 +15,7 @@ namespace Elnolin.Sdk.Attributes
     public class ExportSidebarItemAttribute : ExportAttribute
     {
         public ExportSidebarItemAttribute()
-            : base(typeof(SidebarCategory))
+            : base("SidebarItem", typeof(SidebarCategory))
         {
         }
     }

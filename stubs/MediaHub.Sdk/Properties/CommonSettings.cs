@@ -26,5 +26,16 @@ namespace Elnolin.Sdk.Properties
             get { return (bool)this["AreExternalPlaylistsVisible"]; }
             set { this["AreExternalPlaylistsVisible"] = value; }
         }
+
+        /// <summary>
+        /// How many device files one transaction of the device thumbnail extraction takes.
+        /// </summary>
+        [UserScopedSetting]
+        [DefaultSettingValue("20")]
+        public int DeviceChunkSize
+        {
+            get { return (int)this["DeviceChunkSize"]; }
+            set { this["DeviceChunkSize"] = value; }
+        }
     }
 }

@@ -1,8 +1,8 @@
 // Stand-in for the suite's host SDK (MediaHub.Sdk), which the first commit lacks.
 // IMainViewModel: the host's main window view model, exported by the host. TrySelectOverview
 // shows the view model exported under the given view mode (ExportViewModelAttribute) and tells
-// whether one was found. CurrentViewModel is the view model shown; ViewModeChanged fires when
-// another is shown.
+// whether one was found; TrySelectView does the same for a view, optionally on an item.
+// CurrentViewModel is the view model shown; ViewModeChanged fires when another is shown.
 
 using System;
 
@@ -15,5 +15,11 @@ namespace Elnolin.Sdk.ViewModels
         MainViewModelBase CurrentViewModel { get; }
 
         bool TrySelectOverview(string viewMode);
+
+        /// <summary>
+        /// Shows the view exported under the view mode, for the given item (null: none); tells
+        /// whether one was found.
+        /// </summary>
+        bool TrySelectView(string viewMode, object itemContext = null);
     }
 }
