@@ -304,11 +304,11 @@ namespace Ellemex.DeviceManagerLibrary
                     if (lookup != null)
                     {
                         // Try to get key and value
-                        NeDevDBValuesType keyType = NeDevDBValuesType.DEVDB_INFO_Key;
+                        NeDevDBValuesType keyType = NeDevDBValuesType.DEVDB_INFO_KEY;
                         // Keys and values are two parallel cursors, and entry n of one pairs with
                         // entry n of the other. The loop stops as soon as either cannot advance;
                         // value moves first, and key is not moved once value fails.
-                        NeDevDBValuesType valueType = NeDevDBValuesType.DEVDB_INFO_Value;
+                        NeDevDBValuesType valueType = NeDevDBValuesType.DEVDB_INFO_VALUE;
 
                         key = lookup.GetValues(keyType);
                         value = lookup.GetValues(valueType);

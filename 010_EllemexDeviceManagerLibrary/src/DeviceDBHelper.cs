@@ -167,18 +167,18 @@ namespace Ellemex.DeviceManagerLibrary
         /// </summary>
         static public NeDevDBProfileMediaType GetProfileMediaType(MediaKind mediaKind)
         {
-            NeDevDBProfileMediaType profileMediaType = NeDevDBProfileMediaType.NeDevDBProfileMediaType_Video;
+            NeDevDBProfileMediaType profileMediaType = NeDevDBProfileMediaType.DEVDB_PROFILE_VIDEO;
 
             switch (mediaKind)
             {
-                case MediaKind.Audio:
-                    profileMediaType = NeDevDBProfileMediaType.NeDevDBProfileMediaType_Audio;
+                case MediaKind.Music:
+                    profileMediaType = NeDevDBProfileMediaType.DEVDB_PROFILE_AUDIO;
                     break;
                 case MediaKind.Video:
-                    profileMediaType = NeDevDBProfileMediaType.NeDevDBProfileMediaType_Video;
+                    profileMediaType = NeDevDBProfileMediaType.DEVDB_PROFILE_VIDEO;
                     break;
-                case MediaKind.Image:
-                    profileMediaType = NeDevDBProfileMediaType.NeDevDBProfileMediaType_Picture;
+                case MediaKind.Picture:
+                    profileMediaType = NeDevDBProfileMediaType.DEVDB_PROFILE_IMAGE;
                     break;
             }
             return profileMediaType;
@@ -194,13 +194,13 @@ namespace Ellemex.DeviceManagerLibrary
 
             switch ( mediaKind )
             {
-                case MediaKind.Audio:
+                case MediaKind.Music:
                     tempIdentifier = "%AUDIO%";
                     break;
                 case MediaKind.Video:
                     tempIdentifier = "%VIDEO%";
                     break;
-                case MediaKind.Image:
+                case MediaKind.Picture:
                     tempIdentifier = "%PICTRUE%";
                     break;
             }
@@ -267,7 +267,7 @@ namespace Ellemex.DeviceManagerLibrary
         static public TranscoderInfo QueryProfile(string methodId, string typeId, MediaKind mediaKind)
         {
             MediaInfo mediaInfo = new MediaInfo(GetProfileMediaType(mediaKind));
-            ProfileInfo profileInfo = new ProfileInfo(NeDevDBProfileType.NeDevDBProfileType_Device, 
+            ProfileInfo profileInfo = new ProfileInfo(NeDevDBProfileType.DEVDB_PROFILETYPE_DEVICE, 
                                                       methodId, 
                                                       typeId, 
                                                       mediaInfo, 
@@ -312,7 +312,7 @@ namespace Ellemex.DeviceManagerLibrary
                 MediaInfo mediaInfo = new MediaInfo(GetProfileMediaType(mediaKind));
                 // Lookup by model id alone: method and type ids are passed empty, so the database
                 // matches on modelId.
-                ProfileInfo profileInfo = new ProfileInfo(NeDevDBProfileType.NeDevDBProfileType_Device,
+                ProfileInfo profileInfo = new ProfileInfo(NeDevDBProfileType.DEVDB_PROFILETYPE_DEVICE,
                                                           string.Empty,
                                                           string.Empty,
                                                           mediaInfo,
@@ -472,7 +472,7 @@ namespace Ellemex.DeviceManagerLibrary
                 tempTypeId = UnknownAudioVideoInterleave;
             }
 
-            ProfileInfo profileInfo = new ProfileInfo(NeDevDBProfileType.NeDevDBProfileType_Device, 
+            ProfileInfo profileInfo = new ProfileInfo(NeDevDBProfileType.DEVDB_PROFILETYPE_DEVICE, 
                                                       methodId, 
                                                       tempTypeId, 
                                                       mediaInfo, 
@@ -767,13 +767,13 @@ namespace Ellemex.DeviceManagerLibrary
             Uri deviceStorage = null;
             switch (mediaKind)
             {
-                case MediaKind.Audio:
+                case MediaKind.Music:
                     deviceStorage = new Uri(volumeUri, defaultMusicFolder);
                     break;
                 case MediaKind.Video:
                     deviceStorage = new Uri(volumeUri, defaultVideosFolder);
                     break;
-                case MediaKind.Image:
+                case MediaKind.Picture:
                     deviceStorage = new Uri(volumeUri, defaultPhotosFolder);
                     break;
                 default:

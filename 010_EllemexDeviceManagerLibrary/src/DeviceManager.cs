@@ -414,7 +414,7 @@ namespace Ellemex.DeviceManagerLibrary
             }
             DeviceChangedEventArgs e = new DeviceChangedEventArgs()
             {
-                DeviceState = NMDevS_EVENT_TYPE.NMDevS_EVENT_TYPE_RemoveConnection,
+                DeviceState = NMDevS_EVENT_TYPE.NMDevS_ET_FINALIZE,
                 DeviceUri = device.DeviceUri
             };
             deviceWatcher_DeviceChanged(this, e);
@@ -433,7 +433,7 @@ namespace Ellemex.DeviceManagerLibrary
         {
             DeviceChangedEventArgs e = new DeviceChangedEventArgs()
             {
-                DeviceState = NMDevS_EVENT_TYPE.NMDevS_EVENT_TYPE_Insert,
+                DeviceState = NMDevS_EVENT_TYPE.NMDevS_ET_ATTACH,
                 DeviceId = "-1",
                 DeviceUri = DeviceItem.ITunesUri
             };
@@ -447,7 +447,7 @@ namespace Ellemex.DeviceManagerLibrary
         {
             DeviceChangedEventArgs e = new DeviceChangedEventArgs()
             {
-                DeviceState = NMDevS_EVENT_TYPE.NMDevS_EVENT_TYPE_RemoveConnection,
+                DeviceState = NMDevS_EVENT_TYPE.NMDevS_ET_FINALIZE,
                 DeviceId = "-1",
                 DeviceUri = DeviceItem.ITunesUri
             };
@@ -638,7 +638,7 @@ namespace Ellemex.DeviceManagerLibrary
                 if (deviceItem != null)
                 {
                     Trace.TraceInformation("Remove A Disconnected Device: " + deviceUri.AbsoluteUri);
-                    deviceItem.DeviceStatus = NMDevS_EVENT_TYPE.NMDevS_EVENT_TYPE_RemoveConnection;
+                    deviceItem.DeviceStatus = NMDevS_EVENT_TYPE.NMDevS_ET_FINALIZE;
                     devices.Remove(deviceItem);
                     return true;
                 }
@@ -887,7 +887,7 @@ namespace Ellemex.DeviceManagerLibrary
                     {
                         DeviceChangedEventArgs args = new DeviceChangedEventArgs()
                         {
-                            DeviceState = NMDevS_EVENT_TYPE.NMDevS_EVENT_TYPE_Insert,
+                            DeviceState = NMDevS_EVENT_TYPE.NMDevS_ET_ATTACH,
                             DeviceUri = deviceUri,
                             DeviceName = deviceDirectory.GetDisplayNameForId(null, 0)
                         };
@@ -932,15 +932,15 @@ namespace Ellemex.DeviceManagerLibrary
             bool shouldAddFile = false;
             switch (e.FileState)
             {
-                case NMDevS_EVENT_TYPE.NMDevS_EVENT_TYPE_FileInsert:
+                case NMDevS_EVENT_TYPE.NMDevS_ET_FILE_CREATE:
                     ReportFileChanged(e);
                     shouldAddFile = true;
                     break;
-                case NMDevS_EVENT_TYPE.NMDevS_EVENT_TYPE_FileChanged:
+                case NMDevS_EVENT_TYPE.NMDevS_ET_FILE_WRITE_CLOSE:
                     shouldAddFile = true;
                     break;
-                case NMDevS_EVENT_TYPE.NMDevS_EVENT_TYPE_FileRemove:
-                case NMDevS_EVENT_TYPE.NMDevS_EVENT_TYPE_FileMoved:
+                case NMDevS_EVENT_TYPE.NMDevS_ET_FILE_DELETE:
+                case NMDevS_EVENT_TYPE.NMDevS_ET_FILE_RENAME:
                     shouldAddFile = false;
                     break;
             }
@@ -1020,16 +1020,16 @@ namespace Ellemex.DeviceManagerLibrary
             bool isVirtual;
             switch (e.DeviceState)
             {
-                case NMDevS_EVENT_TYPE.NMDevS_EVENT_TYPE_Insert:
+                case NMDevS_EVENT_TYPE.NMDevS_ET_ATTACH:
                     // A DeviceId of "-1" marks a virtual device, as the iTunes entry from
                     // InsertAppleDevice. Virtual devices skip UpdateDeviceInfo on insert.
                     isVirtual = !string.IsNullOrEmpty(e.DeviceId) && e.DeviceId.Equals("-1");
                     shouldAddDevice = InsertConnectedDevice(e.DeviceUri, isVirtual);
                     break;
-                case NMDevS_EVENT_TYPE.NMDevS_EVENT_TYPE_RemoveConnection:
+                case NMDevS_EVENT_TYPE.NMDevS_ET_FINALIZE:
                     shouldAddDevice = RemoveDisconnectedDevice(e.DeviceUri);
                     break;
-                case NMDevS_EVENT_TYPE.NMDevS_EVENT_TYPE_Changed:
+                case NMDevS_EVENT_TYPE.NMDevS_ET_CONFIG_UPDATE:
                     lock (devices)
                     {
                         DeviceItem deviceItem = GetDeviceByUri(e.DeviceUri);
@@ -1044,7 +1044,7 @@ namespace Ellemex.DeviceManagerLibrary
                         }
                     }
                     break;
-                case NMDevS_EVENT_TYPE.NMDevS_EVENT_TYPE_Remove:
+                case NMDevS_EVENT_TYPE.NMDevS_ET_REMOVE:
                     lock (devices)
                     {
                         DeviceItem deviceItem = GetDeviceByUri(e.DeviceUri);
@@ -1055,7 +1055,7 @@ namespace Ellemex.DeviceManagerLibrary
                         }
                     }
                     break;
-                case NMDevS_EVENT_TYPE.NMDevS_EVENT_TYPE_VolumeInsert:
+                case NMDevS_EVENT_TYPE.NMDevS_ET_READY:
                     lock (devices)
                     {
                         DeviceItem deviceItem = GetDeviceByUri(e.DeviceUri);

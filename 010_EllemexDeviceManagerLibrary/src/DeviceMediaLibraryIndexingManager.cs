@@ -333,8 +333,8 @@ namespace Ellemex.DeviceManagerLibrary
                                 {
                                     switch (pair.Key)
                                     {
-                                        case DeviceConnectorLib.NMDevS_EVENT_TYPE.File_Created:
-                                        case DeviceConnectorLib.NMDevS_EVENT_TYPE.File_Modified:
+                                        case DeviceConnectorLib.NMDevS_EVENT_TYPE.NMDevS_ET_FILE_CREATE:
+                                        case DeviceConnectorLib.NMDevS_EVENT_TYPE.NMDevS_ET_FILE_WRITE_CLOSE:
                                             StartTask(
                                                 new UpdateFilesTask(LibraryAdapter, fileSystemAdapter, drive, pair.Select(item => new FileUpdateInfo(drive, new Uri(item.FilePath))),
                                                                     FileScannerSettings));
@@ -344,14 +344,14 @@ namespace Ellemex.DeviceManagerLibrary
                                             StartTask(new ThumbnailExtractionTask(LibraryAdapter, fileSystemAdapter, drive, count));
                                             break;
 
-                                        case DeviceConnectorLib.NMDevS_EVENT_TYPE.File_Deleted:
+                                        case DeviceConnectorLib.NMDevS_EVENT_TYPE.NMDevS_ET_FILE_RENAME:
                                             // check for empty or null new file path
                                             var emptyFilePath = pair.Where(item => !string.IsNullOrEmpty(item.NewFilePath));
                                             var list = emptyFilePath.Select(item => new FileUpdateInfo(drive, new Uri(item.NewFilePath), new Uri(item.FilePath)));
                                             StartTask(new RenameEntriesTask(LibraryAdapter, fileSystemAdapter, drive, list));
                                             break;
 
-                                        case DeviceConnectorLib.NMDevS_EVENT_TYPE.Folder_Deleted:
+                                        case DeviceConnectorLib.NMDevS_EVENT_TYPE.NMDevS_ET_FILE_DELETE:
                                             StartTask(new DeleteEntriesTask(LibraryAdapter, fileSystemAdapter, drive, pair.Select(item => new FileUpdateInfo(drive, new Uri(item.FilePath))))
                                                       );
                                             break;

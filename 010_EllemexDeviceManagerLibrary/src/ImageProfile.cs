@@ -1,13 +1,10 @@
 using System;
 using System.Collections.Generic;
-using System.Collections.Generic.Extensions;
 using System.Globalization;
 using NeDevDBLib;
 using Ellemex.Framework.Toolkit;
-using Ellemex.Framework.Toolkit.Settings;
 using EvdaZa.Diagnostics;
 using NMTTranscoderLib;
-using Ellemex.Framework.Toolkit.Extensions;
 
 namespace Ellemex.DeviceManagerLibrary
 {

@@ -7,10 +7,7 @@ using System.Linq;
 using Ellemex.Framework.MediaLibrary;
 using Ellemex.Framework.Toolkit;
 using Ellemex.Framework.SmmContracts.MediaLibrary;
-using Ellemex.Framework.SmmContracts.Profile;
-using Ellemex.Framework.SmmContracts.Profile.Implementation;
 using Ellemex.MediaLibrary;
-using Ellemex.NMDataServices;
 
 using System.Xml;
 
@@ -475,7 +472,7 @@ namespace Ellemex.DeviceManagerLibrary
         /// </summary>
         private static void GetAndCreateXMLFile()
         {
-            if (!File.Exists(UnknownDeviceHelper.UnknownDevicesXmlFilePath))
+            if (!System.IO.File.Exists(UnknownDeviceHelper.UnknownDevicesXmlFilePath))
             {
                 XmlWriterSettings settings = new XmlWriterSettings();
                 settings.Indent = true;

@@ -14,9 +14,22 @@ namespace Ellemex.Framework.MediaLibrary
 
         public long PKDrive { get; set; }
 
+        /// <summary>
+        /// The drive's key under its other name (the device a folder is on).
+        /// </summary>
+        public long PKDevice
+        {
+            get { return PKDrive; }
+        }
+
         public string DriveName { get; set; }
 
         public string VolumeId { get; set; }
+
+        /// <summary>
+        /// Set for the drive of a slow device (a phone over a slow connector).
+        /// </summary>
+        public bool IsSlowDevice { get; set; }
 
         public bool IsConnected
         {

@@ -1,7 +1,8 @@
 // Stand-in for the suite's media library, absent from the first commit: the library's entity model (an
 // EF ObjectContext in the product). Here an in-memory store: each set is an IQueryable over a list,
 // so the callers' LINQ runs unchanged. Added rows are queryable at once and get their keys at
-// SaveChanges (0 until then); deleting a folder deletes its files, deleting a file its tag rows.
+// SaveChanges (0 until then); deleting a folder deletes its files, deleting a file its tag rows;
+// faces, persons and face groups keep their rows until they are deleted one by one.
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -20,6 +21,9 @@ namespace Ellemex.Framework.MediaLibrary
         private readonly List<File> deletedFiles = new List<File>();
         private readonly List<Face> faces = new List<Face>();
         private readonly List<MediaCollectionMedia> mediaCollectionMedia = new List<MediaCollectionMedia>();
+        private readonly List<Person> persons = new List<Person>();
+        private readonly List<FaceGroup> faceGroups = new List<FaceGroup>();
+        private readonly List<FaceGroupPerson> faceGroupPersons = new List<FaceGroupPerson>();
         private long lastKey;
 
         public IQueryable<File> File { get { return files.AsQueryable(); } }
@@ -31,6 +35,9 @@ namespace Ellemex.Framework.MediaLibrary
         public IQueryable<Configuration> Configuration { get { return configuration.AsQueryable(); } }
         public IQueryable<Face> Face { get { return faces.AsQueryable(); } }
         public IQueryable<MediaCollectionMedia> MediaCollectionMedia { get { return mediaCollectionMedia.AsQueryable(); } }
+        public IQueryable<Person> Person { get { return persons.AsQueryable(); } }
+        public IQueryable<FaceGroup> FaceGroup { get { return faceGroups.AsQueryable(); } }
+        public IQueryable<FaceGroupPerson> FaceGroupPerson { get { return faceGroupPersons.AsQueryable(); } }
 
         internal IEnumerable<Drive> Drives { get { return drives; } }
 
@@ -62,8 +69,45 @@ namespace Ellemex.Framework.MediaLibrary
             configuration.Add(entry);
         }
 
+        /// <summary>
+        /// Set when face / person rows were added or deleted since the last save.
+        /// </summary>
+        internal bool FacesTouched { get; set; }
+
+        internal bool PersonsTouched { get; set; }
+
+        public void AddToFace(Face face)
+        {
+            faces.Add(face);
+            FacesTouched = true;
+        }
+
+        public void AddToPerson(Person person)
+        {
+            persons.Add(person);
+            PersonsTouched = true;
+        }
+
+        public void AddToFaceGroup(FaceGroup faceGroup)
+        {
+            faceGroups.Add(faceGroup);
+        }
+
+        public void AddToFaceGroupPerson(FaceGroupPerson faceGroupPerson)
+        {
+            faceGroupPersons.Add(faceGroupPerson);
+        }
+
         public void DeleteObject(object entity)
         {
+            if (entity is Face || entity is Person || entity is FaceGroup || entity is FaceGroupPerson)
+            {
+                FacesTouched |= faces.Remove(entity as Face);
+                PersonsTouched |= persons.Remove(entity as Person);
+                faceGroups.Remove(entity as FaceGroup);
+                faceGroupPersons.Remove(entity as FaceGroupPerson);
+                return;
+            }
             var folder = entity as Folder;
             if (folder != null && folders.Contains(folder))
             {
@@ -110,6 +154,12 @@ namespace Ellemex.Framework.MediaLibrary
                 if (file.Folder != null)
                     file.FKFolder = file.Folder.PKFolder;
             }
+            foreach (var face in faces.Where(f => f.PKFace == 0))
+                face.PKFace = ++lastKey;
+            foreach (var person in persons.Where(p => p.PKPerson == 0))
+                person.PKPerson = ++lastKey;
+            foreach (var faceGroup in faceGroups.Where(g => g.PKGroup == 0))
+                faceGroup.PKGroup = ++lastKey;
         }
 
         /// <summary>

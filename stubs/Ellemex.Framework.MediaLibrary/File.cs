@@ -56,6 +56,17 @@ namespace Ellemex.Framework.MediaLibrary
         /// </summary>
         public int? StateInternal { get; set; }
 
+        public bool IsFaceDetected
+        {
+            get { return StateInternal.HasValue && (StateInternal.Value & (int)SpecialState.FaceDetected) != 0; }
+        }
+
+        /// <summary>
+        /// The names of the properties a change of the file touched (set by whoever reports the
+        /// file as modified).
+        /// </summary>
+        public System.Collections.Generic.IEnumerable<string> ChangedProperties { get; set; }
+
         public int? Width { get; set; }
 
         public int? Height { get; set; }

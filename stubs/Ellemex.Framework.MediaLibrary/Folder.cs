@@ -31,6 +31,14 @@ namespace Ellemex.Framework.MediaLibrary
             }
         }
 
+        /// <summary>
+        /// The drive under its other name (the device the folder is on).
+        /// </summary>
+        public Drive Device
+        {
+            get { return Drive; }
+        }
+
         public IEnumerable<File> Files
         {
             get { return Context == null ? Enumerable.Empty<File>() : Context.File.Where(file => file.Folder == this); }

@@ -1,7 +1,8 @@
 // Stand-in for the suite's media library, absent from the first commit: the access point of one
 // library. Invoke runs a call on the library and returns when it is done, one caller at a time
 // (the priority is the caller's hint and does not change the order here); BeginInvoke queues it on
-// the thread pool. The library's own files (thumbnails named by file Guid) live in its storage
+// the library's own dispatcher thread (made on first use), in the order of the priorities.
+// FaceChanged / PersonChanged tell that a save added or deleted face / person rows. The library's own files (thumbnails named by file Guid) live in its storage
 // folder.
 using System;
 using System.Collections.Generic;
@@ -19,6 +20,7 @@ namespace Ellemex.Framework.MediaLibrary
         private readonly object sync = new object();
         private readonly MediaLibrary mediaLibrary;
         private readonly string storageFolder;
+        private Dispatcher queue;
 
         internal LibraryAdapter(string storageFolder)
         {
@@ -30,6 +32,14 @@ namespace Ellemex.Framework.MediaLibrary
         public event EventHandler<MediaLibraryFilesChangedEventArgs> FilesChanged;
 
         public event EventHandler FileScannerSettingsChanged;
+
+        public event EventHandler<MediaLibraryDeviceChangedEventArgs> DeviceChanged;
+
+        public event EventHandler<FolderRenameEventArgs> FolderRenamed;
+
+        public event EventHandler<FaceChangedEventArgs> FaceChanged;
+
+        public event EventHandler<PersonChangedEventArgs> PersonChanged;
 
         public TaskScheduler TaskScheduler { get; private set; }
 
@@ -74,6 +84,11 @@ namespace Ellemex.Framework.MediaLibrary
             Invoke(action);
         }
 
+        public void Invoke(Action action, DispatcherPriority priority)
+        {
+            Invoke(library => action());
+        }
+
         public T Invoke<T>(Func<MediaLibrary, T> function)
         {
             lock (sync)
@@ -87,9 +102,45 @@ namespace Ellemex.Framework.MediaLibrary
             return Invoke(function);
         }
 
-        public void BeginInvoke(Action<MediaLibrary> action)
+        /// <summary>
+        /// Starts upgrading the library's old thumbnails with the given provider. The thumbnails of
+        /// this library are always written in the current form, so there is none to upgrade.
+        /// </summary>
+        public void SmmThumbnailUpgrade(IGlobalThumbnailProvider thumbnailProvider)
         {
-            ThreadPool.QueueUserWorkItem(state => Invoke(action));
+        }
+
+        public DispatcherOperation BeginInvoke(Action<MediaLibrary> action)
+        {
+            return BeginInvoke(DispatcherPriority.Normal, action);
+        }
+
+        public DispatcherOperation BeginInvoke(DispatcherPriority priority, Action<MediaLibrary> action)
+        {
+            lock (sync)
+            {
+                if (queue == null)
+                {
+                    using (var started = new ManualResetEvent(false))
+                    {
+                        var thread = new Thread(() => { queue = Dispatcher.CurrentDispatcher; started.Set(); Dispatcher.Run(); });
+                        thread.IsBackground = true;
+                        thread.Start();
+                        started.WaitOne();
+                    }
+                }
+            }
+            return queue.BeginInvoke(priority, new Action(() => Invoke(action)));
+        }
+
+        internal void OnFacesSaved(bool faces, bool persons)
+        {
+            var faceHandler = FaceChanged;
+            if (faces && faceHandler != null)
+                faceHandler(this, new FaceChangedEventArgs());
+            var personHandler = PersonChanged;
+            if (persons && personHandler != null)
+                personHandler(this, new PersonChangedEventArgs());
         }
 
         internal void OnFilesChanged(MediaLibraryFilesChangedEventArgs e)

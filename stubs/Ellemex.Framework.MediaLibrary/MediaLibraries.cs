@@ -1,6 +1,6 @@
 // Stand-in for the suite's media library, absent from the first commit: the libraries of this user.
 // LocalLibrary is the library of the local drives, with its files under the per-user application
-// data (Ellemex/MediaLibrary).
+// data (Ellemex/MediaLibrary); DeviceLibrary that of the connected devices.
 using System;
 using System.Diagnostics;
 using System.IO;
@@ -15,6 +15,17 @@ namespace Ellemex.Framework.MediaLibrary
         public static LibraryAdapter LocalLibrary
         {
             get { return localLibrary.Value; }
+        }
+
+        private static readonly Lazy<LibraryAdapter> deviceLibrary = new Lazy<LibraryAdapter>(() =>
+            new LibraryAdapter(Path.Combine(Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.LocalApplicationData), "Ellemex"), "DeviceLibrary")));
+
+        /// <summary>
+        /// The library of the files on connected devices (Ellemex/DeviceLibrary).
+        /// </summary>
+        public static LibraryAdapter DeviceLibrary
+        {
+            get { return deviceLibrary.Value; }
         }
 
         /// <summary>

@@ -69,11 +69,15 @@ namespace Ellemex.Framework.MediaLibrary
 
         /// <summary>
         /// Stores the changes: new rows get their keys; the files deleted since the last save are
-        /// reported through the adapter's FilesChanged.
+        /// reported through the adapter's FilesChanged, added or deleted faces and persons through
+        /// its FaceChanged / PersonChanged.
         /// </summary>
         public void Save()
         {
             Entities.Commit();
+            bool faces = Entities.FacesTouched, persons = Entities.PersonsTouched;
+            Entities.FacesTouched = Entities.PersonsTouched = false;
+            adapter.OnFacesSaved(faces, persons);
             var deleted = Entities.TakeDeletedFiles();
             if (deleted.Count > 0)
                 adapter.OnFilesChanged(new MediaLibraryFilesChangedEventArgs(deleted));
@@ -120,6 +124,21 @@ namespace Ellemex.Framework.MediaLibrary
                 var rootUri = new UriBuilder { Scheme = Uri.UriSchemeFile, Host = string.Empty, Path = root }.Uri;
                 var volume = (VolumeDescriptor)new MediaPath(rootUri, true).Volume;
                 drive = new Drive { DriveName = driveName, VolumeId = volume.Serialize() };
+                Entities.AddToDrive(drive);
+                Entities.Commit();
+            }
+            return drive;
+        }
+
+        /// <summary>
+        /// The drive row of that name, connected or not; added when the library has none yet.
+        /// </summary>
+        public Drive ForceDrive(string driveName)
+        {
+            var drive = Entities.Drives.FirstOrDefault(item => string.Equals(item.DriveName, driveName, StringComparison.OrdinalIgnoreCase));
+            if (drive == null)
+            {
+                drive = new Drive { DriveName = driveName };
                 Entities.AddToDrive(drive);
                 Entities.Commit();
             }

@@ -34,6 +34,18 @@ namespace Ellemex.Framework.MediaLibrary
 
         public bool? IsProtectedContent { get; private set; }
 
+        /// <summary>
+        /// The container format, the stream formats and the bit rate are read by the native
+        /// metadata extractor only: here they are not known (null, no streams, 0).
+        /// </summary>
+        public string MimeType { get; private set; }
+
+        public IEnumerable<string> VideoStreams { get { return new string[0]; } }
+
+        public IEnumerable<string> AudioStreams { get { return new string[0]; } }
+
+        public int Bitrate { get; private set; }
+
         public static MetadataProvider Create(Uri uri)
         {
             return new MetadataProvider(uri);

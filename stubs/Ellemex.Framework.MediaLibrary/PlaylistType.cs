@@ -3,6 +3,7 @@ namespace Ellemex.Framework.MediaLibrary
 {
     public enum PlaylistType : short
     {
+        Normal = 0,
         Album = 1
     }
 }

@@ -1,8 +1,9 @@
-// Stand-in for the native NMDataServices component's COM interop: INMDSDeviceControl, an accessor interface
-// that SmmBasics names only as a key of its accessor map; other helpers will add to these stand-ins later.
+// Stand-in for the native NMDataServices component's COM interop: INMDSDeviceControl, the accessor that
+// controls a device (ejects it); SmmBasics names it as a key of its accessor map.
 namespace NMDataServicesLib
 {
     public interface INMDSDeviceControl
     {
+        void Eject();
     }
 }

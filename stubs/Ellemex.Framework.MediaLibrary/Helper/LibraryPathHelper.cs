@@ -43,6 +43,18 @@ namespace Ellemex.Framework.MediaLibrary.Helper
             return GetFolderNamePart(new Uri(folderPath));
         }
 
+        /// <summary>
+        /// The drive a path is on: the root of a local path without its last separator ("C:", ""
+        /// for "/"); for a device path, the device's root URI ("usb://SN1/").
+        /// </summary>
+        public static string GetDriveNamePart(Uri uri)
+        {
+            if (!uri.IsFile)
+                return uri.GetLeftPart(UriPartial.Authority) + "/";
+            string root = Path.GetPathRoot(uri.LocalPath);
+            return root.TrimEnd('\\', '/');
+        }
+
         private static string PathOf(Uri uri)
         {
             return uri.IsFile ? uri.LocalPath : Uri.UnescapeDataString(uri.AbsolutePath);
