@@ -16,6 +16,7 @@ namespace Ellemex.Recode.CommonContracts
         Color = 4,
 
         Mixed = 5,
+        DvdDeleteTitleWithoutWarning = 6,
     }
 
 

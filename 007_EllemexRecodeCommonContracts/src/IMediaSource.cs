@@ -56,6 +56,7 @@ namespace Ellemex.Recode.CommonContracts
 		/// Any Source type
 		/// </summary>
 		Any = 0x3F,
+		BDPlaylist = 0x40,
     };
 
     /// <summary>

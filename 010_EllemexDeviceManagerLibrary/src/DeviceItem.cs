@@ -19,8 +19,13 @@ namespace Ellemex.DeviceManagerLibrary
     /// about it (transcoding profiles and storage folders per media kind). A device that no
     /// connector opens has no name from the connector and no volumes.
     /// </summary>
-    public class DeviceItem : IDisposable
+    public class DeviceItem : IDisposable, System.ComponentModel.INotifyPropertyChanged
     {
+        /// <summary>
+        /// Raised with "Volumes" when EvaluateVolumeInfo has read the volumes again.
+        /// </summary>
+        public event System.ComponentModel.PropertyChangedEventHandler PropertyChanged;
+
         readonly bool isVirtual;
         readonly List<VolumeInfo> volumes = new List<VolumeInfo>();
         readonly Dictionary<MediaKind, TranscoderInfo> profiles = new Dictionary<MediaKind, TranscoderInfo>();
@@ -240,6 +245,12 @@ namespace Ellemex.DeviceManagerLibrary
             {
                 volumes.Clear();
                 volumes.AddRange(found);
+            }
+
+            var handler = PropertyChanged;
+            if (handler != null)
+            {
+                handler(this, new System.ComponentModel.PropertyChangedEventArgs("Volumes"));
             }
         }
 

@@ -10,7 +10,7 @@ using System.Windows;
 
 using MiniHub.Helper;
 using System.CodeDom.Compiler;
-using Ellemex.MediaLibrary;
+using Ellemex.Framework.MediaLibrary;
 using Ellemex.Framework.UXLibrary;
 using Elnolin.Sdk;
 using Elnolin.Sdk.Helper;

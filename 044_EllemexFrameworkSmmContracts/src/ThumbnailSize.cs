@@ -17,6 +17,7 @@ namespace Ellemex.Framework.SmmContracts
         Mini = 4,
         Small = 5,
         Large = 6,
-        ExtraLarge = 7
+        ExtraLarge = 7,
+        Size128 = 8
     }
 }

@@ -3,6 +3,7 @@
 // so the callers' LINQ runs unchanged. Added rows are queryable at once and get their keys at
 // SaveChanges (0 until then); deleting a folder deletes its files, deleting a file its tag rows;
 // faces, persons and face groups keep their rows until they are deleted one by one.
+// Refresh has nothing to re-read: the store and the rows in memory are one.
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -24,6 +25,11 @@ namespace Ellemex.Framework.MediaLibrary
         private readonly List<Person> persons = new List<Person>();
         private readonly List<FaceGroup> faceGroups = new List<FaceGroup>();
         private readonly List<FaceGroupPerson> faceGroupPersons = new List<FaceGroupPerson>();
+        private readonly List<MediaItem> mediaItems = new List<MediaItem>();
+        private readonly List<SmartAlbum> smartAlbums = new List<SmartAlbum>();
+        private readonly List<SmartAlbumTag> smartAlbumTags = new List<SmartAlbumTag>();
+        private readonly List<Tag> tags = new List<Tag>();
+        private readonly List<FileInQueue> fileInQueue = new List<FileInQueue>();
         private long lastKey;
 
         public IQueryable<File> File { get { return files.AsQueryable(); } }
@@ -38,6 +44,15 @@ namespace Ellemex.Framework.MediaLibrary
         public IQueryable<Person> Person { get { return persons.AsQueryable(); } }
         public IQueryable<FaceGroup> FaceGroup { get { return faceGroups.AsQueryable(); } }
         public IQueryable<FaceGroupPerson> FaceGroupPerson { get { return faceGroupPersons.AsQueryable(); } }
+        public IQueryable<MediaItem> MediaItem { get { return mediaItems.AsQueryable(); } }
+        public IQueryable<SmartAlbum> SmartAlbum { get { return smartAlbums.AsQueryable(); } }
+        public IQueryable<SmartAlbumTag> SmartAlbumTag { get { return smartAlbumTags.AsQueryable(); } }
+        public IQueryable<Tag> Tag { get { return tags.AsQueryable(); } }
+        public IQueryable<FileInQueue> FileInQueue { get { return fileInQueue.AsQueryable(); } }
+
+        public void Refresh(System.Data.Objects.RefreshMode refreshMode, object collection)
+        {
+        }
 
         internal IEnumerable<Drive> Drives { get { return drives; } }
 

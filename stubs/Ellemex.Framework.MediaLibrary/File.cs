@@ -73,6 +73,12 @@ namespace Ellemex.Framework.MediaLibrary
 
         public bool IsRemoved { get; set; }
 
+        public double Rating { get; set; }
+
+        public DateTime RecordAddedTime { get; set; }
+
+        public DateTime LastPlayedTime { get; set; }
+
         /// <summary>
         /// The file this one was made from (a thumbnail of an online video); null for own files.
         /// </summary>

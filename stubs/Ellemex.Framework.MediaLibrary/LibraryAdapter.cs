@@ -22,7 +22,7 @@ namespace Ellemex.Framework.MediaLibrary
         private readonly string storageFolder;
         private Dispatcher queue;
 
-        internal LibraryAdapter(string storageFolder)
+        protected internal LibraryAdapter(string storageFolder)
         {
             this.storageFolder = storageFolder;
             mediaLibrary = new MediaLibrary(this);
@@ -131,6 +131,14 @@ namespace Ellemex.Framework.MediaLibrary
                 }
             }
             return queue.BeginInvoke(priority, new Action(() => Invoke(action)));
+        }
+
+        /// <summary>
+        /// Closes the library: its changes are stored.
+        /// </summary>
+        public void Close()
+        {
+            Invoke(library => library.Save());
         }
 
         internal void OnFacesSaved(bool faces, bool persons)

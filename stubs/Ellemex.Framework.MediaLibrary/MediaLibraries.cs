@@ -9,12 +9,21 @@ namespace Ellemex.Framework.MediaLibrary
 {
     public static class MediaLibraries
     {
-        private static readonly Lazy<LibraryAdapter> localLibrary = new Lazy<LibraryAdapter>(() =>
+        private static Lazy<LibraryAdapter> localLibrary = new Lazy<LibraryAdapter>(() =>
             new LibraryAdapter(Path.Combine(Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.LocalApplicationData), "Ellemex"), "MediaLibrary")));
 
         public static LibraryAdapter LocalLibrary
         {
             get { return localLibrary.Value; }
+        }
+
+        /// <summary>
+        /// Lets a program open the local library itself: the factory runs on the first use of
+        /// LocalLibrary.
+        /// </summary>
+        public static void SetLocalLibrary(Func<LibraryAdapter> factory)
+        {
+            localLibrary = new Lazy<LibraryAdapter>(factory);
         }
 
         private static readonly Lazy<LibraryAdapter> deviceLibrary = new Lazy<LibraryAdapter>(() =>

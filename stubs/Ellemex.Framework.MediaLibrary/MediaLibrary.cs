@@ -26,6 +26,11 @@ namespace Ellemex.Framework.MediaLibrary
 
         public Entities Entities { get; private set; }
 
+        public IQueryable<File> Files
+        {
+            get { return Entities.Files; }
+        }
+
         public IndexedFolderCollection IndexedFolders { get; private set; }
 
         public LibraryFeatures SupportedFeatures

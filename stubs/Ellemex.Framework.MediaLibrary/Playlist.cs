@@ -8,5 +8,12 @@ namespace Ellemex.Framework.MediaLibrary
         public short TypeAsNumber { get; set; }
 
         public string Name { get; set; }
+
+        public int SortingMode { get; set; }
+
+        public PlaylistType PlaylistType
+        {
+            get { return (PlaylistType)TypeAsNumber; }
+        }
     }
 }

@@ -4,6 +4,9 @@ namespace Ellemex.Framework.MediaLibrary
     public enum PlaylistType : short
     {
         Normal = 0,
-        Album = 1
+        Album = 1,
+        Playing = 3,
+        MusicMarked = 4,
+        PhotoVideoMarked = 5
     }
 }

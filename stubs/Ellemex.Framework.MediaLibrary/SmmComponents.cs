@@ -2,7 +2,7 @@
 // (metadata store and provider, thumbnail providers, object-id path mapper) as the library reaches
 // them. They are found through MEF in the suite's own assemblies (037, 038, 039, 040) beside this
 // one, given the shared-data IPC channel; a service whose assembly is not there, or that cannot
-// be made, is null.
+// be made, is null. Shutdown lets go of them when the program ends.
 using System;
 using System.ComponentModel.Composition;
 using System.ComponentModel.Composition.Hosting;
@@ -56,6 +56,15 @@ namespace Ellemex.Framework.MediaLibrary
                 Trace.TraceWarning(typeof(T).Name + " is not available: " + ex.Message);
                 return null;
             }
+        }
+
+        /// <summary>
+        /// Lets go of the shared media services (the container that made them), if any were made.
+        /// </summary>
+        public static void Shutdown()
+        {
+            if (container.IsValueCreated)
+                container.Value.Dispose();
         }
 
         private static CompositionContainer CreateContainer()

@@ -5,8 +5,14 @@ using System.Linq;
 
 namespace Ellemex.Framework.MediaLibrary
 {
-    public static class Tag
+    public class Tag
     {
+        public long PKTag { get; set; }
+
+        public string TagName { get; set; }
+
+        public int TagType { get; set; }
+
         /// <summary>
         /// The file's tags become the new ones; its folder tag stays.
         /// </summary>

@@ -70,6 +70,14 @@ namespace Ellemex.License
             return false;
         }
 
+        /// <summary>
+        /// The serial the licence runs on: none, since no serial is installed.
+        /// </summary>
+        public IAbstractSerialNumber GetUsedSerial()
+        {
+            return null;
+        }
+
         public void Dispose()
         {
         }

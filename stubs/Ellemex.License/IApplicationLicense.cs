@@ -16,6 +16,8 @@ namespace Ellemex.License
         void GetBranding(out EnumBrandingId brandingId, out EnumSubBrandId subBrandId);
         bool IsLanguageAllowed(CultureInfo culture);
         int GetLimitation(LicenseLimitationId id, GetLimitation_Flag flag);
+
+        IAbstractSerialNumber GetUsedSerial();
         bool IsLimitationVisible(LicenseLimitationId id);
         EnumLicenseLimitationState GetLimitationState(LicenseLimitationId id);
         bool GetApplicationState(EllemexApplicationId applicationId, EllemexApplicationVariant variant);

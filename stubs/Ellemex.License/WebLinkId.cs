@@ -13,5 +13,8 @@ namespace Ellemex.License
         WL_MEDIAHOME_STORE,
         AppStoreHomePage,
         AttachFilesPage,
+        ENS_ADVERTISING_URL_RETAIL,
+        ENS_ADVERTISING_URL_OEM,
+        License,
     }
 }

@@ -5,5 +5,6 @@ namespace NMCoFoundationLib
     public interface INMCFConstStringVariantDictionary
     {
         INMCFStringVariantDictionaryEnumerator GetEnumerator();
+        object GetValue(string key);
     }
 }

@@ -18,6 +18,15 @@ namespace NMCoFoundationLib
                 _pairs.Add(new KeyValuePair<string, object>(key, value));
         }
 
+        /// <summary>
+        /// The value set for the key; null when it was not set.
+        /// </summary>
+        public object GetValue(string key)
+        {
+            int index = _pairs.FindIndex(pair => pair.Key == key);
+            return index >= 0 ? _pairs[index].Value : null;
+        }
+
         public INMCFStringVariantDictionaryEnumerator GetEnumerator()
         {
             return new Enumerator(new List<KeyValuePair<string, object>>(_pairs));

@@ -275,7 +275,14 @@ namespace Ellemex.Recode.CommonContracts.Encoding
 		/// WAV
 		/// </summary>
 		[System.ComponentModel.Description("WAVE")]
-		Wave   = 20
+		Wave   = 20,
+		AACLowComplexity128 = 21,
+		HaagenAAC = 22,
+		HaagenAAC_v2 = 23,
+		mpeg4_aac_v1 = 24,
+		AAC_Plus_v2 = 25,
+		DV = 26,
+		SLS = 27
 	}
 	#endregion
 
@@ -541,7 +548,8 @@ namespace Ellemex.Recode.CommonContracts.Encoding
 		/// <summary>
 		/// PanAndScan
 		/// </summary>
-		PanAndScan	= 3
+		PanAndScan	= 3,
+		Square = 4
 	}
 	#endregion
 
@@ -846,7 +854,12 @@ namespace Ellemex.Recode.CommonContracts.Encoding
 		/// WAV Audio only 
 		/// </summary>
 		[System.ComponentModel.Description("WAV")]
-		Wav   = 15
+		Wav   = 15,
+		Automatic = 16,
+		Dolby_D = 17,
+		DV = 18,
+		M4V = 19,
+		Mpeg_2 = 20
 	}
 
 	#endregion
@@ -880,7 +893,9 @@ namespace Ellemex.Recode.CommonContracts.Encoding
 		/// Stretch video
 		/// </summary>
 		[LocalizableDescription("idsAR_Stretch")]
-		Stretch			= 3
+		Stretch			= 3,
+		SquarePixels = 4,
+		Squeezed = 5
 	}
 	#endregion
 

@@ -7,6 +7,8 @@ namespace Ellemex.Recode.CommonContracts.Encoding
 	{
 		List,
 		Range,
-		Infinite
+		Infinite,
+		None,
+		OnlyReadable
 	}
 }

@@ -15,6 +15,7 @@ namespace Ellemex.Recode.CommonContracts.Encoding
 		MainMovie,
 
 		[LocalizableDescription("idsCustomMode")]
-		CustomMode
+		CustomMode,
+		FullDiscWithoutMenus
     }
 }

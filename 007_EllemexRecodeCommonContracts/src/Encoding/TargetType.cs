@@ -15,6 +15,8 @@ namespace Ellemex.Recode.CommonContracts.Encoding
         SaveToIso,
 
 		[LocalizableDescription("idsJobTargetDisc")]
-		BurnToDisc
+		BurnToDisc,
+		File,
+		TestBurn
     }
 }

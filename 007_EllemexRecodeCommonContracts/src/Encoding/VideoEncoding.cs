@@ -32,6 +32,15 @@ namespace Ellemex.Recode.CommonContracts.Encoding
 		VC_1,
 
 		[Description("WMV9")]
-		WMV9
+		WMV9,
+		FDHQMPEG2Video,
+		HEVC,
+		Mpeg4Asp,
+		eAVCAAC_MP3,
+		eAVCMP3_Stereo,
+		eHEVCAAC_MP3,
+		eMPEG2AC3_BD_10Mbps,
+		eMPEG4ASPMP3,
+		eVP8AAC_MP3
     }
 }

@@ -10,5 +10,6 @@ namespace Ellemex.Recode.CommonContracts.Encoding
         Passthrough = 2,
         BottomFieldFirst = 3,
         TopFieldFirst = 4,
+        Interlaced = 5,
     }
 }

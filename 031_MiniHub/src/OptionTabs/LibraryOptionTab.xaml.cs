@@ -1,12 +1,9 @@
 using System.Windows;
 using System.Windows.Controls;
 using Ellemex.Framework.MediaLibrary;
-using Ellemex.Framework.UX;
 using Ellemex.Framework.Wpf;
 using Elnolin.Sdk;
 using Elnolin.Sdk.Attributes;
-using Elnolin.Sdk.NetworkContracts;
-using Elnolin.Sdk.Util;
 using Elnolin.Sdk.ViewModels;
 
 namespace MiniHub.OptionTabs

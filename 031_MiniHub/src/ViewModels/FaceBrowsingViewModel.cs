@@ -19,7 +19,6 @@ namespace MiniHub.ViewModels
     using EvdaZa.Extensions;
     using Ellemex.MediaLibrary;
     using Elnolin.Sdk.Attributes;
-    using Elnolin.Sdk.Contracts;
     using Elnolin.Sdk.Helper;
     using Elnolin.Sdk.Resources;
     using Elnolin.Sdk.ViewModels;

@@ -8,7 +8,7 @@ using MiniHub.Views;
 namespace MiniHub.ViewModels
 {
 	[Export("ContentType.ImageVideo", typeof(ISearchResultViewModel))]
-	[ExportViewModel(ViewMode.ImageSearch)]
+	[ExportViewModel(Elnolin.Sdk.ViewModels.ViewMode.ImageSearch)]
 	public class ImageVideoSearchViewModel : ImageVideoBrowsingViewModel, ISearchResultViewModel
 	{
 		private bool isCollectionViewLoaded;
@@ -79,7 +79,7 @@ namespace MiniHub.ViewModels
 					            // actually selected, so a failed switch keeps the query.
 					            this.SearchStackControl = SearchStackControl.HideSelection;
 					            SearchQuery = sender.SearchQuery;
-					            if (MainView.TrySelectView(ViewMode.ImageSearch))
+					            if (MainView.TrySelectView(Elnolin.Sdk.ViewModels.ViewMode.ImageSearch))
 					            {
 						            sender.SearchQuery = string.Empty;
 					            }

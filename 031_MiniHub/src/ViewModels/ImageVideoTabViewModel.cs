@@ -95,7 +95,7 @@ namespace MiniHub.ViewModels
         {
             get
             {
-                return Ellemex.MediaLibrary.MediaLibraries.LocalLibrary;
+                return Ellemex.Framework.MediaLibrary.MediaLibraries.LocalLibrary;
             }
         }
 
@@ -123,7 +123,7 @@ namespace MiniHub.ViewModels
         {
             get
             {
-                yield return MediaKind.Image;
+                yield return MediaKind.Picture;
                 yield return MediaKind.Video;
             }
         }

@@ -5,7 +5,6 @@ using System.Globalization;
 using System.Linq;
 using System.Windows;
 using Ellemex.Framework.MediaLibrary;
-using Ellemex.Framework.SchemaImplementation;
 using Ellemex.Framework.SmmContracts.MediaLibrary;
 using EvdaZa;
 using Ellemex.MediaLibrary;
@@ -20,7 +19,7 @@ using Strings = Elnolin.Sdk.Resources.Strings;
 namespace MiniHub.ViewModels
 {
     [ExportViewModel("ImageVideoLibraryViewMode.ImageVideoTags")]
-    public class ImageVideoTagsViewModel : MainViewModelBase, EvdaZa.IDragDataProvider, IBrowsingViewModel, ISelectedItemsProvider, ISelectionProvider
+    public partial class ImageVideoTagsViewModel : MainViewModelBase, EvdaZa.IDragDataProvider, IBrowsingViewModel, ISelectedItemsProvider, ISelectionProvider
     {
         private CoreSettingsWrapper coreSettings;
         private string tagFromInput;
@@ -43,7 +42,7 @@ namespace MiniHub.ViewModels
         }
         protected override Ellemex.Framework.MediaLibrary.LibraryAdapter LibraryAdapter
         {
-            get { return Ellemex.MediaLibrary.MediaLibraries.LocalLibrary; ; }
+            get { return Ellemex.Framework.MediaLibrary.MediaLibraries.LocalLibrary; ; }
         }
         public override bool IsBrowsingView
         {
@@ -180,7 +179,7 @@ namespace MiniHub.ViewModels
         {
             // A typed name that matched no known tag is stored with Kind Unknown. No item can
             // match it, so the lists are emptied at once without a library query.
-            if (internalSelectedTags.Any(item => item.Kind == (int)MediaKind.Unknown))
+            if (internalSelectedTags.Any(item => item.Kind == (int)MediaKind.Unspecified))
             {
                 Items = new List<LibraryItemViewModel>();
                 Tags = new List<TagItemViewModel>();
@@ -617,7 +616,7 @@ namespace MiniHub.ViewModels
             }
             else if (!internalSelectedTags.Any(item => item.Name == tagName))
             {
-                AddTagToSelected(new TagItemViewModel() { Parent = this, Name = tagName, Kind = (int)MediaKind.Unknown });
+                AddTagToSelected(new TagItemViewModel() { Parent = this, Name = tagName, Kind = (int)MediaKind.Unspecified });
             }
             // Setting the property to null goes through the null guard in the setter, so the
             // backing field keeps the last text typed.
@@ -681,7 +680,7 @@ namespace MiniHub.ViewModels
             ReportPropertyChanged("ExcludeTagsString");
             // Toggling only changes the items shown. The tag cloud is not queried again unless an
             // Unknown tag is present.
-            if (internalSelectedTags.Any(item => item.Kind == (int)MediaKind.Unknown))
+            if (internalSelectedTags.Any(item => item.Kind == (int)MediaKind.Unspecified))
             {
                 Items = new List<LibraryItemViewModel>();
                 Tags = new List<TagItemViewModel>();

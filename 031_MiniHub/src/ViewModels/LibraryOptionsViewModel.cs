@@ -1,5 +1,4 @@
 using Elnolin.Sdk.Attributes;
-using Elnolin.Sdk.UIModels;
 using Elnolin.Sdk.ViewModels;
 
 namespace MiniHub.ViewModels

@@ -2,8 +2,6 @@
 
 
 using Ellemex.Framework.Wpf;
-using Ellemex.GWApiLib;
-using Ellemex.WpfCompatibility;
 using System;
 using System.ComponentModel.Composition;
 using System.Diagnostics;
@@ -15,11 +13,9 @@ using System.Windows.Controls;
 using System.Windows.Data;
 using System.Windows.Input;
 using Ellemex.Framework.SmmContracts;
-using Ellemex.Framework.SmmContracts.Core;
 using Ellemex.Framework.SmmContracts.MediaLibrary;
 using EvdaZa;
 using EvdaZa.Extensions;
-using Ellemex.Presentation;
 using Ellemex.Framework.MediaLibrary;
 using Ellemex.Framework.MediaLibrary.Extensions;
 using MiniHub.Helper;
@@ -28,9 +24,6 @@ using Ellemex.MediaLibrary;
 using Elnolin.Sdk;
 using Elnolin.Sdk.Attributes;
 using Elnolin.Sdk.ViewModels;
-using Elnolin.Sdk.ViewModels.SmartCollections;
-using NfxTk = Nfx.Toolkit;
-using Nfx.Toolkit;
 using Elnolin.Helper;
 
 

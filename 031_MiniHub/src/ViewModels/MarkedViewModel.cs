@@ -20,7 +20,6 @@ using Elnolin.Sdk.Attributes;
 using Elnolin.Sdk.Helper;
 using Elnolin.Sdk.Resources;
 using Elnolin.Sdk.ViewModels;
-using Point = EvdaZa.Point;
 
 #endregion
 
@@ -31,7 +30,7 @@ namespace MiniHub.ViewModels
     /// </summary>
     [ExportViewModel("MainViewMode.ImageVideoMarked")]
     [ExportViewModel("MainViewMode.MusicMarked")]
-    public class MarkedViewModel : MainViewModelBase, IBrowsingViewModel, ISelectedItemsProvider, ISelectionProvider, EvdaZa.IDragDataProvider
+    public partial class MarkedViewModel : MainViewModelBase, IBrowsingViewModel, ISelectedItemsProvider, ISelectionProvider, EvdaZa.IDragDataProvider
     {
         /// <summary>
         /// Replaced as a whole on the dispatcher after each query; null until the first query
@@ -400,20 +399,20 @@ namespace MiniHub.ViewModels
             {
                 // A sorting mode other than the four listed leaves the items in query order.
                 var sortingMode = (PlaylistSortMode)CurrentPlaylist.SortingMode;
-                if (sortingMode == PlaylistSortMode.Added)
+                if (sortingMode == PlaylistSortMode.CreationTime)
                 {
                     collectionViewForGrid.SortDescriptions.Add(new SortDescription("ItemCreationTime", ListSortDirection.Ascending));
                 }
-                else if (sortingMode == PlaylistSortMode.Type)
+                else if (sortingMode == PlaylistSortMode.InternalFirst)
                 {
                     collectionViewForGrid.SortDescriptions.Add(new SortDescription("MediaKind", ListSortDirection.Ascending));
                     collectionViewForGrid.SortDescriptions.Add(new SortDescription("FileName", ListSortDirection.Ascending));
                 }
-                else if (sortingMode == PlaylistSortMode.Name)
+                else if (sortingMode == PlaylistSortMode.Alphabetical)
                 {
                     collectionViewForGrid.SortDescriptions.Add(new SortDescription("FileName", ListSortDirection.Ascending));
                 }
-                else if (sortingMode == PlaylistSortMode.Custom)
+                else if (sortingMode == PlaylistSortMode.CustomUser)
                 {
                     collectionViewForGrid.SortDescriptions.Add(new SortDescription("Position", ListSortDirection.Ascending));
                 }

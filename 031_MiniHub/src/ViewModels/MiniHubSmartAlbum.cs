@@ -1,12 +1,5 @@
-using Ellemex.Framework.MediaHub.Sdk.MediaProviders;
 using Ellemex.Framework.MediaLibrary;
 using MiniHub.Views;
-using MediaHub.VisualToolkit.Utils;
-using Ellemex.Framework.MediaHub.Sdk;
-using Ellemex.Framework.MediaHub.Sdk.ThumbDownload;
-using Ellemex.Framework.MediaHub.Sdk.ViewModels;
-using Ellemex.Framework.MediaLibraryMetadata.Schemas.MusicSchema;
-using Ellemex.Framework.MediaHub.Sdk.Views;
 
 namespace MiniHub.ViewModels
 {

@@ -12,5 +12,6 @@ namespace MiniHub.ViewModels
         RecentlyPlayed,
         Rated,
         Normal,
+        FolderSearch,
     }
 }

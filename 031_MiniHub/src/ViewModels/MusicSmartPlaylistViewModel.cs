@@ -3,16 +3,12 @@ using System.Collections.Generic;
 using System.ComponentModel;
 using System.Diagnostics.CodeAnalysis;
 using System.Linq;
-using MediaHub;
-using MediaHub.SmartAlbum;
 using MiniHub.Helper;
 using MiniHub.Properties;
 using Ellemex;
 using Ellemex.Framework.MediaLibrary;
 using Ellemex.Framework.SmmContracts.MediaLibrary;
-using EvdaZa.Contracts;
 using EvdaZa.Extensions;
-using Nfx.UXLibrary.Windows;
 using Elnolin.Sdk.Attributes;
 using Elnolin.Sdk.Helper;
 using Elnolin.Sdk.ViewModels;
@@ -111,7 +107,7 @@ namespace MiniHub.ViewModels
             Justification = "MediaKindString is a lower case string in db")]
         public override IEnumerable<string> MediaKindStrings
         {
-            get { yield return MediaKind.Audio.ToString().ToLowerInvariant(); }
+            get { yield return MediaKind.Music.ToString().ToLowerInvariant(); }
         }
 
         protected override string ContentType

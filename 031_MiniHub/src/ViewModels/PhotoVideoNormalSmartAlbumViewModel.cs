@@ -7,7 +7,6 @@ namespace MiniHub.ViewModels
     using MiniHub.Helper;
     using Ellemex.Framework.MediaLibrary;
     using Elnolin.Sdk.Attributes;
-    using Elnolin.Sdk.Composition;
     using Elnolin.Sdk.ViewModels;
 
     using Smm = Ellemex.Framework.MediaLibrary.Smm;
@@ -27,7 +26,7 @@ namespace MiniHub.ViewModels
             switch (tagType)
             {
                 case SmartAlbumTagType.Tag:
-                    return TagKind.Tags;
+                    return TagKind.Tag;
                 case SmartAlbumTagType.IndirectTag:
                     return TagKind.IndirectTags;
                 case SmartAlbumTagType.Person:

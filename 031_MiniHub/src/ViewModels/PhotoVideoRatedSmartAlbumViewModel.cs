@@ -149,9 +149,9 @@ namespace MiniHub.ViewModels
         /// </summary>
         protected override void RefreshItems()
         {
-            // Exact match is used for level All, and always at five stars, where at-least and
+            // Exact match is used for level Only, and always at five stars, where at-least and
             // exact give the same set.
-            isOnly = Settings.Default.SmartAlbumStarLevel == SmartAlbumStarLevel.All || rating == 5;
+            isOnly = Settings.Default.SmartAlbumStarLevel == SmartAlbumStarLevel.Only || rating == 5;
             LibraryAdapter.BeginInvoke(InvokeOnUIThread);
         }
 
@@ -174,7 +174,7 @@ namespace MiniHub.ViewModels
             MiniHubSmartAlbum = newContext as MiniHubSmartAlbum;
             var itemsCount = 0;
 
-            isOnly = Settings.Default.SmartAlbumStarLevel == SmartAlbumStarLevel.All || rating == 5;
+            isOnly = Settings.Default.SmartAlbumStarLevel == SmartAlbumStarLevel.Only || rating == 5;
             // A newContext that is not a MiniHubSmartAlbum makes this a null reference.
             switch (MiniHubSmartAlbum.SmartAlbumType)
             {

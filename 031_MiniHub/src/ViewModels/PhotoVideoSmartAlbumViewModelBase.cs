@@ -17,7 +17,7 @@ namespace MiniHub.ViewModels
         {
             get
             {
-                return new[] { MediaKind.Image, MediaKind.Video }
+                return new[] { MediaKind.Picture, MediaKind.Video }
                     .Select(kind => kind.ToString().ToLowerInvariant())
                     .ToArray();
             }

@@ -1,11 +1,7 @@
 using System;
 using System.Collections.Generic;
-using Ellemex.Framework.Cepdd;
 using Ellemex.Framework.MediaLibrary;
-using Ellemex.Framework.Net;
-using Ellemex.Framework.UX;
 using Ellemex.Framework.Wpf;
-using Elnolin.Sdk.NetworkContracts;
 using Elnolin.Sdk.ViewModels;
 
 namespace MiniHub.ViewModels

@@ -7,6 +7,7 @@ namespace MiniHub.ViewModels
     {
         Undefined = 0,
         Tag,
-        Person
+        Person,
+        IndirectTags
     }
 }

@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using Ellemex.Framework.UX;
 using Ellemex.Framework.Wpf;
 using MiniHub.Views;
 

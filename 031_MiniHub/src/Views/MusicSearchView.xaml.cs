@@ -1,6 +1,5 @@
 using MiniHub.Properties;
 using EvdaZa.Extensions;
-using Elnolin.Presentation.TemplatedControls;
 using Elnolin.Sdk;
 using Elnolin.Sdk.Attributes;
 using System;

@@ -16,10 +16,7 @@ using Elnolin.Sdk.ViewModels;
 using System.Diagnostics.CodeAnalysis;
 using MiniHub.Helper;
 using System.Globalization;
-using Ellemex.Framework.Wpf.MediaViewer;
-using Ellemex.Framework.Wpf.MediaViewer.Media;
 using Ellemex.Framework.Wpf;
-using Ellemex.Framework.MediaLibrary.ExifMetaData;
 
 #endregion
 

@@ -2,11 +2,6 @@ using System.ComponentModel.Composition;
 using System.Diagnostics.CodeAnalysis;
 using System.Windows;
 using System.Windows.Controls;
-using Nfx.MediaLibrary;
-using Nfx.MediaLibrary.PlaylistCreation;
-using Nfx.UXLibrary;
-using Nfx.UXLibrary.History;
-using Elnolin.Presentation.TemplatedControls;
 using Elnolin.Sdk;
 using Elnolin.Sdk.Attributes;
 

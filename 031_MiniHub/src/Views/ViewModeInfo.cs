@@ -5,24 +5,12 @@ using System.Linq;
 using System.Linq.Expressions;
 using System.Windows.Threading;
 using MiniHub.ViewModels;
-using Ellemex.Command;
 using Ellemex.Framework.MediaLibrary;
-using Ellemex.Framework.MediaLibrary.UnitOfWork;
 using Ellemex.Framework.SmmContracts.MediaLibrary;
 using EvdaZa;
 using Ellemex.MediaLibrary;
-using Elnolin.Device.Contracts;
-using Elnolin.Device.Contracts.Metadata;
-using Elnolin.Media.Contracts;
 using Elnolin.Sdk;
-using Elnolin.Sdk.Services;
 using Elnolin.Sdk.ViewModels;
-using Elnolin.Services;
-using Elnolin.Services.UI;
-using Elnolin.ViewModels;
-using Elnolin.ViewModels.FolderContentViewModels;
-using Elnolin.ViewModels.MediaCollection;
-using Elnolin.ViewModels.SmartAlbums;
 
 namespace MiniHub.Views
 {

@@ -53,7 +53,7 @@ namespace EvdaZa.Extensions
     /// <exception cref="System.ArgumentNullException">enumType</exception>
     [SuppressMessage("Microsoft.Design", "CA1062:Validate arguments of public methods", MessageId = "0",
       Justification = "We have a sedicated error handling code.")]
-    public static ICollectionView CreateViewFromEnum(Type enumType)
+    public static ICollectionView CreateViewFromEnum(this Type enumType)
     {
       if (enumType == null)
       {

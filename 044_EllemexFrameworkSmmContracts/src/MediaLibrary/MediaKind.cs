@@ -37,6 +37,14 @@ namespace Ellemex.Framework.SmmContracts.MediaLibrary
         /// Files of the anglive and angedit kinds, whose folder and user tags the tag parsers read.
         /// </summary>
         anglive,
-        angedit
+        angedit,
+        /// <summary>
+        /// Several kinds at once (e.g. the music marked collection).
+        /// </summary>
+        Mixed,
+        /// <summary>
+        /// A collection of pictures (e.g. a photo album) handled as one item.
+        /// </summary>
+        PhotoCollection
     }
 }

@@ -9,8 +9,6 @@ namespace Elnolin.Plugins.Sync.Dialogs
     using System.Windows.Input;
     using System.Windows.Media.Imaging;
     using EvdaZa.Helper;
-    using Ellemex.EllemexContract;
-    using Nfx.Toolkit;
     using Elnolin.Plugins.Sync.Controls;
     using Elnolin.Plugins.Sync.Models;
     using Elnolin.Plugins.Sync.Resources;

@@ -1,6 +1,5 @@
 using System.Security.Permissions;
 using System.Windows.Markup;
-using Nfx.UXLibrary;
 
 namespace Elnolin.Plugins.Sync.Resources
 {

@@ -15,7 +15,7 @@ using Elnolin.Plugins.Sync.Models;
 namespace Elnolin.Plugins.Sync.Service
 {
     /// <summary>
-    /// Wraps the account service's REST calls. Each public call runs one blocking HTTPS request,
+    /// Wraps the account service's REST calls. Each public call runs one blocking request,
     /// keeps the session cookie in ncssCookie, writes results into UserAccount, and raises
     /// PropertyChanged for the flags it changes.
     /// </summary>
@@ -212,12 +212,8 @@ namespace Elnolin.Plugins.Sync.Service
 
             private RestRequest(string htttMothod, string mainServer, string subServer, string relativeUri)
             {
-                var serverName = mainServer;
-                if (!string.IsNullOrEmpty(subServer))
-                {
-                    serverName = subServer + "." + serverName;
-                }
-                var url = new Uri(Uri.UriSchemeHttps + Uri.SchemeDelimiter + serverName + relativeUri);
+                // The service's base address is a setting (Settings.MyEllemexRestAddress).
+                var url = new Uri(Properties.Settings.Default.MyEllemexRestAddress.TrimEnd('/') + relativeUri);
                 HttpRequest = WebRequest.Create(url) as HttpWebRequest;
                 if (HttpRequest != null)
                 {

@@ -17,9 +17,9 @@ namespace Elnolin.Plugins.Sync.Service
 		private static MyEllemexService ellemexService = new MyEllemexService();
 
 		/// <summary>
-		/// MyEllemex server.
+		/// MyEllemex server (Settings.MyEllemexServer).
 		/// </summary>
-		private const string MyEllemexServer = "accounts.example";
+		private static string MyEllemexServer { get { return Properties.Settings.Default.MyEllemexServer; } }
 
 		/// <summary>
 		/// captcha retrieved count;

@@ -8,14 +8,11 @@ using System.Diagnostics.CodeAnalysis;
 using System.Diagnostics;
 
 using Ellemex.DeviceManagerLibrary;
-using Ellemex.DeviceManagerLibrary.Base;
-using Ellemex.DeviceMonitor.DetectionManager;
 using Ellemex.Framework.MediaLibrary;
 using EvdaZa;
 using EvdaZa.Extensions;
 using EvdaZa.Helper;
 using Ellemex.License;
-using Ellemex.SmmBasics.Context;
 
 using Elnolin.Plugins.Sync.Dialogs;
 using Elnolin.Plugins.Sync.Properties;
@@ -26,7 +23,6 @@ using Elnolin.Plugins.Sync.Plugin;
 using Elnolin.Sdk;
 using Elnolin.Sdk.Attributes;
 using Elnolin.Sdk.ViewModels;
-using Elnolin.Sdk.Services;
 using Elnolin.Sdk.Helper;
 using Elnolin.Sdk.Dialogs;
 
@@ -283,7 +279,7 @@ namespace Elnolin.Plugins.Sync.ViewModels
             var tasklist = DeviceTaskManager.Instance.AllDeviceTasks;
             foreach (var item in tasklist)
             {
-                if (item.DeviceItemType == Ellemex.DeviceManagerLibrary.DeviceType.Pc || item.DeviceItemType == Ellemex.DeviceManagerLibrary.DeviceType.Cloud)
+                if (item.DeviceItemType == Ellemex.DeviceManagerLibrary.DeviceType.PCStorage || item.DeviceItemType == Ellemex.DeviceManagerLibrary.DeviceType.CloudStorage)
                 {
                     item.Cancel();
                 }

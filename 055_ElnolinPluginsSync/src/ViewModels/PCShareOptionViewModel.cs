@@ -12,10 +12,8 @@ using EvdaZa;
 using EvdaZa.Extensions;
 using EvdaZa.Helper;
 using Ellemex.License;
-using Ellemex.SmmBasics.Context;
 
 using Elnolin.Plugins.Sync.Dialogs;
-using Elnolin.Plugins.Sync.Diagnostics;
 using Elnolin.Plugins.Sync.Properties;
 using Elnolin.Plugins.Sync.Resources;
 using Elnolin.Plugins.Sync.Service;
@@ -147,7 +145,7 @@ namespace Elnolin.Plugins.Sync.ViewModels
             var tasklist = DeviceTaskManager.Instance.AllDeviceTasks;
             foreach (var item in tasklist)
             {
-                if (item.DeviceItemType == Ellemex.DeviceManagerLibrary.DeviceType.Pc)
+                if (item.DeviceItemType == Ellemex.DeviceManagerLibrary.DeviceType.PCStorage)
                 {
                     // Only transfer-type operations on PC devices count as running work. Other PC
                     // operations do not trigger the confirmation.
@@ -168,7 +166,7 @@ namespace Elnolin.Plugins.Sync.ViewModels
             var tasklist = DeviceTaskManager.Instance.AllDeviceTasks;
             foreach (var item in tasklist)
             {
-                if (item.DeviceItemType == Ellemex.DeviceManagerLibrary.DeviceType.Pc)
+                if (item.DeviceItemType == Ellemex.DeviceManagerLibrary.DeviceType.PCStorage)
                 {
                     item.Cancel();
                 }

@@ -141,7 +141,7 @@ namespace Elnolin.Plugins.Sync.ViewModels
                 var operatingItem = item as IOperatingMediaItem;
                 if (operatingItem != null)
                 {
-                    if (operatingItem.MediaKind == MediaKind.Photo || operatingItem.MediaKind == MediaKind.PhotoCollection)
+                    if (operatingItem.MediaKind == MediaKind.Picture || operatingItem.MediaKind == MediaKind.PhotoCollection)
                     {
                         this.photoCount++;
                     }

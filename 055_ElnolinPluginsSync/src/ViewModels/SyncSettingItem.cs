@@ -6,9 +6,7 @@ using Elnolin.Sdk;
 using Ellemex.License;
 using Ellemex.Framework.Wpf;
 using Elnolin.ViewModels;
-using Elnolin.Sdk.Services;
 using SyncLibrary;
-using Elnolin.Sdk.UXControls.Wpf;
 using EvdaZa;
 using Elnolin.Sdk.Dialogs;
 

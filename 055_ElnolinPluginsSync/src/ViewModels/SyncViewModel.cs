@@ -13,7 +13,7 @@ namespace Elnolin.Plugins.Sync.ViewModels
     using DeviceSync;
     using Ellemex.DeviceManagerLibrary;
     using EvdaZa;
-    using Ellemex.MediaLibrary;
+    using Ellemex.Framework.MediaLibrary;
     using Elnolin.Plugins.Sync.Helpers;
     using Elnolin.Plugins.Sync.Plugin;
     using Elnolin.Plugins.Sync.Resources;
@@ -202,8 +202,8 @@ namespace Elnolin.Plugins.Sync.ViewModels
         private void DeviceManager_DeviceChanged(object sender, Ellemex.DeviceMonitorLib.DeviceChangedEventArgs deviceChangedEventArgs)
         {
             // the device has been removed or charged only
-            if (deviceChangedEventArgs.DeviceState == NMDevS_EVENT_TYPE.NMDevS_EVENT_DEVICE_CHARGE_ONLY ||
-                deviceChangedEventArgs.DeviceState == NMDevS_EVENT_TYPE.NMDevS_EVENT_DEVICE_REMOVED)
+            if (deviceChangedEventArgs.DeviceState == NMDevS_EVENT_TYPE.NMDevS_ET_REMOVE ||
+                deviceChangedEventArgs.DeviceState == NMDevS_EVENT_TYPE.NMDevS_ET_FINALIZE)
             {
                 // cancel
                 if (!SyncFacade.Instance.IsSyncFinished)
@@ -221,7 +221,7 @@ namespace Elnolin.Plugins.Sync.ViewModels
 
             // Enable the "Sync" button when a device is inserted
             // if devices supports sync functions
-            if (deviceChangedEventArgs.DeviceState == NMDevS_EVENT_TYPE.NMDevS_EVENT_DEVICE_INSERTED)
+            if (deviceChangedEventArgs.DeviceState == NMDevS_EVENT_TYPE.NMDevS_ET_ATTACH)
             {
                 CanCommandExecute = !SyncFacade.Instance.IsBusy;
                 ReportPropertyChanged("CanCommandExecute");

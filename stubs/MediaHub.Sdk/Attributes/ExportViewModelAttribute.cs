@@ -1,7 +1,8 @@
 // Stand-in for the suite's host SDK (MediaHub.Sdk), which the first commit lacks.
-// ExportViewModelAttribute: exports a main view model (MainViewModelBase) under the contract name
-// of its view mode (e.g. "DiscCopy.Default"); the host's IMainViewModel.TrySelectOverview gets it
-// by that name. A view model may carry several.
+// ExportViewModelAttribute: exports a view model (ViewModelBase: a MainViewModelBase, or a page
+// model such as the library options) under the contract name of its view mode (e.g.
+// "DiscCopy.Default"); the host's IMainViewModel.TrySelectOverview and Locator get it by that name.
+// A view model may carry several.
 
 using System;
 using System.ComponentModel.Composition;
@@ -13,7 +14,7 @@ namespace Elnolin.Sdk.Attributes
     public class ExportViewModelAttribute : ExportAttribute
     {
         public ExportViewModelAttribute(string viewMode)
-            : base(viewMode, typeof(MainViewModelBase))
+            : base(viewMode, typeof(ViewModelBase))
         {
         }
     }

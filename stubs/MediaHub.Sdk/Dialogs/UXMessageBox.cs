@@ -11,6 +11,11 @@ namespace Elnolin.Sdk.Dialogs
 {
     public static class UXMessageBox
     {
+        public static MessageBoxResult Show(string messageBoxText)
+        {
+            return Show(messageBoxText, string.Empty, MessageBoxButton.OK);
+        }
+
         public static MessageBoxResult Show(string messageBoxText, string caption, MessageBoxButton button)
         {
             return Show(messageBoxText, caption, button, null, MessageBoxResult.None);

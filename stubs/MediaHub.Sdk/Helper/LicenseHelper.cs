@@ -1,6 +1,8 @@
 // Stand-in for the suite's host SDK (MediaHub.Sdk), which the first commit lacks.
 // LicenseHelper: the plug-ins' licence queries, answered by the application's licence
-// (Ellemex.License.ApplicationLicense).
+// (Ellemex.License.ApplicationLicense). AddKwikFreeSerial asks the licence set-up to commit the
+// application's free serial; the stand-in holds no serial of the product, so it hands over none
+// (an empty one), which the licence set-up refuses: nothing is stored and no check passes.
 
 using System.Collections.Generic;
 using Ellemex.License;
@@ -10,6 +12,20 @@ namespace Elnolin.Sdk.Helper
     public static class LicenseHelper
     {
         private static readonly ApplicationLicense License = new ApplicationLicense();
+
+        public static void AddKwikFreeSerial(EllemexApplicationId applicationId)
+        {
+            using (var setup = Global.GetLicenseSetup(false))
+            {
+                var result = setup.StoreSerialNumber(string.Empty,
+                                                     ILicenseSetup.StoreSerialNumberInputFlags.SNIF_VALIDATE_SERNO | ILicenseSetup.StoreSerialNumberInputFlags.SNIF_COMMIT_LICENSE,
+                                                     InstallerCategory.ICA_MAIN, applicationId);
+                if (result != ILicenseSetup.Error.LIC_NO_ERROR)
+                {
+                    System.Diagnostics.Trace.TraceWarning("Free serial not stored: " + result);
+                }
+            }
+        }
 
         /// <summary>
         /// True when the licence grants the limitation for this request.

@@ -46,6 +46,11 @@ namespace Elnolin.Sdk.Helper
         /// <summary>
         /// The web link of a link id the store page passes as a number.
         /// </summary>
+        public static IWebLink CreateWebLink(int linkId)
+        {
+            return CreateWebLink((WebLinkId)linkId);
+        }
+
         public static IWebLink CreateWebLink(int linkId, bool requiresRunningNumber)
         {
             return CreateWebLink((WebLinkId)linkId, requiresRunningNumber);

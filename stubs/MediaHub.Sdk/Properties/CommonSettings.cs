@@ -37,5 +37,86 @@ namespace Elnolin.Sdk.Properties
             get { return (int)this["DeviceChunkSize"]; }
             set { this["DeviceChunkSize"] = value; }
         }
+
+        /// <summary>
+        /// Whether files that are no longer reachable are left out of the library views.
+        /// </summary>
+        [UserScopedSetting]
+        [DefaultSettingValue("False")]
+        public bool HideOfflineFiles
+        {
+            get { return (bool)this["HideOfflineFiles"]; }
+            set { this["HideOfflineFiles"] = value; }
+        }
+
+        [UserScopedSetting]
+        [DefaultSettingValue("Default")]
+        public Elnolin.Sdk.ViewModels.ScrollBarMode ScrollBarMode
+        {
+            get { return (Elnolin.Sdk.ViewModels.ScrollBarMode)this["ScrollBarMode"]; }
+            set { this["ScrollBarMode"] = value; }
+        }
+
+        /// <summary>
+        /// Whether the marked (flagged) collections and the music smart playlists are offered.
+        /// </summary>
+        [UserScopedSetting]
+        [DefaultSettingValue("True")]
+        public bool IsPhotoVideoMarkedAvailable
+        {
+            get { return (bool)this["IsPhotoVideoMarkedAvailable"]; }
+            set { this["IsPhotoVideoMarkedAvailable"] = value; }
+        }
+
+        [UserScopedSetting]
+        [DefaultSettingValue("True")]
+        public bool IsMusicMarkedAvailable
+        {
+            get { return (bool)this["IsMusicMarkedAvailable"]; }
+            set { this["IsMusicMarkedAvailable"] = value; }
+        }
+
+        [UserScopedSetting]
+        [DefaultSettingValue("True")]
+        public bool IsMusicRatedAvailable
+        {
+            get { return (bool)this["IsMusicRatedAvailable"]; }
+            set { this["IsMusicRatedAvailable"] = value; }
+        }
+
+        [UserScopedSetting]
+        [DefaultSettingValue("True")]
+        public bool IsMusicRecentlyAddedAvailable
+        {
+            get { return (bool)this["IsMusicRecentlyAddedAvailable"]; }
+            set { this["IsMusicRecentlyAddedAvailable"] = value; }
+        }
+
+        [UserScopedSetting]
+        [DefaultSettingValue("True")]
+        public bool IsMusicRecentlyPlayedAvailable
+        {
+            get { return (bool)this["IsMusicRecentlyPlayedAvailable"]; }
+            set { this["IsMusicRecentlyPlayedAvailable"] = value; }
+        }
+
+        /// <summary>
+        /// The least score (0 to 1) at which the face scanner takes two faces for the same person.
+        /// </summary>
+        [UserScopedSetting]
+        [DefaultSettingValue("0.7")]
+        public double MinMatchedScore
+        {
+            get { return (double)this["MinMatchedScore"]; }
+            set { this["MinMatchedScore"] = value; }
+        }
+
+        /// <summary>
+        /// Called when the application ends: the shared settings are stored.
+        /// </summary>
+        public void OnExit()
+        {
+            Save();
+        }
     }
 }

@@ -6,5 +6,7 @@ namespace Elnolin.Sdk.ViewModels
     public interface IPlaylistViewModel
     {
         string PlaylistName { get; }
+
+        PlaylistKind PlaylistKind { get; }
     }
 }

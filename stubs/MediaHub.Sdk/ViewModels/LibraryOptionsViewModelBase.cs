@@ -4,13 +4,61 @@
 // External Playlist plug-in's); each page reports its unapplied change through
 // ExternalPlaylistVisibleInExternalTabChanged, and every page keeps in step through the static
 // AreExternalPlaylistsVisibleChanged event.
+// The "hide offline files" option: HideOfflineFiles is the page's value, HideOfflineFilesState the
+// stored one; Apply stores a changed value (SaveHideOfflineFilesState), Revert takes the stored one
+// back. IsMiniHubOptions / IsMiniHub tell the MiniHub's own page.
 
 using System;
 
 namespace Elnolin.Sdk.ViewModels
 {
-    public abstract class LibraryOptionsViewModelBase
+    public abstract class LibraryOptionsViewModelBase : ViewModelBase, IOptionsDialog
     {
+        private bool hideOfflineFiles;
+
+        public bool HideOfflineFiles
+        {
+            get { return hideOfflineFiles; }
+            set
+            {
+                if (hideOfflineFiles != value)
+                {
+                    hideOfflineFiles = value;
+                    ReportPropertyChanged("HideOfflineFiles");
+                }
+            }
+        }
+
+        public bool IsMiniHubOptions { get; set; }
+
+        protected virtual bool HideOfflineFilesState
+        {
+            get { return Properties.CommonSettings.Instance.HideOfflineFiles; }
+        }
+
+        protected virtual bool IsMiniHub
+        {
+            get { return false; }
+        }
+
+        protected virtual void SaveHideOfflineFilesState()
+        {
+            Properties.CommonSettings.Instance.HideOfflineFiles = HideOfflineFiles;
+        }
+
+        public void Apply()
+        {
+            if (HideOfflineFiles != HideOfflineFilesState)
+            {
+                SaveHideOfflineFilesState();
+            }
+        }
+
+        public void Revert()
+        {
+            HideOfflineFiles = HideOfflineFilesState;
+        }
+
         public static event EventHandler<ExternalPlaylistsVisibleChangedEventArgs> AreExternalPlaylistsVisibleChanged;
 
         public static void ExternalPlaylistVisibleInExternalTabChanged(bool value)

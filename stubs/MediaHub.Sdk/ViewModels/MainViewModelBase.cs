@@ -4,22 +4,37 @@
 // OnActivated / OnDeactivated; while the view model lives, serial numbers activated in the App
 // Store (IAppStore.SerialNumberActivated, looked up on the first activation) reach
 // OnAppStoreSerialNumberActivated. Dispose(bool) lets go of that store subscription.
+// The host shows a view model through Activate (with its view mode) and leaves it through
+// Deactivate; ItemContext is the item the view shows (a playlist, an album ...), and every change
+// reaches OnItemContextChanged. QueryStarted/QueryFinished (MainViewModelBaseExtensions) keep
+// IsLoading while library queries run. Serial numbers inactivated reach
+// OnAppStoreSerialNumberInactivated; once the host has loaded all plug-ins (IAppPluginsLoading,
+// looked up after the view model is made) OnPluginsLoadingCompleted is called.
 
 using System;
-using System.ComponentModel;
-using System.Windows.Threading;
+using System.Collections.Generic;
+using System.Threading;
+using System.Windows;
+using System.Windows.Input;
 using Ellemex.Framework.MediaLibrary;
+using Ellemex.MediaLibrary;
 
 namespace Elnolin.Sdk.ViewModels
 {
-    public abstract class MainViewModelBase : INotifyPropertyChanged, IDisposable
+    public abstract class MainViewModelBase : ViewModelBase, IDisposable
     {
+        public static readonly IList<IUIMediaItem> EmptyItemsList = new IUIMediaItem[0];
+
+        public static readonly DependencyProperty ItemContextProperty =
+            DependencyProperty.Register("ItemContext", typeof(object), typeof(MainViewModelBase),
+                                        new PropertyMetadata((d, e) => ((MainViewModelBase)d).OnItemContextChanged(e.OldValue, e.NewValue)));
+
         private bool isActive;
+        private bool isLoaded;
+        private bool isLoading;
+        private int runningQueries;
         private IAppStore appStore;
         private string contentViewMode;
-        private readonly Dispatcher dispatcher = Dispatcher.CurrentDispatcher;
-
-        public event PropertyChangedEventHandler PropertyChanged;
 
         public virtual string Title
         {
@@ -83,11 +98,56 @@ namespace Elnolin.Sdk.ViewModels
         }
 
         /// <summary>
-        /// The dispatcher of the thread that created the view model (the UI thread).
+        /// The item the view shows; set by whoever opens the view.
         /// </summary>
-        public Dispatcher Dispatcher
+        public object ItemContext
         {
-            get { return dispatcher; }
+            get { return GetValue(ItemContextProperty); }
+            set { SetValue(ItemContextProperty, value); }
+        }
+
+        /// <summary>
+        /// The view mode this view model was last activated under.
+        /// </summary>
+        public string ViewMode { get; private set; }
+
+        /// <summary>
+        /// The view model shown inside this one's area; this one itself unless it hosts another.
+        /// </summary>
+        public virtual MainViewModelBase ContentViewModel
+        {
+            get { return this; }
+        }
+
+        public virtual string SearchEmptyText
+        {
+            get { return null; }
+        }
+
+        protected virtual string ContentType
+        {
+            get { return null; }
+        }
+
+        public virtual ICommand OverviewCommand
+        {
+            get { return null; }
+        }
+
+        /// <summary>
+        /// True while a library query of this view model runs.
+        /// </summary>
+        public bool IsLoading
+        {
+            get { return isLoading; }
+            protected set
+            {
+                if (isLoading != value)
+                {
+                    isLoading = value;
+                    ReportPropertyChanged("IsLoading");
+                }
+            }
         }
 
         /// <summary>
@@ -117,6 +177,7 @@ namespace Elnolin.Sdk.ViewModels
                         if (appStore != null)
                         {
                             appStore.SerialNumberActivated += AppStore_SerialNumberActivated;
+                            appStore.SerialNumberInactivated += AppStore_SerialNumberInactivated;
                         }
                     }
 
@@ -128,6 +189,66 @@ namespace Elnolin.Sdk.ViewModels
                 }
 
                 ReportPropertyChanged("IsActive");
+            }
+        }
+
+        /// <summary>
+        /// Shows the view model under the given view mode; the first activation also loads it.
+        /// </summary>
+        public void Activate(string viewMode)
+        {
+            ViewMode = viewMode;
+            if (!isLoaded)
+            {
+                isLoaded = true;
+                OnLoaded();
+            }
+
+            IsActive = true;
+        }
+
+        public void Deactivate()
+        {
+            IsActive = false;
+        }
+
+        /// <summary>
+        /// Runs the action on the view model's dispatcher (the UI thread).
+        /// </summary>
+        public void BeginInvoke(Action action)
+        {
+            Dispatcher.BeginInvoke(action);
+        }
+
+        protected virtual void OnLoaded()
+        {
+        }
+
+        protected virtual void OnItemContextChanged(object oldValue, object newValue)
+        {
+        }
+
+        protected virtual void OnQueryFinished()
+        {
+        }
+
+        internal void BeginQuery()
+        {
+            if (Interlocked.Increment(ref runningQueries) == 1)
+            {
+                BeginInvoke(() => IsLoading = true);
+            }
+        }
+
+        internal void EndQuery()
+        {
+            if (Interlocked.Decrement(ref runningQueries) == 0)
+            {
+                BeginInvoke(() =>
+                {
+                    IsLoading = false;
+                    OnQueryFinished();
+                });
             }
         }
 
@@ -143,13 +264,38 @@ namespace Elnolin.Sdk.ViewModels
         {
         }
 
-        protected void ReportPropertyChanged(string propertyName)
+        protected MainViewModelBase()
         {
-            var handler = PropertyChanged;
-            if (handler != null)
+            Dispatcher.BeginInvoke(new Action(() =>
             {
-                handler(this, new PropertyChangedEventArgs(propertyName));
-            }
+                var pluginsLoading = CompositionHelper.Default.Container.GetExportedValueOrDefault<IAppPluginsLoading>();
+                if (pluginsLoading == null)
+                {
+                    return;
+                }
+
+                if (pluginsLoading.IsPluginsLoadingCompleted)
+                {
+                    OnPluginsLoadingCompleted();
+                }
+                else
+                {
+                    pluginsLoading.PluginsLoadingCompleted += (sender, e) => OnPluginsLoadingCompleted();
+                }
+            }));
+        }
+
+        protected virtual void OnPluginsLoadingCompleted()
+        {
+        }
+
+        protected virtual void OnAppStoreSerialNumberInactivated(ActivationEventArgs e)
+        {
+        }
+
+        private void AppStore_SerialNumberInactivated(object sender, ActivationEventArgs e)
+        {
+            OnAppStoreSerialNumberInactivated(e);
         }
 
         private void AppStore_SerialNumberActivated(object sender, ActivationEventArgs e)
@@ -168,6 +314,7 @@ namespace Elnolin.Sdk.ViewModels
             if (disposing && appStore != null)
             {
                 appStore.SerialNumberActivated -= AppStore_SerialNumberActivated;
+                appStore.SerialNumberInactivated -= AppStore_SerialNumberInactivated;
                 appStore = null;
             }
         }

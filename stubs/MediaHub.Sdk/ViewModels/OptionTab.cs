@@ -1,6 +1,7 @@
 // Stand-in for the suite's host SDK (MediaHub.Sdk), which the first commit lacks.
 // OptionTab: the base of a page (a tab) of the host's options dialog; its DataContext is the
-// page's IOptionsDialog view model, which the dialog tells to Apply or Revert.
+// page's IOptionsDialog view model, which the dialog tells to Apply or Revert. IsDefaultSelected:
+// whether the dialog opens on this page.
 
 using System.Windows.Controls;
 
@@ -8,5 +9,9 @@ namespace Elnolin.Sdk.ViewModels
 {
     public class OptionTab : UserControl
     {
+        public virtual bool IsDefaultSelected
+        {
+            get { return false; }
+        }
     }
 }

@@ -3,20 +3,107 @@
 // model it opens). Every subclass is exported as SidebarCategory (InheritedExport), so a plug-in's
 // category is found by the host's composition without an attribute of its own. OnClick opens the
 // proxy's view mode through the host's IMainViewModel.
+// A category may be hidden (IsVisible) or shown locked (IsBlockedByLicense), carry a button, a
+// context menu and child entries (CustomItems, also as Items); serial numbers activated or
+// inactivated in the App Store (IAppStore, looked up once the category is made) reach
+// OnAppStoreSerialNumberActivated / Inactivated.
 
+using System;
+using System.Collections;
+using System.Collections.ObjectModel;
+using System.ComponentModel;
 using System.ComponentModel.Composition;
+using System.Windows.Controls;
+using System.Windows.Input;
+using System.Windows.Media;
+using System.Windows.Threading;
 
 namespace Elnolin.Sdk.ViewModels
 {
     [InheritedExport(typeof(SidebarCategory))]
-    public abstract class SidebarCategory
+    public abstract class SidebarCategory : INotifyPropertyChanged
     {
+        private bool isVisible;
+        private bool isBlockedByLicense;
+        private bool isTipVisible;
+
         protected SidebarCategory(string id, string title, string icon, ViewModelProxy proxy)
         {
             Id = id;
             Title = title;
             Icon = icon;
             Proxy = proxy;
+            CustomItems = new ObservableCollection<SidebarItem>();
+            Dispatcher.BeginInvoke(new Action(() =>
+            {
+                var store = CompositionHelper.Default.Container.GetExportedValueOrDefault<IAppStore>();
+                if (store != null)
+                {
+                    store.SerialNumberActivated += (sender, e) => OnAppStoreSerialNumberActivated(e);
+                    store.SerialNumberInactivated += (sender, e) => OnAppStoreSerialNumberInactivated(e);
+                }
+            }));
+        }
+
+        public event PropertyChangedEventHandler PropertyChanged;
+
+        public Dispatcher Dispatcher { get; } = Dispatcher.CurrentDispatcher;
+
+        public bool IsVisible
+        {
+            get { return isVisible; }
+            set { isVisible = value; ReportPropertyChanged("IsVisible"); }
+        }
+
+        public bool IsBlockedByLicense
+        {
+            get { return isBlockedByLicense; }
+            set { isBlockedByLicense = value; ReportPropertyChanged("IsBlockedByLicense"); }
+        }
+
+        public bool IsTipVisible
+        {
+            get { return isTipVisible; }
+            set { isTipVisible = value; ReportPropertyChanged("IsTipVisible"); }
+        }
+
+        public ContextMenu ContextMenu { get; protected set; }
+
+        public bool HasButton { get; protected set; }
+
+        public ICommand ButtonCommand { get; protected set; }
+
+        public ImageSource ButtonIcon { get; protected set; }
+
+        public object ButtonToolTip { get; protected set; }
+
+        public ObservableCollection<SidebarItem> CustomItems { get; private set; }
+
+        public IList Items
+        {
+            get { return CustomItems; }
+        }
+
+        protected IMainViewModel MainView
+        {
+            get { return CompositionHelper.Default.Container.GetExportedValueOrDefault<IMainViewModel>(); }
+        }
+
+        protected virtual void OnAppStoreSerialNumberActivated(ActivationEventArgs e)
+        {
+        }
+
+        protected virtual void OnAppStoreSerialNumberInactivated(ActivationEventArgs e)
+        {
+        }
+
+        protected void ReportPropertyChanged(string propertyName)
+        {
+            var handler = PropertyChanged;
+            if (handler != null)
+            {
+                handler(this, new PropertyChangedEventArgs(propertyName));
+            }
         }
 
         protected SidebarCategory(string id, string title, string icon, string viewMode)
