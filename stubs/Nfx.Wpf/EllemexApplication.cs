@@ -5,13 +5,17 @@
 // Startup handler decides the start. A refusal is not passed over: when Initialize fails the
 // exception leaves the constructor, and when the Startup handler throws, OnStartupFailed ends the
 // application before any main window is loaded. FirstWindowShow and LastWindowClose are raised
-// for the first window shown and for the last open window closed.
+// for the first window shown and for the last open window closed. The initializers that the
+// program names with Ellemex.Framework.Toolkit.EllemexWpfAssemblyHook run once the start is allowed
+// (OnAppStart: global dictionaries merged, then started) and at its end (OnAppExit).
 
 using System;
 using System.Collections.Generic;
 using System.ComponentModel;
 using System.Diagnostics;
 using System.Globalization;
+using System.Linq;
+using System.Reflection;
 using System.Threading;
 using System.Windows;
 using Ellemex.Framework.Toolkit;
@@ -23,6 +27,7 @@ namespace Ellemex.Framework.Wpf
         private readonly List<Window> openWindows = new List<Window>();
         private bool firstWindowShown;
         private CultureInfo uiCulture = CultureInfo.CurrentUICulture;
+        private readonly List<IEllemexWpfInitializer> exitHooks = new List<IEllemexWpfInitializer>();
 
         static EllemexApplication()
         {
@@ -118,6 +123,13 @@ namespace Ellemex.Framework.Wpf
             {
                 // Raises Startup, where the policy asks the licence whether the application may start.
                 base.OnStartup(e);
+                List<IEllemexWpfInitializer> started = CreateHooks(h => h.OnAppStart, new IEllemexWpfInitializer[0]);
+                foreach (IEllemexWpfInitializer hook in started)
+                {
+                    hook.MergeGlobalDictionaries();
+                    hook.OnStartup();
+                }
+                exitHooks.AddRange(CreateHooks(h => h.OnAppExit, started));
             }
             catch (FrameworkException ex)
             {
@@ -139,6 +151,7 @@ namespace Ellemex.Framework.Wpf
         {
             try
             {
+                exitHooks.ForEach(hook => hook.OnExit());
                 // Raises Exit, where the policy tells the licence that the application ends.
                 base.OnExit(e);
             }
@@ -147,6 +160,15 @@ namespace Ellemex.Framework.Wpf
                 if (ApplicationPolicy != null)
                     ApplicationPolicy.Uninitialize();
             }
+        }
+
+        /// <summary>The initializers the program's assembly names; one that already started is used again.</summary>
+        private List<IEllemexWpfInitializer> CreateHooks(Func<EllemexWpfAssemblyHook, Type> select, IEnumerable<IEllemexWpfInitializer> started)
+        {
+            return GetType().Assembly.GetCustomAttributes(typeof(EllemexWpfAssemblyHook), false)
+                .Select(hook => select((EllemexWpfAssemblyHook)hook)).Where(type => type != null)
+                .Select(type => started.FirstOrDefault(hook => hook.GetType() == type)
+                                ?? (IEllemexWpfInitializer)Activator.CreateInstance(type)).ToList();
         }
 
         private static void OnWindowLoaded(object sender, RoutedEventArgs e)
