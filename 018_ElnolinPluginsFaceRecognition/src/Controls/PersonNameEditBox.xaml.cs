@@ -8,7 +8,6 @@ using System.Windows.Input;
 using System.Windows.Threading;
 
 using EvdaZa.Extensions;
-using Nfx.UXLibrary;
 
 namespace Elnolin.Plugins.FaceRecognition.Controls
 {

@@ -27,7 +27,7 @@ namespace Elnolin.Plugins.FaceRecognition.Converters
             double height = width * FacesBrowsingViewModel.ThumbnailHeightToWidthFactor;
 
 			var vm = CompositionHelper.Default.Container.GetExportedValue<FacesBrowsingViewModel>();
-			if (vm != null && vm.MediaItemDisplayMode == Sdk.Helper.MediaItemDisplayMode.Multi)
+			if (vm != null && vm.MediaItemDisplayMode == Sdk.ViewModels.MediaItemDisplayMode.Multi)
 			{
 				// In Multi display mode the width is unbounded and only the height is fixed.
 				return new System.Windows.Size(double.PositiveInfinity, height);

@@ -1,7 +1,5 @@
 using EvdaZa.Extensions;
 using Ellemex.MediaLibrary;
-using Ellemex.Xaml.Converters;
-using Elnolin.Plugins.FaceRecognition.Database;
 using Elnolin.Plugins.FaceRecognition.Helpers;
 using Elnolin.Sdk;
 using Elnolin.Sdk.Helper;

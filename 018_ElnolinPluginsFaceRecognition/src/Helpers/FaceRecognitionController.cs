@@ -140,7 +140,7 @@ namespace Elnolin.Plugins.FaceRecognition.Helpers
                     // Only photos whose faces are not yet detected are cancelled. Photos that are
                     // already detected have nothing pending.
                     var imagesDeleted = from file in e.Deleted
-                                        where file.MediaKind == MediaKind.Photo &&
+                                        where file.MediaKind == MediaKind.Picture &&
                                         !file.IsFaceDetected
                                         select file.PKFile;
                     filesDeleted.AddRange(imagesDeleted.ToList());
@@ -149,7 +149,7 @@ namespace Elnolin.Plugins.FaceRecognition.Helpers
                 if (e.Modified.Any())
                 {
                     var imagesModified = from file in e.Modified
-                                        where (file.MediaKind == MediaKind.Photo && 
+                                        where (file.MediaKind == MediaKind.Picture && 
                                         (file.ChangedProperties != null && file.ChangedProperties.Intersect(this.careFileProperties).Any()))
                                         select file.PKFile;
                     filesModified = imagesModified.ToList();
@@ -171,7 +171,7 @@ namespace Elnolin.Plugins.FaceRecognition.Helpers
             }
             // Face cleanup for deleted photos runs even when detection is disabled or the scanner
             // is unavailable, so removed photos never keep their faces.
-            if (e.Deleted.Any(item => item.MediaKind == MediaKind.Photo))
+            if (e.Deleted.Any(item => item.MediaKind == MediaKind.Picture))
             {
                 FaceOperations.CleanFaces();
             }
@@ -189,7 +189,7 @@ namespace Elnolin.Plugins.FaceRecognition.Helpers
             }
             else
             {
-                string mediaKindString = MediaKind.Photo.ToString();
+                string mediaKindString = MediaKind.Picture.ToString();
                 libraryAdapter.BeginInvoke(delegate(MediaLibrary mediaLibrary)
                 {
                     // When a drive goes away, every photo on it that is not yet face-detected is
@@ -219,7 +219,7 @@ namespace Elnolin.Plugins.FaceRecognition.Helpers
             }
             libraryAdapter.BeginInvoke(delegate(MediaLibrary mediaLibrary)
             {
-                String mediaKindString = MediaKind.Photo.ToString();
+                String mediaKindString = MediaKind.Picture.ToString();
                 // Same rule as for a removed drive, limited to the photos in the renamed folder.
                 var faceDeletedQueryable = from file in mediaLibrary.Entities.File
                             where file.MediaKindString == mediaKindString &&
@@ -248,7 +248,7 @@ namespace Elnolin.Plugins.FaceRecognition.Helpers
         {
             // Only added faces trigger matching. Removed or changed faces need no new
             // identification.
-            if (e.ChangedType != Helpers.ChangeType.Added || !CheckFaceDetectable())
+            if (e.ChangedType != FaceDataChangedType.FaceCreated || !CheckFaceDetectable())
             {
                 return;
             }

@@ -1,12 +1,5 @@
 using System;
 using System.Windows;
-using Nfx.SmmBasics;
-using Nfx.SmmContracts;
-using Nfx.SmmContracts.DataModels;
-using Nfx.SmmContracts.ViewModels;
-using Elnolin.Infrastructure;
-using Elnolin.Plugins.FaceRecognition.DataModels;
-using Elnolin.Properties;
 
 namespace Elnolin.Plugins.FaceRecognition.ViewModels
 {

@@ -901,7 +901,7 @@ namespace Elnolin.Plugins.FaceRecognition.ViewModels
         private static IList<FaceItemViewModel> GetEffectiveItems(IEnumerable<File> items)
         {
             // Only image files that are not deleted are kept.
-            return items.Where(file => file.MediaKind == MediaKind.Image).Where(file => !file.IsDeleted).Select(file => new FaceItemViewModel(file)).ToList();
+            return items.Where(file => file.MediaKind == MediaKind.Picture).Where(file => !file.IsRemoved).Select(file => new FaceItemViewModel(file)).ToList();
         }
 
         protected override void OnFilesChanged(Ellemex.Framework.MediaLibrary.MediaLibrary sender, MediaLibraryFilesChangedEventArgs e)

@@ -11,7 +11,6 @@ using EvdaZa;
 using Ellemex.MediaLibrary;
 using Elnolin.Plugins.FaceRecognition.Helpers;
 using Elnolin.Sdk;
-using Elnolin.Sdk.Dashboard;
 using Elnolin.Sdk.ViewModels;
 
 namespace Elnolin.Plugins.FaceRecognition.ViewModels

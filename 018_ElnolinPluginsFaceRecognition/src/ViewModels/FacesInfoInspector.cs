@@ -8,12 +8,9 @@ using System.Windows.Threading;
 using Ellemex.Framework.MediaLibrary;
 using EvdaZa.Extensions;
 using Ellemex.MediaLibrary;
-using Ellemex.Xaml.Converters;
-using Elnolin.Plugins.FaceRecognition.Database;
 using Elnolin.Plugins.FaceRecognition.Helpers;
 using Elnolin.Sdk;
 using Elnolin.Sdk.Attributes;
-using Elnolin.Sdk.Framework;
 using Elnolin.Sdk.Helper;
 using Elnolin.Sdk.ViewModels;
 using Ellemex.Framework.SmmContracts.MediaLibrary;
@@ -24,7 +21,7 @@ namespace Elnolin.Plugins.FaceRecognition.ViewModels
     /// Registered for photos under the "Faces" field name, which must match the MediaInfoField
     /// reported by the change handlers below.
     /// </summary>
-    [ExportItemInfoInspector("Faces", MediaKind.Photo)]
+    [ExportItemInfoInspector("Faces", MediaKind.Picture)]
     public sealed class FacesInfoInspector : ItemInfoInspector, IDisposable
     {
         private List<string> personNames;

@@ -5,7 +5,6 @@ using System.Windows.Media.Imaging;
 using EvdaZa;
 using Ellemex.MediaLibrary;
 using Elnolin.Sdk;
-using Elnolin.Sdk.Dashboard;
 using Elnolin.Sdk.Resources;
 using Elnolin.Sdk.ViewModels;
 

@@ -10,15 +10,11 @@ using System.Windows.Threading;
 using System.ComponentModel;
 using System.ComponentModel.Composition;
 using System.Windows.Controls;
-using Ellemex.Server.MediaLibrary;
 using EvdaZa;
 using EvdaZa.Helper;
-using EvdaZa.ObjectModel;
 using EvdaZa.Extensions;
 using Ellemex.Framework.MediaLibrary;
 using Ellemex.MediaLibrary;
-using FaceScanner;
-using Ellemex.Toolkit.UI.Border;
 using Elnolin.Plugins.FaceRecognition.Helpers;
 using Elnolin.Plugins.FaceRecognition.Model;
 using Elnolin.Plugins.FaceRecognition.Resources;
@@ -27,10 +23,7 @@ using Elnolin.Plugins.FaceRecognition.Views;
 using Elnolin.Sdk.Attributes;
 using Elnolin.Sdk.ViewModels;
 using Elnolin.Sdk;
-using Elnolin.Sdk.Services;
 using Elnolin.Sdk.Dialogs;
-using Elnolin.Sdk.Extensions;
-using Elnolin.Sdk.Model;
 
 namespace Elnolin.Plugins.FaceRecognition.ViewModels
 {

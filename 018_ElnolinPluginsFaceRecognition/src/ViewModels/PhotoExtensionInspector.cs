@@ -8,7 +8,6 @@ using Elnolin.Sdk;
 using Elnolin.Sdk.Attributes;
 using Elnolin.Sdk.Helper;
 using Elnolin.Sdk.ViewModels;
-using Elnolin.Plugins.Toolbox.ViewModels;
 using Ellemex.Framework.SmmContracts.MediaLibrary;
 
 namespace Elnolin.Plugins.FaceRecognition.ViewModels
@@ -18,7 +17,7 @@ namespace Elnolin.Plugins.FaceRecognition.ViewModels
     /// This inspector is only meaningful outside face-stack mode, as both properties below report
     /// the same flag.
     /// </summary>
-    [ExportItemInfoInspector("PhotoExtension", MediaKind.Photo)]
+    [ExportItemInfoInspector("PhotoExtension", MediaKind.Picture)]
     public sealed class PhotoExtensionInspector : ItemInfoInspector
     {
         public override bool IsSpecifiedInspector

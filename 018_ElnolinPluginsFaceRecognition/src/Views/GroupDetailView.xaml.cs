@@ -3,12 +3,8 @@ using System.Windows.Controls;
 using System.Linq;
 using System.Windows.Input;
 using EvdaZa;
-using EvdaZa.Collections;
 using EvdaZa.Extensions;
 using Ellemex.MediaLibrary;
-using Ellemex.SmmBasics.ViewModels;
-using Ellemex.UXUtilities;
-using Elnolin.Plugins.FaceScanner.Model;
 using Elnolin.Plugins.FaceRecognition.ViewModels;
 
 namespace Elnolin.Plugins.FaceRecognition.Views

@@ -1,0 +1,17 @@
+using System;
+
+namespace Elnolin.Plugins.FaceRecognition.ViewModels
+{
+    /// <summary>
+    /// Describes an action the user carried out on a face (the sender is its FaceItemViewModel).
+    /// </summary>
+    public class FaceActionEventArgs : EventArgs
+    {
+        public FaceActionEventArgs(FaceAction action)
+        {
+            this.Action = action;
+        }
+
+        public FaceAction Action { get; private set; }
+    }
+}

@@ -1,0 +1,12 @@
+namespace Elnolin.Plugins.FaceRecognition.ViewModels
+{
+    /// <summary>
+    /// How a FaceItemCollection changed.
+    /// </summary>
+    public enum NotifyCustomCollectionChangedAction
+    {
+        Add,
+        Remove,
+        Reset
+    }
+}

@@ -1,0 +1,10 @@
+namespace Elnolin.Plugins.FaceRecognition.ViewModels
+{
+    /// <summary>
+    /// An action the user carried out on a person.
+    /// </summary>
+    public enum PersonAction
+    {
+        Rename
+    }
+}
