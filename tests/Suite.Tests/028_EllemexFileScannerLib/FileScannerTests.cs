@@ -35,7 +35,7 @@ namespace Suite.Tests.P028
 
             Run(new FileScannerTask(library, drive, new Uri(dir), fileSystem, null));
             Assert.Equal(new[] { "a.jpg", "b.mp3" }, FilesIn(trip));
-            Assert.Equal(100, library.Invoke(ml => ml.Entities.File.Single(f => f.FileName == "b" && f.Folder.Drive == drive).FileSize));
+            Assert.Equal(100, library.Invoke(ml => ml.Entities.File.Single(f => f.FileName == "b" && f.Folder != null && f.Folder.Drive == drive).FileSize));
 
             System.IO.File.Move(Path.Combine(trip, "a.jpg"), Path.Combine(trip, "c.jpg"));
             Run(new RenameEntriesTask(library, fileSystem, drive,
@@ -46,7 +46,7 @@ namespace Suite.Tests.P028
         private string[] FilesIn(string folder)
         {
             string name = folder.Substring(Path.GetPathRoot(folder).Length - 1) + Path.DirectorySeparatorChar;
-            return library.Invoke(ml => ml.Entities.File.Where(f => f.Folder.FolderName == name)
+            return library.Invoke(ml => ml.Entities.File.Where(f => f.Folder != null && f.Folder.FolderName == name)
                 .Select(f => f.FileName + f.Extension).OrderBy(n => n).ToArray());
         }
 
