@@ -52,6 +52,7 @@ namespace Ellemex.Framework.Burn.ViewModel
 		/// <summary>
 		/// The drive has not yet been certified.
 		/// </summary>
-		DriveNoCertification
+		DriveNoCertification,
+		DVDRECORDER_ONLY
 	}
 }

@@ -29,6 +29,14 @@ namespace Ellemex.Framework.GlobalThumbnailProvider
         }
 
         /// <summary>
+        /// The .NET stream the adapter presents.
+        /// </summary>
+        public Stream OriginalStream
+        {
+            get { return stream; }
+        }
+
+        /// <summary>
         /// The progress callback is asked before each read; false cancels the native operation.
         /// </summary>
         public StreamAdapter(Stream stream, Func<bool> progressCallback) : this(stream, true)

@@ -616,5 +616,32 @@ namespace Ellemex.Framework.SmmContracts
 
         [MetadataIdMapping("NMDS.UserData.UserFolderType", ExtractionLevel.Fast)]
         UserFolderType,
+
+        [MetadataIdMapping("NMDS.MetaData.ItemUri", ExtractionLevel.Fast)]
+        ItemUri,
+
+        [MetadataIdMapping("NMDS.MetaData.OriginalAudioTracks", ExtractionLevel.Fast)]
+        OriginalAudioTracks,
+
+        [MetadataIdMapping("NMDS.MetaData.OriginalSubTitleTracks", ExtractionLevel.Fast)]
+        OriginalSubTitleTracks,
+
+        [MetadataIdMapping("NMDS.MetaData.Subtitles", ExtractionLevel.Fast)]
+        Subtitles,
+
+        [MetadataIdMapping("NMDS.MetaData.SubtitlesTrackIndexAndLanguage", ExtractionLevel.Fast)]
+        SubtitlesTrackIndexAndLanguage,
+
+        [MetadataIdMapping("NMDS.MetaData.SubtitlesTrackIndexAndLanguage2", ExtractionLevel.Fast)]
+        SubtitlesTrackIndexAndLanguage2,
+
+        [MetadataIdMapping("NMDS.MetaData.SubtitlesTrackIndexAndLanguage3", ExtractionLevel.Fast)]
+        SubtitlesTrackIndexAndLanguage3,
+
+        [MetadataIdMapping("NMDS.MetaData.SubtitlesTrackIndexAndLanguage4", ExtractionLevel.Fast)]
+        SubtitlesTrackIndexAndLanguage4,
+
+        [MetadataIdMapping("NMDS.MetaData.Protocol", ExtractionLevel.Fast)]
+        Protocol,
     }
 }

@@ -15,7 +15,6 @@ using System.Windows.Media;
 using System.ComponentModel.Composition.Hosting;
 using Ellemex.Recode.ViewModels;
 using Ellemex.Framework.Wpf.UI;
-using Ellemex.Framework.UXLibrary.Utilities;
 using Ellemex.Recode.Utilities;
 using Ellemex.License;
 using Ellemex.Recode.Dialogs;

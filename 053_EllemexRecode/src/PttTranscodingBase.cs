@@ -8,12 +8,9 @@ using System.Threading;
 using System.Windows;
 using System.Windows.Forms;
 using Ellemex.Framework;
-using Ellemex.Framework.Interop;
 using Ellemex.Framework.Toolkit;
 using Ellemex.License;
-using Ellemex.Recode.Jobs;
 using Ellemex.Recode.CommonContracts;
-using Ellemex.Recode.CommonContracts.License;
 using Ellemex.Recode.Encoding;
 using Ellemex.Recode.Resources;
 using Ellemex.Recode.Utilities;
@@ -147,7 +144,7 @@ namespace
           var targetOptions = item.PttConfigurator.GetItemOptions();
           if (targetOptions != null)
           {
-            OptionsHelper.SetOutputFileName(targetOptions, uniqueFile); // for passes != 0 the output name is already set before, and here override the output name for the last pass
+            OptionsHelper.SetOutputFileName(targetOptions, uniqueFile, false); // for passes != 0 the output name is already set before, and here override the output name for the last pass
 
             if (!isRange)
             {
@@ -202,7 +199,7 @@ namespace
       {
         _jobViewModel.Job.CleanUpTargetPath = String.Empty;
         // Local check for PTT allowance (to ensure the call is not mis-used)
-        if(!_jobViewModel.CodecsAcceptedByLicense())
+        if(!_jobViewModel.CodecsAcceptedByLicense(false))
         {
           Ellemex.Framework.Toolkit.Logger.Error(new object[] { "File Transcoding not allowed by license!" });
           ErrorMessage = "Selected video or audio codec is not supported by the license";      
@@ -450,10 +447,11 @@ namespace
       _workerThread.Start();
 
       // Blocks the caller until the worker has prepared the transcoder, so Stop and Pause see a
-      // non-null _transcoder.
+      // non-null _transcoder; the wait also ends when the worker has ended without preparing it
+      // (licence refused, engine failed), so the caller is not blocked for ever.
       lock (_transcoderCreatedSyncObject)
       {        
-        Monitor.Wait(_transcoderCreatedSyncObject);     
+        while (!Monitor.Wait(_transcoderCreatedSyncObject, 200) && _workerThread.IsAlive) { }
       }
     }
 

@@ -7,9 +7,6 @@ using Ellemex.Framework.UXLibrary.Dialogs;
 using Ellemex.Framework.Wpf;
 using Ellemex.Recode.Properties;
 using Ellemex.Recode.Resources;
-using Ellemex.Recode.ViewModels.Models;
-using Ellemex.Recode.ViewModels.UIInteractions;
-using Ellemex.Utilities;
 using Ellemex.Recode.Helper;
 
 namespace Ellemex.Recode

@@ -16,5 +16,9 @@ namespace Ellemex.License
         ENS_ADVERTISING_URL_RETAIL,
         ENS_ADVERTISING_URL_OEM,
         License,
+        RECODE_ELLEMEX_ONLINE,
+        RECODE_TUTORIALS,
+        USER_GUIDE,
+        kRecode11XBurnRights,
     }
 }

@@ -9,5 +9,7 @@ namespace NMPlaybackComponentLib
         double GetCurrentPlaybackSpeed();
         bool CanChangeForwardsSpeed();
         bool CanChangeBackwardsSpeed();
+        double GetNearestPossiblePlaybackSpeed(double speed);
+        void GetPlaybackSpeedRanges(out double backwardMin, out double backwardMax, out double forwardMin, out double forwardMax);
     }
 }

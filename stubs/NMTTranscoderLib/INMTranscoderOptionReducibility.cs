@@ -7,5 +7,6 @@ namespace NMTTranscoderLib
         void GetReducibilityRange(out double minQuality, out double maxQuality, out double currentQuality);
         long OriginalSize { get; }
         long CompressedSize { get; }
+        double Reducibility { get; set; }
     }
 }

@@ -4,10 +4,12 @@ namespace NMTTranscoderLib
 {
     public interface INMTranscoderProfileGeneric
     {
+        string Type { get; }
         INMProfilePropertyContainer PropertyContainer { get; }
         INMProfilePropertyContainer get_VideoPropertyContainer(int index);
         INMProfilePropertyContainer get_AudioPropertyContainer(int index);
         void AddAudioStream();
+        int CurrentAudioStreamCount { get; }
         int SupportedAudioStreamCount { get; }
         int SupportedVideoStreamCount { get; }
         int SupportedSubpictureStreamCount { get; }

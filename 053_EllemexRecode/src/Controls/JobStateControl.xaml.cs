@@ -76,7 +76,7 @@ namespace Ellemex.Recode.Controls
                 {
                     // Complete and Failed stop Storyboard1, hide both rectangles and show the
                     // result icon; IsClockVisible is left unchanged.
-                    case RecodeJobState.Complete:
+                    case RecodeJobState.Done:
                         ((System.Windows.Media.Animation.Storyboard)(jsc.Resources["Storyboard1"])).Stop();
                         jsc.rectangle.Visibility = System.Windows.Visibility.Collapsed;
                         jsc.rectangle1.Visibility = System.Windows.Visibility.Collapsed;
@@ -89,7 +89,7 @@ namespace Ellemex.Recode.Controls
                         jsc.Image = _imageJobFailed;
                         break;
                     // Encoding is the only state that starts Storyboard1.
-                    case RecodeJobState.Encoding:
+                    case RecodeJobState.InProgress:
                         jsc.Image = _imageJobRunning;
                         jsc.rectangle.Visibility = System.Windows.Visibility.Visible;
                         jsc.rectangle1.Visibility = System.Windows.Visibility.Visible;

@@ -70,9 +70,9 @@ namespace Ellemex.Recode.Controls
         {
             // Category types other than these three are never shown.
             return
-                (category.Type == DvdCategoryType.DvdMenu && (displayMode & MediaSourceTreeListDisplayMode.ShowMenus) != 0) ||
-                (category.Type == DvdCategoryType.MovieTitle && (displayMode & MediaSourceTreeListDisplayMode.ShowMovies) != 0) ||
-                (category.Type == DvdCategoryType.ExtraTitle && (displayMode & MediaSourceTreeListDisplayMode.ShowExtras) != 0);
+                (category.Type == DvdCategoryType.Menus && (displayMode & MediaSourceTreeListDisplayMode.ShowMenus) != 0) ||
+                (category.Type == DvdCategoryType.MainMovies && (displayMode & MediaSourceTreeListDisplayMode.ShowMovies) != 0) ||
+                (category.Type == DvdCategoryType.Extras && (displayMode & MediaSourceTreeListDisplayMode.ShowExtras) != 0);
         }
 
         /// <summary>
@@ -211,7 +211,7 @@ namespace Ellemex.Recode.Controls
                     // The only title in a movie-title category cannot be unticked, because the
                     // CheckBox binds its IsEnabled to this.
                     if (thisItem.Parent is IDvdCategory &&
-                        (thisItem.Parent as IDvdCategory).Type == DvdCategoryType.MovieTitle &&
+                        (thisItem.Parent as IDvdCategory).Type == DvdCategoryType.MainMovies &&
                         thisItem.Parent.ImmediateChildren().Count() == 1)
                     {
                         // this item cannot be disabled because it's the only one in a SVT DVD

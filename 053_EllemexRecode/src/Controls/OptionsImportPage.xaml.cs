@@ -3,7 +3,7 @@ using System.Diagnostics.CodeAnalysis;
 using System.Windows.Controls;
 using System.Windows.Input;
 using Ellemex.Framework.UXLibrary.Helper;
-using JobManager;
+using Ellemex.Recode.JobManager;
 
 namespace Ellemex.Recode.Controls
 {

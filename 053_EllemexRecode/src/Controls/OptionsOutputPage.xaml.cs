@@ -1,6 +1,6 @@
 using System;
 using Ellemex.Framework.UXLibrary.Helper;
-using JobManager;
+using Ellemex.Recode.JobManager;
 using System.Windows.Controls;
 using System.Windows.Input;
 using Ellemex.Recode;

@@ -96,7 +96,7 @@ namespace Ellemex.Recode.Controls
                 MediaSource = playback_vm.MediaSource;
                 // MediaSource is read back from the dependency property, so a null source from the
                 // view model throws here.
-                IsAudioOnly = MediaSource.SourceType == MediaSourceType.Audio;
+                IsAudioOnly = MediaSource.SourceType == MediaSourceType.AudioFile;
                 // Volume and mute come from the settings that Unloaded writes, so they carry over
                 // between sessions.
                 playback_vm.Volume = Properties.Settings.Default.Options.Playback.Volume;

@@ -2,9 +2,7 @@ namespace Ellemex.Recode.Controls
 {
     using Ellemex.Recode;
     using Ellemex.Recode.CommonContracts;
-    using Ellemex.Recode.Controls.ProfileEditing;
     using Ellemex.Recode.Converters;
-    using Ellemex.Recode.Gui;
     using System.Runtime.CompilerServices;
     using System.Windows;
     using System.Windows.Controls;

@@ -5,7 +5,6 @@ namespace Ellemex.Recode.Controls
 
     using Ellemex.Recode.CommonContracts.Encoding;
     using Ellemex.Recode.Encoding;
-    using Ellemex.Recode.Models;
 
     /// <summary>
     /// Interaction logic for ProfileVideoEditControl.xaml

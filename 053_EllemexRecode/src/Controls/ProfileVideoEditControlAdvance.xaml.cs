@@ -4,7 +4,6 @@ using System.Windows.Controls;
 using System.Windows.Input;
 using System.Windows.Media.Animation;
 using Ellemex.Recode.ViewModels;
-using Ellemex.Recode.Controls.ProfileEditing.PopupEditors;
 using Ellemex.Recode.Dialogs;
 
 namespace Ellemex.Recode.Controls

@@ -14,10 +14,7 @@ namespace Ellemex.Recode.Controls
     using Ellemex.Recode.Helper;
     using Ellemex.Recode.JobManager;
     using Ellemex.Recode.ViewModels;
-    using Ellemex.Recode.MediaCore;
-    using Ellemex.Recode.Models;
 
-    using AspectRatio = Ellemex.Recode.Encoding.AspectRatio;
 
     /// <summary>
     /// Interaction logic for QualityFactorControl.xaml
@@ -142,7 +139,7 @@ namespace Ellemex.Recode.Controls
                 RecodeBaseProfile profile = this.JobViewModel.CurrentBaseProfileInfo;
                 // A fixed target size with a non-VBR mode means the bitrate is computed to fit
                 // that size. In every other case each encoder takes the bitrate from the profile.
-                if (profile.VideoBitRateModeID.ID != BitrateMode.VBR && profile.OutputSizeTypeID.ID == OutputSizeTypes.Size)
+                if (profile.VideoBitRateModeID.ID != BitrateMode.VBR && profile.OutputSizeTypeID.ID == OutputSizeTypes.FitToTarget)
                 {
                     EncoderFactory.SetFitToTargetBitrate(this.JobViewModel.Encoder, profile.OutputFitToTargetSizeID.NumValue, this.JobViewModel.MediaSource);
                 }

@@ -9,7 +9,6 @@ using System.Windows.Input;
 using Ellemex.Recode.CommonContracts;
 using Ellemex.Recode.CommonContracts.Encoding;
 using Ellemex.Recode.Encoding;
-using Ellemex.Recode.Encoding.Pipeline;
 using Ellemex.Recode.Helper;
 using Ellemex.Recode.Helper.DragDrop;
 using Ellemex.Recode.MediaInfo;

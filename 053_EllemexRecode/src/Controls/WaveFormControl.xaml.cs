@@ -70,7 +70,7 @@ namespace Ellemex.Recode.Controls
         /// </summary>
         private void OnMediaSourceChanged(DependencyObject d, DependencyPropertyChangedEventArgs args)
         {            
-            if (_renderer == null && MediaSource != null && (MediaSource.SourceType == MediaSourceType.Audio))
+            if (_renderer == null && MediaSource != null && (MediaSource.SourceType == MediaSourceType.AudioFile))
             {                
                 var uri = Uri.UnescapeDataString(MediaSource.Uri.LocalPath);
                 // Progress is reported from the renderer, so the redraw is marshalled onto the UI

@@ -17,7 +17,7 @@ namespace Ellemex.Recode.Converters
             var target = values[0] as ViewModels.Target;
 
             // Any other target, a null target or a non-Target value falls through to true.
-            if (target != null && target.ID == TargetType .Recorder)
+            if (target != null && target.ID == TargetType .BurnToDisc)
             {
                 var settingsControl = values[1] as GlobalOutputSettingsControl;
                 if (settingsControl != null && settingsControl.DataContext != null)

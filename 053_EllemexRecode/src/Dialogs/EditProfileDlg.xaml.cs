@@ -10,7 +10,6 @@ using Ellemex.Recode.CommonContracts;
 using Ellemex.Recode.CommonContracts.Encoding;
 using Ellemex.License;
 using Ellemex.Recode.Encoding.PTT.Helpers;
-using Ellemex.Recode.MediaLib;
 using Ellemex.Recode.Properties;
 using Ellemex.Recode.MediaInfo;
 
@@ -123,7 +122,7 @@ namespace Ellemex.Recode.Dialogs
                     bool bUserProfile = string.IsNullOrEmpty(_editProfileViewModel.CurrentProfile.ParentGUID);
                     // When saving profiles is licensed the prompt is OK/Cancel; otherwise a Yes/No
                     // prompt with the "save to instead" text is shown.
-                    if (_editProfileViewModel.IsSaveProfilesLicensed == RecodeLimitationState.Allowed)
+                    if (_editProfileViewModel.IsSaveProfilesLicensed == RecodeLimitationState.LimOK)
                     {
                         // The setting is passed by reference so the checkbox can store the user's
                         // choice to skip this prompt.

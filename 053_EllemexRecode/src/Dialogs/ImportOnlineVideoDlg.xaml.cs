@@ -4,7 +4,6 @@ using Ellemex.Framework.UXLibrary.Controls;
 using Ellemex.Recode.Helper;
 using Ellemex.Recode.ViewModels;
 using Ellemex.Recode.Controls;
-using Ellemex.Recode.DragDropInfrastructure;
 
 namespace Ellemex.Recode.Dialogs
 {

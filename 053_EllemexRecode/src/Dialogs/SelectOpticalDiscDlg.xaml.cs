@@ -12,7 +12,7 @@ namespace Ellemex.Recode.Dialogs
     /// </summary>
     public class SelectOpticalDiscDlg : CustomTaskListDlg<string>
     {
-        public SelectOpticalDiscDlg(MediaSourceType mediaType = MediaSourceType.DVDVideo)
+        public SelectOpticalDiscDlg(MediaSourceType mediaType = MediaSourceType.DVD)
             : base("")
         {
             txtHeader.Text = StringLoader.LoadString("idsImportDVDTooltip");
@@ -21,7 +21,7 @@ namespace Ellemex.Recode.Dialogs
             // switch both caption for DVD/BD
             switch (mediaType)
             {
-                case MediaSourceType.BDVideo:
+                case MediaSourceType.BD:
                 case MediaSourceType.BDPlaylist:
                 case MediaSourceType.AVCHD:
                     txtHeader.Text = StringLoader.LoadString("idsImportBDTooltip");

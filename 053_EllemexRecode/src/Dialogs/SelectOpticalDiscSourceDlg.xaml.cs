@@ -10,14 +10,14 @@ namespace Ellemex.Recode.Dialogs
 		public SelectOpticalDiscSourceDlg(ImportPathScanner pathScanner, CommonContracts.MediaSourceType sourceType)
             : base(null)
         {
-			txtHeader.Text = Resources.StringLoader.LoadString("idsDlgMessageMultipleDiscs");
-			Title = Resources.StringLoader.LoadString("idsDlgCaptionMultipleDiscs");
+			txtHeader.Text = Recode.Resources.StringLoader.LoadString("idsDlgMessageMultipleDiscs");
+			Title = Recode.Resources.StringLoader.LoadString("idsDlgCaptionMultipleDiscs");
 
 			foreach (var path in pathScanner)
 			{
 				if (path.Type == sourceType)
 				{
-                    AddTask(System.IO.Path.GetFileName(path.Path), System.IO.Path.GetDirectoryName(path.Path), path, path.Type == CommonContracts.MediaSourceType.DvdVideo ? "/RecodeCore;component/Resources/Icons/icon_dvd_video.ico" : "/RecodeCore;component/Resources/Icons/icon_bd_video.ico");
+                    AddTask(System.IO.Path.GetFileName(path.Path), System.IO.Path.GetDirectoryName(path.Path), path, path.Type == CommonContracts.MediaSourceType.DVD ? "/RecodeCore;component/Resources/Icons/icon_dvd_video.ico" : "/RecodeCore;component/Resources/Icons/icon_bd_video.ico");
 				}
 			}
         }

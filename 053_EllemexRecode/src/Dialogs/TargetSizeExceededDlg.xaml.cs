@@ -1,7 +1,6 @@
 using System.Windows;
 
 using Ellemex.Framework.UXLibrary.Controls;
-using Ellemex.Framework.UXLibrary.Dialog;
 using Ellemex.Recode.CommonContracts.Encoding;
 
 namespace Ellemex.Recode.Dialogs
@@ -18,17 +17,17 @@ namespace Ellemex.Recode.Dialogs
             this.txtHeader.Text = Ellemex.Recode.Resources.StringLoader.LoadString("idsDlgMessageTargetSizeExceeded");
             this.Title = Ellemex.Recode.Resources.StringLoader.LoadString("idsDlgCaptionTargetSizeExceeded");
 
-            if (rippingMode != RippingMode.Auto)
+            if (rippingMode != RippingMode.None)
             {
                 string sRippingMode = string.Empty;
 
                 switch (rippingMode)
                 {
-                    case RippingMode.CustomSelection:
+                    case RippingMode.CustomMode:
                         sRippingMode = Ellemex.Recode.Resources.StringLoader.LoadString("idsCustomMode");
                         break;
 
-                    case RippingMode.MainMovieTitle:
+                    case RippingMode.MainMovie:
                         sRippingMode = Ellemex.Recode.Resources.StringLoader.LoadString("idsMainMovieMode");
                         break;
 

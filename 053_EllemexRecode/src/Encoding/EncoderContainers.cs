@@ -20,14 +20,14 @@ namespace Ellemex.Recode.Encoding
             foreach (var videocodec in ProfileAttributeItem<VideoEncoding>.dict.Values)
             {
                 videocodec.LicenseLim = EncoderLicenseHandling.GetVideoEncoderLicenseState(videocodec.ID, false);
-                videocodec.IsBlocked = (videocodec.LicenseLim == RecodeLimitationState.Blocked)
+                videocodec.IsBlocked = (videocodec.LicenseLim == RecodeLimitationState.LimNoHidden)
                     && (Recode.Helper.LicenseHelper.IsLimitationDisabled(EncoderLicenseHandling.GetVideoCodecLimitationID(videocodec.ID)));
             }
             //Check Audio formats
             foreach (var audiocodec in ProfileAttributeItem<AudioEncoding>.dict.Values)
             {
                 audiocodec.LicenseLim = GetAudioEncoderLicenseState(audiocodec.ID, 0, false);
-                audiocodec.IsBlocked = (audiocodec.LicenseLim == RecodeLimitationState.Blocked)
+                audiocodec.IsBlocked = (audiocodec.LicenseLim == RecodeLimitationState.LimNoHidden)
                  && (Recode.Helper.LicenseHelper.IsLimitationDisabled(EncoderLicenseHandling.GetAudioCodecLimitationID(audiocodec.ID, 0)));
             }
         }
@@ -37,12 +37,12 @@ namespace Ellemex.Recode.Encoding
             {
                 case VideoEncoding.FDHQMPEG2Video:
                     return License.LicenseLimitationId.FDHQMPEG2VideoEncoder;
-                case VideoEncoding.AVC:
+                case VideoEncoding.H_264:
                     return License.LicenseLimitationId.AVCVideoEncoder;
-                case VideoEncoding.MPEG2Video:
-                case VideoEncoding.DVD:
+                case VideoEncoding.Mpeg2:
+                case VideoEncoding.Mpeg2LibRecode:
                     return License.LicenseLimitationId.MPEG2VideoEncoder;
-                case VideoEncoding.WinVideo12:
+                case VideoEncoding.WMV9:
                     return License.LicenseLimitationId.WMVVideoEncoder;
 
             }
@@ -53,23 +53,23 @@ namespace Ellemex.Recode.Encoding
         {
             switch (encoder)
             {
-                case AudioEncoding.MP2:
+                case AudioEncoding.Mp2:
                     return License.LicenseLimitationId.MPEG1L2AudioEncoder;
-                case AudioEncoding.Mpeg1Layer3:
+                case AudioEncoding.Mp3:
                     return License.LicenseLimitationId.LAMP3AudioEncoder;
-                case AudioEncoding.MP3Pro:
+                case AudioEncoding.Mp3Pro:
                     return License.LicenseLimitationId.MP3ProEncoder;
-                case AudioEncoding.AAC:
+                case AudioEncoding.Aac:
                     return License.LicenseLimitationId.AacEncoder;
                 case AudioEncoding.AACLowComplexity128:
                     return License.LicenseLimitationId.AacLC128kEncoder;
-                case AudioEncoding.AC3:
+                case AudioEncoding.Ac3:
                     return License.LicenseLimitationId.AC3AudioEncoder;
-                case AudioEncoding.AACLowComplexity:
+                case AudioEncoding.LCAac:
                     return License.LicenseLimitationId.AacLCEncoder;
-                case AudioEncoding.AACHighEfficiency:
+                case AudioEncoding.HEAac:
                     return License.LicenseLimitationId.AacHEEncoder;
-                case AudioEncoding.mp3:
+                case AudioEncoding.DTS:
                     if (channels == 2)
                         return License.LicenseLimitationId.Dts1AudioEncoder;
                     else if (channels == 6)
@@ -81,7 +81,7 @@ namespace Ellemex.Recode.Encoding
                     return License.LicenseLimitationId.HeAacv2Encoder;
                 case AudioEncoding.mpeg4_aac_v1:   
                     return License.LicenseLimitationId.LCAacv1Encoder;
-                case AudioEncoding.WinAudio:         
+                case AudioEncoding.Wma:         
                     return License.LicenseLimitationId.WMAAudioEncoder;
                 case AudioEncoding.AAC_Plus_v2:
                     return License.LicenseLimitationId.PlusAacEncoder;
@@ -94,22 +94,22 @@ namespace Ellemex.Recode.Encoding
             switch (encoder)
             {
                 case VideoEncoding.FDHQMPEG2Video:
-                case VideoEncoding.WinVideo12:
-                case VideoEncoding.AVC:
-                case VideoEncoding.MPEG2Video:
-                case VideoEncoding.DVD:
+                case VideoEncoding.WMV9:
+                case VideoEncoding.H_264:
+                case VideoEncoding.Mpeg2:
+                case VideoEncoding.Mpeg2LibRecode:
                     return CheckLimitationID(EncoderLicenseHandling.GetVideoCodecLimitationID(encoder), showUpgradeDialog);
 
                 //The remaining ones should be supported always per default and are not available in the license
             }
-            return Ellemex.Recode.CommonContracts.RecodeLimitationState.Supported;
+            return Ellemex.Recode.CommonContracts.RecodeLimitationState.LimOK;
         }
         /// <summary>
         /// Returns the state of the limitation
         /// </summary>
         public static Ellemex.Recode.CommonContracts.RecodeLimitationState GetAudioEncoderLicenseState(AudioEncoding encoder, int channels, bool showUpgradeDialog)
         {
-            if (encoder == AudioEncoding.mp3 && channels == 0)
+            if (encoder == AudioEncoding.DTS && channels == 0)
             {
                 var limit1ID = EncoderLicenseHandling.GetAudioCodecLimitationID(encoder, 2);
                 var limitState1 = Recode.Helper.LicenseHelper.CheckLimitationState(limit1ID, true);
@@ -119,13 +119,13 @@ namespace Ellemex.Recode.Encoding
                 if (limitState1 == limitState6)
                 {
                     // show only one dialog
-                    if (showUpgradeDialog && limitState1 != RecodeLimitationState.Supported)
+                    if (showUpgradeDialog && limitState1 != RecodeLimitationState.LimOK)
                         Recode.Helper.LicenseHelper.AdvertiseButDontConsume(limit1ID);
                     return limitState1;
                 }
                 else
                 {
-                    return RecodeLimitationState.Supported;
+                    return RecodeLimitationState.LimOK;
                 }
             }
             return CheckLimitationID(EncoderLicenseHandling.GetAudioCodecLimitationID(encoder, channels), showUpgradeDialog);
@@ -136,8 +136,8 @@ namespace Ellemex.Recode.Encoding
         public static Ellemex.Recode.CommonContracts.RecodeLimitationState CheckLimitationID(Ellemex.License.LicenseLimitationId limitationId, bool showUpgradeDialog)
         {
             Ellemex.Recode.CommonContracts.RecodeLimitationState eResult =
-                (limitationId == License.LicenseLimitationId.Irrelevant) ? RecodeLimitationState.Supported : Recode.Helper.LicenseHelper.CheckLimitationState(limitationId, true);
-            if (showUpgradeDialog && eResult != RecodeLimitationState.Supported)
+                (limitationId == License.LicenseLimitationId.Irrelevant) ? RecodeLimitationState.LimOK : Recode.Helper.LicenseHelper.CheckLimitationState(limitationId, true);
+            if (showUpgradeDialog && eResult != RecodeLimitationState.LimOK)
                 Recode.Helper.LicenseHelper.AdvertiseButDontConsume(limitationId);
             return eResult;
         }
@@ -163,7 +163,7 @@ namespace Ellemex.Recode.Encoding
             EncoderContainer encoders = null;
 
             // use a dvd container for the DVD profile, default otherwise
-            if (baseProfile.VideoFormatID.ID == VideoEncoding.DVD)
+            if (baseProfile.VideoFormatID.ID == VideoEncoding.Mpeg2LibRecode)
             {
                 encoders = new PttDvdEncoderContainer(baseProfile);
             }

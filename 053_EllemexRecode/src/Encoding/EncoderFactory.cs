@@ -2,13 +2,9 @@ using Ellemex.Framework.Toolkit;
 using Ellemex.Recode.CommonContracts;
 using Ellemex.Recode.CommonContracts.Encoding;
 using Ellemex.Recode.Encoding.PTT;
-using Ellemex.Recode.Encoding.TAHS;
-using Ellemex.Recode.Encoding.TVHS;
 using Ellemex.Recode.JobManager;
-using NMTTranscoder.Interop;
 using System;
 using System.Linq;
-using TranscodingEngine;
 
 namespace Ellemex.Recode.Encoding
 {
@@ -56,7 +52,7 @@ namespace Ellemex.Recode.Encoding
         PttEncoder encoder = null;
         // Only the DVD MPEG-2 format gets the disc encoder. Every other format, including a
         // disabled video format, gets the file encoder.
-        if (baseProfile.VideoFormatID.ID == VideoEncoding.EncodeDVDMPEG2)
+        if (baseProfile.VideoFormatID.ID == VideoEncoding.Mpeg2LibRecode)
         {
           encoder = new PttDvdEncoder(baseProfile);
         }
@@ -125,23 +121,23 @@ namespace Ellemex.Recode.Encoding
         // change to desired channels in case of stereo or 5.1 audio streams
         if (audioStream != null)
         {
-          if (requestedChannelID == AudioChannel.AUTO)
+          if (requestedChannelID == AudioChannel.KeepOriginal)
           {
-            if (audioStream.Channels == (int)AudioChannel.Mono)
+            if (audioStream.Channels == (int)AudioChannel.Channel_Mono)
             {
-              requestedChannelID = AudioChannel.Mono;
+              requestedChannelID = AudioChannel.Channel_Mono;
             }
-            else if (audioStream.Channels == (int)AudioChannel.Stereo)
+            else if (audioStream.Channels == (int)AudioChannel.Channel_Stereo)
             {
-              requestedChannelID = AudioChannel.Stereo;
+              requestedChannelID = AudioChannel.Channel_Stereo;
             }
-            else if (audioStream.Channels == (int)AudioChannel.Surround51)
+            else if (audioStream.Channels == (int)AudioChannel.Channel_5_1)
             {
-              requestedChannelID = AudioChannel.Surround51;
+              requestedChannelID = AudioChannel.Channel_5_1;
             }
-            else if (audioStream.Channels == (int)AudioChannel.Surround71)
+            else if (audioStream.Channels == (int)AudioChannel.Channel_8)
             {
-              requestedChannelID = AudioChannel.Surround71;
+              requestedChannelID = AudioChannel.Channel_8;
             }
           }
 
@@ -150,18 +146,18 @@ namespace Ellemex.Recode.Encoding
           if (audioStream.Channels < (int)requestedChannelID)
           {
             // do not upsample AC3
-            if (audioStream.Channels == (int)AudioChannel.Surround51)
+            if (audioStream.Channels == (int)AudioChannel.Channel_5_1)
             {
-              requestedChannelID = AudioChannel.Surround51;
+              requestedChannelID = AudioChannel.Channel_5_1;
             }
 
-            if (audioStream.Channels == (int)AudioChannel.Stereo)
+            if (audioStream.Channels == (int)AudioChannel.Channel_Stereo)
             {
-              requestedChannelID = AudioChannel.Stereo;
+              requestedChannelID = AudioChannel.Channel_Stereo;
             }
-            else if (audioStream.Channels == (int)AudioChannel.Mono)
+            else if (audioStream.Channels == (int)AudioChannel.Channel_Mono)
             {
-              requestedChannelID = AudioChannel.Mono;
+              requestedChannelID = AudioChannel.Channel_Mono;
             }
           }
         }
@@ -173,7 +169,7 @@ namespace Ellemex.Recode.Encoding
           // unrestricted properties keep whatever the failed set left.
           if (ch.Restriction == PropertyRestriction.None)
           {
-            AudioChannel bestMatch = AudioChannel.Mono;
+            AudioChannel bestMatch = AudioChannel.Channel_Mono;
             // Assumes SupportedValues ascends. With 1 and 6 supported and 2 requested, 6-2=4 is
             // more than 2-1=1, so Mono is chosen. Ties go to the higher value.
             foreach (AudioChannel supportedChannels in ch.SupportedValues)
@@ -191,7 +187,7 @@ namespace Ellemex.Recode.Encoding
         }
 
         // Synchronize profile settings with encoder settings if they are different.
-        if (audioAttributes.AudioChannelID.ID != AudioChannel.AUTO && requestedChannelID != audioAttributes.AudioChannelID.ID)
+        if (audioAttributes.AudioChannelID.ID != AudioChannel.KeepOriginal && requestedChannelID != audioAttributes.AudioChannelID.ID)
         {
           audioAttributes.AudioChannelID.ID = requestedChannelID;
           audioAttributes.OnPropertyChanged("AudioChannelID");
@@ -226,7 +222,7 @@ namespace Ellemex.Recode.Encoding
         var desiredAudioSamplingRate = audioAttributes.AudioSamplingRateID.ID;
 
         // select same sampling rate as on source if AUTO is selected
-        int sampleRateValue = (desiredAudioSamplingRate == AudioSamplingRate.AUTO && audioStream != null) ? audioStream.SampleRate : (int)desiredAudioSamplingRate;
+        int sampleRateValue = (desiredAudioSamplingRate == AudioSamplingRate.KeepOriginal && audioStream != null) ? audioStream.SampleRate : (int)desiredAudioSamplingRate;
 
         audioEncoder.SampleRate.SetBestMatchingSupportedValue(sampleRateValue);
 
@@ -241,7 +237,7 @@ namespace Ellemex.Recode.Encoding
 
         // With AUTO and a null audioStream this throws, and the catch leaves the bitrate
         // unchanged.
-        int bitRateValue = desiredBitRate == AudioBitRate.AUTO ? audioStream.BitRate : (int)desiredBitRate;
+        int bitRateValue = desiredBitRate == AudioBitRate.KeepOriginal ? audioStream.BitRate : (int)desiredBitRate;
         audioEncoder.Bitrate.SetBestMatchingSupportedValue(bitRateValue);
 
       }
@@ -307,13 +303,13 @@ namespace Ellemex.Recode.Encoding
       {
         // Constant-bitrate modes use a quality factor or the user's quality value. Variable
         // bitrate instead maps the size preset to a VBR quality value.
-        if (profile.VideoBitRateModeID.ID != BitrateMode.VariableBitrate)
+        if (profile.VideoBitRateModeID.ID != BitrateMode.VBR)
         {
-          if (profile.OutputSizeTypeID.ID == OutputSizeTypes.QualityPreferred)
+          if (profile.OutputSizeTypeID.ID == OutputSizeTypes.SetQuality)
           {
             encoder.SetQualityValue(profile.VideoQuality);
           }
-          else if (profile.OutputSizeTypeID.ID != OutputSizeTypes.FitToTargetSize)
+          else if (profile.OutputSizeTypeID.ID != OutputSizeTypes.FitToTarget)
           {
             var qualityFactor = EncoderQuality.GetQualityFactorForQualityPreset(profile.VideoFormatID.ID, profile.OutputSizeTypeID.ID);
             encoder.SetQualityFactor(qualityFactor);
@@ -325,7 +321,7 @@ namespace Ellemex.Recode.Encoding
         else
         {
           double VBRqualityValue = 0.0;
-          if (profile.OutputSizeTypeID.ID == OutputSizeTypes.QualityPreferred)
+          if (profile.OutputSizeTypeID.ID == OutputSizeTypes.SetQuality)
           {
             VBRqualityValue = profile.VBRVideoQuality;
           }
@@ -430,7 +426,7 @@ namespace Ellemex.Recode.Encoding
       try
       {
         // when requested to fit the target size ,set the target size to be used by the fit to target size algorithm
-        if (profile.OutputSizeTypeID.ID == OutputSizeTypes.FitToTargetSize)
+        if (profile.OutputSizeTypeID.ID == OutputSizeTypes.FitToTarget)
         {
           // The profile size is in MiB and the encoder expects bytes, so it is multiplied by
           // 1024². The long multiplier prevents int overflow.
@@ -444,7 +440,7 @@ namespace Ellemex.Recode.Encoding
         }
 
         // set the encoding settings 
-        if (profile.VideoFormatID.ID != VideoEncoding.Disable)
+        if (profile.VideoFormatID.ID != VideoEncoding.Unknown)
         {
           // Take the first video input stream in the media item 
           var videoInputStreamSetting = mediaItem.Descendants().Where(a => a is IVideoStream).Select(a => a as IVideoStream).FirstOrDefault();
@@ -455,7 +451,7 @@ namespace Ellemex.Recode.Encoding
           {
             // The profile stores framerate in thousandths. For example, 25000 becomes 25.0. AUTO
             // uses the source rate only when a video stream exists.
-            double frameRate = profile.FrameRateID.ID == FrameRate.AUTO && videoInputStreamSetting != null ?
+            double frameRate = profile.FrameRateID.ID == FrameRate.KeepOriginal && videoInputStreamSetting != null ?
               videoInputStreamSetting.FrameRate : profile.FrameRateID.NumValue / 1000.0;
 
             encoder.Video.Framerate.SetBestMatchingSupportedValue(frameRate);
@@ -498,11 +494,11 @@ namespace Ellemex.Recode.Encoding
           {
             // Signal type and deinterlacing go together. When deinterlacing is on, the output is
             // marked Progressive. Otherwise the signal is marked Interlaced.
-            if (profile.DeinterlaceID.ID == Deinterlacing.Auto_Detect)
+            if (profile.DeinterlaceID.ID == Deinterlacing.Automatic)
             {
-              if (videoInputStreamSetting != null && videoInputStreamSetting.ScanType == VideoScanType.INTERLACED)
+              if (videoInputStreamSetting != null && videoInputStreamSetting.ScanType == VideoScanType.Interlaced)
               {
-                encoder.Video.Deinterlacing.SetValueIfSupported(Deinterlacing.Enabled_with_Auto_Detect);
+                encoder.Video.Deinterlacing.SetValueIfSupported(Deinterlacing.Automatic);
                 encoder.Video.SignalType.SetValueIfSupported(VideoSignalType.Progressive);
               }
               else
@@ -510,7 +506,7 @@ namespace Ellemex.Recode.Encoding
                 encoder.Video.SignalType.SetValueIfSupported(VideoSignalType.Interlaced);
               }
             }
-            else if (profile.DeinterlaceID.ID == Deinterlacing.Disabled)
+            else if (profile.DeinterlaceID.ID == Deinterlacing.None)
             {
               encoder.Video.SignalType.SetValueIfSupported(VideoSignalType.Interlaced);
             }

@@ -39,7 +39,7 @@ namespace Ellemex.Recode.Encoding
     {
       switch (Restriction)
       {
-        case PropertyRestriction.Unrestricted:
+        case PropertyRestriction.Infinite:
           return true;
         case PropertyRestriction.None:
           foreach (T listedValue in SupportedValues)

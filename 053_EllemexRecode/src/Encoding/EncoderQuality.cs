@@ -138,16 +138,16 @@ namespace Ellemex.Recode.Encoding
 			{
 				switch (quality)
 				{
-					case OutputSizeTypes.SmallestSize:
+					case OutputSizeTypes.Low:
 						qualityFactor = values.QualityFactors.Low;
 						break;
-					case OutputSizeTypes.Small:
+					case OutputSizeTypes.Moderate:
 						qualityFactor = values.QualityFactors.Moderate;
 						break;
-					case OutputSizeTypes.Large:
+					case OutputSizeTypes.Good:
 						qualityFactor = values.QualityFactors.Good;
 						break;
-					case OutputSizeTypes.Largest:
+					case OutputSizeTypes.VeryGood:
 						qualityFactor = values.QualityFactors.VeryGood;
 						break;
 					default:
@@ -177,13 +177,13 @@ namespace Ellemex.Recode.Encoding
 				Height = height.IsSupported ? height.Value : 0;
 				var encoding = encoder.Encoding;
 				// Unsupported or unknown encodings fall back to eAVCMP3_Stereo.
-				Encoding = (encoding.IsSupported && encoding.Value != VideoEncoding.eUnknown)
+				Encoding = (encoding.IsSupported && encoding.Value != VideoEncoding.Unknown)
 					? encoding.Value : VideoEncoding.eAVCMP3_Stereo;
 			}
 
 			public VideoProperties(RecodeBaseProfile profile, IMediaInfo mediaInfo)
 			{
-                if (profile.FrameRateID.ID == FrameRate.eFR_Same_as_Source && mediaInfo != null)
+                if (profile.FrameRateID.ID == FrameRate.KeepOriginal && mediaInfo != null)
                 {
                     // Throws NullReferenceException when mediaInfo isn't an IVideoMediaInfo.
                     Framerate = (mediaInfo as IVideoMediaInfo).FrameRate;
@@ -204,7 +204,7 @@ namespace Ellemex.Recode.Encoding
 				Width = profile.ResolutionX;
 				Height = profile.ResolutionY;
 
-				this.Encoding = (profile.VideoFormatID.ID != VideoEncoding.eUnknown)
+				this.Encoding = (profile.VideoFormatID.ID != VideoEncoding.Unknown)
 					? profile.VideoFormatID.ID : VideoEncoding.eAVCMP3_Stereo;
 			}
 

@@ -18,8 +18,8 @@ namespace Ellemex.Recode.Encoding
         /// </summary>
         public static AudioEncoding[] PassThroughFormats = new[]
         {
-            AudioEncoding.AudioAC3,
-            AudioEncoding.AudioDTS
+            AudioEncoding.Ac3,
+            AudioEncoding.DTS
         };
 
         /// <summary>
@@ -27,8 +27,8 @@ namespace Ellemex.Recode.Encoding
         /// </summary>
         public static Dictionary<AudioEncoding, string> PassThroughStrings = new Dictionary<AudioEncoding, string>
         {
-            { AudioEncoding.AudioDTS, "DTS" },
-            { AudioEncoding.AudioAC3, "AC-3" }
+            { AudioEncoding.DTS, "DTS" },
+            { AudioEncoding.Ac3, "AC-3" }
         };
 
         #region Static Methods
@@ -77,7 +77,7 @@ namespace Ellemex.Recode.Encoding
         public static string AddAudioCodec(this AudioEncoding audio, string codecList)
         {
             // Undefined adds nothing, so the list is returned unchanged.
-            if (audio == AudioEncoding.Undefined)
+            if (audio == AudioEncoding.Unknown)
                 return codecList;
 
             // Pass-through codecs use the short fixed names in PassThroughStrings; every other

@@ -59,12 +59,12 @@ namespace Ellemex.Recode.Encoding
 
         #region string to type converters
 
-        private static PttStringToTypeConverter<AudioEncoding> _converterEncoding = new PttStringToTypeConverter<AudioEncoding>(AudioEncoding.Undefined)
+        private static PttStringToTypeConverter<AudioEncoding> _converterEncoding = new PttStringToTypeConverter<AudioEncoding>(AudioEncoding.Unknown)
         {
-            {"BdItem.MetaData.Audio.Codec.AC3", AudioEncoding.AudioAC3},
-            {"BdItem.MetaData.Audio.Codec.DTS", AudioEncoding.AudioDTS},
-            {"BdItem.MetaData.Audio.Codec.DTSHD", AudioEncoding.AudioDTS},
-            {"BdItem.MetaData.Audio.Codec.LPCM", AudioEncoding.AudioPCM}
+            {"BdItem.MetaData.Audio.Codec.AC3", AudioEncoding.Ac3},
+            {"BdItem.MetaData.Audio.Codec.DTS", AudioEncoding.DTS},
+            {"BdItem.MetaData.Audio.Codec.DTSHD", AudioEncoding.DTS},
+            {"BdItem.MetaData.Audio.Codec.LPCM", AudioEncoding.Lpcm}
         };
 
         #endregion

@@ -43,19 +43,19 @@ namespace Ellemex.Recode.Encoding
         /// </summary>
         static PttStringToTypeConverter<AudioEncoding> _converterEncoding = new PttStringToTypeConverter<AudioEncoding>(AudioEncoding.Unknown)
         {
-            {"DvdItem.MetaData.Audio.Codec.AC3", AudioEncoding.AC3},
+            {"DvdItem.MetaData.Audio.Codec.AC3", AudioEncoding.Ac3},
             {"DvdItem.MetaData.Audio.Codec.DTS",AudioEncoding.DTS},
-            {"DvdItem.MetaData.Audio.Codec.LPCM",AudioEncoding.LPCM},
-            {"DvdItem.MetaData.Audio.Codec.MPEG2",AudioEncoding.MP2},
+            {"DvdItem.MetaData.Audio.Codec.LPCM",AudioEncoding.Lpcm},
+            {"DvdItem.MetaData.Audio.Codec.MPEG2",AudioEncoding.Mp2},
         };
 
         /// <summary>
-        /// Keys not listed here resolve to AudioExtension.NotSpecified.
+        /// Keys not listed here resolve to AudioExtension.Unknown.
         /// </summary>
-        static PttStringToTypeConverter<AudioExtension> _converterExtension = new PttStringToTypeConverter<AudioExtension>(AudioExtension.NotSpecified)
+        static PttStringToTypeConverter<AudioExtension> _converterExtension = new PttStringToTypeConverter<AudioExtension>(AudioExtension.Unknown)
         {
             {"DvdItem.MetaData.Audio.Extension.Normal",AudioExtension.Normal},
-            {"DvdItem.MetaData.Audio.Extension.VisualImpaired",AudioExtension.Impaired},
+            {"DvdItem.MetaData.Audio.Extension.VisualImpaired",AudioExtension.VisuallyImpaired},
             {"DvdItem.MetaData.Audio.Extension.DirComments1",AudioExtension.DirectorsComment1},
             {"DvdItem.MetaData.Audio.Extension.DirComments2",AudioExtension.DirectorsComment2},
         };

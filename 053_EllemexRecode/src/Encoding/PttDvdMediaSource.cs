@@ -85,16 +85,16 @@ namespace Ellemex.Recode.Encoding
                         // The disc node gets no item, so its children are not walked either.
                         break;
                     case "DvdItem.MetaData.Type.CategoryMovie":
-                        item2 = new PttDvdCategory(children, item, previous, DvdCategoryType.Main);
+                        item2 = new PttDvdCategory(children, item, previous, DvdCategoryType.MainMovies);
                         // If more than one category of the same type appears, the last one wins.
                         MainMovies = item2 as IDvdCategory;
                         break;
                     case "DvdItem.MetaData.Type.CategoryMenus":
-                        item2 = new PttDvdCategory(children, item, previous, DvdCategoryType.Menu);
+                        item2 = new PttDvdCategory(children, item, previous, DvdCategoryType.Menus);
                         Menus = item2 as IDvdCategory;
                         break;
                     case "DvdItem.MetaData.Type.CategoryExtra":
-                        item2 = new PttDvdCategory(children, item, previous, DvdCategoryType.Extra);
+                        item2 = new PttDvdCategory(children, item, previous, DvdCategoryType.Extras);
                         Extras = item2 as IDvdCategory;
                         break;
                     case "DvdItem.MetaData.Type.StreamAudio":
@@ -154,7 +154,7 @@ namespace Ellemex.Recode.Encoding
 
             // Only enabled titles and multi-angle titles receive the profile, after this item's
             // own profile has been set.
-            foreach (var o in from a in Descendants() where a.Enabled && (a is PttDvdTitle || a is PttDvdMultiAngleTitle) select ((PttItem)a))
+            foreach (var o in from a in this.Descendants() where a.Enabled && (a is PttDvdTitle || a is PttDvdMultiAngleTitle) select ((PttItem)a))
             {
                 o.SetProfile(profile);
             }
@@ -168,7 +168,7 @@ namespace Ellemex.Recode.Encoding
 
         public MediaSourceType SourceType
         {
-            get { return MediaSourceType.Dvd; }
+            get { return MediaSourceType.DVD; }
         }
 
         public Uri Uri { get; private set; }
@@ -220,8 +220,8 @@ namespace Ellemex.Recode.Encoding
 
                     switch (value)
                     {
-                        case RippingMode.FullDisc:
-                            if (_rippingMode != RippingMode.Invalid)
+                        case RippingMode.EntireDisc:
+                            if (_rippingMode != RippingMode.None)
                             {
                                 // Saving the old mode's selection must happen before any Enabled
                                 // flag changes below, or the stored snapshot would hold the new
@@ -245,14 +245,14 @@ namespace Ellemex.Recode.Encoding
                                 Extras.Enabled = true;
                             }
                             break;
-                        case RippingMode.MainMovieOnly:
+                        case RippingMode.MainMovie:
                             // MainMovieOnly does not save the outgoing mode; it only reapplies
                             // what was last stored for MainMovieOnly, so items never recorded
                             // there keep their current Enabled value.
-                            RestoreItemSelection(RippingMode.MainMovieOnly);
+                            RestoreItemSelection(RippingMode.MainMovie);
                             break;
                         case RippingMode.FullDiscWithoutMenus:
-                            if (_rippingMode != RippingMode.Invalid)
+                            if (_rippingMode != RippingMode.None)
                             {
                                 SaveItemSelection(_rippingMode);
                             }
@@ -280,19 +280,19 @@ namespace Ellemex.Recode.Encoding
                     // The field is assigned only after the switch, so the save calls above still
                     // see the mode being left.
                     _rippingMode = value;
-                    Update(updateRoot: true);
+                    Update(true);
                 }
             }
         }
 
         private Dictionary<RippingMode, Dictionary<string, bool>> itemSelection = new Dictionary<RippingMode, Dictionary<string, bool>> { 
-            { RippingMode.MainMovieOnly, new Dictionary<string, bool>()},
-            { RippingMode.FullDisc, new Dictionary<string, bool>()},
+            { RippingMode.MainMovie, new Dictionary<string, bool>()},
+            { RippingMode.EntireDisc, new Dictionary<string, bool>()},
             { RippingMode.FullDiscWithoutMenus, new Dictionary<string, bool>()},           
         };
         private void SaveItemSelection(RippingMode mode)
         {
-            foreach(var item in Descendants())
+            foreach(var item in this.Descendants())
             {
                 // In audio-only mode only audio streams are recorded, so switching audio-only on
                 // and back does not overwrite the stored choice for video, subtitle and container
@@ -306,7 +306,7 @@ namespace Ellemex.Recode.Encoding
 
         private void RestoreItemSelection(RippingMode mode)
         {
-            foreach (var item in Descendants())
+            foreach (var item in this.Descendants())
             {
                 bool selected = false;
                 if (itemSelection[mode].TryGetValue(item.UniqueId, out selected))
@@ -344,7 +344,7 @@ namespace Ellemex.Recode.Encoding
             {
                 // While the mode is Invalid nothing is saved and the flag itself is left
                 // unchanged, so setting IsAudioOnly before a ripping mode is chosen has no effect.
-                if (_isAudioOnly != value && _rippingMode != RippingMode.Invalid)
+                if (_isAudioOnly != value && _rippingMode != RippingMode.None)
                 {
                     SaveItemSelection(_rippingMode);
                     _isAudioOnly = value;

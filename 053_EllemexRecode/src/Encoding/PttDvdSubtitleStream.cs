@@ -24,18 +24,18 @@ namespace Ellemex.Recode.Encoding
         /// Maps subtitle extension key paths to SubtitleExtension. Unlisted keys fall back to
         /// NotSpecified, so a new metadata key needs an entry here to be recognised.
         /// </summary>
-        static PttStringToTypeConverter<SubtitleExtension> _converterExtension = new PttStringToTypeConverter<SubtitleExtension>(SubtitleExtension.NotSpecified)
+        static PttStringToTypeConverter<SubtitleExtension> _converterExtension = new PttStringToTypeConverter<SubtitleExtension>(SubtitleExtension.Unknown)
         {
             {"DvdItem.MetaData.Subtitle.Extension.Normal",SubtitleExtension.Normal},
             {"DvdItem.MetaData.Subtitle.Extension.Big",SubtitleExtension.Big},
-            {"DvdItem.MetaData.Subtitle.Extension.Child",SubtitleExtension.Child},
+            {"DvdItem.MetaData.Subtitle.Extension.Child",SubtitleExtension.Children},
             {"DvdItem.MetaData.Subtitle.Extension.ClosedNormal",SubtitleExtension.ClosedNormal},
             {"DvdItem.MetaData.Subtitle.Extension.ClosedBig",SubtitleExtension.ClosedBig},
-            {"DvdItem.MetaData.Subtitle.Extension.ClosedChild",SubtitleExtension.ClosedChild},
-            {"DvdItem.MetaData.Subtitle.Extension.Forced",SubtitleExtension.OnlyForced},
-            {"DvdItem.MetaData.Subtitle.Extension.DirCommentNormal",SubtitleExtension.DirCommentNormal},
-            {"DvdItem.MetaData.Subtitle.Extension.DirCommentBig",SubtitleExtension.DirCommentBig},
-            {"DvdItem.MetaData.Subtitle.Extension.DirCommentChild",SubtitleExtension.DirCommentChild}
+            {"DvdItem.MetaData.Subtitle.Extension.ClosedChild",SubtitleExtension.ClosedChildren},
+            {"DvdItem.MetaData.Subtitle.Extension.Forced",SubtitleExtension.Forced},
+            {"DvdItem.MetaData.Subtitle.Extension.DirCommentNormal",SubtitleExtension.DirectorsCommentNormal},
+            {"DvdItem.MetaData.Subtitle.Extension.DirCommentBig",SubtitleExtension.DirectorsCommentBig},
+            {"DvdItem.MetaData.Subtitle.Extension.DirCommentChild",SubtitleExtension.DirectorsCommentChildren}
  
         };
 

@@ -38,9 +38,9 @@ namespace Ellemex.Recode.Encoding
             }
             else
             {
-                if (StreamMetaData.HasProperty(PropertyKeyFactory.Create(PredefinedPropertyKey.FileNameTitle)))
+                if (StreamMetaData.HasProperty(PropertyKeyFactory.Create(PredefinedPropertyKey.TitleOrFileName)))
                 {
-                    Name = streamMetaData.GetString(PropertyKeyFactory.Create(PredefinedPropertyKey.FileNameTitle));
+                    Name = streamMetaData.GetString(PropertyKeyFactory.Create(PredefinedPropertyKey.TitleOrFileName));
                 }
             }
         }
@@ -53,7 +53,7 @@ namespace Ellemex.Recode.Encoding
         {
             try
             {
-                var key = PropertyKeyFactory.Create(PredefinedPropertyKey.MediaDuration);
+                var key = PropertyKeyFactory.Create(PredefinedPropertyKey.DurationExact);
                 var metadata = (long)System.Math.Ceiling(1000.0 * streamMetaData.GetDouble(key));
                 return metadata;
             }

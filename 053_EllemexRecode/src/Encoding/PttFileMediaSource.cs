@@ -14,11 +14,9 @@ using Ellemex.Recode;
 using Ellemex.Recode.CommonContracts;
 using Ellemex.Recode.CommonContracts.Encoding;
 using Ellemex.Recode.Encoding.PTT;
-using Ellemex.Recode.Encoding.PTT.Interop;
 using Ellemex.Recode.Helper;
 using Ellemex.Recode.Encoding.PTT.Helpers;
 using Ellemex.Recode.Encoding.PTT.MediaSource;
-using Ellemex.Recode.Encoding.PTT.ConfigurationService;
 
 
 namespace Ellemex.Recode.Encoding
@@ -62,7 +60,7 @@ namespace Ellemex.Recode.Encoding
             // from the file-level interlace result.
             foreach (var vidStream in src.Descendants().Where(s => s is PttFileVideoStream).Select(s => s as PttFileVideoStream))
             {
-              vidStream.ScanType = src.IsInterlaced ? VideoScanType.Interlace : VideoScanType.Progressive;
+              vidStream.ScanType = src.IsInterlaced ? VideoScanType.Interlaced : VideoScanType.Progressive;
             }
           }
         }
@@ -123,7 +121,7 @@ namespace Ellemex.Recode.Encoding
     public bool IsAllowedByLicense()
     {
       foreach (var l in this.GetSourceCodecLimitations(false))
-        if (l != Ellemex.License.LicenseLimitationId.Unknown && EncoderLicenseHandling.CheckLimitationID(l, true) != RecodeLimitationState.Allowed)
+        if (l != Ellemex.License.LicenseLimitationId.Unknown && EncoderLicenseHandling.CheckLimitationID(l, true) != RecodeLimitationState.LimOK)
           return false;
       return true;
     }
@@ -259,7 +257,7 @@ namespace Ellemex.Recode.Encoding
           audioStreams.Index = ii++;
 				}
       // Any video stream makes the source a video source; otherwise it is audio.
-      this.SourceType = iVideo > 0 ? MediaSourceType.Video : MediaSourceType.Audio;
+      this.SourceType = iVideo > 0 ? MediaSourceType.VideoFile : MediaSourceType.AudioFile;
     }
 
     #region IMediaSource Members

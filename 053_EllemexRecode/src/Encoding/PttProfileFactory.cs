@@ -14,7 +14,7 @@ namespace Ellemex.Recode.Encoding
         /// </summary>
         public static INMTranscoderProfileGeneric CreateProfile(ContainerFormats container, AudioEncoding audio, VideoEncoding video)
         {
-            if (video != VideoEncoding.None)
+            if (video != VideoEncoding.Unknown)
             {
                 switch (container)
                 {
@@ -22,9 +22,9 @@ namespace Ellemex.Recode.Encoding
                     // is set afterwards on that profile.
                     case ContainerFormats.Avi:
                     case ContainerFormats.Dolby_D:
-                    case ContainerFormats.Flash:
-                    case ContainerFormats.Matroska:
-                    case ContainerFormats.Mpeg_1:
+                    case ContainerFormats.Flv:
+                    case ContainerFormats.Mkv:
+                    case ContainerFormats.Mpg:
                     {
                         return TranscodeHelper.CreateProfileNG(
                             "NMT.ProfileType.EllemexDigital.Generic..{3A1C53C4-A946-4218-939F-B744F03318F3}");
@@ -34,7 +34,7 @@ namespace Ellemex.Recode.Encoding
                         return TranscodeHelper.CreateProfileNG("NMT.ProfileType.Video.MPEG..{8A09E08B-3357-4107-96EE-31A8418A33F6}");
                     }
                     // This uses the same profile string as the audio-only Wma case.
-                    case ContainerFormats.WindowsMedia_Asf:
+                    case ContainerFormats.Wmv:
                     {
                         return TranscodeHelper.CreateProfileNG("NMT.ProfileType.WindowsMedia.Generic..{C541A5C6-985F-4266-8D6B-BDD107D24900}");
                     }
@@ -48,7 +48,7 @@ namespace Ellemex.Recode.Encoding
                     {
                         // Only Mp3Hd gets its own profile. Every other audio codec in an Mp3
                         // container uses the plain Mp3 profile.
-                        if (audio == AudioEncoding.Mp3Hd)
+                        if (audio == AudioEncoding.Mp3HD)
                         {
                             return TranscodeHelper.CreateProfileNG(
                                 "NMT.ProfileType.Audio.Mp3Hd..{5FFFC79B-AFA7-48C9-8295-6A8353A18A3A}");

@@ -1,6 +1,7 @@
 using System;
 using Ellemex.Recode.CommonContracts;
 using Ellemex.Recode.CommonContracts.Encoding;
+using Resolution = Ellemex.Recode.CommonContracts.Encoding.Resolution;
 using Ellemex.Recode.Helper;
 using Ellemex.Recode.JobManager;
 

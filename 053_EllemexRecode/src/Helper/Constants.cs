@@ -8,5 +8,10 @@ namespace Ellemex.Recode.Helper
     {
         public const int scanWaitBeforeProgressDlg = 1000;
         public const int scanProgressUpdateInterval = 300;
+
+        /// <summary>
+        /// How the transcoder saves and loads the analysis of a DVD (see DvdAnalysis).
+        /// </summary>
+        public const string ContainerSerializationType = "NMT.SerializationType.Container";
     }
 }

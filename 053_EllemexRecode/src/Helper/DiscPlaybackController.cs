@@ -1,6 +1,5 @@
 using Ellemex.Framework.Toolkit;
 using Ellemex.Framework.Wpf;
-using Ellemex.Recode.AppLogic;
 using Ellemex.Recode.CommonContracts;
 using System;
 using System.Diagnostics;

@@ -47,13 +47,13 @@ namespace Ellemex.Recode.Helper
                     Burn = 0.35;
                     WriteISO = 0;
                     break;
-                case TargetType.Folder:
+                case TargetType.SaveToHDD:
                     Import = 0.3;
                     Shrink = 0.7;
                     Burn = 0;
                     WriteISO = 0;
                     break;
-                case TargetType.Image:
+                case TargetType.SaveToIso:
                     Import = 0.3;
                     Shrink = 0.5;
                     Burn = 0;

@@ -119,7 +119,7 @@ namespace Ellemex.Recode.Helper
 					// Automatic has no fixed container, so no extension is given.
 					return String.Empty;
 
-				case ContainerFormats.Cfcc:
+				case ContainerFormats.ThreeGP:
 					return "3gp";
 				default:
 					// Other formats use the lower case enum name, e.g. Mp4 gives mp4.

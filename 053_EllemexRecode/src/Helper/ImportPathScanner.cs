@@ -237,7 +237,7 @@ namespace Ellemex.Recode.Helper
 
         private void AddFoundItem(MediaSourceType type, string path)
         {
-            if (type == MediaSourceType.None)
+            if (type == MediaSourceType.Unknown)
                 return;
             this.Add(new PathEntry(type, path));
             // Needs the keys added in StartScan; before that it throws KeyNotFoundException.
@@ -258,17 +258,17 @@ namespace Ellemex.Recode.Helper
                      var subItemNames = subItems.Select(a => Path.GetFileName(a).ToUpper()).ToArray();
                     if (IsValidDVDVideoFolderContent(subItemNames))
                     {
-                        AddFoundItem(MediaSourceType.DvdVideo, path);
+                        AddFoundItem(MediaSourceType.DVD, path);
                         return;
                     }
                     if (IsValidAVCHDFolderContent(subItemNames, path))
                     {
-                        AddFoundItem(MediaSourceType.AvchdVideo, path);
+                        AddFoundItem(MediaSourceType.AVCHD, path);
                         return;
                     }
                     else if (IsValidBDFolderContent(subItemNames, path))
                     {
-                        AddFoundItem(MediaSourceType.BluRayVideo, path);
+                        AddFoundItem(MediaSourceType.BD, path);
                         return;
                     }
                     else if (IsValidAudioCD(path, subItemNames))
@@ -288,28 +288,28 @@ namespace Ellemex.Recode.Helper
                 // unknown extensions are skipped silently.
                 string ext = Path.GetExtension(path).ToLower();
                 {
-                    MediaSourceType foundType = MediaSourceType.None;
+                    MediaSourceType foundType = MediaSourceType.Unknown;
                     if (_supportedVideoFormats.Contains(ext))
                     {
-                        foundType = MediaSourceType.VideoFiles;
+                        foundType = MediaSourceType.VideoFile;
                     }
                     else if (_supportedAudioFormats.Contains(ext))
                     {
-                        foundType = MediaSourceType.AudioFiles;
+                        foundType = MediaSourceType.AudioFile;
                     }
                     else if (_supportedMixedFormats.Contains(ext))
                     {
                         foundType = MetadataHelper.DetermineMediaSourceType(path);
                     }
-                    if (foundType == MediaSourceType.VideoFiles)
+                    if (foundType == MediaSourceType.VideoFile)
                     {
-                        AddFoundItem(MediaSourceType.VideoFiles, path);
+                        AddFoundItem(MediaSourceType.VideoFile, path);
                         return;
                     }
 
-                    if (foundType == MediaSourceType.AudioFiles)
+                    if (foundType == MediaSourceType.AudioFile)
                     {
-                        AddFoundItem(MediaSourceType.AudioFiles, path);
+                        AddFoundItem(MediaSourceType.AudioFile, path);
                         return;
                     }
                 }

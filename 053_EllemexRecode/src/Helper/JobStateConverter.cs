@@ -3,7 +3,6 @@ using System.Dynamic;
 using System.Globalization;
 using System.Resources;
 using System.Windows.Data;
-using System.Windows.Interactivity;
 using Ellemex.Recode.CommonContracts;
 using Ellemex.Recode.Resources;
 

@@ -8,7 +8,6 @@ using Ellemex.Recode.CommonContracts;
 using Ellemex.Recode.CommonContracts.Encoding;
 using Ellemex.Recode.Converters;
 using Ellemex.Recode.ViewModels;
-using Ellemex.Recode.ViewModels.Models;
 
 namespace Ellemex.Recode.Helper
 {
@@ -60,7 +59,7 @@ namespace Ellemex.Recode.Helper
                 var bitrateMode = job.CurrentBaseProfileInfo.VideoBitRateModeID.ID;
                 // Without a bitrate mode the quality number is shown instead, with up to two
                 // decimals, e.g. 23.5 stays "23.5" and 20 becomes "20".
-                if (bitrateMode == BitrateMode.NotSpecified)
+                if (bitrateMode == BitrateMode.Unknown)
                 {
                     if (@default != null && @default.Video.Quality.IsSupported)
                     {

@@ -6,13 +6,8 @@ using System.IO;
 using System.Runtime.InteropServices.ComTypes;
 using Ellemex.Framework.Toolkit;
 using System.Windows;
-using Ellemex.Framework.UXLibrary.xamlcontrols.Dialog;
-using Ellemex.Framework.UXLibrary.CommonWindows.WPF;
 using Ellemex.Recode.Utilities;
-using Ellemex.Framework.UXLibrary.xamlcontrols.Wizard;
-using Ellemex.Framework.UXLibrary.Common;
 using Ellemex.Framework.Wpf;
-using Ellemex.Framework.UXLibrary.CommonDialogs;
 using Ellemex.License;
 
 namespace Ellemex.Recode.Helper
@@ -86,7 +81,7 @@ namespace Ellemex.Recode.Helper
 
         internal static bool CheckLimitation(LicenseLimitationId limitationID, bool useCache = true)
         {
-            return CheckLimitationState(limitationID, useCache) == Recode.CommonContracts.RecodeLimitationState.IsValid;
+            return CheckLimitationState(limitationID, useCache) == Recode.CommonContracts.RecodeLimitationState.LimOK;
         }
 
         /// <summary>
@@ -96,7 +91,7 @@ namespace Ellemex.Recode.Helper
         /// </summary>
         internal static Recode.CommonContracts.RecodeLimitationState CheckLimitationState(LicenseLimitationId limitationID, bool useCache = true)
         {
-            Recode.CommonContracts.RecodeLimitationState retVal = Recode.CommonContracts.RecodeLimitationState.IsValid; // by default
+            Recode.CommonContracts.RecodeLimitationState retVal = Recode.CommonContracts.RecodeLimitationState.LimOK; // by default
 
             if (useCache && _licenseLimitationStateCache.ContainsKey(limitationID))
             {
@@ -111,7 +106,7 @@ namespace Ellemex.Recode.Helper
                     Logger.Error("No License object found!");
                     // A missing license object returns here without caching, so a later call tries
                     // again.
-                    return Recode.CommonContracts.RecodeLimitationState.IsNotValid; // it is better to switch off the license limitation if we cannot check it.
+                    return Recode.CommonContracts.RecodeLimitationState.LimNoHidden; // it is better to switch off the license limitation if we cannot check it.
                 }
 
                 int leftValue = license.GetLimitation(limitationID, GetLimitation_Flag.JustForView | GetLimitation_Flag.VerifyInvisibility | GetLimitation_Flag.Enabled | GetLimitation_Flag.GetRelative);
@@ -119,11 +114,11 @@ namespace Ellemex.Recode.Helper
 
                 if (isLimitationValid)
                 {
-                    retVal = Recode.CommonContracts.RecodeLimitationState.IsValid;
+                    retVal = Recode.CommonContracts.RecodeLimitationState.LimOK;
                 }
                 else
                 {
-                    retVal = license.IsLimitationVisible(limitationID) == false ? Recode.CommonContracts.RecodeLimitationState.IsNotValid : Recode.CommonContracts.RecodeLimitationState.IsShowOnly;
+                    retVal = license.IsLimitationVisible(limitationID) == false ? Recode.CommonContracts.RecodeLimitationState.LimNoHidden : Recode.CommonContracts.RecodeLimitationState.LimNo;
                 }
             }
 

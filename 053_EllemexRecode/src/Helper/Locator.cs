@@ -1,7 +1,5 @@
 using System;
 using System.Windows;
-using Ellemex.AppConfig.Interfaces;
-using Ellemex.Framework.Element;
 using Ellemex.Recode.Helper.Logs;
 using Ellemex.Recode.Properties;
 using Ellemex.Recode.ViewModels;

@@ -1,7 +1,5 @@
 using System;
 using Ellemex.Framework.UXLibrary;
-using Ellemex.Recode.Helper.NFX;
-using Ellemex.Recode.Resources.Langu;
 using Ellemex.Framework.SmmBasics;
 using Ellemex.Framework.SmmContracts;
 

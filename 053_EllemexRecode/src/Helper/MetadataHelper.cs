@@ -2,7 +2,6 @@ using Ellemex.Framework.SmmBasics;
 using Ellemex.Framework.SmmBasics.Helper;
 using Ellemex.Framework.SmmContracts;
 using Ellemex.Framework.SmmContracts.MediaLibrary;
-using Ellemex.Recode.AppLogic;
 using Ellemex.Recode.CommonContracts;
 using System;
 using System.Collections.Generic;
@@ -28,11 +27,11 @@ namespace Ellemex.Recode.Helper
             IObjectMetadata metadata = GetFileMetaData(path, PropertySets.MediaType);
             if (null != metadata)
             {
-                MediaKind kind = UPnPMediaClassToMediaKindConverter.Convert(metadata.GeneralMetadata.GetStringValue(PredefinedPropertyKey.Class));
+                MediaKind kind = UPnPMediaClassToMediaKindConverter.Convert(metadata.GeneralMetadata.GetStringValue(PredefinedPropertyKey.UPnPMediaClass));
                 if (kind == MediaKind.Video)
-                    type = MediaSourceType.Video;
+                    type = MediaSourceType.VideoFile;
                 else if (kind == MediaKind.Music)
-                    type = MediaSourceType.Music;
+                    type = MediaSourceType.AudioFile;
             }
 
             return type;
@@ -140,35 +139,35 @@ namespace Ellemex.Recode.Helper
         {
             public static readonly IEnumerable<IPropertyKey> MediaType = new List<IPropertyKey> 
                                                                          {
-                                                                             PropertyKeyFactory.Create(PredefinedPropertyKey.Class),
+                                                                             PropertyKeyFactory.Create(PredefinedPropertyKey.UPnPMediaClass),
                                                                          };
 
             public static readonly IEnumerable<IPropertyKey> General = new List<IPropertyKey> 
                                                                          {
                                                                              PropertyKeyFactory.Create(PredefinedPropertyKey.ItemUri),
-                                                                             PropertyKeyFactory.Create(PredefinedPropertyKey.Date),
-                                                                             PropertyKeyFactory.Create(PredefinedPropertyKey.Duration),
+                                                                             PropertyKeyFactory.Create(PredefinedPropertyKey.ReleaseDate),
+                                                                             PropertyKeyFactory.Create(PredefinedPropertyKey.DurationExact),
                                                                              PropertyKeyFactory.Create(PredefinedPropertyKey.Album),
-                                                                             PropertyKeyFactory.Create(PredefinedPropertyKey.Artist),
+                                                                             PropertyKeyFactory.Create(PredefinedPropertyKey.Creator),
                                                                              PropertyKeyFactory.Create(PredefinedPropertyKey.AlbumArtist),
                                                                              PropertyKeyFactory.Create(PredefinedPropertyKey.Genre),
-                                                                             PropertyKeyFactory.Create(PredefinedPropertyKey.Track),
+                                                                             PropertyKeyFactory.Create(PredefinedPropertyKey.TrackNumber),
                                                                          };
 
             public static readonly IEnumerable<IPropertyKey> Video = new List<IPropertyKey> 
                                                                          {
-                                                                             PropertyKeyFactory.Create(PredefinedPropertyKey.Width),
-                                                                             PropertyKeyFactory.Create(PredefinedPropertyKey.Height),
-                                                                             PropertyKeyFactory.Create(PredefinedPropertyKey.FrameSize),
-                                                                             PropertyKeyFactory.Create(PredefinedPropertyKey.BitRateVideo),
+                                                                             PropertyKeyFactory.Create(PredefinedPropertyKey.Resolution),
+                                                                             PropertyKeyFactory.Create(PredefinedPropertyKey.Resolution),
+                                                                             PropertyKeyFactory.Create(PredefinedPropertyKey.Resolution),
+                                                                             PropertyKeyFactory.Create(PredefinedPropertyKey.Bitrate),
                                                                          };
 
             public static readonly IEnumerable<IPropertyKey> Audio = new List<IPropertyKey> 
                                                                          {
-                                                                             PropertyKeyFactory.Create(PredefinedPropertyKey.BitRate),
-                                                                             PropertyKeyFactory.Create(PredefinedPropertyKey.BitRateAudio),
+                                                                             PropertyKeyFactory.Create(PredefinedPropertyKey.Bitrate),
+                                                                             PropertyKeyFactory.Create(PredefinedPropertyKey.Bitrate),
                                                                              PropertyKeyFactory.Create(PredefinedPropertyKey.SamplingRate),
-                                                                             PropertyKeyFactory.Create(PredefinedPropertyKey.ChannelCount),
+                                                                             PropertyKeyFactory.Create(PredefinedPropertyKey.NumberOfChannels),
                                                                              PropertyKeyFactory.Create(PredefinedPropertyKey.OriginalAudioTracks),
                                                                              PropertyKeyFactory.Create(PredefinedPropertyKey.OriginalSubTitleTracks),
                                                                              PropertyKeyFactory.Create(PredefinedPropertyKey.Subtitles),
@@ -177,8 +176,8 @@ namespace Ellemex.Recode.Helper
                                                                              PropertyKeyFactory.Create(PredefinedPropertyKey.SubtitlesTrackIndexAndLanguage3),
                                                                              PropertyKeyFactory.Create(PredefinedPropertyKey.SubtitlesTrackIndexAndLanguage4),
                                                                              PropertyKeyFactory.Create(PredefinedPropertyKey.Protocol),
-                                                                             PropertyKeyFactory.Create(PredefinedPropertyKey.Codec),
-                                                                             PropertyKeyFactory.Create(PredefinedPropertyKey.Container)
+                                                                             PropertyKeyFactory.Create(PredefinedPropertyKey.StreamFormat),
+                                                                             PropertyKeyFactory.Create(PredefinedPropertyKey.ContainerFormat)
                                                                          };
             /// <summary>
             /// The combined set is evaluated lazily on every enumeration; its order is general,

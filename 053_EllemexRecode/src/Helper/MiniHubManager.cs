@@ -122,7 +122,7 @@ namespace Ellemex.Recode.Helper
             var currentVM = Locator.Instance.MasterVM.CurrentViewModel;
             if (currentVM is HomeVM)
             {
-                Locator.Instance.HomeVM.ImportMedia(MediaSourceType.AllSupportedInput, realFileList, AddingStrategy.Add, false);
+                Locator.Instance.HomeVM.ImportMedia(MediaSourceType.Any, realFileList, AddingStrategy.Add, false);
             }
             else if (currentVM is JobListVMBase)
             {

@@ -1,5 +1,4 @@
 using System;
-using NMMinUI;
 
 namespace Ellemex.Recode.Helper
 {

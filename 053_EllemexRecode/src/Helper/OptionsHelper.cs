@@ -215,7 +215,7 @@ namespace Ellemex.Recode.Helper
             {
                 // read image from project resources
                 MemoryStream oStream = new MemoryStream();
-                Bitmap oWallpaper = Resources.BackgroundImage;
+                Bitmap oWallpaper = Properties.Resources.BackgroundImage;
                 // Black pixels of the resource image become transparent before it is encoded.
                 oWallpaper.MakeTransparent(Color.Black);
                 oWallpaper.Save(oStream, ImageFormat.Bmp);

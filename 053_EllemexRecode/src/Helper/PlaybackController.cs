@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.Windows.Forms;
 
-using Ellemex.Recode.UI.Wpf;
 using Ellemex.Recode.ViewModels;
 using System.Windows;
 using System.Windows.Input;

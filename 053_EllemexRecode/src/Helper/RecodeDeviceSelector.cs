@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.Collections.ObjectModel;
 using System.Linq;
 using Ellemex.Recode.CommonContracts;
-using Ellemex.Recode.CommonContracts.Device;
 using Ellemex.Recode.CommonContracts.Encoding;
 using Ellemex.Recode.Helper.SubOptions;
 using Ellemex.Recode.JobManager;
@@ -40,14 +39,14 @@ namespace Ellemex.Recode.Helper
             // overwrite each other.
             switch (mediaType)
             {
-                case MediaSourceType.DiscVideo:
+                case MediaSourceType.DVD:
                     return Settings.Default.Options.DiscRipping;
-                case MediaSourceType.FilesVideo:
+                case MediaSourceType.VideoFile:
                     return Settings.Default.Options.Transcoding;
-                case MediaSourceType.DiscBlu:
-                case MediaSourceType.FilesBlu:
+                case MediaSourceType.BD:
+                case MediaSourceType.BD_AVCHD:
                     return Settings.Default.Options.BD;
-                case MediaSourceType.FilesAudio:
+                case MediaSourceType.AudioFile:
                     return Settings.Default.Options.Audio;
             }
 

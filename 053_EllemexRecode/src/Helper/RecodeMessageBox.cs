@@ -21,7 +21,7 @@ namespace Ellemex.Recode.Helper
         public static void Show(string message, string caption, Window Parent = null)
         {
             // A null parent falls back to the application's main window as owner.
-            Window Owner = Parent == null ? EllemexApplication.CurrentApp.MainWindow : Parent;
+            Window Owner = Parent == null ? EllemexApplication.Current.MainWindow : Parent;
             MessageBox.Show(message, caption, Owner);
         }
 
@@ -34,7 +34,7 @@ namespace Ellemex.Recode.Helper
         public static void ShowLocalized(string messageKey, string captionKey, Window Parent = null)
         {
             // Both keys are resolved through the string loader before the box is shown.
-            Window Owner = Parent == null ? EllemexApplication.CurrentApp.MainWindow : Parent;
+            Window Owner = Parent == null ? EllemexApplication.Current.MainWindow : Parent;
             MessageBox.Show(StringLoader.LoadString(messageKey), StringLoader.LoadString(captionKey), Owner);
         }
 
@@ -48,7 +48,7 @@ namespace Ellemex.Recode.Helper
         /// <returns>whether the YesButton was selected.</returns>
         public static bool ShowYesNo(string message, string caption, PredefinedButtonId defButton = PredefinedButtonId.No, Window Parent = null)
         {
-            Window Owner = Parent == null ? EllemexApplication.CurrentApp.MainWindow : Parent;
+            Window Owner = Parent == null ? EllemexApplication.Current.MainWindow : Parent;
             // Defaults to No so that pressing Enter without choosing does not confirm.
             MessageBox m = new MessageBox(message, caption)
             {
@@ -80,7 +80,7 @@ namespace Ellemex.Recode.Helper
             // lambdas below.
             bool neverShowAgain = neverShowAgainProperty;
 
-            Window Owner = Parent == null ? EllemexApplication.CurrentApp.MainWindow : Parent;
+            Window Owner = Parent == null ? EllemexApplication.Current.MainWindow : Parent;
 
             MessageBox m = new MessageBox(message, caption)
             {
@@ -111,7 +111,7 @@ namespace Ellemex.Recode.Helper
         /// <returns>whether the OkButton was selected.</returns>
         public static bool ShowOkCancel(string message, string caption, PredefinedButtonId defButton = PredefinedButtonId.Cancel, Window Parent = null)
         {
-            Window Owner = Parent == null ? EllemexApplication.CurrentApp.MainWindow : Parent;
+            Window Owner = Parent == null ? EllemexApplication.Current.MainWindow : Parent;
 
             MessageBox m1 = new MessageBox(message, caption)
             {
@@ -142,7 +142,7 @@ namespace Ellemex.Recode.Helper
             // A local copy is needed because a ref parameter cannot be captured in the callbacks.
             bool neverShowAgain = neverShowAgainProperty;
 
-            Window Owner = Parent == null ? EllemexApplication.CurrentApp.MainWindow : Parent;
+            Window Owner = Parent == null ? EllemexApplication.Current.MainWindow : Parent;
 
             MessageBox m = new MessageBox(message, caption)
             {

@@ -1,7 +1,5 @@
 using Ellemex.Recode.Properties;
 using Ellemex.Recode.Resources;
-using Ellemex.Recode.ViewModels.Models;
-using Ellemex.Recode.ViewModels.UIInteractions;
 using Ellemex.Recode.Utilities;
 using System.Windows.Interop;
 using System.Windows;

@@ -123,9 +123,9 @@ namespace Ellemex.Recode.Helper
 		   ThumbnailQuery query = new ThumbnailQuery(
 			   objectId,
 			   lastWriteTimeUtc,
-			   ThumbnailSize.RecodePreview,
-			   GmdsUpdate.Required, //required
-			   ThumbnailExtraction.Required //required
+			   ThumbnailSize.Large,
+			   GmdsUpdate.Immediate, //required
+			   ThumbnailExtraction.None //required
 			   );
 
 		   Stream stream = _globalThumbnailProvider.Value.GetThumbnailStream(query);

@@ -4,7 +4,6 @@ using System.Windows.Input;
 using System.Windows.Threading;
 using Ellemex.Recode.CommonContracts;
 using Ellemex.Recode.Dialogs;
-using Ellemex.Recode.UILib.LegacyLib;
 using Ellemex.Recode.Resources;
 
 using Timer = System.Timers.Timer;
@@ -137,16 +136,16 @@ namespace Ellemex.Recode.Helper
 			// from it no longer applies.
 			SetStatus(ImportScanerStatus.Finished);
 
-			_acceptedMediaType = MediaSourceType.None;
+			_acceptedMediaType = MediaSourceType.Unknown;
 
-			var foundTypes = MediaSourceType.None;
+			var foundTypes = MediaSourceType.Unknown;
 			var accTypeCount = 0;
 			foreach (var KeyValuePair in _importScanner.FoundTypes)
 			{
 				// Counts only types that were found, were requested and are not AudioCD.
 				if (KeyValuePair.Value > 0 
 					&& KeyValuePair.Key != MediaSourceType.AudioCD // we don't want to import audio cds
-					&& (_importScanner.RequestedSouceTypes & KeyValuePair.Key) != MediaSourceType.None)
+					&& (_importScanner.RequestedSouceTypes & KeyValuePair.Key) != MediaSourceType.Unknown)
 				{
 					accTypeCount++;
 					foundTypes |= KeyValuePair.Key;
@@ -157,19 +156,19 @@ namespace Ellemex.Recode.Helper
 			if (accTypeCount == 0)
 			{
 				var message = string.Empty;
-				if (_importScanner.RequestedSouceTypes == MediaSourceType.BluRayVideo)
+				if (_importScanner.RequestedSouceTypes == MediaSourceType.BD)
 				{
 					message = "idsDlgMessageNoBDFound";
 				}
-				else if (_importScanner.RequestedSouceTypes == MediaSourceType.DvdVideo)
+				else if (_importScanner.RequestedSouceTypes == MediaSourceType.DVD)
 				{
 					message = "idsDlgMessageNoDVDFound";
 				}
-				else if (_importScanner.RequestedSouceTypes == MediaSourceType.VideoFiles)
+				else if (_importScanner.RequestedSouceTypes == MediaSourceType.VideoFile)
 				{
 					message = "idsDlgMessageNoVideoFound";
 				}
-				else if (_importScanner.RequestedSouceTypes == MediaSourceType.AudioFiles)
+				else if (_importScanner.RequestedSouceTypes == MediaSourceType.AudioFile)
 				{
 					message = "idsDlgMessageNoAudioFound";
 				}
@@ -194,7 +193,7 @@ namespace Ellemex.Recode.Helper
 					dlg.ShowDialog();
 					_acceptedMediaType = dlg.Result;
 				}));
-				if (_acceptedMediaType == MediaSourceType.None)
+				if (_acceptedMediaType == MediaSourceType.Unknown)
 				{
 					return FileScanResult.UserAbort;
 				}
@@ -207,9 +206,9 @@ namespace Ellemex.Recode.Helper
 
 			_importScanner.RemoveAllButThis(_acceptedMediaType);
 
-			if ((_acceptedMediaType & MediaSourceType.BluRayVideo) != MediaSourceType.None
-				|| (_acceptedMediaType & MediaSourceType.AvchdVideo) != MediaSourceType.None
-				|| _acceptedMediaType == MediaSourceType.DvdVideo
+			if ((_acceptedMediaType & MediaSourceType.BD) != MediaSourceType.Unknown
+				|| (_acceptedMediaType & MediaSourceType.AVCHD) != MediaSourceType.Unknown
+				|| _acceptedMediaType == MediaSourceType.DVD
 				|| _acceptedMediaType == MediaSourceType.AudioCD)
 			{
 				// Several discs of the chosen type were found, so the user must pick a single disc

@@ -1,5 +1,4 @@
 using Ellemex.Framework.Toolkit;
-using Ellemex.Framework.Toolkit.Devices;
 using NMCoFoundationLib;
 using NMTTranscoderLib;
 using System;
@@ -33,17 +32,17 @@ namespace Ellemex.Recode.Helper
                         // identifier string exactly.
                         if (accEnumerator.get_IsSupported(name))
                         {
-                            if (name == CommonContracts.Encoding.HardwareAccelerationMode.AMD_APP.ToEllemexGuid())
+                            if (name == CommonContracts.Encoding.HardwareAccelerationMode.ATI.ToEllemexGuid())
                             {
-                                acceleratorList.Add(CommonContracts.Encoding.HardwareAccelerationMode.AMD_APP);
+                                acceleratorList.Add(CommonContracts.Encoding.HardwareAccelerationMode.ATI);
                             }
-                            else if (name == CommonContracts.Encoding.HardwareAccelerationMode.NVidia_Cuda.ToEllemexGuid())
+                            else if (name == CommonContracts.Encoding.HardwareAccelerationMode.Nvidia.ToEllemexGuid())
                             {
-                                acceleratorList.Add(CommonContracts.Encoding.HardwareAccelerationMode.NVidia_Cuda);
+                                acceleratorList.Add(CommonContracts.Encoding.HardwareAccelerationMode.Nvidia);
                             }
-                            else if (name == CommonContracts.Encoding.HardwareAccelerationMode.Intel_MSDK.ToEllemexGuid())
+                            else if (name == CommonContracts.Encoding.HardwareAccelerationMode.Intel.ToEllemexGuid())
                             {
-                                acceleratorList.Add(CommonContracts.Encoding.HardwareAccelerationMode.Intel_MSDK);
+                                acceleratorList.Add(CommonContracts.Encoding.HardwareAccelerationMode.Intel);
                             }
                         }
                     }
@@ -61,6 +60,14 @@ namespace Ellemex.Recode.Helper
         /// <summary>
         /// Both generic profile factories return null instead of throwing when creation fails.
         /// </summary>
+        /// <summary>
+        /// The name the transcoder's hardware acceleration list gives the kind of hardware.
+        /// </summary>
+        public static string ToEllemexGuid(this CommonContracts.Encoding.HardwareAccelerationMode mode)
+        {
+            return "NMT.HardwareAcceleration." + mode;
+        }
+
         public static INMTranscoderProfileGeneric CreateProfileNG(string type)
         {
             try

@@ -113,7 +113,7 @@ namespace Ellemex.Recode.Helper
             // still not when licence-blocked.
             var filteredItems = extAttr.SupportedItems.Where(item => CustomFilter != null ?
                                 CustomFilter(item) :
-                                ((item.LicenseLim != RecodeLimitationState.Blocked) &&
+                                ((item.LicenseLim != RecodeLimitationState.LimNoHidden) &&
                                 (masterItems.Contains(item.ID.ToString().ToLower()) || encoderProperty.SupportsValue(item.ID))));
 
             return new CollectionViewSource { Source = filteredItems.ToArray() }.View;

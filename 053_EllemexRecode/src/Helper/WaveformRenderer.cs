@@ -33,7 +33,7 @@ namespace Ellemex.Recode.Helper
             {
                 return;
             }
-            this._thread = new Thread(delegate
+            this._thread = new Thread(delegate ()
             {
                 try
                 {

@@ -9,10 +9,8 @@ namespace Ellemex.Recode.MediaInfo
     using Ellemex.Recode.Converters;
     using Ellemex.Recode.Encoding;
     using Ellemex.Recode.Encoding.PTT.MediaSource;
-    using Ellemex.Recode.Encoding.PTT.Models;
     using Ellemex.Recode.Helper;
     using Ellemex.Recode.Helper.Metadata;
-    using Ellemex.Recode.Plugin.Video;
     using Ellemex.Recode.Utilities;
     using System;
     using System.Collections.Generic;

@@ -6,6 +6,7 @@ using System.Linq;
 using System.Windows.Media.Imaging;
 using Ellemex.Recode.CommonContracts;
 using Ellemex.Recode.CommonContracts.Encoding;
+using Resolution = Ellemex.Recode.CommonContracts.Resolution;
 using Ellemex.Recode.Encoding;
 using Ellemex.Recode.Helper;
 using Ellemex.Recode.Utilities;
@@ -27,18 +28,18 @@ namespace Ellemex.Recode.MediaInfo
         {
             // Null-conditional access lets these settings be built from a null source, but the
             // thumbnail check below dereferences it anyway.
-            Menus = new SelectedSettings(mediaSource?.Menus, this);
-            Extras = new SelectedSettings(mediaSource?.Extras, this);
-            EntireDVD = new SelectedSettings(mediaSource, this);
-            MainMovie = new SelectedSettings(mediaSource?.MainMovies, this);
+            Menus = new SelectedSettings(mediaSource?.Menus);
+            Extras = new SelectedSettings(mediaSource?.Extras);
+            EntireDVD = new SelectedSettings(mediaSource);
+            MainMovie = new SelectedSettings(mediaSource?.MainMovies);
 
             if (mediaSource.Thumbnail != null)
             {
                 Thumbnail = mediaSource.Thumbnail.BitmapToBitmapImage();
-                Helper.Trace.TraceInfo("Got media thumbnail");
+                Trace.TraceInformation("Got media thumbnail");
             }
             else
-                Helper.Trace.TraceInfo("No media thumbnail");
+                Trace.TraceInformation("No media thumbnail");
 
             // The longest title of the first category that has one supplies the video and audio
             // details.
@@ -76,7 +77,7 @@ namespace Ellemex.Recode.MediaInfo
             }
             catch (Exception e)
             {
-                Helper.Trace.TraceSevere("Caught exception retrieving some DVD file properties [msg: " + e.Message + "] [trace:" + e.StackTrace);
+                Trace.TraceError("Caught exception retrieving some DVD file properties [msg: " + e.Message + "] [trace:" + e.StackTrace);
             }
 
             try
@@ -85,10 +86,10 @@ namespace Ellemex.Recode.MediaInfo
             }
             catch (Exception e)
             {
-                Helper.Trace.TraceSevere("Caught exception setting (property) media DVD metadata [msg: " + e.Message + "] [trace:" + e.StackTrace);
+                Trace.TraceError("Caught exception setting (property) media DVD metadata [msg: " + e.Message + "] [trace:" + e.StackTrace);
             }
             
-            Helper.Trace.TraceInfo("Created media info for: " + ToString());
+            Trace.TraceInformation("Created media info for: " + ToString());
         }
         #endregion
         

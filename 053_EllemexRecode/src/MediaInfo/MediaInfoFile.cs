@@ -8,10 +8,8 @@ namespace Ellemex.Recode.MediaInfo
     using Ellemex.Recode.Converters;
     using Ellemex.Recode.Encoding;
     using Ellemex.Recode.Encoding.PTT.MediaSource;
-    using Ellemex.Recode.Encoding.PTT.Models;
     using Ellemex.Recode.Helper;
     using Ellemex.Recode.Helper.Metadata;
-    using Ellemex.Recode.Plugin.Audio;
     using Ellemex.Recode.Utilities;
     using System;
     using System.Diagnostics.CodeAnalysis;
@@ -64,9 +62,9 @@ namespace Ellemex.Recode.MediaInfo
                         streamMetaData = null;
                     }
                     IPropertyContainer container = streamMetaData;
-                    if ((container != null) && container.HasProperty(PropertyKeyFactory.Create(Ellemex.Framework.SmmContracts.PredefinedPropertyKey.PropertyKeyMaxBitRate)))
+                    if ((container != null) && container.HasProperty(PropertyKeyFactory.Create(Ellemex.Framework.SmmContracts.PredefinedPropertyKey.MaxBitrate)))
                     {
-                        base.AudioMaxBitRate = container.GetInt32(PropertyKeyFactory.Create(Ellemex.Framework.SmmContracts.PredefinedPropertyKey.PropertyKeyMaxBitRate));
+                        base.AudioMaxBitRate = container.GetInt32(PropertyKeyFactory.Create(Ellemex.Framework.SmmContracts.PredefinedPropertyKey.MaxBitrate));
                     }
                 }
                 base.AudioCodec = stream.Format.AddAudioCodec(base.AudioCodec);
@@ -78,7 +76,7 @@ namespace Ellemex.Recode.MediaInfo
                 {
                     this.Thumbnail = source.Thumbnail.BitmapToBitmapImage();
                 }
-                else if (source.SourceType == MediaSourceType.Audio)
+                else if (source.SourceType == MediaSourceType.AudioFile)
                 {
                     this.Thumbnail = new BitmapImage(new Uri("pack://application:,,,/RecodeCore;component/Resources/Icons/Audio Quarter.ico"));
                 }
@@ -87,27 +85,27 @@ namespace Ellemex.Recode.MediaInfo
                     this.Thumbnail = new BitmapImage(new Uri("pack://application:,,,/RecodeCore;component/Resources/Icons/Icon Video 128.png"));
                 }
                 // Tags are read only for audio sources; video files keep them unset.
-                if (source.SourceType == MediaSourceType.Audio)
+                if (source.SourceType == MediaSourceType.AudioFile)
                 {
-                    if (source.RetrievedMetaData.GeneralMetadata.HasProperty(PropertyKeyFactory.Create(Ellemex.Framework.SmmContracts.PredefinedPropertyKey.PropertyKeyAudioArtist)))
+                    if (source.RetrievedMetaData.GeneralMetadata.HasProperty(PropertyKeyFactory.Create(Ellemex.Framework.SmmContracts.PredefinedPropertyKey.Creator)))
                     {
-                        this.Artist = source.RetrievedMetaData.GeneralMetadata.GetString(PropertyKeyFactory.Create(Ellemex.Framework.SmmContracts.PredefinedPropertyKey.PropertyKeyAudioArtist));
+                        this.Artist = source.RetrievedMetaData.GeneralMetadata.GetString(PropertyKeyFactory.Create(Ellemex.Framework.SmmContracts.PredefinedPropertyKey.Creator));
                     }
-                    if (source.RetrievedMetaData.GeneralMetadata.HasProperty(PropertyKeyFactory.Create(Ellemex.Framework.SmmContracts.PredefinedPropertyKey.PropertyKeyAudioAlbum)))
+                    if (source.RetrievedMetaData.GeneralMetadata.HasProperty(PropertyKeyFactory.Create(Ellemex.Framework.SmmContracts.PredefinedPropertyKey.Album)))
                     {
-                        this.Album = source.RetrievedMetaData.GeneralMetadata.GetString(PropertyKeyFactory.Create(Ellemex.Framework.SmmContracts.PredefinedPropertyKey.PropertyKeyAudioAlbum));
+                        this.Album = source.RetrievedMetaData.GeneralMetadata.GetString(PropertyKeyFactory.Create(Ellemex.Framework.SmmContracts.PredefinedPropertyKey.Album));
                     }
-                    if (source.RetrievedMetaData.GeneralMetadata.HasProperty(PropertyKeyFactory.Create(Ellemex.Framework.SmmContracts.PredefinedPropertyKey.PropertyKeyAudioYear)))
+                    if (source.RetrievedMetaData.GeneralMetadata.HasProperty(PropertyKeyFactory.Create(Ellemex.Framework.SmmContracts.PredefinedPropertyKey.ProductionYear)))
                     {
-                        base.ProductionYear = source.RetrievedMetaData.GeneralMetadata.GetInt32(PropertyKeyFactory.Create(Ellemex.Framework.SmmContracts.PredefinedPropertyKey.PropertyKeyAudioYear));
+                        base.ProductionYear = source.RetrievedMetaData.GeneralMetadata.GetInt32(PropertyKeyFactory.Create(Ellemex.Framework.SmmContracts.PredefinedPropertyKey.ProductionYear));
                     }
-                    if (source.RetrievedMetaData.GeneralMetadata.HasProperty(PropertyKeyFactory.Create(Ellemex.Framework.SmmContracts.PredefinedPropertyKey.PropertyKeyAudioGenre)))
+                    if (source.RetrievedMetaData.GeneralMetadata.HasProperty(PropertyKeyFactory.Create(Ellemex.Framework.SmmContracts.PredefinedPropertyKey.Genre)))
                     {
-                        base.Genre = source.RetrievedMetaData.GeneralMetadata.GetString(PropertyKeyFactory.Create(Ellemex.Framework.SmmContracts.PredefinedPropertyKey.PropertyKeyAudioGenre));
+                        base.Genre = source.RetrievedMetaData.GeneralMetadata.GetString(PropertyKeyFactory.Create(Ellemex.Framework.SmmContracts.PredefinedPropertyKey.Genre));
                     }
-                    if (source.RetrievedMetaData.GeneralMetadata.HasProperty(PropertyKeyFactory.Create(Ellemex.Framework.SmmContracts.PredefinedPropertyKey.PropertyKeyAudioTrackNo)))
+                    if (source.RetrievedMetaData.GeneralMetadata.HasProperty(PropertyKeyFactory.Create(Ellemex.Framework.SmmContracts.PredefinedPropertyKey.TrackNumber)))
                     {
-                        base.TrackNumber = source.RetrievedMetaData.GeneralMetadata.GetInt32(PropertyKeyFactory.Create(Ellemex.Framework.SmmContracts.PredefinedPropertyKey.PropertyKeyAudioTrackNo));
+                        base.TrackNumber = source.RetrievedMetaData.GeneralMetadata.GetInt32(PropertyKeyFactory.Create(Ellemex.Framework.SmmContracts.PredefinedPropertyKey.TrackNumber));
                     }
                 }
             }
@@ -122,13 +120,13 @@ namespace Ellemex.Recode.MediaInfo
                 IPropertyContainer streamMetaData = videoStream.StreamMetaData;
                 if (streamMetaData != null)
                 {
-                    if (streamMetaData.HasProperty(PropertyKeyFactory.Create(Ellemex.Framework.SmmContracts.PredefinedPropertyKey.PropertyKeyAverageBitRate)))
+                    if (streamMetaData.HasProperty(PropertyKeyFactory.Create(Ellemex.Framework.SmmContracts.PredefinedPropertyKey.Bitrate)))
                     {
-                        this.VideoBitRate = streamMetaData.GetInt32(PropertyKeyFactory.Create(Ellemex.Framework.SmmContracts.PredefinedPropertyKey.PropertyKeyAverageBitRate));
+                        this.VideoBitRate = streamMetaData.GetInt32(PropertyKeyFactory.Create(Ellemex.Framework.SmmContracts.PredefinedPropertyKey.Bitrate));
                     }
-                    if (streamMetaData.HasProperty(PropertyKeyFactory.Create(Ellemex.Framework.SmmContracts.PredefinedPropertyKey.PropertyKeyMaxBitRate)))
+                    if (streamMetaData.HasProperty(PropertyKeyFactory.Create(Ellemex.Framework.SmmContracts.PredefinedPropertyKey.MaxBitrate)))
                     {
-                        this.VideoMaxBitRate = streamMetaData.GetInt32(PropertyKeyFactory.Create(Ellemex.Framework.SmmContracts.PredefinedPropertyKey.PropertyKeyMaxBitRate));
+                        this.VideoMaxBitRate = streamMetaData.GetInt32(PropertyKeyFactory.Create(Ellemex.Framework.SmmContracts.PredefinedPropertyKey.MaxBitrate));
                     }
                 }
             }

@@ -11,6 +11,7 @@ using NMCoFoundationLib;
 using NMDataServicesLib;
 using Ellemex.Recode.CommonContracts;
 using Ellemex.Recode.CommonContracts.Encoding;
+using Resolution = Ellemex.Recode.CommonContracts.Resolution;
 using Ellemex.Recode.Encoding.PTT.MediaSource;
 using Ellemex.Recode.Helper;
 

@@ -5,7 +5,6 @@ using System.Linq;
 using System.Windows;
 using System.Windows.Input;
 
-using Ellemex.Recode.Extensibility;
 using Ellemex.Recode.JobManager;
 using Ellemex.Recode.CommonContracts;
 using Ellemex.Recode.Helper;
@@ -211,9 +210,9 @@ namespace Ellemex.Recode.ViewModels
                 {
                     // select the file browse target
                     var ripDvdJobListVM = Locator.Instance.RipDvdJobListVM;
-                    if (ripDvdJobListVM != null && ripDvdJobListVM.CurrentTarget != null && ripDvdJobListVM.CurrentTarget.ID == Ellemex.Recode.CommonContracts.Encoding.TargetType.TargetTypeDisc)
+                    if (ripDvdJobListVM != null && ripDvdJobListVM.CurrentTarget != null && ripDvdJobListVM.CurrentTarget.ID == Ellemex.Recode.CommonContracts.Encoding.TargetType.BurnToDisc)
                     {
-                        var targets = ripDvdJobListVM.AllTargets.Where(target => target.ID == Ellemex.Recode.CommonContracts.Encoding.TargetType.TargetTypeFile);
+                        var targets = ripDvdJobListVM.AllTargets.Where(target => target.ID == Ellemex.Recode.CommonContracts.Encoding.TargetType.File);
 
                         if ( targets.Count() > 0 )
                             ripDvdJobListVM.CurrentTarget = targets.ElementAt(0);
@@ -336,7 +335,7 @@ namespace Ellemex.Recode.ViewModels
 
             // Copies and a target device are only required when the profile targets a disc; file
             // targets skip the check.
-            if (CurrentBaseProfileInfo.TargetTypeID.ID == Ellemex.Recode.CommonContracts.Encoding.TargetType.TargetTypeDisc)
+            if (CurrentBaseProfileInfo.TargetTypeID.ID == Ellemex.Recode.CommonContracts.Encoding.TargetType.BurnToDisc)
             {
                 if (CurrentCopies <= 0 || BurnHelper.BurnContext.TargetDevice == null)
                     return RecodeCanStart.No;
@@ -352,7 +351,7 @@ namespace Ellemex.Recode.ViewModels
         {
             get
             {
-                if (CurrentBaseProfileInfo.TargetTypeID.ID == Ellemex.Recode.CommonContracts.Encoding.TargetType.TargetTypeDisc)
+                if (CurrentBaseProfileInfo.TargetTypeID.ID == Ellemex.Recode.CommonContracts.Encoding.TargetType.BurnToDisc)
                 {
                     if ((propertyName == "CurrentCopies" && CurrentCopies <= 0) ||
                         (propertyName == "SelectedRecorder" && SelectedRecorder == null))

@@ -33,7 +33,7 @@ namespace Ellemex.Recode.ViewModels
         {
             // A completed job gets its cache cleared rather than saved, so a stale snapshot from
             // earlier editing cannot be restored onto it later.
-            if (item.State != CommonContracts.RecodeJobState.Completed)
+            if (item.State != CommonContracts.RecodeJobState.Done)
             {
                 item.SaveToCache();
             }
@@ -69,7 +69,7 @@ namespace Ellemex.Recode.ViewModels
                 Helper.Locator.Instance.SimpleLogger.WriteLine("Cancel editing a job: " + Helper.Logs.EncodingJobsLog.GetJobBriefInfo(jbase.Job), true);
                 // Completed jobs are only logged here: Add cleared their cache instead of saving
                 // it, so there is nothing to restore them from.
-                if (jbase.State != CommonContracts.RecodeJobState.Completed)
+                if (jbase.State != CommonContracts.RecodeJobState.Done)
                 {
                     jbase.RestoreFromCache();
                 }

@@ -8,19 +8,14 @@ using System.Collections.Generic;
 using Ellemex.License;
 using Ellemex.Framework.Toolkit;
 using Ellemex.Recode.CommonContracts;
-using Ellemex.Recode.Commands;
 using Ellemex.Recode.Contracts;
 using Ellemex.Recode.Helper;
 using Ellemex.Recode.Properties;
 using Ellemex.Recode.Resources;
 using Ellemex.Recode.Controls;
 using Ellemex.Recode.Dialogs;
-using Ellemex.Recode.Controls.GlazedDataGrid;
 using System.IO;
-using Ellemex.Recode.Helper.MediaHandling;
 using System.ComponentModel.Composition;
-using Ellemex.UX.Library;
-using Ellemex.Recode.CommonContracts.Plugin;
 
 namespace Ellemex.Recode.ViewModels
 {
@@ -132,12 +127,12 @@ namespace Ellemex.Recode.ViewModels
             IList<IHomeViewGroup> groups = new List<IHomeViewGroup>();
             // A task group is hidden only when its limitation is NotLicensed. Every other state
             // still shows the group.
-            RecodeLimitationState dvd_ripping_state = LicenseHelper.CheckLimitationState(LicenseLimitationId.DiscImport, firstClickHandling:true);
-            if (dvd_ripping_state != RecodeLimitationState.NotLicensed)
+            RecodeLimitationState dvd_ripping_state = LicenseHelper.CheckLimitationState(LicenseLimitationId.DiscImport, useCache: true);
+            if (dvd_ripping_state != RecodeLimitationState.LimNoHidden)
                 groups.Add(new Helper.TaskGroupsForQuickAccess.RecodeVideoDiscsTaskGroup());
 
-            RecodeLimitationState file_ripping_state = LicenseHelper.CheckLimitationState(LicenseLimitationId.LocalMediaImport, firstClickHandling:true);
-            if (file_ripping_state != RecodeLimitationState.NotLicensed)
+            RecodeLimitationState file_ripping_state = LicenseHelper.CheckLimitationState(LicenseLimitationId.LocalMediaImport, useCache: true);
+            if (file_ripping_state != RecodeLimitationState.LimNoHidden)
                 groups.Add(new Helper.TaskGroupsForQuickAccess.ConvertMediaFilesTaskGroup());
 
             TaskGroupsForQuickAccess = groups;
@@ -161,7 +156,7 @@ namespace Ellemex.Recode.ViewModels
         /// </summary>
         private void OnImportScanFinished( object sender, PathScanFinishedArgs e )
         {
-            if( e.ScanResult == ScanResult.OK )
+            if( e.ScanResult == FileScanResult.Success )
             {
                 // The scanning consist of several steps where we resolve archives and read the content of files, 
                 // but up until here the UI needs to be free from any heavy stuff, because otherwise the app cannot reach pump message (Input LAG).
@@ -205,7 +200,7 @@ namespace Ellemex.Recode.ViewModels
                                 Locator.Instance.RipBDJobListVM.ImportItems( e );
                                 break;
 
-                            case MediaSourceType.MediaAudio:
+                            case MediaSourceType.AudioFile:
                                 if( LicenseHelper.ConsumeLicenseLimitation(LicenseLimitationId.TranscodeAudio) == false )
                                 {
                                     Logger.Debug("Importing local media files is NOT allowed --> Cancel Import");
@@ -214,7 +209,7 @@ namespace Ellemex.Recode.ViewModels
                                 Locator.Instance.TranscodeAudioJobListVM.ImportItems( e );
                                 break;
 
-                            case MediaSourceType.MediaVideo:
+                            case MediaSourceType.VideoFile:
                                 if( LicenseHelper.ConsumeLicenseLimitation(LicenseLimitationId.TranscodeAudio) == false )
                                 {
                                     Logger.Debug("Importing local media files is NOT allowed --> Cancel Import");

@@ -13,7 +13,6 @@ using Ellemex.Recode.JobManager;
 using Ellemex.Recode.Properties;
 using Ellemex.Recode.Resources;
 
-using Ellemex.Recode.CommonContracts.DeviceSpecific;
 using Ellemex.License;
 
 namespace Ellemex.Recode.ViewModels
@@ -214,7 +213,7 @@ namespace Ellemex.Recode.ViewModels
             if (State != JobListState.Initialized || CurrentProfile == null)
                 return;
 
-            foreach (var jobViewModel in JobStack.ActiveJobs.Items)
+            foreach (MediaContentJobVM jobViewModel in JobStack.ActiveJobs.Items)
             {
                 UpdateJobViewModel(jobViewModel, forceStateUpdate);
             }
@@ -272,9 +271,9 @@ namespace Ellemex.Recode.ViewModels
         {
             get
             {
-                var state = LicenseHelper.CheckLimitationState(LicenseLimitationId.MultipleJobs, forceEvaluationInformation: true);
+                var state = LicenseHelper.CheckLimitationState(LicenseLimitationId.MultipleJobs, useCache: false);
 
-                if (state != RecodeLimitationState.NotAvailable && JobStack.Items.Count > 1)
+                if (state != RecodeLimitationState.LimNoHidden && JobStack.Items.Count > 1)
                 {
                     return true;
                 }
@@ -375,7 +374,7 @@ namespace Ellemex.Recode.ViewModels
 
         public bool ConfirmSelection(MediaContentJobVM item)
         {
-            return item.IsSelectionOK(fixUnknownFilesizeInfos: false);
+            return item.IsSelectionOK(tryAutoCorrection: false);
         }
 
         public virtual bool StartJob()
@@ -396,7 +395,7 @@ namespace Ellemex.Recode.ViewModels
         {
             // When the multiple-jobs check passes and more than one job is queued, the
             // multiple-jobs limit is consumed instead of the limit the caller passed in.
-            bool isEvaluationVersion = LicenseHelper.CheckLimitation(LicenseLimitationId.MultipleJobs, forceEvaluationInformation: true);
+            bool isEvaluationVersion = LicenseHelper.CheckLimitation(LicenseLimitationId.MultipleJobs, useCache: false);
 
             if (!isEvaluationVersion && JobStack.Items.Count > 1)
             {
@@ -491,9 +490,9 @@ namespace Ellemex.Recode.ViewModels
         {
             get
             {
-                return CurrentBaseProfileInfo.ContainerID.ID == ContainerFormats.Matroska &&
-                    (CurrentBaseProfileInfo.VideoFormatID.ID == VideoEncoding.EllemexDigitalH264 ||
-                    CurrentBaseProfileInfo.VideoFormatID.ID == VideoEncoding.EllemexDigitalHE);
+                return CurrentBaseProfileInfo.ContainerID.ID == ContainerFormats.Mkv &&
+                    (CurrentBaseProfileInfo.VideoFormatID.ID == VideoEncoding.H_264 ||
+                    CurrentBaseProfileInfo.VideoFormatID.ID == VideoEncoding.HEVC);
             }
         }
 
@@ -600,7 +599,7 @@ namespace Ellemex.Recode.ViewModels
 
         public bool IsManualSetQuality
         {
-            get { return CurrentBaseProfileInfo.OutputSizeTypeID.ID == OutputSizeTypes.UserDefined; }
+            get { return CurrentBaseProfileInfo.OutputSizeTypeID.ID == OutputSizeTypes.SetQuality; }
         }
 
         public bool IsFitToTarget
@@ -615,7 +614,7 @@ namespace Ellemex.Recode.ViewModels
 
         public bool IsAudioOnlyProfile
         {
-            get { return CurrentBaseProfileInfo != null && CurrentBaseProfileInfo.VideoFormatID.ID == VideoEncoding.None; }
+            get { return CurrentBaseProfileInfo != null && CurrentBaseProfileInfo.VideoFormatID.ID == VideoEncoding.Unknown; }
         }
 
         public ICollectionView OutputFitToTargetSizes
@@ -643,7 +642,7 @@ namespace Ellemex.Recode.ViewModels
 
             var value = CurrentBaseProfileInfo.OutputFitToTargetSizeID;
 
-            if (value.ID != OutputFitToTargetSize.Numeric)
+            if (value.ID != OutputFitToTargetSize.Custom)
             {
                 return value.ID.GetLocalizedDescription();
             }
@@ -695,7 +694,7 @@ namespace Ellemex.Recode.ViewModels
 
             var value = CurrentBaseProfileInfo.OutputSplitSizeID;
 
-            if (value.ID != OutputSplitSize.Numeric)
+            if (value.ID != OutputSplitSize.Custom)
             {
                 return value.ID.GetLocalizedDescription();
             }
@@ -1013,7 +1012,7 @@ namespace Ellemex.Recode.ViewModels
         {
             get
             {
-                return LicenseHelper.CheckLimitationState(LicenseLimitationId.EditingEncoderProfiles, forceEvaluationInformation: true);
+                return LicenseHelper.CheckLimitationState(LicenseLimitationId.EditingEncoderProfiles, useCache: false);
             }
         }
 
@@ -1022,7 +1021,7 @@ namespace Ellemex.Recode.ViewModels
         /// </summary>
         public bool IsEditProfilesAdvertised
         {
-            get { return (LicenseHelper.CheckLimitationState(LicenseLimitationId.EditingEncoderProfiles, forceEvaluationInformation: true) == RecodeLimitationState.Advertised); }
+            get { return (LicenseHelper.CheckLimitationState(LicenseLimitationId.EditingEncoderProfiles, useCache: false) == RecodeLimitationState.LimNo); }
         }
 
         /// <summary>

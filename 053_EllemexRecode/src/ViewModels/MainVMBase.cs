@@ -201,7 +201,7 @@ namespace Ellemex.Recode.ViewModels
 
         // The Home button state is recomputed after the value is stored, so the master view model
         // sees the new overlay state when it evaluates it.
-        MasterViewModel masterVM = Locator.Instance.MasterVM;
+        MasterVM masterVM = Locator.Instance.MasterVM;
 
         // Anything done with the trial watermark overlay should also disable or enable
         // the Home button (we don't want users to go back to the home screen when the
@@ -257,7 +257,7 @@ namespace Ellemex.Recode.ViewModels
       // Store all jobs that are currently not transcoding but are still going to be produced.
       // See JobVMBase.State for descriptions of the job states.
       List<JobVMBase> jobQueue =
-        JobStack.ActiveJobs.Items.Where(a => a.State == RecodeJobState.Pending).ToList();
+        JobStack.ActiveJobs.Items.Where(a => a.State == RecodeJobState.New).ToList();
 
       // If all new jobs get discarded ask the user first.
       if (jobQueue.Count > 0)

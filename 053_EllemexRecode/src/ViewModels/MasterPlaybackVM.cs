@@ -9,6 +9,7 @@ namespace Ellemex.Recode.ViewModels
 
   using Ellemex.Recode.CommonContracts;
   using Ellemex.Recode.Helper;
+  using Ellemex.Recode.Resources;
   using Ellemex.License;
   using System.Collections.Generic;
   using System.Windows.Input;

@@ -10,7 +10,6 @@ namespace Ellemex.Recode.ViewModels
 
     using Ellemex.Framework.Toolkit;
     using Ellemex.Framework.UXLibrary.Dialogs;
-    using Ellemex.Framework.UXLibrary.WindowsFormsIntegration;
     using Ellemex.License;
     using Ellemex.Recode.CommonContracts;
     using Ellemex.Recode.CommonContracts.Encoding;
@@ -32,7 +31,7 @@ namespace Ellemex.Recode.ViewModels
         {
             // The video check runs first. If it is refused, the audio check is never run, so at
             // most one upgrade dialog comes from the video side.
-            if (EncoderLicenseHandling.GetVideoEncoderLicenseState(CurrentBaseProfileInfo.VideoFormatID.ID, showUpgradeDialog) != RecodeLimitationState.LimitationAccepted)
+            if (EncoderLicenseHandling.GetVideoEncoderLicenseState(CurrentBaseProfileInfo.VideoFormatID.ID, showUpgradeDialog) != RecodeLimitationState.LimOK)
             {
                 return false;
             }
@@ -42,13 +41,13 @@ namespace Ellemex.Recode.ViewModels
             // With Copy audio and the Default channel setting, the licence is checked against the
             // source's real channel count instead of the enum value. This only happens when media
             // info is present.
-            if (CurrentBaseProfileInfo.Audio.AudioFormatID.ID == Ellemex.Recode.CommonContracts.Encoding.AudioEncoding.Copy && CurrentBaseProfileInfo.Audio.AudioChannelID.ID == AudioChannel.Default && MediaInfo != null)
+            if (CurrentBaseProfileInfo.Audio.AudioFormatID.ID == Ellemex.Recode.CommonContracts.Encoding.AudioEncoding.SelectedAudio && CurrentBaseProfileInfo.Audio.AudioChannelID.ID == AudioChannel.KeepOriginal && MediaInfo != null)
             {
                 // consider default as this media interprets it (used in compiled profiles)
                 audioChannels = MediaInfo.AudioChannels;
             }
 
-            return EncoderLicenseHandling.GetAudioEncoderLicenseState(CurrentBaseProfileInfo.Audio.AudioFormatID.ID, audioChannels, showUpgradeDialog) == RecodeLimitationState.LimitationAccepted;
+            return EncoderLicenseHandling.GetAudioEncoderLicenseState(CurrentBaseProfileInfo.Audio.AudioFormatID.ID, audioChannels, showUpgradeDialog) == RecodeLimitationState.LimOK;
         }
 
         public virtual void UpdateState()
@@ -93,7 +92,7 @@ namespace Ellemex.Recode.ViewModels
                     // With a target-size profile, the bitrate has to be set from the target size
                     // before UpdateEstimatedSize runs, or the estimate uses a stale bitrate.
                     // Constant-quantizer mode has no bitrate to fit, so it is skipped.
-                    if ((baseProfile.VideoBitRateModeID.ID != BitrateMode.ConstantQuantizer) && (baseProfile.OutputSizeTypeID.ID == OutputSizeTypes.MaxSize))
+                    if ((baseProfile.VideoBitRateModeID.ID != BitrateMode.QualityBased) && (baseProfile.OutputSizeTypeID.ID == OutputSizeTypes.FitToTarget))
                     {
                         // Hack to ensure Bitrate is set before doing Size Estimation
                         EncoderFactory.SetFitToTargetBitrate(Encoder, baseProfile.OutputFitToTargetSizeID.NumValue, MediaSource);
@@ -102,13 +101,13 @@ namespace Ellemex.Recode.ViewModels
                     MediaSource.UpdateEstimatedSize();
 
                     // ugly special case to ensure that quality is shown correctly
-                    if (baseProfile.VideoFormatID.ID != VideoEncoding.None && baseProfile.OutputSizeTypeID.ID != OutputSizeTypes.CustomSize)
+                    if (baseProfile.VideoFormatID.ID != VideoEncoding.Unknown && baseProfile.OutputSizeTypeID.ID != OutputSizeTypes.FitToTarget)
                     {
                         // Outside constant-quantizer mode, the quality comes from the encoder's
                         // computed value. In constant-quantizer mode it comes from the encoder's
                         // quality setting, and only if that is supported. Both setters write back
                         // into the profile and raise OnQualityChanged.
-                        if (baseProfile.VideoBitRateModeID.ID != BitrateMode.ConstantQuantizer)
+                        if (baseProfile.VideoBitRateModeID.ID != BitrateMode.QualityBased)
                         {
                             CurrentVideoQuality = Encoder.Default.GetQualityValue();
                         }
@@ -155,7 +154,7 @@ namespace Ellemex.Recode.ViewModels
                 return RecodeCanStart.Cancel;
             }
 
-            if (CurrentBaseProfileInfo.Audio.AudioFormatID.ID == Ellemex.Recode.CommonContracts.Encoding.AudioEncoding.MP3HD)
+            if (CurrentBaseProfileInfo.Audio.AudioFormatID.ID == Ellemex.Recode.CommonContracts.Encoding.AudioEncoding.Mp3HD)
             {
                 // issue 10103
                 // well that's odd: disallow MP3HD encoding for a longest playback length larger than 45 min
@@ -175,7 +174,7 @@ namespace Ellemex.Recode.ViewModels
         public RecodeCanStart CheckTargetSize(RippingMode currentRipMode)
         {
             // Custom-size profiles are never checked against a target size.
-            var doStartEncode = CurrentBaseProfileInfo.OutputSizeTypeID.ID == OutputSizeTypes.CustomSize;
+            var doStartEncode = CurrentBaseProfileInfo.OutputSizeTypeID.ID == OutputSizeTypes.FitToTarget;
             if (!doStartEncode && ExceedsTargetSize)
             {
                 TargetSizeExceededDlg dlg = new TargetSizeExceededDlg(currentRipMode);
@@ -187,10 +186,10 @@ namespace Ellemex.Recode.ViewModels
                     case TargetSizeExceededSelection.RemoveContent:
                         switch (currentRipMode)
                         {
-                            case RippingMode.RipCustomMode:
+                            case RippingMode.CustomMode:
                                 ShowOverlay("MainViewMode.RipDvdCustomOverlay");
                                 return RecodeCanStart.Cancel;
-                            case RippingMode.RipMainMoviesMode:
+                            case RippingMode.MainMovie:
                                 // This cast assumes the source is a DVD source whenever
                                 // main-movies mode is used.
                                 if ((MediaSource as Ellemex.Recode.CommonContracts.IDvdMediaSource).MainMovies.ImmediateChildren().Count() == 1)
@@ -206,7 +205,7 @@ namespace Ellemex.Recode.ViewModels
                                 // remove-content choice opens an overlay first, and for custom
                                 // mode it returns right away.
                                 break;
-                            case RippingMode.RipEntireDiscMode:
+                            case RippingMode.EntireDisc:
                                 ShowOverlay("MainViewMode.RipDvdEntireDiscOverlay");
                                 break;
                         }
@@ -286,7 +285,7 @@ namespace Ellemex.Recode.ViewModels
                         // Subtitles are only limited when the profile encodes video. Audio-only
                         // output keeps maxSubPictures at 0 and never counts as having too many
                         // subtitles.
-                        if (CurrentBaseProfileInfo.VideoFormatID.ID != VideoEncoding.None)
+                        if (CurrentBaseProfileInfo.VideoFormatID.ID != VideoEncoding.Unknown)
                         {
                             maxSubPictures = encoder.Video.MaxSubtitleStreamsSupported;
                             tooManySubtitles = menuItem.SelectedSubtitles() > maxSubPictures;
@@ -311,7 +310,7 @@ namespace Ellemex.Recode.ViewModels
                                 // QuietRemoveExtraStreams setting through the ref parameter.
                                 // Cancel aborts the whole check with false, even if earlier titles
                                 // were already trimmed.
-                                if (answerDialogForAnyMenu || RecodeMessageBox.ShowOkCancelWithCheckbox(dialogMessage, dialogCaption, ref Settings.Default.Options.Warnings.QuietRemoveExtraStreams, PredefinedButtonId.OkButton))
+                                if (answerDialogForAnyMenu || RecodeMessageBox.ShowOkCancelWithCheckbox(dialogMessage, dialogCaption, ref Settings.Default.Options.Warnings.QuietRemoveExtraStreams, PredefinedButtonId.Ok))
                                 {
                                     answerDialogForAnyMenu = true;
 
@@ -668,7 +667,7 @@ namespace Ellemex.Recode.ViewModels
             {
                 // A profile with an empty GUID never counts as audio-only, even when it has no
                 // video format.
-                return CurrentBaseProfileInfo != null && !string.IsNullOrEmpty(CurrentBaseProfileInfo.GUID) && CurrentBaseProfileInfo.VideoFormatID.ID == VideoEncoding.None;
+                return CurrentBaseProfileInfo != null && !string.IsNullOrEmpty(CurrentBaseProfileInfo.GUID) && CurrentBaseProfileInfo.VideoFormatID.ID == VideoEncoding.Unknown;
             }
         }
                 
@@ -680,7 +679,7 @@ namespace Ellemex.Recode.ViewModels
 
                 // Edit is offered only for non-DVD output whose edit licence state is not
                 // Disabled.
-                enabled = enabled && LicenseHelper.CheckLimitationState(LicenseLimitationId.RecodeEditGUI, true) != RecodeLimitationState.Disabled;
+                enabled = enabled && LicenseHelper.CheckLimitationState(LicenseLimitationId.RecodeEditGUI, true) != RecodeLimitationState.LimNoHidden;
 
                 return enabled;
             }
@@ -692,7 +691,7 @@ namespace Ellemex.Recode.ViewModels
             {
                 // This is true only when the edit feature exists but is not licensed, so it can be
                 // advertised.
-                return LicenseHelper.CheckLimitationState(LicenseLimitationId.RecodeEditGUI, true) == RecodeLimitationState.LimitationNotAccepted;
+                return LicenseHelper.CheckLimitationState(LicenseLimitationId.RecodeEditGUI, true) == RecodeLimitationState.LimNo;
             }
         }
 
@@ -772,7 +771,7 @@ namespace Ellemex.Recode.ViewModels
         {
             get
             {
-                return LicenseHelper.CheckLimitationState(LicenseLimitationId.RecodePlaybackGUI, true) != RecodeLimitationState.Disabled;
+                return LicenseHelper.CheckLimitationState(LicenseLimitationId.RecodePlaybackGUI, true) != RecodeLimitationState.LimNoHidden;
             }
         }
         #endregion
@@ -788,7 +787,7 @@ namespace Ellemex.Recode.ViewModels
         {
             get
             {
-                return CurrentBaseProfileInfo != null && CurrentBaseProfileInfo.VideoFormatID.ID == VideoEncoding.Dvd;
+                return CurrentBaseProfileInfo != null && CurrentBaseProfileInfo.VideoFormatID.ID == VideoEncoding.Mpeg2LibRecode;
             }
         }
 
@@ -796,8 +795,8 @@ namespace Ellemex.Recode.ViewModels
         {
             // Preview needs the playback licence. Edit needs both the playback and the edit
             // licences. A refusal is only logged.
-            if (EncoderLicenseHandling.CheckLimitationID(LicenseLimitationId.RecodePlaybackGUI, true) != RecodeLimitationState.LimitationAccepted ||
-                edit && EncoderLicenseHandling.CheckLimitationID(LicenseLimitationId.RecodeEditGUI, true) != RecodeLimitationState.LimitationAccepted)
+            if (EncoderLicenseHandling.CheckLimitationID(LicenseLimitationId.RecodePlaybackGUI, true) != RecodeLimitationState.LimOK ||
+                edit && EncoderLicenseHandling.CheckLimitationID(LicenseLimitationId.RecodeEditGUI, true) != RecodeLimitationState.LimOK)
             {
                 Logger.Warn("Preview/Edit not allowed by license");
             }
@@ -895,7 +894,7 @@ namespace Ellemex.Recode.ViewModels
                     return false;
                 }
 
-                if (CurrentBaseProfileInfo != null && CurrentBaseProfileInfo.OutputSizeTypeID.ID == OutputSizeTypes.MaxSize)
+                if (CurrentBaseProfileInfo != null && CurrentBaseProfileInfo.OutputSizeTypeID.ID == OutputSizeTypes.FitToTarget)
                 {
                     // The target number is taken as MiB, so 700 becomes 700 * 1024 * 1024 =
                     // 734,003,200 bytes. The long literals make the product 64-bit before it is

@@ -247,12 +247,12 @@ namespace Ellemex.Recode.ViewModels
 
             // The profile is edited in the dialog only when an encoder can be created for it; the
             // list is reloaded afterwards whatever the dialog result.
-            IEncoder encoder = EncoderFactory.CreateEncoder(profile, (int)MediaSourceType.File);
+            IEncoder encoder = EncoderFactory.CreateEncoder(profile, (int)MediaSourceType.VideoFile);
             if (encoder != null)
             {
-                EncoderFactory.SetEncoderProperties(encoder, profile);
+                EncoderFactory.SetEncoderProperties(encoder, profile, null);
                 EditProfileDlg editProfileDlg = new EditProfileDlg(profile, device, encoder,
-                    MediaSourceType.Disc, null, null, false);
+                    MediaSourceType.DVD, null, null, false);
                 if (editProfileDlg != null)
                 {
                     editProfileDlg.ShowDialog();
@@ -330,13 +330,13 @@ namespace Ellemex.Recode.ViewModels
                 if (profile == null || string.IsNullOrEmpty(profile.ParentGUID)) { return false; }
                 RecodeBaseProfile parent = JobStack.JobManager.GetProfileByGUID(profile.ParentGUID);
                 if (parent == null) { return false; }
-                MediaSourceType type = MediaSourceType.File;
+                MediaSourceType type = MediaSourceType.VideoFile;
 
                 // A parent that supports discs makes the name prompt use the disc media type;
                 // otherwise it uses the file type.
-                if (parent.SupportedMediaTypes.Contains(MediaSourceType.Disc))
+                if (parent.SupportedMediaTypes.Contains(MediaSourceType.DVD))
                 {
-                    type = MediaSourceType.Disc;
+                    type = MediaSourceType.DVD;
                 }
                 string name = profile.ProfileName;
                 // The user may change both the name and the target device here; declining counts
@@ -386,11 +386,11 @@ namespace Ellemex.Recode.ViewModels
                         RecodeDevice selectedDevice = dlg.SelectedDevice;
                         RecodeBaseProfile parent = JobStack.JobManager.GetProfileByGUID(SelectedCustomProfile.Profile.ParentGUID);
                         if (parent == null) { return; }
-                        MediaSourceType type = MediaSourceType.File;
+                        MediaSourceType type = MediaSourceType.VideoFile;
 
-                        if (parent.SupportedMediaTypes.Contains(MediaSourceType.Disc))
+                        if (parent.SupportedMediaTypes.Contains(MediaSourceType.DVD))
                         {
-                            type = MediaSourceType.Disc;
+                            type = MediaSourceType.DVD;
                         }
                         string name = dlg.NewProfileName;
                         if (DeviceHelper.EnterProfileName(type, ref name, ref selectedDevice, true) == false)

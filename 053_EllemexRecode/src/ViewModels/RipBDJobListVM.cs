@@ -13,7 +13,6 @@ namespace Ellemex.Recode.ViewModels
     using Ellemex.Recode.JobManager;
     using Ellemex.Recode.MediaInfo;
     using Ellemex.Recode.Resources;
-    using Ellemex.SmmContracts;
 
     /// <summary>
     /// Implements rip BD job list VM
@@ -34,7 +33,7 @@ namespace Ellemex.Recode.ViewModels
         /// Initializes a new instance of the RipBDJobListVM class.
         /// </summary>
         public RipBDJobListVM()
-            : base(MediaSourceType.BD_ACCESSIMAGE, RecodeJobType.BDDiscRippingJob, @"MainViewMode.BDDiscRippingJobs")
+            : base(MediaSourceType.BD_AVCHD, RecodeJobType.BDDiscRippingJob, @"MainViewMode.BDDiscRippingJobs")
         {
             this.UpdateTitle();
         }
@@ -94,7 +93,7 @@ namespace Ellemex.Recode.ViewModels
         /// <param name="insertIndex">index position where the the items are inserted</param>
         public override void StartImport(string[] paths, int insertIndex)
         {
-            this.ImportMedia(paths, LicenseLimitationId.RIP_BD, MediaSourceType.BD_IMAGEFILE, insertIndex);
+            this.ImportMedia(paths, LicenseLimitationId.RIP_BD, MediaSourceType.BD_AVCHD, insertIndex);
         }
 
         /// <summary>
@@ -157,7 +156,7 @@ namespace Ellemex.Recode.ViewModels
                                         {
                                             // An aborted import removes the job through its own
                                             // command, without an error message.
-                                            task.JobViewModel.RemoveCommand.Execute(null);
+                                            task.JobViewModel.RemoveJobCommand.Execute(null);
                                         }
                                         else
                                         {
@@ -255,7 +254,7 @@ namespace Ellemex.Recode.ViewModels
             get
             {
                 // Multiple jobs are advertised unless the multi-job limitation is exhausted.
-                return base.AreMultipleJobsAdvertised || LicenseHelper.CheckLimitationState(LicenseLimitationId.RIP_BD_MULTIJOB, true) != RecodeLimitationState.Exhausted;
+                return base.AreMultipleJobsAdvertised || LicenseHelper.CheckLimitationState(LicenseLimitationId.RIP_BD_MULTIJOB, true) != RecodeLimitationState.LimNoHidden;
             }
         }
 

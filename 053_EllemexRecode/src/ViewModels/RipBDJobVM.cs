@@ -13,7 +13,6 @@ namespace Ellemex.Recode.ViewModels
     using Ellemex.Recode.JobManager;
     using Ellemex.Recode.MediaInfo;
     using Ellemex.Recode.Resources;
-    using Ellemex.SmmContracts;
 
     /// <summary>
     /// Represents a view model for a RecodeJob object to rip (copy/migrate in the sense of Orion) a BD
@@ -59,7 +58,7 @@ namespace Ellemex.Recode.ViewModels
                 // recomputed from the new name.
                 this.CurrentTargetPath = this.CurrentTargetPath;
 
-                Serializer.AudioPreferences.ApplyBD(this.MediaSource);
+                Helper.Serializer.AudioPreferences.ApplyBD(this.MediaSource);
             }
             else
             {
@@ -257,8 +256,8 @@ namespace Ellemex.Recode.ViewModels
                return;
             }
 
-            if (this.MediaSource.SourceType == MediaSourceType.MEDIA_IMAGEFILE
-                || this.MediaSource.SourceType == MediaSourceType.BD_ACCESSIMAGE)
+            if (this.MediaSource.SourceType == MediaSourceType.BD
+                || this.MediaSource.SourceType == MediaSourceType.BD_AVCHD)
             {
                 // Internal playback
                 Logger.Debug("Switch to SoftwareOnly Rendering mode for HWND playback");

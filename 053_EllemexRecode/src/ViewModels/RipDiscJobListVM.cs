@@ -12,7 +12,6 @@ namespace Ellemex.Recode.ViewModels
     using Ellemex.Recode.JobManager;
     using Ellemex.Recode.MediaInfo;
     using Ellemex.Recode.Resources;
-    using Ellemex.SmmContracts;
 
     /// <summary>
     /// Implements rip disc job list VM
@@ -83,7 +82,7 @@ namespace Ellemex.Recode.ViewModels
             {
                 // The job is marked Importing before the source path is set and before the stack
                 // opens it for editing.
-                this.JobViewModel.State = RecodeJobState.Importing;
+                this.JobViewModel.State = RecodeJobState.Draft;
                 this.JobViewModel.Job.MediaSourcePath = firstPath;
                 
                 this.JobStack.EditStackItem(this.JobViewModel);
@@ -166,7 +165,7 @@ namespace Ellemex.Recode.ViewModels
                 // if the batch queue is running, immediately "start" the job 
                 // otherwise mark it as pending so the user can hit start with 
                 // another - real real real - item
-                this.JobViewModel.State = (this.JobStack.CurrentMode == JobStackMode.Running) ? RecodeJobState.Running : RecodeJobState.Pending;
+                this.JobViewModel.State = (this.JobStack.CurrentMode == JobStackMode.Running) ? RecodeJobState.InProgress : RecodeJobState.New;
 
                 // The selection is written to the job after the state is set, so the queued job
                 // carries the final choice.

@@ -8,20 +8,13 @@ using Ellemex.License;
 using Ellemex.Framework.Toolkit;
 using Ellemex.Recode.CommonContracts;
 using Ellemex.Recode.CommonContracts.Encoding;
-using Ellemex.Recode.Commands;
 using Ellemex.Recode.Contracts;
-using Ellemex.Recode.Contracts.JobProcessing;
-using Ellemex.Recode.Contracts.MediaHandling;
 using Ellemex.Recode.Controls;
 using Ellemex.Recode.Dialogs;
 using Ellemex.Recode.Helper;
 using Ellemex.Recode.Helper.JobProcessing;
 using Ellemex.Recode.Properties;
 using Ellemex.Recode.Resources;
-using Ellemex.Recode.Helper.Encoding;
-using Ellemex.Recode.Helper.MediaHandling;
-using Ellemex.Recode.Helper.Processing.BackgroundTasks.Playback;
-using Ellemex.Recode.CommonContracts.Plugin;
 
 
 namespace Ellemex.Recode.ViewModels
@@ -88,7 +81,7 @@ namespace Ellemex.Recode.ViewModels
 			{
 				base.CurrentQuality = value;
 				//special case: open expander on advanced quality value change
-				if( JobViewModel != null && CurrentBaseProfileInfo.OutputSizeTypeID.ID == OutputSizeTypes.AdvancedQuality )
+				if( JobViewModel != null && CurrentBaseProfileInfo.OutputSizeTypeID.ID == OutputSizeTypes.SetQuality )
 				{
 					( JobViewModel as RipDvdJobVM ).FireExpandAdvancedQualitySettingsEvent();
 				}
@@ -221,7 +214,7 @@ namespace Ellemex.Recode.ViewModels
                                             {
                                                 if( task.TaskState == TaskState.Aborted )
                                                 {
-                                                    task.JobViewModel.RemoveCommand.Execute( null );
+                                                    task.JobViewModel.RemoveJobCommand.Execute( null );
                                                 }
                                                 else
                                                 {
@@ -452,7 +445,7 @@ namespace Ellemex.Recode.ViewModels
                 RipDvdJobVM item = this.JobViewModel as RipDvdJobVM;
                 CurrentBaseProfileInfo.TargetTypeID.ID = value;
                 Settings.Default.Options.DiscRipping.LastSelectedTargetType = value;
-                if( ( value == TargetType.Disk && JobViewModel != null && item.IsBurnToDiscAvailable == true && item.IsRecorderAvailable == false ) )
+                if( ( value == TargetType.BurnToDisc && JobViewModel != null && item.IsBurnToDiscAvailable == true && item.IsRecorderAvailable == false ) )
                 {
                     this.Dispatcher.BeginInvoke(
                         new System.Action( delegate()
@@ -478,7 +471,7 @@ namespace Ellemex.Recode.ViewModels
         {
             get
             {
-                return CurrentBaseProfileInfo != null ? CurrentBaseProfileInfo.VideoFormatID.ID == VideoEncoding.DVDVideo : false;
+                return CurrentBaseProfileInfo != null ? CurrentBaseProfileInfo.VideoFormatID.ID == VideoEncoding.Mpeg2LibRecode : false;
             }
         }
 

@@ -69,7 +69,7 @@ namespace Ellemex.Recode.ViewModels
             {
                 return (!OutputIsDVD &&
                         (CurrentBaseProfileInfo != null &&
-                         (CurrentBaseProfileInfo.VideoFormatID.ID != VideoEncoding.None)));
+                         (CurrentBaseProfileInfo.VideoFormatID.ID != VideoEncoding.Unknown)));
             }
         }
 
@@ -195,7 +195,7 @@ namespace Ellemex.Recode.ViewModels
                 return;
             }
 
-            if (MediaSource.SourceType == MediaSourceType.Disc)
+            if (MediaSource.SourceType == MediaSourceType.DVD)
             {
                 Ellemex.Framework.Toolkit.Logger.Debug("Switch to SoftwareOnly Rendering mode for HWND playback");
                 HwndSource oHWND = (HwndSource)HwndSource.FromDependencyObject(Application.Current.MainWindow);
@@ -313,8 +313,8 @@ namespace Ellemex.Recode.ViewModels
                                      // restored from the job.
                                      if ((this.ImportedForTheFirstTime()) || (this.Job.JobMediaSourceItemCount == 0))
                                      {
-                                         Serializer.SubtitlePreferences.Apply(this.MediaSource as PttDvdMediaSource);
-                                         Serializer.AudioPreferences.ApplyDVD(this.MediaSource as PttDvdMediaSource);
+                                         Helper.Serializer.SubtitlePreferences.Apply(this.MediaSource as PttDvdMediaSource);
+                                         Helper.Serializer.AudioPreferences.ApplyDVD(this.MediaSource as PttDvdMediaSource);
                                      }
                                      else
                                      {
@@ -408,7 +408,7 @@ namespace Ellemex.Recode.ViewModels
                 // The temporary DVD folder is named after the job GUID; CleanUp builds the same
                 // path to delete it.
                 string tempPath = Settings.Default.Options.Pathes.TempPath + this.Job.GUID;
-                tempPath = DefaultPaths.AddTrailingSlash(DefaultPaths.MakePathValid(tempPath, DefaultPaths.PathTypes.ImageFolder));
+                tempPath = DefaultPaths.AddTrailingSlash(DefaultPaths.MakePathValid(tempPath));
 
                 DiscRippingProgressSplitter progressSplitter = new DiscRippingProgressSplitter(this.CurrentTargetID);
 
@@ -434,7 +434,7 @@ namespace Ellemex.Recode.ViewModels
                 // the progress.
                 progressSplitter.Import = moveFilesProgressPart;
 
-                if (this.Job.BaseProfile.TargetTypeID.ID == TargetType.Folder)
+                if (this.Job.BaseProfile.TargetTypeID.ID == TargetType.SaveToHDD)
                 {
                     // For a folder target the created folder is both the working folder and the
                     // job target, so the shrink writes straight into it and no temporary folder is
@@ -463,7 +463,7 @@ namespace Ellemex.Recode.ViewModels
 
                 switch (this.CurrentTargetID)
                 {
-                    case TargetType.Image:
+                    case TargetType.SaveToIso:
                         {
                             if (!Directory.Exists(Job.TargetPath))
                             {
@@ -492,7 +492,7 @@ namespace Ellemex.Recode.ViewModels
 
                 // This runs only after all yielded tasks have been consumed; an enumeration that
                 // stops early leaves the temporary folder in place.
-                if (this.CurrentTargetID != TargetType.Folder)
+                if (this.CurrentTargetID != TargetType.SaveToHDD)
                 {
                     // delete temporary DVD-Folder
                     try
@@ -536,7 +536,7 @@ namespace Ellemex.Recode.ViewModels
             {
                 try
                 {
-                    if (this.CurrentTargetID == TargetType.Folder)
+                    if (this.CurrentTargetID == TargetType.SaveToHDD)
                     {
                         // For a folder target the output is the folder itself, so it is deleted
                         // only when removeTargetOutput is set.
@@ -570,7 +570,7 @@ namespace Ellemex.Recode.ViewModels
                 {
                     return string.Empty;
                 }
-                if (!string.IsNullOrEmpty(base[propertyName]) || ((propertyName == "CurrentTarget") && (this.CurrentTargetID == TargetType.Undefined)))
+                if (!string.IsNullOrEmpty(base[propertyName]) || ((propertyName == "CurrentTarget") && (this.CurrentTargetID == TargetType.Unknown)))
                 {
                     return "err";
                 }
@@ -590,7 +590,7 @@ namespace Ellemex.Recode.ViewModels
         {
             get
             {
-                return LicenseHelper.CheckLimitationState(LicenseLimitationId.CustomRippingSettings, true) == RecodeLimitationState.DemolimitReached;
+                return LicenseHelper.CheckLimitationState(LicenseLimitationId.CustomRippingSettings, true) == RecodeLimitationState.LimNo;
             }
         }
 
@@ -656,8 +656,8 @@ namespace Ellemex.Recode.ViewModels
         {
             switch (this.CurrentRipMode)
             {
-                case RippingMode.EntireDVD:
-                    this.Job.DisableStrategyType = DvdDisableStrategyType.LeaveItem;
+                case RippingMode.EntireDisc:
+                    this.Job.DisableStrategyType = DvdDisableStrategyType.None;
                     break;
 
                 case RippingMode.MainMovie:
@@ -665,7 +665,7 @@ namespace Ellemex.Recode.ViewModels
                     this.Job.DisableStrategyType = DvdDisableStrategyType.Delete;
                     break;
 
-                case RippingMode.Custom:
+                case RippingMode.CustomMode:
                     switch (this.Job.DisableStrategyType)
                     {
                         case DvdDisableStrategyType.Delete:
@@ -801,7 +801,7 @@ namespace Ellemex.Recode.ViewModels
             set
             {
                 base.State = value;
-                if (value == RecodeJobState.Complete)
+                if (value == RecodeJobState.Done)
                 {
                     // A completed job releases its media sources.
                     this.CleanUpMediaSource();

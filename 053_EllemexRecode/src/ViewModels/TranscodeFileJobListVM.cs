@@ -24,7 +24,6 @@ using Ellemex.Recode.Helper.JobProcessing;
 using Ellemex.Recode.Helper.Logs;
 using Ellemex.Recode.Properties;
 using Ellemex.Recode.Resources;
-using Ellemex.Recode.Shared;
 using Ellemex.Recode.Views;
 using MessageBox = Ellemex.Framework.UXLibrary.MessageBox;
 
@@ -151,23 +150,23 @@ namespace Ellemex.Recode.ViewModels
 																 {
 																	 string sMsg = StringLoader.LoadString("idsLimitImportingFiles");
 																	 string sFinalMsg = string.Format(sMsg, e.FoundPaths.Count(), Ellemex.Recode.Properties.Settings.Default.Options.ImportOptions.AmountOfImportingFiles);
-																	 bCancel = !Helper.RecodeMessageBox.ShowYesNo(sFinalMsg, sCaption, PredefinedButtonId.ButtonIdYes | PredefinedButtonId.ButtonIdNo, null);
+																	 bCancel = !Helper.RecodeMessageBox.ShowYesNo(sFinalMsg, sCaption, PredefinedButtonId.Yes | PredefinedButtonId.No, null);
 																 }));
 															 if (bCancel)
 															 {
-																 ImportStateChange(this, new EventArgsProgressState { State = ProgressState.Cancelled });
+																 ImportStateChange(this, new EventArgsProgressState { State = ProgressState.Aborted });
 																 return;
 															 }
 														 }
 
 														 foreach (string stData in e.FoundPaths)
 														 {
-															 EncodingJobsLog.WriteLine("Importing a file: " + stData);
+															 Locator.Instance.SimpleLogger.WriteLine("Importing a file: " + stData);
 															 JobVMBase jobVM = JobStack.AddStackItem(JobType, e.MediaType, e.DeleteSourceWhenNotNeeded, insertIndex);
 
 															 if (jobVM != null)
 															 {
-																 jobVM.State = RecodeJobState.None;
+																 jobVM.State = RecodeJobState.New;
 																 jobVM.Job.MediaSourcePath = stData;
 																 // increase insert index, when the target index is set
 																 JobStack.EditStackItem(jobVM, insertIndex++);
@@ -333,7 +332,7 @@ namespace Ellemex.Recode.ViewModels
 																	if (task.TaskState != TaskState.Done)
 																	{
 																		// Remove the file
-																		task.JobViewModel.RemoveCommand.Execute(null);
+																		task.JobViewModel.RemoveJobCommand.Execute(null);
 																		_failedTasks += "\n" + task.JobViewModel.Job.MediaSourcePath;
 																		if (task.JobViewModel != null && string.IsNullOrEmpty(task.JobViewModel.Job.UniqueMediaID))
 																		{
@@ -359,7 +358,7 @@ namespace Ellemex.Recode.ViewModels
 																		_newMediaImported = false;
 																		_individualTaskProgressDictionary = null;
 																		_listOfTasks = null;
-																		ImportStateChange(this, new EventArgsProgressState { State = ProgressState.Cancelled });
+																		ImportStateChange(this, new EventArgsProgressState { State = ProgressState.Aborted });
 																	}
 																	ReportPropertyChanged("TotalEstimatedOutputSize");
 																	ReportPropertyChanged("TotalDuration");
@@ -747,7 +746,7 @@ namespace Ellemex.Recode.ViewModels
 			{
 				Uninitialize();
 				OverlayIsActive = false;
-				ImportStateChange(this, new EventArgsProgressState { State = ProgressState.Cancelled });
+				ImportStateChange(this, new EventArgsProgressState { State = ProgressState.Aborted });
 
 				CancelImport();
 
@@ -832,7 +831,7 @@ namespace Ellemex.Recode.ViewModels
 				Locator.Instance.SimpleLogger.WriteLine("Finish editing a job: " + EncodingJobsLog.GetJobInfo(job.Job), true);
 				// Jobs wait for encoding only while the stack is running. Otherwise they stay
 				// idle.
-				job.State = JobStack.CurrentMode == JobStackMode.Running ? RecodeJobState.WaitingForEncoding : RecodeJobState.Idle;
+				job.State = JobStack.CurrentMode == JobStackMode.Running ? RecodeJobState.InQueue : RecodeJobState.New;
 				(job as MediaContentJobVM).SaveMediaSourceSelectionToJob();
 				job.ParentJob = null;
 

@@ -67,7 +67,7 @@ namespace Ellemex.Recode.Views
         
         // Audio-only sources show the waveform instead of the video overlay; IsAudioOnly drives
         // both visibilities in the XAML.
-        if (this.ViewModel.MediaSource != null && this.ViewModel.MediaSource.SourceType == MediaSourceType.InputFileAudioOnly)
+        if (this.ViewModel.MediaSource != null && this.ViewModel.MediaSource.SourceType == MediaSourceType.AudioFile)
         {
           this.IsAudioOnly = true;
           this.waveFormControl.MediaSource = this.ViewModel.MediaSource;
@@ -116,7 +116,7 @@ namespace Ellemex.Recode.Views
     { 
       if (e.PropertyName == "CurrentlyPlayingTitle" && this.ViewModel != null)
       {
-        if (this.ViewModel.MediaSource != null && this.ViewModel.MediaSource.SourceType == MediaSourceType.InputFileAudioOnly)
+        if (this.ViewModel.MediaSource != null && this.ViewModel.MediaSource.SourceType == MediaSourceType.AudioFile)
         {
           this.IsAudioOnly = true;
           this.waveFormControl.MediaSource = this.ViewModel.MediaSource;

@@ -31,7 +31,7 @@ namespace Ellemex.Recode.Encoding.PTT
             _container = container;
             this.IsSupported = true;
             this.IsReadOnly = false;
-            this.Restriction = PropertyRestriction.Full;
+            this.Restriction = PropertyRestriction.Infinite;
             // Runs through the setter, so building the property already writes square-pixel
             // settings (0:0) into the profile.
             this.Value = AspectSelection.SquarePixels;
@@ -80,7 +80,7 @@ namespace Ellemex.Recode.Encoding.PTT
                         // zero height gives infinity or NaN in the H.264 branch.
                         int w = width.Value;
                         int h = height.Value;
-                        if (_codec.Value == VideoEncoding.Mpeg4AVCH264)
+                        if (_codec.Value == VideoEncoding.H_264)
                         {
                             // H.264 snaps to the supported ratio nearest the frame shape. Example:
                             // 720x576 gives 1.25; 4:3 differs by 0.083 and 16:9 by 0.528, so 4:3
@@ -137,7 +137,7 @@ namespace Ellemex.Recode.Encoding.PTT
                         if (p == Recode.CommonContracts.Encoding.FramePlacement.Square)
                         {
                             // Stretch video anamorphic
-                            yield return AspectSelection.Stretched;
+                            yield return AspectSelection.Stretch;
                         }
                         else if (p == Recode.CommonContracts.Encoding.FramePlacement.Stretch)
                         {

@@ -58,14 +58,14 @@ namespace Ellemex.Recode.Encoding.PTT
                     // cases below.
                     var format = _encoder.BaseProfile.Audio.AudioFormatID.ID;
                     var containerFormat = _encoder.BaseProfile.ContainerID.ID;
-                    if (containerFormat == ContainerFormats.AVI ||
-                        containerFormat == ContainerFormats.Matroska)
-                        format = AudioEncoding.PCM;
+                    if (containerFormat == ContainerFormats.Avi ||
+                        containerFormat == ContainerFormats.Mkv)
+                        format = AudioEncoding.Lpcm;
                     // In an MPEG container only MP3 is kept; every other profile format is
                     // reported as DolbyDigital.
-                    if (containerFormat == ContainerFormats.MPEG)
+                    if (containerFormat == ContainerFormats.Mpg)
                         format = (_encoder.BaseProfile.Audio.AudioFormatID.ID 
-                            == AudioEncoding.MP3) ? AudioEncoding.MP3 : AudioEncoding.DolbyDigital;
+                            == AudioEncoding.Mp3) ? AudioEncoding.Mp3 : AudioEncoding.Ac3;
                     if (containerFormat == ContainerFormats.DV)
                         format = AudioEncoding.DV;
 

@@ -36,7 +36,7 @@ namespace Ellemex.Recode.Encoding.PTT
 			if (_bitrateModeProperty != null)
 			{
 				if (_vbrQuality.IsSupported && 
-					_bitrateModeProperty.Value == BitrateMode.BitrateModeVariable)
+					_bitrateModeProperty.Value == BitrateMode.VBR)
 				{
 					return _vbrQuality;
 				}
@@ -109,7 +109,7 @@ namespace Ellemex.Recode.Encoding.PTT
 				var property = GetCurrentProperty();
 
 				if (property == null)
-					return PropertyRestriction.Unrestricted;
+					return PropertyRestriction.Infinite;
 
 				return property.Restriction;
 			}

@@ -38,11 +38,11 @@ namespace Ellemex.Recode.Encoding.PTT
 
             // Saved quality strings map onto distributions here; an empty or unrecognised string
             // falls back to BalancedIfSupported, the same as "QualityFocus.None".
-            var qualityConverter = new PropertyConverter<string, QualityDistribution>("", QualityDistribution.BalancedIfSupported)
+            var qualityConverter = new PropertyConverter<string, QualityDistribution>("", QualityDistribution.EvenQuality)
                                        {
-                                           {"QualityFocus.ExtraTitles", QualityDistribution.TryToOutweigh},
-                                           {"QualityFocus.MainMovie", QualityDistribution.PreferHighQuality},
-                                           {"QualityFocus.None", QualityDistribution.BalancedIfSupported}
+                                           {"QualityFocus.ExtraTitles", QualityDistribution.BestQualityToExtras},
+                                           {"QualityFocus.MainMovie", QualityDistribution.BestQualityToMain},
+                                           {"QualityFocus.None", QualityDistribution.EvenQuality}
                                        };
 
             QualityFocus = new PttCustomTypeProperty<string, QualityDistribution>(

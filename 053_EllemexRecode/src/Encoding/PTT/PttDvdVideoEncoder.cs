@@ -35,7 +35,7 @@ namespace Ellemex.Recode.Encoding.PTT
         public override IEncoderProperty<VideoEncoding> Encoding
         {
             // DVD video is always reported as MPEG-2, whatever the container or profile says.
-            get { return new PttEncodingPropertyFake<VideoEncoding>(VideoEncoding.MPEG2); }
+            get { return new PttEncodingPropertyFake<VideoEncoding>(VideoEncoding.Mpeg2); }
         }
 
         #endregion

@@ -16,14 +16,14 @@ namespace Ellemex.Recode.Encoding.PTT
 		/// derived from the enum. For example, the H263 key maps to VideoEncoding.Mpeg4 and the
 		/// Mpeg4 key maps to Mpeg4Asp.
 		/// </summary>
-		protected static PropertyConverter<string, VideoEncoding> _converter = new PropertyConverter<string, VideoEncoding>("", VideoEncoding.None)
+		protected static PropertyConverter<string, VideoEncoding> _converter = new PropertyConverter<string, VideoEncoding>("", VideoEncoding.Unknown)
 		{
 			{"Encoding.Video.H263", VideoEncoding.Mpeg4},
-			{"Encoding.Video.Avc", VideoEncoding.Avc},
+			{"Encoding.Video.Avc", VideoEncoding.H_264},
 			{"Encoding.Video.Mpeg2", VideoEncoding.Mpeg2},
 			{"Encoding.Video.Mpeg4", VideoEncoding.Mpeg4Asp},
-			{"Encoding.Video.Wmv9.AdvancedProfile.VC-1", VideoEncoding.Wmv9_AdvancedProfile},
-			{"Encoding.Video.Wmv9.MainProfile", VideoEncoding.Wmv9}
+			{"Encoding.Video.Wmv9.AdvancedProfile.VC-1", VideoEncoding.VC_1},
+			{"Encoding.Video.Wmv9.MainProfile", VideoEncoding.WMV9}
 		};
 		#endregion
 
@@ -75,7 +75,7 @@ namespace Ellemex.Recode.Encoding.PTT
 		{
 			_encoder = encoder;
 			// force to custom values to be able to write value while till using this property
-			Restriction = PropertyRestriction.Values;
+			Restriction = PropertyRestriction.List;
 		}
 
 		/// <summary>
@@ -124,7 +124,7 @@ namespace Ellemex.Recode.Encoding.PTT
 		{
 			get
 			{
-				yield return VideoEncoding.Avc;
+				yield return VideoEncoding.H_264;
 				yield return VideoEncoding.Mpeg4Asp;
 			}
 		}

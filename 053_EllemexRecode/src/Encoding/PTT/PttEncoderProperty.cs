@@ -34,19 +34,19 @@ namespace Ellemex.Recode.Encoding.PTT
 				{
 					// This step only runs for supported properties, because reading CurrentValues
 					// of an unsupported name may fail.
-					var vals = _container.CurrentValues[_propName];
+					var vals = _container.get_CurrentValues(_propName);
 
 					switch (vals.RestrictionType)
 					{
 						case "RestrictionType.List":
 							{
-								_currentValues.Restriction = PropertyRestriction.Values;
+								_currentValues.Restriction = PropertyRestriction.List;
 								_currentValues.SupportedValues = new List<T>();
 								var list = vals.ValueList;
 								// A null ValueList leaves an empty list of supported values.
 								for (int i = 0; list != null && i < list.Count; ++i)
 								{
-									_currentValues.SupportedValues.Add(Convert(list.ValueByIndex[i]));
+									_currentValues.SupportedValues.Add(Convert(list.get_ValueByIndex(i)));
 								}
 
 								break;
@@ -82,8 +82,8 @@ namespace Ellemex.Recode.Encoding.PTT
 
 			// The read-only flag is only queried when the property is supported. Unsupported
 			// properties therefore count as writable but are still skipped on set.
-			this.IsSupported = _container.IsPropertySupported[propertyName];
-			this.IsReadOnly = this.IsSupported && _container.IsPropertyReadOnly[propertyName];
+			this.IsSupported = _container.get_IsPropertySupported(propertyName);
+			this.IsReadOnly = this.IsSupported && _container.get_IsPropertyReadOnly(propertyName);
 		}
 
         public override T Value
@@ -110,7 +110,7 @@ namespace Ellemex.Recode.Encoding.PTT
             {
                 // Writes to unsupported or read-only properties are silently dropped.
                 if (IsSupported && !IsReadOnly)
-                    _container.PropertyValue[_propName] = ConvertBack(value);
+                    _container.set_PropertyValue(_propName, ConvertBack(value));
             }
         }
 
@@ -165,10 +165,10 @@ namespace Ellemex.Recode.Encoding.PTT
 
                 case PropertyRestriction.Range:
                     {
-                        return SupportedRange.IsValueInRange(value);
+                        return RangeHelpers.IsValueInRange(SupportedRange, value);
                     }
 
-                case PropertyRestriction.Values:
+                case PropertyRestriction.List:
                     {
                         foreach (double v in SupportedValues)
                         {
@@ -198,7 +198,7 @@ namespace Ellemex.Recode.Encoding.PTT
 			// Only Range is handled here, and every other restriction falls back to the base
 			// check.
 			if (Restriction == PropertyRestriction.Range)
-				return SupportedRange.IsValueInRange(value);
+				return RangeHelpers.IsValueInRange(SupportedRange, value);
 
 			return base.SupportsValue(value);
 		}

@@ -26,14 +26,14 @@ namespace Ellemex.Recode.Encoding.PTT
 
         public static IEncoderProperty<AudioChannel> CreateAudioChannelsProperty(INMProfilePropertyContainer container)
         {
-            // The first constructor arguments are the fallback pair, -1 for AudioChannel.None. The
+            // The first constructor arguments are the fallback pair, -1 for AudioChannel.Unknown. The
             // transcoder keys are channel counts, so 6 maps to the separate 5.1 layout.
-            PttAudioChannelsConverter = new PropertyConverter<long, AudioChannel>(-1, AudioChannel.None)
+            PttAudioChannelsConverter = new PropertyConverter<long, AudioChannel>(-1, AudioChannel.Unknown)
             {
-                { 0, AudioChannel.NoChange },
-                { 1, AudioChannel.Mono },
-                { 2, AudioChannel.Stereo },
-                { 6, AudioChannel.Seperate51 },
+                { 0, AudioChannel.KeepOriginal },
+                { 1, AudioChannel.Channel_Mono },
+                { 2, AudioChannel.Channel_Stereo },
+                { 6, AudioChannel.Channel_5_1 },
             };
 
             return new PttCustomTypeProperty<long, AudioChannel>(container, "NMT.AudioProperty.Channels", PttAudioChannelsConverter);
@@ -41,9 +41,9 @@ namespace Ellemex.Recode.Encoding.PTT
 
         public static IEncoderProperty<ResizingMethod> CreateResizingMethodProperty(INMProfilePropertyContainer container)
         {
-            // The empty string pairs with ResizingMethod.None as the fallback. The keys are the
+            // The empty string pairs with ResizingMethod.Unknown as the fallback. The keys are the
             // transcoder's own value names and must match them exactly.
-            PttResizingMethodConverter = new PropertyConverter<string, ResizingMethod>("", ResizingMethod.None)
+            PttResizingMethodConverter = new PropertyConverter<string, ResizingMethod>("", ResizingMethod.Unknown)
             {
                 {"Resizing.Bilinear", ResizingMethod.Bilinear},
                 {"Resizing.Bicubic", ResizingMethod.Bicubic},
@@ -53,7 +53,7 @@ namespace Ellemex.Recode.Encoding.PTT
                 {"Resizing.SimpleBicubic", ResizingMethod.SimpleBicubic},
                 {"Resizing.SimpleLanczos", ResizingMethod.SimpleLanczos},
 
-                {"Resizing.SuperResolution", ResizingMethod.SuperResolution},
+                {"Resizing.SuperResolution", ResizingMethod.Superresolution},
             };
 
             return new PttCustomTypeProperty<string, ResizingMethod>(container, "NMT.VideoProperty.Resizing", PttResizingMethodConverter);
@@ -61,7 +61,7 @@ namespace Ellemex.Recode.Encoding.PTT
 
         public static IEncoderProperty<FramePlacement> CreateFramePlacementProperty(INMProfilePropertyContainer container)
         {
-            FramePlacementConverter = new PropertyConverter<string, FramePlacement>("", FramePlacement.None)
+            FramePlacementConverter = new PropertyConverter<string, FramePlacement>("", FramePlacement.Unknown)
 			{
 				{"FramePlacement.Letterbox", FramePlacement.Letterbox},
 				{"FramePlacement.PanAndScan", FramePlacement.PanAndScan},
@@ -90,11 +90,11 @@ namespace Ellemex.Recode.Encoding.PTT
         /// </summary>
         public static IEncoderProperty<BitrateMode> CreateBitrateModeProperty(INMProfilePropertyContainer container, string propertyName)
         {
-        	BitrateModeConverter = new PropertyConverter<string, BitrateMode>("", BitrateMode.None)
+        	BitrateModeConverter = new PropertyConverter<string, BitrateMode>("", BitrateMode.Unknown)
 			{
-				{ "BitrateMode.Average", BitrateMode.Average },
-				{ "BitrateMode.Constant", BitrateMode.Constant },
-				{ "BitrateMode.Variable", BitrateMode.Variable }
+				{ "BitrateMode.ABR", BitrateMode.ABR },
+				{ "BitrateMode.CBR", BitrateMode.CBR },
+				{ "BitrateMode.VBR", BitrateMode.VBR }
 			};
 
             return new PttCustomTypeProperty<string, BitrateMode>(container, propertyName, BitrateModeConverter);
@@ -104,19 +104,19 @@ namespace Ellemex.Recode.Encoding.PTT
         {
             // The Mp3.Pro and the Aac subtype keys are separate strings from their base codec
             // keys, so each subtype maps to its own enum value rather than to Mp3 or Aac.
-            AudioEncodingConverter = new PropertyConverter<string, AudioEncoding>("", AudioEncoding.None)
+            AudioEncodingConverter = new PropertyConverter<string, AudioEncoding>("", AudioEncoding.Unknown)
             {
                 {"Encoding.Audio.Mp3", AudioEncoding.Mp3},
-                {"Encoding.Audio.Dts", AudioEncoding.Dts},
+                {"Encoding.Audio.Dts", AudioEncoding.DTS},
                 {"Encoding.Audio.Mp3.Pro", AudioEncoding.Mp3Pro},
                 {"Encoding.Audio.Aac", AudioEncoding.Aac},
-                {"Encoding.Audio.Aac.LowComplexity", AudioEncoding.AacLC},
-                {"Encoding.Audio.Aac.HighDefinition", AudioEncoding.AacHD},
-                {"Encoding.Audio.Aac.HighEfficiency", AudioEncoding.AacHE},
-                {"Encoding.Audio.Aac.ParametricStereo", AudioEncoding.AacPS},
+                {"Encoding.Audio.Aac.LowComplexity", AudioEncoding.LCAac},
+                {"Encoding.Audio.Aac.HighDefinition", AudioEncoding.HDAac},
+                {"Encoding.Audio.Aac.HighEfficiency", AudioEncoding.HEAac},
+                {"Encoding.Audio.Aac.ParametricStereo", AudioEncoding.AacParametricStereo},
                 {"Encoding.Audio.Ac3", AudioEncoding.Ac3},
                 {"Encoding.Audio.Lpcm", AudioEncoding.Lpcm},
-                {"Encoding.Audio.Mpeg2", AudioEncoding.Mpeg2}
+                {"Encoding.Audio.Mpeg2", AudioEncoding.Mp2}
             };
 
             return new PttCustomTypeProperty<string, AudioEncoding>(container, "NMT.AudioProperty.Encoding", AudioEncodingConverter);
@@ -126,10 +126,10 @@ namespace Ellemex.Recode.Encoding.PTT
         {
         	// The fallback pair is 1 with NoChange, while 1 is also listed as OnePass. Keep this
         	// in mind when mapping values in either direction.
-        	EncodingPassConverter = new PropertyConverter<long, EncodingPassValues>(1, EncodingPassValues.NoChange)
+        	EncodingPassConverter = new PropertyConverter<long, EncodingPassValues>(1, EncodingPassValues.Unknown)
 			{
-				{ 1, EncodingPassValues.OnePass },
-				{ 2, EncodingPassValues.TwoPass }
+				{ 1, EncodingPassValues.OnePassEncoding },
+				{ 2, EncodingPassValues.TwoPassEncoding }
 			};
 
             return new PttCustomTypeProperty<long, EncodingPassValues>(container, "NMT.GeneralProperty.EncodingPass", EncodingPassConverter);
@@ -142,9 +142,9 @@ namespace Ellemex.Recode.Encoding.PTT
             HWAModePropertyConverter = new PropertyConverter<string, HardwareAccelerationMode>("", HardwareAccelerationMode.None)
             {
                 {"HardwareAcceleration.None", HardwareAccelerationMode.None},
-                {"HardwareAcceleration.NVidiaCuda", HardwareAccelerationMode.NVidiaCuda},
-                {"HardwareAcceleration.IntelMsdk", HardwareAccelerationMode.IntelMsdk},
-                {"HardwareAcceleration.AtiStream", HardwareAccelerationMode.AtiStream}
+                {"HardwareAcceleration.NVidiaCuda", HardwareAccelerationMode.Nvidia},
+                {"HardwareAcceleration.IntelMsdk", HardwareAccelerationMode.Intel},
+                {"HardwareAcceleration.AtiStream", HardwareAccelerationMode.ATI}
             };
 
             return new PttCustomTypeProperty<string, HardwareAccelerationMode>(container, "NMT.GeneralProperty.HardwareAcceleration", HWAModePropertyConverter);
@@ -169,10 +169,10 @@ namespace Ellemex.Recode.Encoding.PTT
         {
             // SignalType.PassThrough is a signal type in its own right and is not tied to the
             // audio passthrough property.
-            SignalTypeMethodProperty = new PropertyConverter<string, VideoSignalType>("", VideoSignalType.None)
+            SignalTypeMethodProperty = new PropertyConverter<string, VideoSignalType>("", VideoSignalType.Unknown)
                                           {
                                               {"SignalType.Progressive", VideoSignalType.Progressive},
-                                              {"SignalType.PassThrough", VideoSignalType.PassThrough},
+                                              {"SignalType.PassThrough", VideoSignalType.Passthrough},
                                               {"SignalType.BottomFieldFirst", VideoSignalType.BottomFieldFirst},
                                               {"SignalType.TopFieldFirst", VideoSignalType.TopFieldFirst}
                                           };

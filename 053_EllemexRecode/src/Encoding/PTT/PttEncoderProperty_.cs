@@ -21,7 +21,7 @@ namespace Ellemex.Recode.Encoding.PTT
 			IsSupported = true;
 
 			_defaultValue = defaultValue;
-			Restriction = PropertyRestriction.Values;
+			Restriction = PropertyRestriction.List;
 		}
 
 		public override T Value { get { return _defaultValue; } set { _defaultValue = value; } }

@@ -12,12 +12,12 @@ namespace Ellemex.Recode.Encoding.PTT
         public SupportedValueRange<T> SupportedRange { get; set; }
         public List<T> SupportedValues { get; set; }
         /// <summary>
-        /// Default restriction = PropertyRestriction.SupportedValues
+        /// Default restriction = PropertyRestriction.List
         /// </summary>
         public CurrentCache()
         {
             // New caches start as a list of supported values rather than a range.
-            Restriction = PropertyRestriction.SupportedValues;
+            Restriction = PropertyRestriction.List;
         }
     }
     /// <summary>

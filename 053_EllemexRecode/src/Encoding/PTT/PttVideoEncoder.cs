@@ -96,13 +96,13 @@ namespace Ellemex.Recode.Encoding.PTT
 
                 switch (_encoder.BaseProfile.ContainerID.ID)
                 {
-                    case ContainerFormats.MP4:
+                    case ContainerFormats.Mp4:
                         ndProfile = NDGuids.CLSID_EllemexDigital_Profile_MPEG4_3GPP;
                         break;
-                    case ContainerFormats.AVI:
+                    case ContainerFormats.Avi:
                         ndProfile = NDGuids.CLSID_EllemexDigital_Profile_AVI_Generic;
                         break;
-                    case ContainerFormats.MKV:
+                    case ContainerFormats.Mkv:
                         // MKV and M4V derive their GUID from the base profile rather than using a
                         // fixed one.
                         ndProfile = NDGuids.GetMkvGUID(_encoder.BaseProfile);
@@ -110,7 +110,7 @@ namespace Ellemex.Recode.Encoding.PTT
                     case ContainerFormats.M4V:
                         ndProfile = NDGuids.GetMp4GUID(_encoder.BaseProfile.VideoFormatID.ID, _encoder.BaseProfile);
                         break;
-                    case ContainerFormats.FLV:
+                    case ContainerFormats.Flv:
                         ndProfile = NDGuids.CLSID_EllemexDigital_Profile_FLV;
                         break;
                 }

@@ -109,7 +109,7 @@ namespace Ellemex.Recode.Helper.JobProcessing
                         IsAnalysisRunning = false;
                         TaskState = TaskState.Aborted;
                         break;
-                    case ProgressState.None:
+                    case ProgressState.Unknown:
                     // State None is treated the same as Failed.
                     case ProgressState.Failed:
                         IsAnalysisRunning = false;
@@ -206,7 +206,7 @@ namespace Ellemex.Recode.Helper.JobProcessing
                         TaskState = TaskState.Failed;
                         dvdImportLicensed = false;
                     }
-                    if (EncoderLicenseHandling.CheckLimitationID(LicenseLimitationId.LicenseLim_MPEG2VideoDecoding, true) != RecodeLimitationState.Allowed)
+                    if (EncoderLicenseHandling.CheckLimitationID(LicenseLimitationId.LicenseLim_MPEG2VideoDecoding, true) != RecodeLimitationState.LimOK)
                     {
                         Logger.Debug("LicenseLim_MPEG2VideoDecoding is NOT allowed --> Cancel DVD Import");
                         TaskState = TaskState.Failed;
@@ -238,7 +238,7 @@ namespace Ellemex.Recode.Helper.JobProcessing
             new Thread(new ThreadStart(() =>
                                             {
                                                 TaskState = ImportCore()
-                                                                ? TaskState.Completed
+                                                                ? TaskState.Done
                                                                 : (TaskState == TaskState.Aborted ? TaskState.Aborted : TaskState.Failed);
                                             })).Start();
         }
@@ -286,7 +286,7 @@ namespace Ellemex.Recode.Helper.JobProcessing
                                                 _burnHelper = null;
 
                                                 // this means the source has not been found
-                                                if (!_sourceHasBeenInserted && _dlgSourceNotFound.Result == MessageBoxResult.None)
+                                                if (!_sourceHasBeenInserted && _dlgSourceNotFound.Result == InteractionResult.Browse)
                                                 {
                                                     Logger.Debug("User wants to browse for source");
                                                     browsePath = RecodePickerDialog.SelectFolder(Settings.Default.Options.DiscRipping.LastImportFolder);
@@ -636,7 +636,7 @@ namespace Ellemex.Recode.Helper.JobProcessing
                 return;
 
             // if device has recognized a disc
-            if (args.Device.DiscRecognitionStatus == DiscRecognitionStatus.Recognized
+            if (args.Device.DiscRecognitionStatus == DiscRecognitionStatus.DiscInDrive
                 && args.Device.CurrentDiscInDrive != null
                     && QuickSearchForExpectedDVDContent())
             {

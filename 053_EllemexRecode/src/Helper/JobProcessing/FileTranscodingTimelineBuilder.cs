@@ -26,9 +26,9 @@ namespace Ellemex.Recode.Helper.JobProcessing
 		/// </summary>
 		public static readonly IEnumerable<IPropertyKey> PropertyKeys = new List<IPropertyKey>()
 		{
-			PropertyKeyFactory.Create(PredefinedPropertyKey.MediaStreamDuration),
-			PropertyKeyFactory.Create(PredefinedPropertyKey.MediaStreamType),
-			PropertyKeyFactory.Create(PredefinedPropertyKey.VideoDimension)
+			PropertyKeyFactory.Create(PredefinedPropertyKey.DurationExact),
+			PropertyKeyFactory.Create(PredefinedPropertyKey.StreamType),
+			PropertyKeyFactory.Create(PredefinedPropertyKey.Resolution)
 		};
 
 		/// <summary>
@@ -218,7 +218,7 @@ namespace Ellemex.Recode.Helper.JobProcessing
 		protected void CreateVideoGroup(MediaContentJobVM videoJob)
 		{
 			double frameRate = 30;
-			if (videoJob.CurrentBaseProfileInfo.FrameRateID.ID == Ellemex.Recode.CommonContracts.Encoding.FrameRate.FrameRateOriginal)
+			if (videoJob.CurrentBaseProfileInfo.FrameRateID.ID == Ellemex.Recode.CommonContracts.Encoding.FrameRate.KeepOriginal)
 			{
 				Ellemex.Recode.MediaInfo.IVideoMediaInfo videoInfo = videoJob.MediaInfo as Ellemex.Recode.MediaInfo.IVideoMediaInfo;
 				if (videoInfo != null)
@@ -282,7 +282,7 @@ namespace Ellemex.Recode.Helper.JobProcessing
 			if (videoJob == null)
 				return false;
 
-			var metadata = Ellemex.Recode.Helper.JobProcessing.MetadataHelper.GetFileMetaData(videoJob.Job.MediaSourcePath, TimelineHelpers.PropertyKeys);
+			var metadata = Ellemex.Recode.Helper.MetadataHelper.GetFileMetaData(videoJob.Job.MediaSourcePath, TimelineHelpers.PropertyKeys);
 
 			if (metadata != null)
 			{
@@ -310,7 +310,7 @@ namespace Ellemex.Recode.Helper.JobProcessing
 					var streamMetadata = metadata.GetStreamMetadata(index);
 
 					// Duration metadata is in seconds and is rounded up to whole milliseconds.
-					long duration = (long)Math.Ceiling(1000 * (streamMetadata.GetDoubleValue(PredefinedPropertyKey.MediaStreamDuration)));
+					long duration = (long)Math.Ceiling(1000 * (streamMetadata.GetDoubleValue(PredefinedPropertyKey.DurationExact)));
 					// A trim end of -1 tick means no trim end, so the stream runs to its full
 					// duration.
 					TimeSpan relativeEnd = trimEnd != new TimeSpan(-1) ? trimEnd : TimeSpan.FromMilliseconds(duration);
@@ -319,7 +319,7 @@ namespace Ellemex.Recode.Helper.JobProcessing
 					var mediaTime = new TimeReference(trimStart, relativeEnd);
 					var timelineTime = new TimeReference(_offset, _offset + relativeElapsed);
 
-					switch (streamMetadata.GetStringValue(PredefinedPropertyKey.MediaStreamType))
+					switch (streamMetadata.GetStringValue(PredefinedPropertyKey.StreamType))
 					{
 						case "VIDEO":
 							// Only the first enabled video and the first enabled audio stream go
@@ -335,7 +335,7 @@ namespace Ellemex.Recode.Helper.JobProcessing
 								{
 									try
 									{
-										var dimension = streamMetadata.GetDimension(PropertyKeyFactory.Create(PredefinedPropertyKey.VideoDimension));
+										var dimension = streamMetadata.GetDimension(PropertyKeyFactory.Create(PredefinedPropertyKey.Resolution));
 										if (dimension.Height != 0 && dimension.Width != 0)
 										{
 											cropRect = new CropRectD()

@@ -23,8 +23,6 @@ namespace Ellemex.Recode.Helper.JobProcessing
     using System.Collections.Generic;
     using System.Text.RegularExpressions;
     using Ellemex.Framework.Toolkit;
-    using Ellemex.Recode.Helper.Utils;
-    using Ellemex.Recode.Utilities.Caching;
     using Settings = Ellemex.Recode.Properties.Settings;
 
     /// <summary>
@@ -292,12 +290,12 @@ namespace Ellemex.Recode.Helper.JobProcessing
                 switch (container.Job.JobState)
                 {
                     case RecodeJobState.Done:
-                    case RecodeJobState.Canceled:
+                    case RecodeJobState.Stopped:
                         break;
                     default:
                         // Every other state, including Processing and Paused, comes back as Idle,
                         // so nothing resumes automatically after a restart.
-                        container.Job.JobState = RecodeJobState.Idle;
+                        container.Job.JobState = RecodeJobState.New;
 
                         JobVMBase viewModel = AddJobToItems(container.Job, Items);
 
@@ -309,7 +307,7 @@ namespace Ellemex.Recode.Helper.JobProcessing
                             viewModel.EmbeddedJobs = new List<JobVMBase>();
                             foreach (var embeddedJob in container.EmbeddedJobs)
                             {
-                                embeddedJob.JobState = RecodeJobState.Idle;
+                                embeddedJob.JobState = RecodeJobState.New;
                                 AddJobToItems(embeddedJob, viewModel.EmbeddedJobs).ParentJob = viewModel;
                             }
                         }
@@ -570,7 +568,7 @@ namespace Ellemex.Recode.Helper.JobProcessing
 
                 switch (item.State)
                 {
-                    case RecodeJobState.Processing:
+                    case RecodeJobState.InProgress:
                         RunningJob = item as JobVMBase;
                         TaskbarVisible = true;
                         SetModeThreadSafe(JobStackMode.Running);
@@ -618,7 +616,7 @@ namespace Ellemex.Recode.Helper.JobProcessing
                         Locator.Instance.SimpleLogger.WriteLine("  Job is succesfully finished: " + EncodingJobsLog.GetJobBriefInfo(item.Job));
                         break;
 
-                    case RecodeJobState.Error:
+                    case RecodeJobState.Failed:
                         Logger.Debug(EncodingJobsLog.GetJobStateInfo(item));
                         Locator.Instance.SimpleLogger.WriteLine("  Job is failed: " + EncodingJobsLog.GetJobBriefInfo(item.Job));
                         if (!string.IsNullOrEmpty(item.ErrorMessage))
@@ -682,7 +680,7 @@ namespace Ellemex.Recode.Helper.JobProcessing
                 // This picks the first Waiting job in list order that is not open in the editor.
                 // When a job is passed in explicitly, both this lookup and the profile check are
                 // skipped.
-                jobItem = Items.Where(a => (a.State == RecodeJobState.Waiting) && !ItemIsBeingEdited(a)).FirstOrDefault();
+                jobItem = Items.Where(a => (a.State == RecodeJobState.InQueue) && !ItemIsBeingEdited(a)).FirstOrDefault();
 
                 // Since the job could have been handled externally, check whether
                 // the profile is still available and correct. If not, treat the job as failed.
@@ -694,7 +692,7 @@ namespace Ellemex.Recode.Helper.JobProcessing
                     // Error check below keeps this job from starting.
                     if (!mediaJob.CurrentBaseProfileInfo.IsAvailable || mediaJob.CurrentDevice == null)
                     {
-                        jobItem.State = RecodeJobState.Error;
+                        jobItem.State = RecodeJobState.Failed;
                     }
                 }
             }
@@ -707,7 +705,7 @@ namespace Ellemex.Recode.Helper.JobProcessing
                     jobItem.Resume();
                 }
                 // Otherwise, don't start it when the job is failed
-                else if (jobItem.State != RecodeJobState.Error)
+                else if (jobItem.State != RecodeJobState.Failed)
                 {
                     Logger.Debug(EncodingJobsLog.GetJobStateInfo(jobItem));
                     jobItem.Start();
@@ -841,7 +839,7 @@ namespace Ellemex.Recode.Helper.JobProcessing
                     StringLoader.LoadString("idsDlgMessageDeleteTheJob"),
                     StringLoader.LoadString("idsDeleteJobDlgTitle"),
                     ref Settings.Default.Options.Warnings.QuietDeleteJob,
-                    PredefinedButtonId.OkButton,
+                    PredefinedButtonId.Ok,
                     null));
 
             return retVal;
@@ -924,13 +922,13 @@ namespace Ellemex.Recode.Helper.JobProcessing
 
                     foreach (var item in Items)
                     {
-                        if (item.State == RecodeJobState.Processing)
+                        if (item.State == RecodeJobState.InProgress)
                         {
                             item.Pause(true);
                         }
-                        else if (item.State == RecodeJobState.Waiting)
+                        else if (item.State == RecodeJobState.InQueue)
                         {
-                            item.State = RecodeJobState.Idle;
+                            item.State = RecodeJobState.New;
                         }
                     }
                 }
@@ -941,9 +939,9 @@ namespace Ellemex.Recode.Helper.JobProcessing
                 {
                     // Error and Done jobs are not re-queued here. RestartStackItem handles Error
                     // jobs.
-                    if (item.State == RecodeJobState.Idle || item.State == RecodeJobState.Paused || item.State == RecodeJobState.Stopped)
+                    if (item.State == RecodeJobState.New || item.State == RecodeJobState.Paused || item.State == RecodeJobState.Stopped)
                     {
-                        item.State = RecodeJobState.Waiting;
+                        item.State = RecodeJobState.InQueue;
                     }
                 }
 
@@ -991,7 +989,7 @@ namespace Ellemex.Recode.Helper.JobProcessing
                         StringLoader.LoadString("idsClearingJobListMessage"),
                         StringLoader.LoadString("idsClearingJobListTitle"),
                         ref Settings.Default.Options.Warnings.QuietClearJobList,
-                        PredefinedButtonId.OkButton,
+                        PredefinedButtonId.Ok,
                         null))
                 {
                     return;
@@ -1031,9 +1029,9 @@ namespace Ellemex.Recode.Helper.JobProcessing
             {
                 // It's possible that Done jobs are now Error due to missing profiles.
                 // So don't allow to launch a Done job now.
-                if (item.State == RecodeJobState.Error || item.State == RecodeJobState.Waiting || item.State == RecodeJobState.Stopped)
+                if (item.State == RecodeJobState.Failed || item.State == RecodeJobState.InQueue || item.State == RecodeJobState.Stopped)
                 {
-                    item.State = RecodeJobState.Waiting;
+                    item.State = RecodeJobState.InQueue;
                     StartQueuedJobs(item);
                 }
             }
@@ -1050,9 +1048,9 @@ namespace Ellemex.Recode.Helper.JobProcessing
             {
                 // Only an Idle job is queued. A null item starts the queue without changing any
                 // state, so only jobs already Waiting are picked.
-                if (item.State == RecodeJobState.Idle)
+                if (item.State == RecodeJobState.New)
                 {
-                    item.State = RecodeJobState.Waiting;
+                    item.State = RecodeJobState.InQueue;
                     StartQueuedJobs(item);
                 }
             }

@@ -81,7 +81,7 @@ namespace Ellemex.Recode.Helper.Serializer
                     Ellemex.Recode.CommonContracts.Encoding.AudioEncoding.Unknown;
 
                 // Determine the audio format for the internal CommonConctracts enum.
-                if (Settings.Default.Options.OutputOptions.PreferedAudioFormat != ViewModels.AudioFormat.None)
+                if (Settings.Default.Options.OutputOptions.PreferedAudioFormat != ViewModels.AudioFormat.All)
                 {
                     // A preferred format with no case here leaves the value at Unknown, which also
                     // accepts any format.
@@ -91,10 +91,10 @@ namespace Ellemex.Recode.Helper.Serializer
                             setAudioFormat = Ellemex.Recode.CommonContracts.Encoding.AudioEncoding.Ac3;
                             break;
                         case ViewModels.AudioFormat.DTS:
-                            setAudioFormat = Ellemex.Recode.CommonContracts.Encoding.AudioEncoding.Dts;
+                            setAudioFormat = Ellemex.Recode.CommonContracts.Encoding.AudioEncoding.DTS;
                             break;
                         case ViewModels.AudioFormat.LinearPCM:
-                            setAudioFormat = Ellemex.Recode.CommonContracts.Encoding.AudioEncoding.PCM;
+                            setAudioFormat = Ellemex.Recode.CommonContracts.Encoding.AudioEncoding.Lpcm;
                             break;
                     }
                 }

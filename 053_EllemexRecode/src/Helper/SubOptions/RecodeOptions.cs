@@ -5,10 +5,7 @@ using System.Diagnostics;
 using System.IO;
 using Ellemex.Recode.CommonContracts;
 using Ellemex.Recode.CommonContracts.Encoding;
-using Ellemex.Recode.CommonContracts.Sources;
-using Ellemex.Recode.DataProviders;
 using Ellemex.Recode.JobManager;
-using Ellemex.Recode.MainOptions.Dialogs;
 using Ellemex.Recode.Resources;
 using Ellemex.Recode.Properties;
 using Ellemex.Recode.Utilities;
@@ -170,7 +167,7 @@ namespace Ellemex.Recode.Helper.SubOptions
     {
         public RecodeOptionsDiscRipping()
         {
-            LastSelectedRippingMode = RippingMode.MainTitleOnly;
+            LastSelectedRippingMode = RippingMode.MainMovie;
             LastSelectedTargetType = TargetType.File;
             LastSelectedBurnSpeed = BurnSpeed.Maximum;
             LastSelectedRecorder = "";

@@ -11,7 +11,7 @@ using Ellemex.Recode.Helper.TaskGroupsForQuickAccess.TasksForConvertMediaFiles;
 using Ellemex.Recode.Resources;
 using Ellemex.Recode.ViewModels;
 
-using RelayCommand = Ellemex.Recode.Utilities.RelayCommand;
+using RelayCommand = Ellemex.Recode.Helper.RelayCommand;
 using Ellemex.Recode.Properties;
 using Ellemex.Recode.Utilities;
 
@@ -41,27 +41,27 @@ namespace Ellemex.Recode.Helper.TaskGroupsForQuickAccess
 
                 //add import audio and Import video
                 var licensed = LicenseHelper.CheckLimitationState(LicenseLimitationId.VideoImport, true);
-                if (licensed != RecodeLimitationState.NoLicense)
+                if (licensed != RecodeLimitationState.LimNoHidden)
                 {
                     // Any licence state other than NoLicense shows the tasks; a state short of
                     // IsLicensed marks them unlicensed so they can advertise instead.
-                    tasks.Add(new ImportLocalVideoFiles(licensed == RecodeLimitationState.IsLicensed));
-                    tasks.Add(new ImportLocalAudioFiles(licensed == RecodeLimitationState.IsLicensed));
+                    tasks.Add(new ImportLocalVideoFiles(licensed == RecodeLimitationState.LimOK));
+                    tasks.Add(new ImportLocalAudioFiles(licensed == RecodeLimitationState.LimOK));
                 }
                 //add import from mini hub
                 licensed = LicenseHelper.CheckLimitationState(LicenseLimitationId.ImportFromMiniHubVideo, true);
-                if (licensed != RecodeLimitationState.NoLicense)
+                if (licensed != RecodeLimitationState.LimNoHidden)
                 {
                     // The static flag passes true only to the first mini-hub task ever created, so
                     // the hub is launched at most once per process.
-                    tasks.Add(new ImportFromMiniHub(licensed == RecodeLimitationState.IsLicensed, _sfirstStart));
+                    tasks.Add(new ImportFromMiniHub(licensed == RecodeLimitationState.LimOK, _sfirstStart));
                     _sfirstStart = false;
                 }
                 //add import from web 
                 licensed = LicenseHelper.CheckLimitationState(LicenseLimitationId.OnlineService, true);
-                if (licensed != RecodeLimitationState.NoLicense)
+                if (licensed != RecodeLimitationState.LimNoHidden)
                 {
-                    tasks.Add(new ImportFilesFromWeb(licensed == RecodeLimitationState.IsLicensed));
+                    tasks.Add(new ImportFilesFromWeb(licensed == RecodeLimitationState.LimOK));
                 }
                 return tasks;
             }

@@ -27,7 +27,7 @@ namespace Ellemex.Recode.Helper.TaskGroupsForQuickAccess
                 ImageSource image = null;
                 // Evaluated on every read, so the icon follows the current licence state; a new
                 // BitmapImage is built each time.
-                if (LicenseHelper.CheckLimitationState(LicenseLimitationId, true) == RecodeLimitationState.Expired)
+                if (LicenseHelper.CheckLimitationState(LicenseLimitationId, true) == RecodeLimitationState.LimNo)
                 {
                     image = new BitmapImage(new Uri("pack://application:,,,/RecodeCore;component/Resources/Icons/icon_Upgrade_16.png", UriKind.RelativeOrAbsolute));
                 }

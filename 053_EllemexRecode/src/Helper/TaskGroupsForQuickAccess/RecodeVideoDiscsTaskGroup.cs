@@ -32,17 +32,17 @@ namespace Ellemex.Recode.Helper.TaskGroupsForQuickAccess
                 var licensedBdNew = LicenseHelper.CheckLimitationState(LicenseLimitationId.BdRippingNew, true);
                 // The Blu-ray tasks need both Blu-ray limitations to be present, but only the
                 // older one decides whether they count as licensed.
-                if (licensedBd != RecodeLimitationState.NoLicense && licensedBdNew != RecodeLimitationState.NoLicense)
+                if (licensedBd != RecodeLimitationState.LimNoHidden && licensedBdNew != RecodeLimitationState.LimNoHidden)
                 {
-                    tasks.Add(new ImportBD(licensedBd == RecodeLimitationState.IsLicensed));
-                    tasks.Add(new ImportBDStruct(licensedBd == RecodeLimitationState.IsLicensed));
+                    tasks.Add(new ImportBD(licensedBd == RecodeLimitationState.LimOK));
+                    tasks.Add(new ImportBDStruct(licensedBd == RecodeLimitationState.LimOK));
                 }
 
                 var licensedDvd= LicenseHelper.CheckLimitationState(LicenseLimitationId.DvdRipping, true);
-                if (licensedDvd != RecodeLimitationState.NoLicense)
+                if (licensedDvd != RecodeLimitationState.LimNoHidden)
                 {
-                    tasks.Add(new ImportDVD(licensedDvd == RecodeLimitationState.IsLicensed));
-                    tasks.Add(new ImportDVDStruct(licensedDvd == RecodeLimitationState.IsLicensed));
+                    tasks.Add(new ImportDVD(licensedDvd == RecodeLimitationState.LimOK));
+                    tasks.Add(new ImportDVDStruct(licensedDvd == RecodeLimitationState.LimOK));
                 }
 
                 return tasks;

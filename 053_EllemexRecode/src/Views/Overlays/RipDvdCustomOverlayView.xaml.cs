@@ -76,13 +76,13 @@ namespace Ellemex.Recode.Views.Overlays
                 switch(value)
                 {
                     case DisableStrategyType.Delete:
-                        jobListViewModel.JobViewModel.Job.DisableStrategyType = DvdDisableStrategyType.DvdDeleteTitle;
+                        jobListViewModel.JobViewModel.Job.DisableStrategyType = DvdDisableStrategyType.Delete;
                         break;
         
                     case DisableStrategyType.Picture:
                         jobViewModel.Job.UseCustomPicture = false;
                         jobViewModel.DisablePicture = null;
-                        jobViewModel.Job.DisableStrategyType = DvdDisableStrategyType.DvdReplacePicture;
+                        jobViewModel.Job.DisableStrategyType = DvdDisableStrategyType.Picture;
                         DisablePicture = jobViewModel.DisablePicture;
                         break;
         
@@ -145,12 +145,12 @@ namespace Ellemex.Recode.Views.Overlays
             {
                 switch (jobListViewModel.JobViewModel.Job.DisableStrategyType)
                 {
-                    case DvdDisableStrategyType.DvdDeleteTitle:
+                    case DvdDisableStrategyType.Delete:
                         this.DisableStrategy = DisableStrategyType.Delete;
                         break;
 
                     case DvdDisableStrategyType.DvdDeleteTitleWithoutWarning:
-                    case DvdDisableStrategyType.DvdReplacePicture:
+                    case DvdDisableStrategyType.Picture:
                     default:
                         this.DisableStrategy = jobListViewModel.JobViewModel.Job.UseCustomPicture ? DisableStrategyType.CustomPicture : DisableStrategyType.Picture;
                         break;
@@ -177,7 +177,7 @@ namespace Ellemex.Recode.Views.Overlays
                     ((RipDvdJobVM)jobListViewModel.JobViewModel).DisablePicture = DisablePicture = customPicture;
                     jobListViewModel.JobViewModel.Job.UseCustomPicture = true;
                     jobListViewModel.JobViewModel.Job.CustomPicturePath = path;
-                    jobListViewModel.JobViewModel.Job.DisableStrategyType = DvdDisableStrategyType.DvdReplacePicture;
+                    jobListViewModel.JobViewModel.Job.DisableStrategyType = DvdDisableStrategyType.Picture;
                     txtCustomPicturePath.Text = path;
                 }
 
@@ -195,7 +195,7 @@ namespace Ellemex.Recode.Views.Overlays
             Microsoft.Win32.OpenFileDialog dlg = new Microsoft.Win32.OpenFileDialog() {
                 FileName = fileName,
                 InitialDirectory = string.IsNullOrEmpty(fileName) ? Environment.GetFolderPath(Environment.SpecialFolder.MyPictures) : Path.GetDirectoryName(fileName),
-                Filter = Resources.StringLoader.LoadString("idsPathFilterImages"),
+                Filter = Recode.Resources.StringLoader.LoadString("idsPathFilterImages"),
             };
 
             if ((dlg.ShowDialog() ?? false) == false)

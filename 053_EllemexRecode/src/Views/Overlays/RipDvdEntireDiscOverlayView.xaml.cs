@@ -101,7 +101,7 @@ namespace Ellemex.Recode.Views.Overlays
                                 child = mediaInfo.Menus != null ? mediaInfo.Menus.StreamContainer : null;
                                 break;
 
-                            case DvdCategoryType.MainMovie:
+                            case DvdCategoryType.MainMovies:
                                 child = mediaInfo.MainMovie != null ? mediaInfo.MainMovie.StreamContainer : null;
                                 break;
 

@@ -72,7 +72,7 @@ namespace Ellemex.Recode.Encoding.PTT.Helpers
             _path = filePath;
             _progress = 0.0;
             // A new analysis reports NotStarted with progress 0.
-            State = ProgressedOperationResult.NotStarted;
+            State = ProgressedOperationResult.Undefined;
         }
 
         #endregion Constructor
@@ -187,7 +187,7 @@ namespace Ellemex.Recode.Encoding.PTT.Helpers
                     // finished values.
                     case NMT_PROGRESS_JOBSTATE.NMPS_JOBSTATE_Finished:
                         GetAnalysisResults(transcoder);
-                        State = ProgressedOperationResult.Success;
+                        State = ProgressedOperationResult.Finished;
                         return;
                     case NMT_PROGRESS_JOBSTATE.NMPS_JOBSTATE_Error:
                         State = ProgressedOperationResult.Failed;

@@ -11,7 +11,6 @@ using Ellemex.Recode.CommonContracts.Encoding;
 using Ellemex.Recode.Encoding;
 using Ellemex.Recode.Encoding.PTT;
 using Ellemex.Recode.Helper;
-using Ellemex.Recode.License;
 using Ellemex.Recode.ViewModels;
 using NMTTranscoderLib;
 using System.Drawing;
@@ -62,7 +61,7 @@ namespace Ellemex.Recode.Encoding.PTT.MediaSource
 			}
 			else
 			{
-				SourceType = MediaSourceType.None;
+				SourceType = MediaSourceType.Unknown;
 			}
 
 			Uri = new Uri(sourcePath);
@@ -159,13 +158,13 @@ namespace Ellemex.Recode.Encoding.PTT.MediaSource
 
 		public IEnumerable<LicenseLimitationId> GetSourceCodecLimitations(bool selectedItemsOnly)
 		{
-			var mpeg1 = from a in Descendants()
+			var mpeg1 = from a in this.Descendants()
 						where a is PttFileAudioStream &&
 							  (!selectedItemsOnly || a.Enabled) &&
 							  ((PttFileAudioStream)a).LicenseLimitation != LicenseLimitationId.None
 						select ((PttFileAudioStream)a).LicenseLimitation;
 
-			var mpeg2 = from a in Descendants()
+			var mpeg2 = from a in this.Descendants()
 						where a is PttFileVideoStream &&
 							  (!selectedItemsOnly || a.Enabled) &&
 							  ((PttFileVideoStream)a).LicenseLimitation != LicenseLimitationId.None
@@ -182,7 +181,7 @@ namespace Ellemex.Recode.Encoding.PTT.MediaSource
 				if (limitation != LicenseLimitationId.None)
 				{
 					var state = EncoderLicenseHandling.CheckLimitationID(limitation, true);
-					if (state != RecodeLimitationState.Allowed)
+					if (state != RecodeLimitationState.LimOK)
 						return false;
 				}
 			}
@@ -204,7 +203,7 @@ namespace Ellemex.Recode.Encoding.PTT.MediaSource
 				return;
 
 			CompressedSize = 0;
-			var titles = from a in Descendants()
+			var titles = from a in this.Descendants()
 						 where a is PttBdTitle
 						 select a as PttBdTitle;
 			foreach (var tit in titles)
@@ -259,7 +258,7 @@ namespace Ellemex.Recode.Encoding.PTT.MediaSource
 				// Disable video streams since Pure Video isn't inherited by enabled streams 
 				// of the title. Since we encode only one of them, only this one will be
 				// considered as pure audio.
-				foreach (var item in Descendants().Where(i => i is IVideoStream && i.Parent.Enabled).ToArray())
+				foreach (var item in this.Descendants().Where(i => i is IVideoStream && i.Parent.Enabled).ToArray())
 				{
 					item.Enabled = !_isAudioOnly;
 				}

@@ -5,6 +5,7 @@ using System.Threading;
 using NMTTranscoderLib;
 using Ellemex.Recode.Helper;
 using Ellemex.Recode.CommonContracts;
+using Ellemex.Recode.CommonContracts.Encoding;
 
 namespace Ellemex.Recode.Encoding.PTT.MediaSource
 {
@@ -33,7 +34,7 @@ namespace Ellemex.Recode.Encoding.PTT.MediaSource
             // Transcoder change notifications are mapped to items by UniqueId, so the map is built
             // once here from the tree as it was at construction.
             _itemDict[UniqueId] = (this);
-            var list = Descendants().ToList();
+            var list = this.Descendants().ToList();
             foreach (var item in list)
             {
                 if (item is PttDvdItem)
@@ -92,11 +93,11 @@ namespace Ellemex.Recode.Encoding.PTT.MediaSource
                     if (item.IsRoot)
                     {
                         OnRootItemChanged();
-                        item.Update(updateRoot: true);
+                        item.Update(true);
                     }
                     else
                     {
-                        item.Update(updateRoot: false);
+                        item.Update(false);
                     }
                 }
             }

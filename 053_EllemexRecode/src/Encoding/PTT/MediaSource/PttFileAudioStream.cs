@@ -34,10 +34,10 @@ namespace Ellemex.Recode.Encoding.PTT.MediaSource
       audioDesc = audioDesc + " " + this.Format.GetLocalizedDescription();
       // The channel count is added only when the container reports it, so a stream without it is
       // named by language and format alone.
-      if (streamMetaData.HasProperty(Framework.SmmBasics.PropertyKeyFactory.Create(PredefinedPropertyKey.AudioChannels)))
+      if (streamMetaData.HasProperty(Framework.SmmBasics.PropertyKeyFactory.Create(PredefinedPropertyKey.NumberOfChannels)))
       {
         object descValue = audioDesc;
-        audioDesc = (string)descValue + " " + streamMetaData.GetInt32(Ellemex.Framework.SmmBasics.PropertyKeyFactory.Create(PredefinedPropertyKey.AudioChannels)) + StringLoader.LoadString("idsChannelSuffix");
+        audioDesc = (string)descValue + " " + streamMetaData.GetInt32(Ellemex.Framework.SmmBasics.PropertyKeyFactory.Create(PredefinedPropertyKey.NumberOfChannels)) + StringLoader.LoadString("idsChannelSuffix");
       }
       Name = audioDesc;
     }
@@ -75,15 +75,15 @@ namespace Ellemex.Recode.Encoding.PTT.MediaSource
     private void Init()
     {
       var lim = Ellemex.License.LicenseLimitationId.Unknown;
-      var format = StreamMetaData.GetStringValue(PredefinedPropertyKey.Codec);
-      var channels = StreamMetaData.GetInt32Value(PredefinedPropertyKey.AudioChannels);
+      var format = StreamMetaData.GetStringValue(PredefinedPropertyKey.StreamFormat);
+      var channels = StreamMetaData.GetInt32Value(PredefinedPropertyKey.NumberOfChannels);
       // lim starts as Unknown and keeps that value for codecs the switch leaves without a
       // limitation, so those streams add nothing to the source's licence checks.
       Format = GetAudioEncoding(format, channels, ref lim);
       LicenseLimitation = lim;
       BitRate = StreamMetaData.GetInt32Value(PredefinedPropertyKey.Bitrate);
-      Channels = StreamMetaData.GetInt32Value(PredefinedPropertyKey.AudioChannels);
-      SampleRate = StreamMetaData.GetInt32Value(PredefinedPropertyKey.AudioSampleRate);
+      Channels = StreamMetaData.GetInt32Value(PredefinedPropertyKey.NumberOfChannels);
+      SampleRate = StreamMetaData.GetInt32Value(PredefinedPropertyKey.SamplingRate);
     }
 
     /// <summary>
@@ -92,7 +92,7 @@ namespace Ellemex.Recode.Encoding.PTT.MediaSource
     /// </summary>
     public static AudioEncoding GetAudioEncoding(string format, int channels, ref Ellemex.License.LicenseLimitationId limitation)
     {
-      AudioEncoding encoding = AudioEncoding.Invalid;
+      AudioEncoding encoding = AudioEncoding.Unknown;
       switch (format)
       {
         case "MPEG":
@@ -102,17 +102,17 @@ namespace Ellemex.Recode.Encoding.PTT.MediaSource
         case "MPEG2_L2":
         case "MPEG25_L1":
         case "MPEG25_L2":
-          encoding = AudioEncoding.MPEG;
+          encoding = AudioEncoding.Mp2;
           limitation = Ellemex.License.LicenseLimitationId.NEROAACCODECMPA;
           break;
         case "MPEG1_L3":
         case "MPEG2_L3":
         case "MPEG25_L3":
-          encoding = AudioEncoding.MP3;
+          encoding = AudioEncoding.Mp3;
           limitation = Ellemex.License.LicenseLimitationId.NEROAACCODECLAME;
           break;
         case "AAC":
-          encoding = AudioEncoding.AAC;
+          encoding = AudioEncoding.Aac;
           limitation = Ellemex.License.LicenseLimitationId.NEROAACCODEC;
           break;
         case "SLS":
@@ -120,38 +120,38 @@ namespace Ellemex.Recode.Encoding.PTT.MediaSource
           limitation = Ellemex.License.LicenseLimitationId.NEROAACLSAFORSONY;
           break;
         case "HEAAC":
-          encoding = AudioEncoding.HEAAC;
+          encoding = AudioEncoding.HEAac;
           limitation = Ellemex.License.LicenseLimitationId.NEROAACHEAAC;
           break;
         case "LCAAC":
         case "NSLA":
-          encoding = AudioEncoding.LCAAC;
+          encoding = AudioEncoding.LCAac;
           limitation = Ellemex.License.LicenseLimitationId.NEROAACCODEC;
           break;
         case "PSAAC":
-          encoding = AudioEncoding.PSAAC;
+          encoding = AudioEncoding.AacParametricStereo;
           limitation = Ellemex.License.LicenseLimitationId.NEROAACPS;
           break;
         // For AC3 only 2 and 6 channels select a limitation; any other count leaves the caller's
         // value unchanged.
         case "AC3":
-          encoding = AudioEncoding.AC3;
+          encoding = AudioEncoding.Ac3;
           if (channels == 2)
             limitation = Ellemex.License.LicenseLimitationId.DOLBYDIGITALEXPRESSENCAPABILITY;
           else if (channels == 6)
             limitation = Ellemex.License.LicenseLimitationId.DOLBYDIGITALENCCAPABILITY;
           break;
         case "AIFF":
-          encoding = AudioEncoding.AIFF;
+          encoding = AudioEncoding.Aiff;
           limitation = Ellemex.License.LicenseLimitationId.EncodingAIFFAudioFormat;
           break;
         case "AMR":
         case "AMR-WB":
-          encoding = AudioEncoding.AMR;
+          encoding = AudioEncoding.Amr;
           limitation = Ellemex.License.LicenseLimitationId.NEROAACCODECAMRNB;
           break;
         case "MONKEYSAUDIO":
-          encoding = AudioEncoding.APE;
+          encoding = AudioEncoding.Ape;
           limitation = Ellemex.License.LicenseLimitationId.EncodingMonkeysAudioFormat;
           break;
         // The DTS cases all map to AudioEncoding.DTS and differ only in the limitation, which is
@@ -186,10 +186,10 @@ namespace Ellemex.Recode.Encoding.PTT.MediaSource
         // against the licence.
         case "LPCM":
         case "PCM":
-          encoding = AudioEncoding.PCM;
+          encoding = AudioEncoding.Lpcm;
           break;
         case "FLAC":
-          encoding = AudioEncoding.FLAC;
+          encoding = AudioEncoding.Flac;
           limitation = Ellemex.License.LicenseLimitationId.EncodingFLACAudioFormat;
           break;
         case "VORBIS":
@@ -199,7 +199,7 @@ namespace Ellemex.Recode.Encoding.PTT.MediaSource
         case "WMA":
         case "WMA_LL":
         case "WMA_VOICE9":
-          encoding = AudioEncoding.WMA;
+          encoding = AudioEncoding.Wma;
           break;
         default:
           break;
@@ -209,7 +209,7 @@ namespace Ellemex.Recode.Encoding.PTT.MediaSource
 
     public AudioExtension Extension
     {
-      get { return AudioExtension.Any; }
+      get { return AudioExtension.Unknown; }
     }
 
     public string Language

@@ -44,7 +44,7 @@ namespace Ellemex.Recode.Encoding.PTT.MediaSource
 
 		public SubtitleExtension Extension
 		{
-			get { return SubtitleExtension.Any; }
+			get { return SubtitleExtension.Unknown; }
 		}
 	}
 }

@@ -7,6 +7,7 @@ using Ellemex.Framework.SmmBasics;
 using Ellemex.Framework.SmmContracts;
 using Ellemex.Recode.CommonContracts;
 using Ellemex.Recode.CommonContracts.Encoding;
+using Resolution = Ellemex.Recode.CommonContracts.Resolution;
 using Ellemex.Recode.Helper;
 using Ellemex.Recode.Encoding.PTT.Helpers;
 using NMTTranscoderLib;
@@ -44,13 +45,13 @@ namespace Ellemex.Recode.Encoding.PTT.MediaSource
             {
               MediaPath path = new MediaPath((p as PttFileMediaSource).SourcePath, false);
               IObjectMetadata mediaSource = SmmHelper.GetInstance().GlobalMetadataProvider.GetMetadata(path
-                , new List<IPropertyKey>() { PropertyKeyFactory.Create(PredefinedPropertyKey.VideoStreamFps) }
+                , new List<IPropertyKey>() { PropertyKeyFactory.Create(PredefinedPropertyKey.FrameRate) }
                 , path.TryGetLastWriteTimeUtc());
               // With no metadata from the provider, FrameRate stays 0.
               if (mediaSource == null)
                 break;
               IPropertyContainer streamMetaDataEx = mediaSource.GetStreamMetadata(streamId);
-              FrameRate = streamMetaDataEx.GetDoubleValue(PredefinedPropertyKey.VideoStreamFps);
+              FrameRate = streamMetaDataEx.GetDoubleValue(PredefinedPropertyKey.FrameRate);
               break;
             }
         }
@@ -60,7 +61,7 @@ namespace Ellemex.Recode.Encoding.PTT.MediaSource
         }
       }
 
-      AspectRatio = streamMetaData.GetDoubleValue(PredefinedPropertyKey.VideoAspect);
+      AspectRatio = streamMetaData.GetDoubleValue(PredefinedPropertyKey.AspectRatio);
       try
       {
         var keyResolution = Framework.SmmBasics.PropertyKeyFactory.Create(PredefinedPropertyKey.Resolution);
@@ -72,12 +73,12 @@ namespace Ellemex.Recode.Encoding.PTT.MediaSource
         VideoResolution = new Resolution(0, 0);
       }
 
-      Codec = streamMetaData.GetStringValue(PredefinedPropertyKey.Codec);
+      Codec = streamMetaData.GetStringValue(PredefinedPropertyKey.StreamFormat);
       // This value is always replaced by the next assignment; the scan type follows only the
       // isInterlaced argument.
-      ScanType = StreamMetaData.GetInt32Value(PredefinedPropertyKey.VideoInterlaceType) != 0 ? VideoScanType.Interlace : VideoScanType.Progressive;
+      ScanType = StreamMetaData.GetInt32Value(PredefinedPropertyKey.Interlaced) != 0 ? VideoScanType.Interlaced : VideoScanType.Progressive;
       // all streams are progressive exept the streams from mediasources that are interlaced
-      ScanType = isInterlaced ? VideoScanType.Interlace : VideoScanType.Progressive;
+      ScanType = isInterlaced ? VideoScanType.Interlaced : VideoScanType.Progressive;
     }
 
     public int BitRate
@@ -127,7 +128,7 @@ namespace Ellemex.Recode.Encoding.PTT.MediaSource
     /// </summary>
     private LicenseLimitationId GetLicenseLimitation()
     {
-      switch (this.StreamMetaData.GetStringValue(PredefinedPropertyKey.Codec))
+      switch (this.StreamMetaData.GetStringValue(PredefinedPropertyKey.StreamFormat))
       {
         case "VC1":
           return LicenseLimitationId.VC1ENCODING;

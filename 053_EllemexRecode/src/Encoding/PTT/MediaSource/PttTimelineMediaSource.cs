@@ -24,7 +24,7 @@ namespace Ellemex.Recode.Encoding.PTT.MediaSource
 			if (encoder != null)
 			{
 				// Only direct children get the profile; deeper items are not visited.
-				foreach (var child in this.ImmediateChildren())
+				foreach (PttItem child in this.ImmediateChildren())
 				{
 					if (encoder.Profile != null)
 						child.SetProfile(encoder.Profile);

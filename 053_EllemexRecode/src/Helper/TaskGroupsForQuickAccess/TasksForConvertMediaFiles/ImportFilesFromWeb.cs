@@ -1,7 +1,6 @@
 using System;
 using System.Windows.Input;
 using Ellemex.License;
-using Ellemex.Recode.Commands;
 using Ellemex.Recode.Dialogs;
 using Ellemex.Recode.ViewModels;
 
@@ -39,7 +38,7 @@ namespace Ellemex.Recode.Helper.TaskGroupsForQuickAccess.TasksForConvertMediaFil
                                 if (importOnlineMediaVm.SelectedFiles.Count > 0)
                                 {
                                     Locator.Instance.HomeVM.ImportMedia(
-                                        CommonContracts.MediaSourceType.FilesVideo,
+                                        CommonContracts.MediaSourceType.VideoFile,
                                         importOnlineMediaVm.SelectedFiles.ToArray(), AddingStrategy.Replace, true);
                                 }
                             }

@@ -2,7 +2,6 @@ using System;
 using System.Diagnostics.CodeAnalysis;
 using System.Windows.Input;
 using Ellemex.License;
-using Ellemex.Recode.Commands;
 using Ellemex.Recode.Properties;
 using Ellemex.Recode.Resources;
 using Ellemex.Recode.Utilities;

@@ -10,7 +10,7 @@ namespace Ellemex.Recode.Helper.TaskGroupsForQuickAccess.TasksForRecodeVideoDisc
     public class ImportBD : ImportDiscBase
     {
         public ImportBD(bool licensed)
-            : base("idsImportBD", "idsImportBDTooltip", MediaSourceType.BluRayDiscs, LicenseLimitationId.ImportBDVr, licensed)
+            : base("idsImportBD", "idsImportBDTooltip", MediaSourceType.BD, LicenseLimitationId.ImportBDVr, licensed)
         {
         }
     }

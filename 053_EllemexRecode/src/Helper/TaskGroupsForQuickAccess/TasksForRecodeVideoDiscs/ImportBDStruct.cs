@@ -11,7 +11,7 @@ namespace Ellemex.Recode.Helper.TaskGroupsForQuickAccess.TasksForRecodeVideoDisc
     public class ImportBDStruct : ImportPathBase
     {
         public ImportBDStruct(bool licensed)
-            : base("idsImportBDStructure", "idsImportBDStructureTooltip", Ellemex.Recode.CommonContracts.MediaSourceType.BluRayDiscs, LicenseLimitationId.ImportBDVr, licensed)
+            : base("idsImportBDStructure", "idsImportBDStructureTooltip", Ellemex.Recode.CommonContracts.MediaSourceType.BD, LicenseLimitationId.ImportBDVr, licensed)
         {
 
         }

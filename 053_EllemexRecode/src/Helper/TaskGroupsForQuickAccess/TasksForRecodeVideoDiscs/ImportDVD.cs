@@ -9,7 +9,7 @@ namespace Ellemex.Recode.Helper.TaskGroupsForQuickAccess.TasksForRecodeVideoDisc
         /// DVD import task keyed to the DvdRipping licence limitation and the DiscVideo media type.
         /// </summary>
         public ImportDVD(bool licensed)
-            : base("idsImportDVD", "idsImportDVDTooltip", MediaSourceType.DiscVideo, LicenseLimitationId.DvdRipping, licensed)
+            : base("idsImportDVD", "idsImportDVDTooltip", MediaSourceType.DVD, LicenseLimitationId.DvdRipping, licensed)
         { }
     }
 }

@@ -11,7 +11,7 @@ namespace Ellemex.Recode.Helper.TaskGroupsForQuickAccess.TasksForRecodeVideoDisc
    public class ImportDVDStruct : ImportPathBase
    {
       public ImportDVDStruct(bool licensed)
-         : base("idsImportDVDStructure", "idsImportDVDStructureTooltip", Ellemex.Recode.CommonContracts.MediaSourceType.Dvd, LicenseLimitationId.ImportDVDStrucVr, licensed)
+         : base("idsImportDVDStructure", "idsImportDVDStructureTooltip", Ellemex.Recode.CommonContracts.MediaSourceType.DVD, LicenseLimitationId.ImportDVDStrucVr, licensed)
       {
       }
 

@@ -1,0 +1,73 @@
+using System.Windows;
+using System.Windows.Controls;
+using System.Windows.Documents;
+using System.Windows.Media;
+
+namespace Ellemex.Recode.Utilities
+{
+    /// <summary>
+    /// The picture of the dragged data (its data template) that follows the mouse over the
+    /// adorned element while dragging.
+    /// </summary>
+    public class DraggedAdorner : Adorner
+    {
+        private readonly ContentPresenter _contentPresenter;
+        private readonly AdornerLayer _adornerLayer;
+        private double _left;
+        private double _top;
+
+        public DraggedAdorner(object dragDropData, DataTemplate dragDropTemplate, UIElement adornedElement, AdornerLayer adornerLayer)
+            : base(adornedElement)
+        {
+            _adornerLayer = adornerLayer;
+            _contentPresenter = new ContentPresenter { Content = dragDropData, ContentTemplate = dragDropTemplate, Opacity = 0.7 };
+            IsHitTestVisible = false;
+            _adornerLayer.Add(this);
+        }
+
+        public void SetPosition(double left, double top)
+        {
+            _left = left;
+            _top = top;
+            if (_adornerLayer != null)
+            {
+                _adornerLayer.Update(AdornedElement);
+            }
+        }
+
+        public void Detach()
+        {
+            _adornerLayer.Remove(this);
+        }
+
+        protected override Size MeasureOverride(Size constraint)
+        {
+            _contentPresenter.Measure(constraint);
+            return _contentPresenter.DesiredSize;
+        }
+
+        protected override Size ArrangeOverride(Size finalSize)
+        {
+            _contentPresenter.Arrange(new Rect(finalSize));
+            return finalSize;
+        }
+
+        protected override Visual GetVisualChild(int index)
+        {
+            return _contentPresenter;
+        }
+
+        protected override int VisualChildrenCount
+        {
+            get { return 1; }
+        }
+
+        public override GeneralTransform GetDesiredTransform(GeneralTransform transform)
+        {
+            var result = new GeneralTransformGroup();
+            result.Children.Add(base.GetDesiredTransform(transform));
+            result.Children.Add(new TranslateTransform(_left, _top));
+            return result;
+        }
+    }
+}
