@@ -1,7 +1,7 @@
 namespace Ellemex.Framework.Burn.ViewModel
 {
 	/// <summary>
-	/// The operations an IActionFactory hands out, and ReadImage, the reading step of a disc copy.
+	/// The three operations an IActionFactory hands out.
 	/// </summary>
 	public enum ActionType
 	{

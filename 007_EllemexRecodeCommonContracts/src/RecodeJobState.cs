@@ -13,6 +13,7 @@ namespace Ellemex.Recode.CommonContracts
         Done,
         Draft,
         Stopped,
-        New
+        New,
+        Canceled
     }
 }

@@ -17,7 +17,7 @@ namespace NetworkFileTransferLibrary
     }
 
     /// <summary>
-    /// Code says why the task ended; Normal and Successful are the non-failure values.
+    /// Code says why the task ended; Normal is the only non-failure value.
     /// </summary>
     public class TaskCompletedEventArgs : TaskEventArgs
     {

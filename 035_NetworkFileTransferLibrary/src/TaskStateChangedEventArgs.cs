@@ -17,8 +17,6 @@ namespace NetworkFileTransferLibrary
         Aborted,
         TimedOut,
         Failed,
-        Paused,
-        Stopped,
         NotEnoughSpace
     }
 

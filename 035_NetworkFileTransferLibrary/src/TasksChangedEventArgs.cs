@@ -27,12 +27,10 @@ namespace NetworkFileTransferLibrary
         TimedOut,
         Aborted,
         WriteFileTimeOut,
-        Successful,
         Failed,
         FailedToConnect,
         FailToRename,
-        NotEnoughSpace,
-        Stopped
+        NotEnoughSpace
     }
 
     /// <summary>

@@ -11,7 +11,7 @@ namespace Ellemex.Framework.SmmBasics
         /// </summary>
         Invalid = 0,
         /// <summary>
-        /// Values rise from Lowest upward; inserting a member renumbers everything after
+        /// Values rise from ApplicationIdle upward; inserting a member renumbers everything after
         /// it.
         /// </summary>
         Lowest,

@@ -4,7 +4,7 @@ using System.Runtime.InteropServices;
 namespace Ellemex.Framework.SmmContracts
 {
     /// <summary>
-    /// Values run from smallest, 1, to largest, 7; 0 means no size requested.
+    /// Values run from smallest, 1, to largest, 6; 0 means no size requested.
     /// </summary>
     [ComVisible(true)]
     [Guid("7F14C433-BCDB-4223-8752-51878610489A")]

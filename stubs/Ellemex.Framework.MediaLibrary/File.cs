@@ -37,8 +37,6 @@ namespace Ellemex.Framework.MediaLibrary
 
         public string Guid { get; set; }
 
-        public DateTime AddedTime { get; set; }
-
         public ThumbnailState ThumbnailState { get; set; }
 
         public byte ErrorState { get; set; }
@@ -157,7 +155,7 @@ namespace Ellemex.Framework.MediaLibrary
                 MediaKindString = mediaKind,
                 EventName = eventName,
                 Guid = guid,
-                AddedTime = addedTime
+                RecordAddedTime = addedTime
             };
         }
 

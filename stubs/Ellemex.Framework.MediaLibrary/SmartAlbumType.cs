@@ -4,7 +4,6 @@ namespace Ellemex.Framework.MediaLibrary
 {
     public enum SmartAlbumType
     {
-        None = 0,
         RecentlyAdded = 1,
         RecentlyModified = 2,
         Rated = 3,

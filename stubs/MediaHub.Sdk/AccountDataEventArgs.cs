@@ -10,12 +10,6 @@ namespace Elnolin.Sdk
 {
     public class AccountDataEventArgs : EventArgs
     {
-        public AccountDataEventArgs(IEnumerable<string> properties, object state)
-        {
-            Properties = new List<string>(properties);
-            State = state;
-        }
-
         public ICollection<string> Properties { get; private set; }
 
         public object State { get; private set; }

@@ -7,11 +7,6 @@ namespace Elnolin.Sdk
 {
     public class AuthenticationEventArgs : EventArgs
     {
-        public AuthenticationEventArgs(bool isAuthenticated)
-        {
-            IsAuthenticated = isAuthenticated;
-        }
-
         public bool IsAuthenticated { get; private set; }
     }
 }

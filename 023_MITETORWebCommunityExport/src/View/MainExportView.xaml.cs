@@ -36,7 +36,7 @@ namespace MITETOR.WebCommunity.Export.View
 			this.Closed += (sender, e) => this.IsOpen= false;
 
 			// Only the close button is offered on this window.
-			this.PredefinedButtons = new PredefinedButtonId[] { PredefinedButtonId.Close };
+			this.PredefinedButtons = new PredefinedButtonId[] { PredefinedButtonId.CLOSE };
 		}
 
 		/// <summary>

@@ -7,6 +7,7 @@ namespace MiniHub.ViewModels
     using MiniHub.Helper;
     using Ellemex.Framework.MediaLibrary;
     using Elnolin.Sdk.Attributes;
+    using Elnolin.Sdk.Composition;
     using Elnolin.Sdk.ViewModels;
 
     using Smm = Ellemex.Framework.MediaLibrary.Smm;

@@ -11,6 +11,7 @@ using EvdaZa;
 using Ellemex.MediaLibrary;
 using Elnolin.Sdk;
 using Elnolin.Sdk.ViewModels;
+using Elnolin.ViewModels;
 
 namespace MiniHub.Views
 {

@@ -165,7 +165,7 @@ namespace NetworkFileTransferLibrary.Download
         {
             if (State == TaskState.InProgress || State == TaskState.NotStarted)
             {
-                State = TaskState.Paused;
+                State = TaskState.Suspended;
                 StopAllInProessSegments();
             }
 
@@ -183,14 +183,14 @@ namespace NetworkFileTransferLibrary.Download
             contentLength.Stop();
             isGettingContentSize = false;
 
-            if (State == TaskState.InProgress || State == TaskState.NotStarted || State == TaskState.Paused)
+            if (State == TaskState.InProgress || State == TaskState.NotStarted || State == TaskState.Suspended)
             {
                 // The settings file is written before the in-memory State changes, so a reload
                 // after a crash sees Stopped.
-                this.UpdateElementValue("State", TaskState.Stopped);
-                State = TaskState.Stopped;
+                this.UpdateElementValue("State", TaskState.Aborted);
+                State = TaskState.Aborted;
                 StopAllInProessSegments();
-                ReportCompleted(TaskCompletedCode.Stopped);
+                ReportCompleted(TaskCompletedCode.Aborted);
             }
 
             using (Interlocked.Exchange(ref localFileStream, null))
@@ -358,7 +358,7 @@ namespace NetworkFileTransferLibrary.Download
             {
                 case DownloadResult.Successful:
                     newState = TaskState.Finished;
-                    complteCode = TaskCompletedCode.Successful;
+                    complteCode = TaskCompletedCode.Normal;
                     break;
                 case DownloadResult.FailedToConnect:
                     newState = TaskState.Failed;
@@ -458,7 +458,7 @@ namespace NetworkFileTransferLibrary.Download
             // reload can try again, while the live task reports Failed.
             if (contentLength.ContentLength <= 0)
             {
-                this.UpdateElementValue("State", TaskState.Stopped);
+                this.UpdateElementValue("State", TaskState.Aborted);
                 State = TaskState.Failed;
                 StopAllInProessSegments();
                 ReportCompleted(TaskCompletedCode.Failed);
@@ -619,7 +619,7 @@ namespace NetworkFileTransferLibrary.Download
                     if (downloadDataSegments.All(item => item.Value == TaskState.Finished))
                     {
                         taskState = TaskState.Finished;
-                        completedCode = TaskCompletedCode.Successful;
+                        completedCode = TaskCompletedCode.Normal;
                     }
                     else if (downloadDataSegments.All(item => item.Value == TaskState.Finished || item.Value == TaskState.Failed))
                     {

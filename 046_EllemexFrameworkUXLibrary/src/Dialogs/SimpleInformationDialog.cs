@@ -56,6 +56,6 @@ namespace Ellemex.Framework.UXLibrary.Dialogs
 		/// <summary>
 		/// Standard Close button.
 		/// </summary>
-		Close
+		CLOSE
 	}
 }

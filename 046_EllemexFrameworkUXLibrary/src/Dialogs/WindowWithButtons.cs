@@ -156,7 +156,7 @@ namespace Ellemex.Framework.UXLibrary.Dialogs
             { PredefinedButtonId.Abort,     "Ellemex.Framework.UXLibrary.Abort" },
             { PredefinedButtonId.TryAgain,  "Ellemex.Framework.UXLibrary.TryAgain" },
             { PredefinedButtonId.Continue,  "Ellemex.Framework.UXLibrary.Continue" },
-            { PredefinedButtonId.Close,     "Ellemex.Framework.UXLibrary.Close" },
+            { PredefinedButtonId.CLOSE,     "Ellemex.Framework.UXLibrary.Close" },
             };
 
 

@@ -8,7 +8,7 @@ namespace Ellemex.Framework.UXLibrary.Helper
 
 	// to use it: add a namespace
 
-	// xmlns:mangler="clr-namespace:Ellemex.Framework.UXLibrary.Helper;assembly=Nfx.UXLibrary"
+	// xmlns:mangler="clr-namespace:Ellemex.Framework.UXLibrary.Helper;assembly=Elterix.UXLibrary"
 
 	// wrap troubled resource into ResourceMangler-Tags (Resource key MUST be a x:Static) :
 

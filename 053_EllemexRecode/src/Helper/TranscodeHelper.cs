@@ -58,9 +58,6 @@ namespace Ellemex.Recode.Helper
         }
 
         /// <summary>
-        /// Both generic profile factories return null instead of throwing when creation fails.
-        /// </summary>
-        /// <summary>
         /// The name the transcoder's hardware acceleration list gives the kind of hardware.
         /// </summary>
         public static string ToEllemexGuid(this CommonContracts.Encoding.HardwareAccelerationMode mode)
@@ -68,6 +65,9 @@ namespace Ellemex.Recode.Helper
             return "NMT.HardwareAcceleration." + mode;
         }
 
+        /// <summary>
+        /// Both generic profile factories return null instead of throwing when creation fails.
+        /// </summary>
         public static INMTranscoderProfileGeneric CreateProfileNG(string type)
         {
             try

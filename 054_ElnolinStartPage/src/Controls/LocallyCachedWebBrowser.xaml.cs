@@ -9,6 +9,7 @@ using System.Windows.Resources;
 using System.Windows.Threading;
 using EvdaZa;
 using Ellemex.License;
+using Elnolin.Helper;
 using Elnolin.Sdk;
 using Elnolin.Sdk.Helper;
 using Elnolin.Sdk.ViewModels;

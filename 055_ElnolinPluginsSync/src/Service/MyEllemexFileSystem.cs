@@ -15,7 +15,7 @@ using Elnolin.Plugins.Sync.Models;
 namespace Elnolin.Plugins.Sync.Service
 {
     /// <summary>
-    /// Wraps the account service's REST calls. Each public call runs one blocking request,
+    /// Wraps the account service's REST calls. Each public call runs one blocking HTTPS request,
     /// keeps the session cookie in ncssCookie, writes results into UserAccount, and raises
     /// PropertyChanged for the flags it changes.
     /// </summary>

@@ -17,7 +17,7 @@ namespace Elnolin.Plugins.Sync.Service
 		private static MyEllemexService ellemexService = new MyEllemexService();
 
 		/// <summary>
-		/// MyEllemex server (Settings.MyEllemexServer).
+		/// MyEllemex server.
 		/// </summary>
 		private static string MyEllemexServer { get { return Properties.Settings.Default.MyEllemexServer; } }
 

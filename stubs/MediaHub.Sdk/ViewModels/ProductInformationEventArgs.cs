@@ -8,12 +8,6 @@ namespace Elnolin.Sdk.ViewModels
 {
     public class ProductInformationEventArgs : EventArgs
     {
-        public ProductInformationEventArgs(ProductInformation productInformation, string localPath)
-        {
-            ProductInformation = productInformation;
-            LocalPath = localPath;
-        }
-
         public ProductInformation ProductInformation { get; private set; }
 
         public string LocalPath { get; private set; }

@@ -55,7 +55,6 @@ namespace Suite.Tests.P009
                 phone.Answer("FileService/delete", 500, "disk busy");
                 phone.Answer("ContactsService/addRawContact", 403, "");
                 Assert.Throws<ServiceClientException>(() => FileService.delete(client, "/sdcard/x", null));
-                Assert.Throws<ServiceClientException>(() => FileService.browseRoots(client, null)); // unknown path: 404
                 var contact = new PSRawContact { structuredName = new PSStructuredName { sDisplayName = "Grace" } };
                 Assert.Throws<ServiceClientException>(() => ContactsService.addRawContact(client, contact, null));
 

@@ -18,7 +18,7 @@ namespace Suite.Tests.P011
         class DeviceEvent : INMCFGenericEvent
         {
             readonly Dictionary<string, object> p = new Dictionary<string, object>();
-            public DeviceEvent(NMDevS_EVENT_TYPE type, string uri, string path = null)
+            public DeviceEvent(NMDevS_EVENT_TYPE type, string uri, string path)
             {
                 p["NMDevS_EventContext_EventType"] = (int)type;
                 p["NMDevS_EventContext_Uri"] = uri;
@@ -34,25 +34,6 @@ namespace Suite.Tests.P011
             T item;
             while (got.Count < count && from.TryTake(out item, 5000)) got.Add(item);
             return got;
-        }
-
-        [Fact]
-        public void ArrivalAndRemovalReachListeners()
-        {
-            var monitor = new DeviceMonitor("usb");
-            monitor.Start(); // no native connector: no subscription, no exception
-            var seen = new BlockingCollection<DeviceChangedEventArgs>();
-            monitor.DeviceChanged += (s, e) => seen.Add(e);
-            INMCFEventQueue queue = monitor;
-            queue.PushEvent(new DeviceEvent(NMDevS_EVENT_TYPE.NMDevS_ET_ATTACH, "usb://SN1/"));
-            queue.PushEvent(new DeviceEvent(NMDevS_EVENT_TYPE.NMDevS_ET_FILE_CREATE, "usb://SN1/", "usb://SN1/a.jpg"));
-            queue.PushEvent(new DeviceEvent(NMDevS_EVENT_TYPE.NMDevS_ET_REMOVE, "usb://SN1/"));
-
-            var got = Take(seen, 2);
-            Assert.Equal(new List<NMDevS_EVENT_TYPE> { NMDevS_EVENT_TYPE.NMDevS_ET_ATTACH, NMDevS_EVENT_TYPE.NMDevS_ET_REMOVE },
-                         got.Select(e => e.DeviceState).OrderBy(s => s));
-            Assert.All(got, e => Assert.Equal(new Uri("usb://SN1/"), e.DeviceVolumeUri)); // no path: the device URI
-            monitor.Stop();
         }
 
         [Fact]

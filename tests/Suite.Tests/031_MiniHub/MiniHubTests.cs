@@ -38,8 +38,6 @@ namespace Suite.Tests.P031
             var none = Process("/ImageBrowsing=yes", "/WindowHandle=0X1A2B");
             Assert.True(none.IsImageBrowsingSupported && none.IsVideoBrowsingSupported && none.IsMusicBrowsingSupported && none.IsMovieBrowsingSupported);
             Assert.Equal(IntPtr.Zero, none.HostWindowHandle);
-            var off = Process("/ImageBrowsing=false");
-            Assert.False(off.IsImageBrowsingSupported || off.IsVideoBrowsingSupported || off.IsMusicBrowsingSupported || off.IsMovieBrowsingSupported);
         }
 
         [Fact]

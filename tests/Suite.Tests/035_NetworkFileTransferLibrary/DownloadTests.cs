@@ -47,7 +47,7 @@ namespace Suite.Tests.P035
         {
             Run run = Start("file.bin");
             Assert.True(run.Done.Wait(30000));
-            Assert.Equal(TaskCompletedCode.Successful, run.Code);
+            Assert.Equal(TaskCompletedCode.Normal, run.Code);
             Assert.Equal(TaskState.Finished, run.Task.State);
             Assert.Equal(data.Length, run.Progress.Last().DownloadedSize);
             Assert.Equal(data, File.ReadAllBytes(Path.Combine(dir, "file.bin")));
@@ -77,7 +77,7 @@ namespace Suite.Tests.P035
             Run second = Watch(restored);
             restored.Start();
             Assert.True(second.Done.Wait(30000));
-            Assert.Equal(TaskCompletedCode.Successful, second.Code);
+            Assert.Equal(TaskCompletedCode.Normal, second.Code);
             Assert.Equal(data, File.ReadAllBytes(Path.Combine(dir, "file.bin")));
             Assert.Equal(data.Length - saved, Interlocked.Read(ref rangeBytes[1]));
         }

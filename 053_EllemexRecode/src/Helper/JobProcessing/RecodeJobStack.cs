@@ -290,7 +290,7 @@ namespace Ellemex.Recode.Helper.JobProcessing
                 switch (container.Job.JobState)
                 {
                     case RecodeJobState.Done:
-                    case RecodeJobState.Stopped:
+                    case RecodeJobState.Canceled:
                         break;
                     default:
                         // Every other state, including Processing and Paused, comes back as Idle,

@@ -62,7 +62,7 @@ namespace Ellemex.Recode.Helper.TaskGroupsForQuickAccess.TasksForConvertMediaFil
                   {
                      // Remembers the folder of the first chosen file for the next dialog.
                      Settings.Default.Options.Audio.LastImportFolder = Path.GetDirectoryName(importDialog.Files.FirstOrDefault());
-                     Locator.Instance.HomeVM.ImportMedia(MediaSourceType.VideoFile, importDialog.Files.ToArray(), AddingStrategy.Replace, false);
+                     Locator.Instance.HomeVM.ImportMedia(MediaSourceType.AudioFile, importDialog.Files.ToArray(), AddingStrategy.Replace, false);
                   }
                });
          }
