@@ -1,8 +1,9 @@
 // Stand-in for the native MITETOR web plug-in's COM interop: the MITETORWebClass coclass, one
-// object implementing every plug-in interface. The community web services it talks to are not
-// rebuilt: it keeps the selected provider and the property bag, is never signed in, and every call
-// that needs the service fails the way the native plug-in reports failure (false plus
-// ErrorMessage, or a COMException).
+// object implementing every plug-in interface. It lists the communities the web-community code
+// names, with their sign-in kind, and keeps the selected provider and the property bag. The
+// community web services it talks to are not rebuilt: it is never signed in, and every call that
+// needs the service fails the way the native plug-in reports failure (false plus ErrorMessage, or
+// a COMException).
 using System.Collections.Generic;
 using System.Runtime.InteropServices;
 using System.Runtime.InteropServices.ComTypes;
@@ -15,6 +16,18 @@ namespace MITETORWebDSPluginLib
     {
         private const string NotAvailable = "The MITETOR web service is not available.";
 
+        // The provider ids the callers have strings for (IDS_<ID>_FRIENDLYNAME, _BENEFITS) and their
+        // sign-in kind: those with a credential type (IDS_<ID>_CREDENTIALTYPE) sign in with user name
+        // and password, the others in the browser.
+        private static readonly Dictionary<string, MITETORAuthType> Providers = new Dictionary<string, MITETORAuthType>
+        {
+            { "myspace", MITETORAuthType.AuthTypeLogin },
+            { "youtube", MITETORAuthType.AuthTypeLogin },
+            { "flickr", MITETORAuthType.AuthTypeAuthorization },
+            { "facebook", MITETORAuthType.AuthTypeAuthorization },
+            { "kwick", MITETORAuthType.AuthTypeLogin }
+        };
+
         private readonly Dictionary<string, string> _properties = new Dictionary<string, string>();
         private string _errorMessage;
 
@@ -22,7 +35,13 @@ namespace MITETORWebDSPluginLib
 
         public MITETORAuthType AuthType
         {
-            get { return MITETORAuthType.AuthTypeLogin; }
+            get
+            {
+                MITETORAuthType authType;
+                if (Provider == null || !Providers.TryGetValue(Provider, out authType))
+                    throw Unavailable();
+                return authType;
+            }
         }
 
         public IDictionary<string, string> Property
@@ -30,9 +49,13 @@ namespace MITETORWebDSPluginLib
             get { return _properties; }
         }
 
+        // Every listed provider takes uploads and downloads alike.
         public INMCFStringEnumerator EnumProviderIds(MITETORUsageType usageType)
         {
-            throw Unavailable();
+            var ids = new NMCFStringListClass();
+            foreach (string id in Providers.Keys)
+                ids.Add(id);
+            return ids.GetEnumerator();
         }
 
         public bool UploadStream(IStream stream, string fileName)

@@ -37,11 +37,6 @@ namespace MITETOR.WebCommunity.Export.Model
 		/// </summary>
 		private static readonly string ResourcesFile = "/MITETORWebCommunity.Core;component/Resources/Export.xaml";
 
-		/// <summary>
-		/// Address the connection check asks before the dialog opens; a setting that points at this machine.
-		/// </summary>
-		public static string ConnectionCheckUrl { get; set; } = "http://127.0.0.1/";
-
 		#region Fields
 		//Model
 		private ICommunityExportDirector _director;
@@ -64,7 +59,7 @@ namespace MITETOR.WebCommunity.Export.Model
 			_notificationCenter = new MITETOR.Utils.Client.NotificationCenter.NotificationCenter();
 			_thumnailProvider = new ThumbnailProvider(ResourcesFile);
 			// arguments for the validator need to be aligned with the arguments the MITETORAuthenticator is using
-			_connectionValidator = new InternetConnectionValidator(ConnectionCheckUrl, "HEAD", 5000);
+			_connectionValidator = new InternetConnectionValidator(Properties.Settings.Default.ConnectionCheckUrl, "HEAD", 5000);
 		}
 
         #endregion

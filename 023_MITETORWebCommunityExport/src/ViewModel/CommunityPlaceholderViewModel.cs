@@ -67,8 +67,8 @@ namespace MITETOR.WebCommunity.Export.ViewModel
                 // reused, so state set on them survives while the list itself is recreated.
                 foreach (var mediaItem in _mediaItems)
                 {
-                    // Items whose result is not Playable are left out and get no cached view
-                    // model.
+                    // Items that failed validation (any result but NotStarted) are left out and
+                    // get no cached view model.
                     if (mediaItem.Result != ResultType.NotStarted)
                         continue;
                     // Duplicate ids in the source list share one cached view model and appear once

@@ -289,8 +289,8 @@ namespace MITETOR.WebCommunity.Export.ViewModel
                  if (this._showDetailsCommand == null)
                      this._showDetailsCommand = new RelayCommand((param) =>
                         {
-                            // Lists items whose Result is not OK, as set by the most recent
-                            // validation run.
+                            // Lists the items that failed the most recent validation run (any Result but
+                            // NotStarted).
                             var errouneousMediaItems = MediaItemSource.GetMediaItems(item => item.Result != ResultType.NotStarted);
                             var message = String.Format("The following files can't be uploaded to {0}", WebExportProxy.CurrentCommunity.FriendlyName);
                             IDetailsViewModel viewModel = ViewModelFactory.CreateDetailsViewModel(errouneousMediaItems, message);
