@@ -4,8 +4,9 @@
 // application policy (licence and trial gate): the policy's Initialize runs at once, and its
 // Startup handler decides the start. A refusal is not passed over: when Initialize fails the
 // exception leaves the constructor, and when the Startup handler throws, OnStartupFailed ends the
-// application before any main window is loaded. FirstWindowShow and LastWindowClose are raised
-// for the first window shown and for the last open window closed. The initializers that the
+// application. Once the start is allowed, the UI language is set
+// from the policy. FirstWindowShow and LastWindowClose are raised for the first window shown and
+// for the last open window closed. The initializers that the
 // program names with Ellemex.Framework.Toolkit.EllemexWpfAssemblyHook run once the start is allowed
 // (OnAppStart: global dictionaries merged, then started) and at its end (OnAppExit).
 
@@ -123,6 +124,7 @@ namespace Ellemex.Framework.Wpf
             {
                 // Raises Startup, where the policy asks the licence whether the application may start.
                 base.OnStartup(e);
+                SetStartLanguage();
                 List<IEllemexWpfInitializer> started = CreateHooks(h => h.OnAppStart, new IEllemexWpfInitializer[0]);
                 foreach (IEllemexWpfInitializer hook in started)
                 {
@@ -138,12 +140,12 @@ namespace Ellemex.Framework.Wpf
         }
 
         /// <summary>
-        /// The start was refused or failed: no main window is loaded and the application ends.
+        /// The start was refused or failed: the application ends (the shutdown is queued on the
+        /// dispatcher and closes whatever window the start still opened).
         /// </summary>
         protected virtual void OnStartupFailed(FrameworkException ex)
         {
             Logger.Error("Application start failed", ex);
-            StartupUri = null;
             Shutdown(1);
         }
 
@@ -160,6 +162,18 @@ namespace Ellemex.Framework.Wpf
                 if (ApplicationPolicy != null)
                     ApplicationPolicy.Uninitialize();
             }
+        }
+
+        /// <summary>
+        /// The start is allowed: the UI language becomes the one the policy gives for the user's
+        /// language (installed with the application and allowed by the licence), which raises
+        /// UICultureChanged; none given keeps the current one.
+        /// </summary>
+        private void SetStartLanguage()
+        {
+            CultureInfo language = ApplicationPolicy != null ? ApplicationPolicy.FindAvailableCulture(UICulture.Name) : null;
+            if (language != null)
+                UICulture = language;
         }
 
         /// <summary>The initializers the program's assembly names; one that already started is used again.</summary>

@@ -1,7 +1,9 @@
 // Stand-in for SolutionExplorerCLI, the C++/CLI wrapper of the native Solution Explorer that knows
 // which suite applications are installed, where, and in which languages. The installation
-// registry is the native component's: the stand-in finds no installed application.
-// ApplicationInstallationInfo: one installed application. The stand-in finds none, so none is made.
+// registry is the native component's: the stand-in knows only the running program, installed
+// where its program file is, in its own version and languages; no other application is installed.
+// ApplicationInstallationInfo: one installed application (here only the running program, see
+// SolutionExplorer).
 
 namespace SolutionExplorerCLI
 {

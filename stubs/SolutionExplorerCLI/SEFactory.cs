@@ -1,6 +1,7 @@
 // Stand-in for SolutionExplorerCLI, the C++/CLI wrapper of the native Solution Explorer that knows
 // which suite applications are installed, where, and in which languages. The installation
-// registry is the native component's: the stand-in finds no installed application.
+// registry is the native component's: the stand-in knows only the running program, installed
+// where its program file is, in its own version and languages; no other application is installed.
 
 namespace SolutionExplorerCLI
 {
@@ -8,7 +9,7 @@ namespace SolutionExplorerCLI
     {
         public static SolutionExplorer CreateSolutionExplorerInstance(int applicationId)
         {
-            return new SolutionExplorer();
+            return new SolutionExplorer(applicationId);
         }
     }
 }

@@ -99,18 +99,7 @@ namespace Ellemex.Recode.ViewModels
             }
 
             view.DataContext = viewModel;
-            var mainWindow = Application.Current.MainWindow as MainWindow;
-            var host = mainWindow != null ? mainWindow.MainContentGrid as Panel : null;
-            if (host != null)
-            {
-                var oldParent = LogicalTreeParent(view);
-                if (oldParent != null && oldParent != host)
-                {
-                    oldParent.Children.Remove(view);
-                }
-                host.Children.Clear();
-                host.Children.Add(view);
-            }
+            PlaceView(view);
 
             ViewMode = mode;
             CurrentViewModel = viewModel;
@@ -130,10 +119,15 @@ namespace Ellemex.Recode.ViewModels
         }
 
         /// <summary>
-        /// The main window is loaded: the saved job stack comes back.
+        /// The main window is loaded: the view selected at start-up, before the window existed, is
+        /// placed in it, and the saved job stack comes back.
         /// </summary>
         public void OnAppLoaded()
         {
+            if (ViewMode != null)
+            {
+                PlaceView(Locator.Instance.GetView(ViewMode));
+            }
             JobStack.Load();
             JobStack.InitLogging();
         }
@@ -158,6 +152,27 @@ namespace Ellemex.Recode.ViewModels
             {
                 jobListViewModel.RefreshJobViewModel();
             }
+        }
+
+        /// <summary>
+        /// Shows the view in the main window's content grid; without a main window yet, nothing is
+        /// placed (OnAppLoaded places it).
+        /// </summary>
+        private static void PlaceView(FrameworkElement view)
+        {
+            var mainWindow = Application.Current.MainWindow as MainWindow;
+            var host = mainWindow != null ? mainWindow.MainContentGrid as Panel : null;
+            if (host == null)
+            {
+                return;
+            }
+            var oldParent = LogicalTreeParent(view);
+            if (oldParent != null && oldParent != host)
+            {
+                oldParent.Children.Remove(view);
+            }
+            host.Children.Clear();
+            host.Children.Add(view);
         }
 
         private static Panel LogicalTreeParent(FrameworkElement element)
