@@ -162,7 +162,8 @@ namespace Ellemex.Framework.Burn.BurnAPIModel
 			{
 				// This releases every runtime-callable-wrapper reference, so the object is cleared
 				// and must not be used again.
-				Marshal.FinalReleaseComObject(BurnEngineProgress);
+				if (Marshal.IsComObject(BurnEngineProgress))
+					Marshal.FinalReleaseComObject(BurnEngineProgress);
 				BurnEngineProgress = default(T);
 			}
 		}

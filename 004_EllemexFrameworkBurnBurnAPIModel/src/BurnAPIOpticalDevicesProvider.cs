@@ -29,6 +29,7 @@ namespace Ellemex.Framework.Burn.BurnAPIModel
 		}
 
 		private readonly IBurnAPI _engine;
+		private readonly Dispatcher _dispatcher;
 		private HwndSource _deviceChangeWindow;
 		private bool _disposed;
 
@@ -36,7 +37,7 @@ namespace Ellemex.Framework.Burn.BurnAPIModel
 		/// Reads the drives of the installed burn engine.
 		/// </summary>
 		public BurnAPIOpticalDevicesProvider()
-			: this(CreateEngine())
+			: this(new BurnAPILib.BurnAPI())
 		{
 		}
 
@@ -46,23 +47,8 @@ namespace Ellemex.Framework.Burn.BurnAPIModel
 		internal BurnAPIOpticalDevicesProvider(object engine)
 		{
 			_engine = engine as IBurnAPI;
-			Dispatcher.CurrentDispatcher.BeginInvoke(new Action(UpdateDevices));
-		}
-
-		/// <summary>
-		/// Null when the engine is not registered on this machine.
-		/// </summary>
-		private static object CreateEngine()
-		{
-			try
-			{
-				return new BurnAPILib.BurnAPI();
-			}
-			catch (COMException ex)
-			{
-				Logger.Warn("BurnAPIOpticalDevicesProvider", "The burn engine is not available: " + ex.Message);
-				return null;
-			}
+			_dispatcher = Dispatcher.CurrentDispatcher;
+			_dispatcher.BeginInvoke(new Action(UpdateDevices));
 		}
 
 		private void UpdateDevices()
@@ -84,6 +70,10 @@ namespace Ellemex.Framework.Burn.BurnAPIModel
 					BurnAPIDevice device = new BurnAPIDevice(_engine.GetDevice(i));
 					devices.Add(device);
 					Add(device);
+					// Windows knows no volume of the stand-in engine's recorder; it tells its media changes itself.
+					VirtualRecorder recorder = device.AssosiatedBurnEngineDeviceHandle as VirtualRecorder;
+					if (recorder != null)
+						recorder.MediaChanged += VirtualMediaChanged;
 				}
 				// The engine also writes image files, so its list ends with an image recorder.
 				Add(new BurnAPIImageRecorder());
@@ -265,6 +255,26 @@ namespace Ellemex.Framework.Burn.BurnAPIModel
 			return IntPtr.Zero;
 		}
 
+		/// <summary>
+		/// Comes on the thread that changed the disc; the disc is read again on the provider's thread.
+		/// </summary>
+		private void VirtualMediaChanged(object sender, EventArgs e)
+		{
+			_dispatcher.BeginInvoke(new Action(delegate
+			{
+				if (_disposed)
+					return;
+				foreach (OpticalDevice device in this)
+				{
+					BurnAPIDevice burnDevice = device as BurnAPIDevice;
+					if (burnDevice != null && burnDevice.AssosiatedBurnEngineDeviceHandle == sender)
+					{
+						UpdateDiscInfo(burnDevice);
+					}
+				}
+			}));
+		}
+
 		#endregion
 
 		public override void Dispose()
@@ -283,7 +293,11 @@ namespace Ellemex.Framework.Burn.BurnAPIModel
 				foreach (OpticalDevice device in this)
 				{
 					BurnAPIDevice burnDevice = device as BurnAPIDevice;
-					if (burnDevice != null && Marshal.IsComObject(burnDevice.AssosiatedBurnEngineDeviceHandle))
+					if (burnDevice != null && burnDevice.AssosiatedBurnEngineDeviceHandle is VirtualRecorder)
+					{
+						((VirtualRecorder)burnDevice.AssosiatedBurnEngineDeviceHandle).MediaChanged -= VirtualMediaChanged;
+					}
+					else if (burnDevice != null && Marshal.IsComObject(burnDevice.AssosiatedBurnEngineDeviceHandle))
 					{
 						Marshal.ReleaseComObject(burnDevice.AssosiatedBurnEngineDeviceHandle);
 					}

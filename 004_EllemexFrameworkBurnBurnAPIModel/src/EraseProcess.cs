@@ -34,8 +34,9 @@ namespace Ellemex.Framework.Burn.BurnAPIModel
 
 		protected override void UpdateProgress(object sender, ProgressChangedEventArgs e)
 		{
+			// The engine counts to 100; the context holds the fraction done.
 			if (BurnEngineProgress != null)
-				parentContext.EraseProgress = BurnEngineProgress.GetProgress();
+				parentContext.EraseProgress = BurnEngineProgress.GetProgress() / 100;
 		}
 	}
 }
