@@ -254,7 +254,11 @@ namespace Ellemex.DeviceManagerLibrary
                 {
                     deviceDBLoader.UnLoadDB();
 
-                    Marshal.ReleaseComObject(deviceDBLoader);
+                    // Only a loader that is a COM object holds a reference to release.
+                    if (Marshal.IsComObject(deviceDBLoader))
+                    {
+                        Marshal.ReleaseComObject(deviceDBLoader);
+                    }
                     deviceDBLoader = null;
                 }
 			}

@@ -259,12 +259,15 @@ namespace Ellemex.DeviceManagerLibrary
             EvaluateVolumeInfo();
         }
 
+        /// <summary>
+        /// The profile saved for the kind; an empty one (no transcoder profile) when none is saved.
+        /// </summary>
         public TranscoderInfo GetProfile(MediaKind mediaKind)
         {
             TranscoderInfo profile;
             lock (profiles)
             {
-                return profiles.TryGetValue(mediaKind, out profile) ? profile : null;
+                return profiles.TryGetValue(mediaKind, out profile) ? profile : new TranscoderInfo();
             }
         }
 

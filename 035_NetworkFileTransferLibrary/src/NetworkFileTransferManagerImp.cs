@@ -63,8 +63,8 @@ namespace NetworkFileTransferLibrary
         }
 
         /// <summary>
-        /// Where the task config files are kept. A new directory takes over the config files of the
-        /// old one, and the task list is built again from it.
+        /// Where the task config files are kept. On a new directory the task list is built again
+        /// from the config files found there.
         /// </summary>
         public string LocalDirectory
         {
@@ -86,17 +86,6 @@ namespace NetworkFileTransferLibrary
                     if (!string.IsNullOrEmpty(value))
                     {
                         Directory.CreateDirectory(value);
-                        if (!string.IsNullOrEmpty(oldDirectory) && Directory.Exists(oldDirectory))
-                        {
-                            foreach (string file in Directory.GetFiles(oldDirectory, "*" + Settings.Default.ConfigFileAppendix))
-                            {
-                                string target = Path.Combine(value, Path.GetFileName(file));
-                                if (!File.Exists(target))
-                                {
-                                    File.Move(file, target);
-                                }
-                            }
-                        }
                     }
 
                     Settings.Default.LocalDirectory = value;

@@ -1,7 +1,8 @@
 // Stand-in for the suite's device sync engine (DeviceSync), which the first commit lacks.
 // SyncSettingDataService: the sync settings kept per device (by DeviceId): the playlists checked
 // for sync (library playlists by id, and every checked playlist by name) and when the device was
-// last synced (DateTime.MinValue: never). The settings are kept in memory for the session.
+// last synced (DateTime.MinValue: never). Every instance for a device reads and writes the one
+// record of that device, kept in memory for the session.
 
 using System;
 using System.Collections.Generic;
@@ -12,49 +13,46 @@ namespace DeviceSync
     public class SyncSettingDataService
     {
         private static readonly Dictionary<string, SyncSettingDataService> store = new Dictionary<string, SyncSettingDataService>();
-        private readonly string deviceId;
+        private readonly SyncSettingDataService record;
         private long[] checkedPlaylistIds = new long[0];
         private string[] checkedPlaylistNames = new string[0];
         private DateTime lastSynced = DateTime.MinValue;
 
         public SyncSettingDataService(string deviceId)
         {
-            this.deviceId = deviceId ?? string.Empty;
             lock (store)
             {
-                SyncSettingDataService stored;
-                if (store.TryGetValue(this.deviceId, out stored))
+                if (!store.TryGetValue(deviceId ?? string.Empty, out record))
                 {
-                    checkedPlaylistIds = stored.checkedPlaylistIds;
-                    checkedPlaylistNames = stored.checkedPlaylistNames;
-                    lastSynced = stored.lastSynced;
+                    store[deviceId ?? string.Empty] = record = this;
                 }
             }
         }
 
         public IEnumerable<long> CheckedPlaylistIds
         {
-            get { return checkedPlaylistIds; }
+            get { return record.checkedPlaylistIds; }
         }
 
         public IEnumerable<string> CheckedPlaylistNames
         {
-            get { return checkedPlaylistNames; }
+            get { return record.checkedPlaylistNames; }
         }
 
         public DateTime GetLastSyncedByDeviceId()
         {
-            return lastSynced;
+            return record.lastSynced;
         }
 
         public void SaveCheckedPlaylists(IEnumerable<long> playlistIds, IEnumerable<string> playlistNames)
         {
-            checkedPlaylistIds = playlistIds.ToArray();
-            checkedPlaylistNames = playlistNames.ToArray();
-            lock (store)
-            {
-                store[deviceId] = this;
-            }
+            record.checkedPlaylistIds = playlistIds.ToArray();
+            record.checkedPlaylistNames = playlistNames.ToArray();
+        }
+
+        public void SaveLastSynced(DateTime time)
+        {
+            record.lastSynced = time;
         }
     }
 }

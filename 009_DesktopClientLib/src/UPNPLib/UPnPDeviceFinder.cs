@@ -6,6 +6,7 @@ namespace UPNPLib
 	// Define the IUPnPDevice interface.  This interface represents a single
 	// UPnP device that has been discovered by UPnP device finder.
 	[ComImport,Guid("3D44D0D1-98C9-4889-ACD1-F9D674BF2221"),TypeIdentifier]
+	[InterfaceType(ComInterfaceType.InterfaceIsIDispatch)]
 	public interface IUPnPDevice
 	{
 		string UniqueDeviceName {
@@ -64,6 +65,7 @@ namespace UPNPLib
 	// find uses a callback (which must implement IUPnPDeviceFinderCallback)
 	// to return information about devices that it has discovered.
 	[ComImport,Guid("ADDA3D55-6F72-4319-BFF9-18600A539B10"),TypeIdentifier]
+	[InterfaceType(ComInterfaceType.InterfaceIsIDispatch)]
 	public interface IUPnPDeviceFinder
 	{
 		/// <summary>

@@ -1,47 +1,28 @@
-// Stand-in for the Windows UPnP device finder coclass (UPNPLib.UPnPDeviceFinder, CLSID
-// E2085F28-FEB7-404A-B8E7-E659BDEAAA02, upnp.dll), a native COM component that is not here.
-// It sits beside the hand-declared interfaces it implements. It finds no device: a started
-// search completes at once through the caller's callback, as an SSDP search that got no answer.
-using System.Collections.Generic;
-using System.Threading;
+// The Windows UPnP device finder coclass (UPNPLib.UPnPDeviceFinder, CLSID E2085F28-FEB7-404A-B8E7-E659BDEAAA02, in
+// upnp.dll), declared as the type library import declares a coclass, beside the hand-declared interfaces it
+// implements. Creating it creates the system's device finder; where that class cannot be created (no upnp.dll, no
+// COM), the creation throws and DeviceFinder.Start goes on without UPnP.
+using System.Runtime.CompilerServices;
+using System.Runtime.InteropServices;
 
 namespace UPNPLib
 {
+	[ComImport, Guid("E2085F28-FEB7-404A-B8E7-E659BDEAAA02"), ClassInterface(ClassInterfaceType.None)]
 	public class UPnPDeviceFinder : IUPnPDeviceFinder
 	{
-		private readonly Dictionary<int, object> mFinds = new Dictionary<int, object>();
-		private int mLastFind;
+		[DispId(1610744812)]
+		[MethodImpl(MethodImplOptions.InternalCall, MethodCodeType = MethodCodeType.Runtime)]
+		public virtual extern int CreateAsyncFind(
+			[In] [MarshalAs(UnmanagedType.BStr)] string bstrTypeURI,
+			[In] uint dwFlags,
+			[In] [MarshalAs(UnmanagedType.IUnknown)] object punkDeviceFinderCallback);
 
-		public int CreateAsyncFind(string bstrTypeURI, uint dwFlags, object punkDeviceFinderCallback)
-		{
-			lock (mFinds)
-			{
-				mFinds[++mLastFind] = punkDeviceFinderCallback;
-				return mLastFind;
-			}
-		}
+		[DispId(1610744813)]
+		[MethodImpl(MethodImplOptions.InternalCall, MethodCodeType = MethodCodeType.Runtime)]
+		public virtual extern void StartAsyncFind([In] int lFindData);
 
-		public void StartAsyncFind(int lFindData)
-		{
-			object callback;
-			lock (mFinds)
-			{
-				mFinds.TryGetValue(lFindData, out callback);
-			}
-			DesktopClientLib.DeviceFinder.DeviceFinder.IUPnPDeviceFinderCallback finderCallback =
-				callback as DesktopClientLib.DeviceFinder.DeviceFinder.IUPnPDeviceFinderCallback;
-			if (finderCallback != null)
-			{
-				ThreadPool.QueueUserWorkItem(state => finderCallback.SearchComplete(lFindData));
-			}
-		}
-
-		public void CancelAsyncFind(int lFindData)
-		{
-			lock (mFinds)
-			{
-				mFinds.Remove(lFindData);
-			}
-		}
+		[DispId(1610744814)]
+		[MethodImpl(MethodImplOptions.InternalCall, MethodCodeType = MethodCodeType.Runtime)]
+		public virtual extern void CancelAsyncFind([In] int lFindData);
 	}
 }

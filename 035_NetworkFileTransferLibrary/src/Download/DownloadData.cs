@@ -350,14 +350,6 @@ namespace NetworkFileTransferLibrary.Download
                     (int)
                     Math.Min(responseStream.Read(readBuffer, 0, readBuffer.Length), EndPosition - CurrentPosition + 1);
 
-                // Read returns 0 once the server closed the connection before the range was
-                // complete; without this the loop would spin on it forever.
-                if (readLength == 0)
-                {
-                    OnDownloadFinished(DownloadResult.FailedToConnect);
-                    return;
-                }
-
                 if (readLength > 0)
                 {
                     long changedPosition = CurrentPosition;

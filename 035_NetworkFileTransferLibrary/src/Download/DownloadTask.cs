@@ -186,7 +186,7 @@ namespace NetworkFileTransferLibrary.Download
             if (State == TaskState.InProgress || State == TaskState.NotStarted || State == TaskState.Suspended)
             {
                 // The settings file is written before the in-memory State changes, so a reload
-                // after a crash sees Stopped.
+                // after a crash sees Aborted.
                 this.UpdateElementValue("State", TaskState.Aborted);
                 State = TaskState.Aborted;
                 StopAllInProessSegments();
@@ -454,7 +454,7 @@ namespace NetworkFileTransferLibrary.Download
 
         private void contentLength_ContentLengthChanged(object sender, EventArgs e)
         {
-            // A non-positive length means the size query failed. The saved state is Stopped, so a
+            // A non-positive length means the size query failed. The saved state is Aborted, so a
             // reload can try again, while the live task reports Failed.
             if (contentLength.ContentLength <= 0)
             {

@@ -2,6 +2,7 @@ using System.Diagnostics.CodeAnalysis;
 using System.Windows;
 using Elnolin.Plugins.Sync.ViewModels;
 using System.Windows.Controls;
+using Elnolin.Sdk.Attributes;
 using Elnolin.Sdk.ViewModels;
 
 namespace Elnolin.Plugins.Sync.OptionTabs
@@ -9,6 +10,7 @@ namespace Elnolin.Plugins.Sync.OptionTabs
     /// <summary>
     /// Interaction logic for PCShareOptionTab.xaml
     /// </summary>
+    [ExportOptionTab(2000)]
     public partial class PCShareOptionTab : OptionTab
     {
         public PCShareOptionTab()

@@ -3,7 +3,10 @@ using System.Collections.ObjectModel;
 using System.Linq;
 using System.Text.RegularExpressions;
 using System.Windows;
+using System.Windows.Input;
+using System.Windows.Threading;
 using Ellemex.DeviceManagerLibrary;
+using EvdaZa;
 using EvdaZa.Helper;
 using Elnolin.Plugins.Sync.Models;
 using Elnolin.Plugins.Sync.Properties;
@@ -16,8 +19,9 @@ namespace Elnolin.Plugins.Sync.ViewModels
 {
     /// <summary>
     /// The account wizard: log on to the account service, or register a new account with a
-    /// captcha. A log-on that succeeds is kept in Settings (IsLogOn, CurrentAccount) and handed to
-    /// the device manager; the fields the service rejects are kept so the dialog can mark them.
+    /// captcha (UserBasicInfo), send its profile (UserRegister) and sign in with it (LogOn). A
+    /// log-on that succeeds is kept in Settings (IsLogOn, CurrentAccount) and handed to the device
+    /// manager; the fields the service rejects are kept so the dialog can mark them.
     /// </summary>
     public class SetupDialogViewModel : ViewModelBase
     {
@@ -28,11 +32,13 @@ namespace Elnolin.Plugins.Sync.ViewModels
         private bool isUserActiveErrorVisible;
         private bool hasErrorInUserBasicInfo = true;
         private bool hasErrorInUserExternalInfo = true;
-        private Visibility registerCaptChaVisibility = Visibility.Collapsed;
-        private Visibility captChaProgressBarVisibility = Visibility.Collapsed;
+        // Kept as flags (Visible or Collapsed, all the dialog sets), so that the class, whose
+        // static helpers serve the options page and the sync view, loads without the WPF
+        // presentation assemblies.
+        private bool isRegisterCaptChaVisible;
+        private bool isCaptChaProgressBarVisible;
         private int captChaProgressBarMinimum = 100;
         private int captChaProgressBarValue = 5;
-        private LogOnErrorCode logOnError;
 
         public SetupDialogViewModel(bool isShowLogOnView)
         {
@@ -51,7 +57,8 @@ namespace Elnolin.Plugins.Sync.ViewModels
 
         /// <summary>
         /// Setting it to false starts the step's work (on the registration step: registering the
-        /// account); it turns true again when the work is done.
+        /// account; on the profile step: sending the profile); it turns true again when the work is
+        /// done.
         /// </summary>
         public bool IsProcessComplete
         {
@@ -64,6 +71,32 @@ namespace Elnolin.Plugins.Sync.ViewModels
                 {
                     CustomThreadPool.QueueUserWorkItem(RegisterAccount);
                 }
+                else if (!value && SetupStep == SetupView.UserRegister)
+                {
+                    CustomThreadPool.QueueUserWorkItem(UpdateUserProfile);
+                }
+            }
+        }
+
+        /// <summary>
+        /// Bound to the Next button, it runs after the button's Click handler: on the profile step,
+        /// once the handler has put the names and the country into RegisterUserAccount, it starts
+        /// sending the profile.
+        /// </summary>
+        public ICommand NextCommand
+        {
+            get
+            {
+                return new GenericCommand
+                {
+                    ExecuteCallback = obj =>
+                    {
+                        if (SetupStep == SetupView.UserRegister)
+                        {
+                            IsProcessComplete = false;
+                        }
+                    }
+                };
             }
         }
 
@@ -80,12 +113,6 @@ namespace Elnolin.Plugins.Sync.ViewModels
         public string LogOnPassword { get; set; }
 
         public bool IsLogOnSuccessfully { get; private set; }
-
-        public LogOnErrorCode LogOnError
-        {
-            get { return logOnError; }
-            private set { logOnError = value; ReportPropertyChanged("LogOnError"); }
-        }
 
         public bool IsUserActiveErrorVisible
         {
@@ -118,14 +145,14 @@ namespace Elnolin.Plugins.Sync.ViewModels
 
         public Visibility RegisterCaptChaVisibility
         {
-            get { return registerCaptChaVisibility; }
-            set { registerCaptChaVisibility = value; ReportPropertyChanged("RegisterCaptChaVisibility"); }
+            get { return isRegisterCaptChaVisible ? Visibility.Visible : Visibility.Collapsed; }
+            set { isRegisterCaptChaVisible = value == Visibility.Visible; ReportPropertyChanged("RegisterCaptChaVisibility"); }
         }
 
         public Visibility CaptChaProgressBarVisibility
         {
-            get { return captChaProgressBarVisibility; }
-            set { captChaProgressBarVisibility = value; ReportPropertyChanged("CaptChaProgressBarVisibility"); }
+            get { return isCaptChaProgressBarVisible ? Visibility.Visible : Visibility.Collapsed; }
+            set { isCaptChaProgressBarVisible = value == Visibility.Visible; ReportPropertyChanged("CaptChaProgressBarVisibility"); }
         }
 
         public int CaptChaProgressBarMinimum
@@ -200,7 +227,6 @@ namespace Elnolin.Plugins.Sync.ViewModels
         /// </summary>
         public void CloudContentChanged()
         {
-            LogOnError = LogOnErrorCode.None;
             IsUserActiveErrorVisible = false;
         }
 
@@ -211,8 +237,7 @@ namespace Elnolin.Plugins.Sync.ViewModels
             if (!IsLogOnSuccessfully)
             {
                 LogOnErrorCode errorCode;
-                LogOnError = account != null && Enum.TryParse(account.ErrorCode, out errorCode) ? errorCode : LogOnErrorCode.InvalidUserOrPassword;
-                IsUserActiveErrorVisible = LogOnError == LogOnErrorCode.UserIsNotActivated;
+                IsUserActiveErrorVisible = account != null && Enum.TryParse(account.ErrorCode, out errorCode) && errorCode == LogOnErrorCode.UserIsNotActivated;
                 return false;
             }
 
@@ -223,7 +248,6 @@ namespace Elnolin.Plugins.Sync.ViewModels
             var email = account.Email;
             var password = LogOnPassword;
             CustomThreadPool.QueueUserWorkItem(() => DeviceManager.Instance.LogOn(email, password));
-            LogOnError = LogOnErrorCode.None;
             return true;
         }
 
@@ -248,6 +272,30 @@ namespace Elnolin.Plugins.Sync.ViewModels
                         ErrorWrongCaptCha = RegisterCaptCha;
                         break;
                 }
+            }
+
+            isProcessComplete = true;
+            ReportPropertyChanged("IsProcessComplete");
+            if (account != null && account.IsRegisterSuccessfully)
+            {
+                // Queued behind the dialog's own handling of the registration (it fills the country
+                // list while the step is still UserBasicInfo), then the profile step follows.
+                Dispatcher.BeginInvoke(DispatcherPriority.Normal, new Action(() => SetupStep = SetupView.UserRegister));
+            }
+        }
+
+        /// <summary>
+        /// Sends the profile the dialog put into RegisterUserAccount; once the service took it, the
+        /// wizard signs in with the new account (LogOn).
+        /// </summary>
+        private void UpdateUserProfile()
+        {
+            if (myEllemexService.UpdateUserProfile(RegisterUserAccount))
+            {
+                LogOnUserName = RegisterUserAccount.UserName;
+                LogOnPassword = RegisterUserAccount.Password;
+                ReportPropertyChanged("LogOnUserName");
+                SetupStep = SetupView.LogOn;
             }
 
             isProcessComplete = true;

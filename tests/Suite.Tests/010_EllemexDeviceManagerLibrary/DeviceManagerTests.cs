@@ -8,6 +8,7 @@ using System.Threading;
 using DeviceConnectorLib;
 using Ellemex.DeviceManagerLibrary;
 using Ellemex.DeviceMonitorLib;
+using Ellemex.Framework.SmmContracts.MediaLibrary;
 using MetadataProvider = Ellemex.Framework.MediaLibrary.MetadataProvider;
 using Ellemex.MediaLibrary;
 using NMCoFoundationLib;
@@ -82,6 +83,21 @@ namespace Suite.Tests.P010
             });
             DeviceWatcher.Instance.StopMonitor();
             monitorsField.SetValue(DeviceWatcher.Instance, null);
+        }
+
+        // A device with no saved profile, and no device database here: the profile queries answer
+        // with an empty profile, and unloading the database (as DeviceManager.Dispose does) passes.
+        [Fact]
+        public void ProfileQueriesAnswerWithoutADeviceDatabase()
+        {
+            WithTempHome(() =>
+            {
+                var device = new MoveitDeviceItem(new Uri("usb://SN12/"), false);
+                Assert.Null(DeviceDBHelper.QueryProfile(device, MediaKind.Video).TranscoderProfile);
+                Assert.Null(DeviceDBHelper.QueryProfile(device, "7", MediaKind.Music).TranscoderProfile);
+                Assert.Null(DeviceDBHelper.QueryUnknownDeviceProfile(device, MediaKind.Picture).TranscoderProfile);
+                DeviceDBAdapter.Instance.UnloadDB();
+            });
         }
 
         [Fact]

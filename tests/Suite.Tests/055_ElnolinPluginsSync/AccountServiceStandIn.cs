@@ -7,13 +7,15 @@ using System.Xml.Linq;
 
 namespace Suite.Tests.P055
 {
-    // Test-only stand-in of the account (sign-in) REST service on 127.0.0.1: /user/login checks the
-    // nickname and password against the accounts the test added, /user/logout ends the session;
-    // the paths asked are recorded.
+    // Test-only stand-in of the account (sign-in) REST service on 127.0.0.1: /user/register adds an
+    // account and opens its session (the Set-Cookie value), /user takes the profile (forename and
+    // surname) of the session's account, /user/login checks the nickname and password against the
+    // accounts added, /user/logout ends the session; the paths asked are recorded.
     sealed class AccountServiceStandIn : IDisposable
     {
         readonly HttpListener listener = new HttpListener();
         readonly Dictionary<string, string[]> accounts = new Dictionary<string, string[]>();
+        public readonly Dictionary<string, string> Profiles = new Dictionary<string, string>();
         public readonly List<string> Requests = new List<string>();
         public readonly string BaseAddress;
 
@@ -43,7 +45,24 @@ namespace Suite.Tests.P055
             lock (accounts)
             {
                 Requests.Add(path);
-                if (path == "/user/login")
+                if (path == "/user/register")
+                {
+                    var data = XDocument.Load(ctx.Request.InputStream).Root.Element("data");
+                    string uid = (accounts.Count + 100).ToString();
+                    accounts[(string)data.Element("nickname")] = new[] { (string)data.Element("passwordnew"), (string)data.Element("email"), uid };
+                    ctx.Response.AddHeader("Set-Cookie", "S" + uid);
+                    reply = "<status>OK</status><data><uid>" + uid + "</uid></data>";
+                }
+                else if (path == "/user")
+                {
+                    var data = XDocument.Load(ctx.Request.InputStream).Root.Element("data");
+                    string session = ctx.Request.Headers["Cookie"], nickname = null;
+                    foreach (var account in accounts)
+                        if (session == "NCSS=S" + account.Value[2]) nickname = account.Key;
+                    if (nickname != null) Profiles[nickname] = (string)data.Element("forename") + " " + (string)data.Element("surname");
+                    reply = nickname != null ? "<status>OK</status><data><authenticated>true</authenticated></data>" : "<status>failed</status>";
+                }
+                else if (path == "/user/login")
                 {
                     var data = XDocument.Load(ctx.Request.InputStream).Root.Element("data");
                     string[] account;
