@@ -1,8 +1,10 @@
 // Example host for the suite's plug-ins (Windows, WPF): PluginHost.exe [plug-in folder].
-// It does the main application's part of the plug-in contract and no more: a WPF Application,
-// the composition (CompositionHelper), the [ExportPlugin] EntryPoints of the folder's plug-in
-// assemblies (*.Plugin.dll) started with the UI dispatcher, IAppPluginsLoading completed after
-// all starts, and OnMainWindowClosing / OnShutdown at the end.
+// It does the main application's part of the plug-in contract and no more: an EllemexApplication,
+// the composition (CompositionHelper) over the host's own exports, the SDK's (the host
+// application's main view model, library options and settings), the start page (054) and the
+// [ExportPlugin] EntryPoints of the folder's plug-in assemblies (*.Plugin.dll), started with the UI
+// dispatcher; IAppPluginsLoading completed after all starts; the main window (MainWindow) opened
+// on the start page; OnMainWindowClosing / OnShutdown at the end.
 
 using System;
 using System.Collections.Generic;
@@ -12,11 +14,13 @@ using System.IO;
 using System.Linq;
 using System.Reflection;
 using System.Threading.Tasks;
-using System.Windows;
-using System.Windows.Controls;
 using System.Windows.Threading;
+using Ellemex.DeviceManagerLibrary;
+using Ellemex.Framework.Wpf;
 using Elnolin.Sdk;
 using Elnolin.Sdk.Helper;
+using Elnolin.Sdk.Properties;
+using Elnolin.StartPage.ViewModels;
 
 namespace PluginHost
 {
@@ -26,11 +30,13 @@ namespace PluginHost
         private static int Main(string[] args)
         {
             string folder = Path.GetFullPath(args.Length > 0 ? args[0] : AppDomain.CurrentDomain.BaseDirectory);
-            var app = new Application();
+            var app = new EllemexApplication();
 
-            // The host's own exports, the SDK's and the plug-in EntryPoint assemblies; EntryPointBase adds
-            // each plug-in's payload assembly to the same catalog when it starts.
-            var catalog = new AggregateCatalog(new AssemblyCatalog(typeof(Program).Assembly), new AssemblyCatalog(typeof(EntryPointBase).Assembly));
+            // The host's own exports, the SDK's, the start page's and the plug-in EntryPoint
+            // assemblies; EntryPointBase adds each plug-in's payload assembly to the same catalog
+            // when it starts.
+            var catalog = new AggregateCatalog(new AssemblyCatalog(typeof(Program).Assembly), new AssemblyCatalog(typeof(EntryPointBase).Assembly),
+                                               new AssemblyCatalog(typeof(StartPageViewModel).Assembly));
             foreach (string file in Directory.GetFiles(folder, "*.Plugin.dll"))
             {
                 catalog.Catalogs.Add(new AssemblyCatalog(Assembly.LoadFrom(file)));
@@ -44,8 +50,8 @@ namespace PluginHost
                 .Select(export => export.Value)
                 .ToList();
 
-            var status = new TextBlock { Margin = new Thickness(8), Text = "Starting " + plugins.Count + " plug-ins from " + folder };
-            var window = new Window { Title = "PluginHost", Width = 640, Height = 320, Content = status };
+            var window = new MainWindow();
+            window.ShowStatus("Starting " + plugins.Count + " plug-ins from " + folder);
             window.Closing += (sender, e) =>
             {
                 foreach (EntryPointBase plugin in plugins.TakeWhile(plugin => !e.Cancel))
@@ -53,7 +59,12 @@ namespace PluginHost
                     plugin.OnMainWindowClosing(e);
                 }
             };
-            app.Exit += (sender, e) => plugins.ForEach(plugin => plugin.OnShutdown());
+            app.Exit += (sender, e) =>
+            {
+                plugins.ForEach(plugin => plugin.OnShutdown());
+                CommonSettings.Instance.OnExit();
+                DeviceManager.ShutdownConnectors();
+            };
 
             app.Startup += (sender, e) =>
             {
@@ -75,8 +86,9 @@ namespace PluginHost
                 }).ContinueWith(task => ui.BeginInvoke(new Action(() =>
                 {
                     loading.Complete();
-                    status.Text = string.Join(Environment.NewLine, plugins.Select(plugin =>
-                        plugin.GetType().FullName + (plugin.IsPluginAssemblyLoaded ? ": loaded" : ": off")));
+                    window.ShowStatus(string.Join(Environment.NewLine, plugins.Select(plugin =>
+                        plugin.GetType().FullName + (plugin.IsPluginAssemblyLoaded ? ": loaded" : ": off"))));
+                    window.OnPluginsStarted();
                 })));
             };
 

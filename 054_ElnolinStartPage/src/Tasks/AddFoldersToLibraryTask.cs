@@ -43,7 +43,7 @@ namespace Elnolin.StartPage.Tasks
             get
             {
                 return new System.Windows.Media.Imaging.BitmapImage(
-                    new Uri("pack://application:,,,/MediaHub.Core;Component/Resources/Icons/icon_kwik_24.png"));
+                    new Uri("pack://application:,,,/MediaHub.Sdk;Component/Resources/Icons/icon_kwik_24.png"));
             }
         }
 

@@ -1,13 +1,19 @@
 // Stand-in for the suite's media library, absent from the first commit: the folders the library
-// indexes; removing a deleted folder takes it out of the list.
+// indexes, in the order they were added; removing a deleted folder takes it out of the list.
 using System;
+using System.Collections;
 using System.Collections.Generic;
 
 namespace Ellemex.Framework.MediaLibrary.FolderManagement
 {
-    public class IndexedFolderCollection
+    public class IndexedFolderCollection : IEnumerable<IndexedFolder>
     {
         private readonly List<IndexedFolder> folders = new List<IndexedFolder>();
+
+        public void Add(IndexedFolder folder)
+        {
+            folders.Add(folder);
+        }
 
         public void Remove(Drive drive, string folderPath)
         {
@@ -20,6 +26,16 @@ namespace Ellemex.Framework.MediaLibrary.FolderManagement
         /// </summary>
         public void SaveChanges(bool notify)
         {
+        }
+
+        public IEnumerator<IndexedFolder> GetEnumerator()
+        {
+            return folders.GetEnumerator();
+        }
+
+        IEnumerator IEnumerable.GetEnumerator()
+        {
+            return GetEnumerator();
         }
     }
 }

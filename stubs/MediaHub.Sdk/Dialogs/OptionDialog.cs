@@ -1,10 +1,12 @@
 // Stand-in for the suite's host SDK (MediaHub.Sdk), which the first commit lacks.
 // OptionDialog: the host's options dialog; BrowseForFolder lets the user pick a folder, starting
 // at the one given, and gives its path (null when cancelled). As a window it shows the option tabs
-// exported with ExportOptionTabAttribute, in their order (the one that asks for it selected); OK
-// applies every tab whose DataContext is an IOptionsDialog, Cancel reverts them.
+// exported with ExportOptionTabAttribute, in their order (the one that asks for it selected), each
+// made afresh for the dialog (a page is an element of one window only); OK applies every tab whose
+// DataContext is an IOptionsDialog, Cancel reverts them.
 
-using System.Collections.Generic;
+using System.ComponentModel.Composition;
+using System.ComponentModel.Composition.Primitives;
 using System.Linq;
 using System.Windows;
 using System.Windows.Controls;
@@ -17,9 +19,11 @@ namespace Elnolin.Sdk.Dialogs
         public OptionDialog()
         {
             var tabs = new TabControl();
-            foreach (var export in CompositionHelper.Default.Container.GetExports<OptionTab, IDictionary<string, object>>().OrderBy(item => (int)item.Metadata["Order"]))
+            var pages = new ContractBasedImportDefinition(AttributedModelServices.GetContractName(typeof(OptionTab)), AttributedModelServices.GetTypeIdentity(typeof(OptionTab)),
+                                                          null, ImportCardinality.ZeroOrMore, false, false, CreationPolicy.NonShared);
+            foreach (var export in CompositionHelper.Default.Container.GetExports(pages).OrderBy(item => (int)item.Metadata["Order"]))
             {
-                var tab = export.Value;
+                var tab = (OptionTab)export.Value;
                 var item = new TabItem { Header = tab.GetType().Name, Content = tab };
                 tabs.Items.Add(item);
                 if (tab.IsDefaultSelected)

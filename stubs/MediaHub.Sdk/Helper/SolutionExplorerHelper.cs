@@ -4,6 +4,7 @@
 // have: the folder is unset (null, no content installed) until the host sets it.
 
 using System.IO;
+using System.Linq;
 
 namespace Elnolin.Sdk.Helper
 {
@@ -12,13 +13,18 @@ namespace Elnolin.Sdk.Helper
         public static string EllemexContentFolder { get; set; }
 
         /// <summary>
-        /// Whether the Dolby files component is installed. Only the native Solution Explorer knows
-        /// where it goes; without it the folder cannot be located, which is reported the way a
-        /// missing folder is (DirectoryNotFoundException).
+        /// Whether the Dolby files component is installed: its folder ("Dolby") in the content
+        /// folder holds files. Without a content folder nothing is installed.
         /// </summary>
         public static bool AreDolbyFilesInstalled()
         {
-            throw new DirectoryNotFoundException("The Solution Explorer that locates the Dolby files folder is not available.");
+            if (EllemexContentFolder == null)
+            {
+                return false;
+            }
+
+            string folder = Path.Combine(EllemexContentFolder, "Dolby");
+            return Directory.Exists(folder) && Directory.EnumerateFileSystemEntries(folder).Any();
         }
     }
 }

@@ -8,6 +8,11 @@ namespace Elnolin.ViewModels
 {
     public class WatchedFolderViewModel
     {
+        public WatchedFolderViewModel(IndexedFolder indexedFolder)
+        {
+            IndexedFolder = indexedFolder;
+        }
+
         public IndexedFolder IndexedFolder { get; private set; }
     }
 }

@@ -1,18 +1,38 @@
 // Stand-in for the suite's host SDK (MediaHub.Sdk), which the first commit lacks.
 // CommonSettings: the user settings that the host and the plug-ins share, kept in the user's
-// application settings (Save stores them; PropertyChanged reports every change).
+// application settings (Save stores them; PropertyChanged reports every change). They are the
+// host's ICoreSettings, exported as such.
 
+using System.ComponentModel.Composition;
 using System.Configuration;
+using Elnolin.Sdk.ViewModels;
 
 namespace Elnolin.Sdk.Properties
 {
-    public sealed class CommonSettings : ApplicationSettingsBase
+    public sealed class CommonSettings : ApplicationSettingsBase, ICoreSettings
     {
         private static readonly CommonSettings instance = (CommonSettings)Synchronized(new CommonSettings());
 
         public static CommonSettings Instance
         {
             get { return instance; }
+        }
+
+        [Export(typeof(ICoreSettings))]
+        public static ICoreSettings CoreSettings
+        {
+            get { return instance; }
+        }
+
+        /// <summary>
+        /// Whether the host opens on its start page.
+        /// </summary>
+        [UserScopedSetting]
+        [DefaultSettingValue("True")]
+        public bool ShowStartPage
+        {
+            get { return (bool)this["ShowStartPage"]; }
+            set { this["ShowStartPage"] = value; }
         }
 
         /// <summary>

@@ -46,7 +46,7 @@ namespace Elnolin.Sdk.ViewModels
             Properties.CommonSettings.Instance.HideOfflineFiles = HideOfflineFiles;
         }
 
-        public void Apply()
+        public virtual void Apply()
         {
             if (HideOfflineFiles != HideOfflineFilesState)
             {
@@ -54,7 +54,7 @@ namespace Elnolin.Sdk.ViewModels
             }
         }
 
-        public void Revert()
+        public virtual void Revert()
         {
             HideOfflineFiles = HideOfflineFilesState;
         }

@@ -3,7 +3,7 @@
 // model it opens). Every subclass is exported as SidebarCategory (InheritedExport), so a plug-in's
 // category is found by the host's composition without an attribute of its own. OnClick opens the
 // proxy's view mode through the host's IMainViewModel.
-// A category may be hidden (IsVisible) or shown locked (IsBlockedByLicense), carry a button, a
+// A category is shown unless hidden (IsVisible); it may be shown locked (IsBlockedByLicense), carry a button, a
 // context menu and child entries (CustomItems, also as Items); serial numbers activated or
 // inactivated in the App Store (IAppStore, looked up once the category is made) reach
 // OnAppStoreSerialNumberActivated / Inactivated.
@@ -23,7 +23,7 @@ namespace Elnolin.Sdk.ViewModels
     [InheritedExport(typeof(SidebarCategory))]
     public abstract class SidebarCategory : INotifyPropertyChanged
     {
-        private bool isVisible;
+        private bool isVisible = true;
         private bool isBlockedByLicense;
         private bool isTipVisible;
 

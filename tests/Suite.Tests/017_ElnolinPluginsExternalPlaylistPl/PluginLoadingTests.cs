@@ -1,7 +1,10 @@
 using System;
+using System.Collections;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
+using System.Reflection;
+using System.Resources;
 using System.Windows.Threading;
 using Elnolin.Sdk;
 using Elnolin.Sdk.Helper;
@@ -11,26 +14,33 @@ namespace Suite.Tests.P017
 {
     public class PluginLoadingTests
     {
-        // Payload stand-in: the built Sync EntryPoint assembly (056, [ExportPlugin(14000)]) copied
-        // beside the EntryPoints (in xunit's shadow copy) under the payload names they load.
+        // The licence-gated Photobook EntryPoint leaves a payload that lies beside it (the Sync
+        // EntryPoint assembly under its name) out of the composition.
         [Fact]
-        public void EntryPointLoadsItsPayloadIntoTheCompositionUnlessUnlicensed()
+        public void GatedEntryPointLeavesItsPayloadUnloaded()
         {
-            string dir = Path.GetDirectoryName(typeof(Elnolin.Plugins.ExternalPlaylist.Plugin.EntryPoint).Assembly.Location);
-            foreach (string payload in new[] { "Photobook.dll", "ExternalPlaylist.dll" })
-                File.Copy(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "Elnolin.Plugins.Sync.Plugin.dll"), Path.Combine(dir, payload), true);
-            bool PayloadExported() => CompositionHelper.Default.Container.GetExports<EntryPointBase, IDictionary<string, object>>()
-                .Any(e => (double)e.Metadata["EuVersion"] == 14000);
+            string dir = Path.GetDirectoryName(typeof(Elnolin.Plugins.Photobook.Plugin.EntryPoint).Assembly.Location);
+            File.Copy(Path.Combine(dir, "Elnolin.Plugins.Sync.Plugin.dll"), Path.Combine(dir, "Photobook.dll"), true);
 
             var gated = new Elnolin.Plugins.Photobook.Plugin.EntryPoint();
             gated.OnStartup(Dispatcher.CurrentDispatcher);
             Assert.False(gated.IsPluginAssemblyLoaded);
-            Assert.False(PayloadExported());
+            Assert.DoesNotContain(CompositionHelper.Default.Container.GetExports<EntryPointBase, IDictionary<string, object>>(), e => (double)e.Metadata["EuVersion"] == 14000);
+        }
 
-            var plugin = new Elnolin.Plugins.ExternalPlaylist.Plugin.EntryPoint();
-            plugin.OnStartup(Dispatcher.CurrentDispatcher);
-            Assert.True(plugin.IsPluginAssemblyLoaded);
-            Assert.True(PayloadExported());
+        // The ExternalPlaylist EntryPoint's payload is 016's own ExternalPlaylist.dll, built beside
+        // it, and holds the string table that the EntryPoint merges once it is loaded. (Loading it
+        // into the composition reflects over its WPF types, which Mono lacks.)
+        [Fact]
+        public void PayloadHoldsTheStringTableThatTheEntryPointMerges()
+        {
+            string dir = Path.GetDirectoryName(typeof(Elnolin.Plugins.ExternalPlaylist.Plugin.EntryPoint).Assembly.Location);
+            Assembly payload = Assembly.LoadFrom(Path.Combine(dir, "ExternalPlaylist.dll"));
+            string[] uri = Elnolin.Plugins.ExternalPlaylist.Plugin.EntryPoint.StringTableUri.Split(new[] { "/", ";Component/" }, StringSplitOptions.None);
+            Assert.Equal(payload.GetName().Name, uri[uri.Length - 3]);
+
+            using (var resources = new ResourceReader(payload.GetManifestResourceStream(payload.GetName().Name + ".g.resources")))
+                Assert.Contains(Path.ChangeExtension(string.Join("/", uri.Skip(uri.Length - 2)), ".baml").ToLowerInvariant(), resources.Cast<DictionaryEntry>().Select(entry => (string)entry.Key));
         }
     }
 }

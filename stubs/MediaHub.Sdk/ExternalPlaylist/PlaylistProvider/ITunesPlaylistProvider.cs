@@ -3,148 +3,93 @@
 // for other programs ("iTunes Music Library.xml" or "iTunes Library.xml", a property list, in the
 // iTunes folder of the user's music folder). The library itself, the master list and the built-in
 // lists (music, films, podcasts …), folders and hidden lists are not reported; a smart playlist
-// is an auto playlist. No file (iTunes not installed) or an unreadable one: no playlists.
+// is an auto playlist. A playlist's tracks are those of the library's track list that its items
+// name, with their file (the library's file:// location as a local path). No file (iTunes not
+// installed) or an unreadable one: no playlists.
 
 using System;
 using System.Collections.Generic;
-using System.Diagnostics;
 using System.IO;
 using System.Linq;
-using System.Threading;
-using System.Windows.Threading;
-using System.Xml;
 using System.Xml.Linq;
-using Elnolin.Sdk.ViewModels;
 
 namespace Elnolin.Sdk.ExternalPlaylist.PlaylistProvider
 {
-    public class ITunesPlaylistProvider : IPlaylistProvider
+    public class ITunesPlaylistProvider : PlaylistProviderBase
     {
         private static readonly string[] LibraryFileNames = { "iTunes Music Library.xml", "iTunes Library.xml" };
 
-        private readonly object sync = new object();
-        private readonly List<IPlaylistViewModel> playlists = new List<IPlaylistViewModel>();
-        private bool isStarted;
-        private int generation;
-
-        public event EventHandler<PlaylistChangedEventArgs> PlaylistAdded;
-
-        public event EventHandler<PlaylistChangedEventArgs> PlaylistRemoved;
-
-        public event EventHandler<EventArgs> PlaylistUpdateCompleted;
-
-        /// <summary>
-        /// The library is read on a worker thread, so the UI dispatcher is not needed.
-        /// </summary>
-        public void Initialize(Dispatcher dispatcher)
-        {
-        }
-
-        /// <summary>
-        /// Reads the library on a worker thread and reports its playlists; a second Start before
-        /// Stop does nothing.
-        /// </summary>
-        public void Start()
-        {
-            int startGeneration;
-            lock (this.sync)
-            {
-                if (this.isStarted)
-                    return;
-                this.isStarted = true;
-                startGeneration = ++this.generation;
-            }
-
-            ThreadPool.QueueUserWorkItem(state => this.ReportPlaylists(startGeneration));
-        }
-
-        /// <summary>
-        /// Reports every playlist reported so far as removed; a read still running reports no more.
-        /// </summary>
-        public void Stop()
-        {
-            List<IPlaylistViewModel> removed;
-            lock (this.sync)
-            {
-                this.isStarted = false;
-                removed = new List<IPlaylistViewModel>(this.playlists);
-                this.playlists.Clear();
-            }
-
-            foreach (var playlist in removed)
-                Raise(this.PlaylistRemoved, new PlaylistChangedEventArgs(playlist));
-        }
-
-        public void Dispose()
-        {
-            this.Stop();
-        }
-
-        private void ReportPlaylists(int startGeneration)
+        protected override IList<ExternalPlaylistViewModel> ReadPlaylists()
         {
             string musicFolder = Environment.GetFolderPath(Environment.SpecialFolder.MyMusic);
             string libraryFile = LibraryFileNames.Select(name => Path.Combine(Path.Combine(musicFolder, "iTunes"), name)).FirstOrDefault(File.Exists);
-
-            IList<ExternalPlaylistViewModel> found = new ExternalPlaylistViewModel[0];
-            if (libraryFile != null)
-            {
-                try
-                {
-                    found = ReadPlaylists(libraryFile);
-                }
-                catch (Exception ex)
-                {
-                    if (!(ex is IOException || ex is XmlException || ex is UnauthorizedAccessException))
-                        throw;
-                    Trace.TraceWarning("iTunes library {0} not readable: {1}", libraryFile, ex.Message);
-                }
-            }
-
-            foreach (var playlist in found)
-            {
-                lock (this.sync)
-                {
-                    if (!this.isStarted || this.generation != startGeneration)
-                        return;
-                    this.playlists.Add(playlist);
-                }
-
-                Raise(this.PlaylistAdded, new PlaylistChangedEventArgs(playlist));
-            }
-
-            var completed = this.PlaylistUpdateCompleted;
-            if (completed != null)
-                completed(this, EventArgs.Empty);
+            var none = new ExternalPlaylistViewModel[0];
+            return libraryFile == null ? none : ReadOrDefault(libraryFile, () => ReadPlaylists(libraryFile), none);
         }
 
         private static IList<ExternalPlaylistViewModel> ReadPlaylists(string libraryFile)
         {
-            var settings = new XmlReaderSettings { DtdProcessing = DtdProcessing.Ignore, XmlResolver = null };
-            XDocument document;
-            using (var reader = XmlReader.Create(libraryFile, settings))
-                document = XDocument.Load(reader);
-
             var result = new List<ExternalPlaylistViewModel>();
-            XElement library = document.Root == null ? null : document.Root.Element("dict");
-            XElement playlistArray = library == null ? null : ValueOf(library, "Playlists");
-            if (playlistArray == null)
-                return result;
-
-            foreach (XElement playlist in playlistArray.Elements("dict"))
+            foreach (XElement playlist in Playlists(LoadLibrary(libraryFile)))
             {
                 if (IsTrue(playlist, "Master") || ValueOf(playlist, "Distinguished Kind") != null
                     || IsTrue(playlist, "Folder") || IsFalse(playlist, "Visible"))
                     continue;
 
-                XElement name = ValueOf(playlist, "Name");
+                string id = IdOf(playlist);
                 XElement items = ValueOf(playlist, "Playlist Items");
                 result.Add(new ExternalPlaylistViewModel(
-                    name == null ? string.Empty : name.Value,
+                    TextOf(playlist, "Name") ?? string.Empty,
                     ValueOf(playlist, "Smart Info") != null,
-                    items == null ? 0 : items.Elements("dict").Count()));
+                    items == null ? 0 : items.Elements("dict").Count(),
+                    () => ReadOrDefault(libraryFile, () => ReadTracks(libraryFile, id), new ExternalPlaylistTrack[0])));
             }
 
             return result;
+        }
+
+        private static IList<ExternalPlaylistTrack> ReadTracks(string libraryFile, string playlistId)
+        {
+            XElement library = LoadLibrary(libraryFile);
+            XElement tracks = library == null ? null : ValueOf(library, "Tracks");
+            XElement playlist = Playlists(library).FirstOrDefault(item => IdOf(item) == playlistId);
+            XElement items = playlist == null ? null : ValueOf(playlist, "Playlist Items");
+            if (tracks == null || items == null)
+                return new ExternalPlaylistTrack[0];
+
+            return items.Elements("dict")
+                .Select(item => ValueOf(tracks, TextOf(item, "Track ID")))
+                .Where(track => track != null)
+                .Select(track => new ExternalPlaylistTrack(TextOf(track, "Name"), LocalPathOf(TextOf(track, "Location"))))
+                .ToList();
+        }
+
+        private static XElement LoadLibrary(string libraryFile)
+        {
+            XDocument document = LoadDocument(libraryFile);
+            return document.Root == null ? null : document.Root.Element("dict");
+        }
+
+        private static IEnumerable<XElement> Playlists(XElement library)
+        {
+            XElement playlistArray = library == null ? null : ValueOf(library, "Playlists");
+            return playlistArray == null ? Enumerable.Empty<XElement>() : playlistArray.Elements("dict");
+        }
+
+        private static string IdOf(XElement playlist)
+        {
+            return TextOf(playlist, "Playlist Persistent ID") ?? TextOf(playlist, "Playlist ID");
+        }
+
+        /// <summary>
+        /// iTunes writes locations as file://localhost/… URIs.
+        /// </summary>
+        private static string LocalPathOf(string location)
+        {
+            Uri uri;
+            if (location == null || !Uri.TryCreate(location.Replace("file://localhost/", "file:///"), UriKind.Absolute, out uri) || !uri.IsFile)
+                return location;
+            return uri.LocalPath;
         }
 
         /// <summary>
@@ -154,6 +99,12 @@ namespace Elnolin.Sdk.ExternalPlaylist.PlaylistProvider
         {
             XElement keyElement = dict.Elements("key").FirstOrDefault(k => k.Value == key);
             return keyElement == null ? null : keyElement.ElementsAfterSelf().FirstOrDefault();
+        }
+
+        private static string TextOf(XElement dict, string key)
+        {
+            XElement value = ValueOf(dict, key);
+            return value == null ? null : value.Value;
         }
 
         private static bool IsTrue(XElement dict, string key)
@@ -166,12 +117,6 @@ namespace Elnolin.Sdk.ExternalPlaylist.PlaylistProvider
         {
             XElement value = ValueOf(dict, key);
             return value != null && value.Name == "false";
-        }
-
-        private void Raise(EventHandler<PlaylistChangedEventArgs> handler, PlaylistChangedEventArgs e)
-        {
-            if (handler != null)
-                handler(this, e);
         }
     }
 }

@@ -1,38 +1,56 @@
 // Stand-in for the suite's host SDK (MediaHub.Sdk), which the first commit lacks.
-// WMPPlaylistProvider: the playlists of Windows Media Player. They are kept in Windows Media
-// Player's own library, reached only through its COM interface (WMPLib) on Windows, which is not
-// here: the provider finds none; Start reports the (empty) update as completed.
+// WMPPlaylistProvider: the playlists of Windows Media Player: the playlist files (*.wpl) that it
+// keeps in the Playlists folder of the user's music folder. A .wpl file is SMIL: its name is the
+// head's title (else the file name), its tracks the media elements of the body's sequence, each
+// naming its file relative to the playlist's folder; a playlist that holds a smartPlaylist query is
+// an auto playlist. No folder: no playlists; a file that cannot be read is left out.
 
-using System;
-using System.Windows.Threading;
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using System.Xml.Linq;
 
 namespace Elnolin.Sdk.ExternalPlaylist.PlaylistProvider
 {
-    public class WMPPlaylistProvider : IPlaylistProvider
+    public class WMPPlaylistProvider : PlaylistProviderBase
     {
-        public event EventHandler<PlaylistChangedEventArgs> PlaylistAdded;
-
-        public event EventHandler<PlaylistChangedEventArgs> PlaylistRemoved;
-
-        public event EventHandler<EventArgs> PlaylistUpdateCompleted;
-
-        public void Initialize(Dispatcher dispatcher)
+        protected override IList<ExternalPlaylistViewModel> ReadPlaylists()
         {
+            string folder = Path.Combine(System.Environment.GetFolderPath(System.Environment.SpecialFolder.MyMusic), "Playlists");
+            if (!Directory.Exists(folder))
+                return new ExternalPlaylistViewModel[0];
+
+            return Directory.GetFiles(folder, "*.wpl")
+                .Select(file => ReadOrDefault(file, () => ReadPlaylist(file), null))
+                .Where(playlist => playlist != null)
+                .ToList();
         }
 
-        public void Start()
+        private static ExternalPlaylistViewModel ReadPlaylist(string file)
         {
-            var completed = this.PlaylistUpdateCompleted;
-            if (completed != null)
-                completed(this, EventArgs.Empty);
+            XElement smil = LoadDocument(file).Root;
+            XElement title = smil.Elements("head").Elements("title").FirstOrDefault();
+            return new ExternalPlaylistViewModel(
+                title != null && title.Value.Length > 0 ? title.Value : Path.GetFileNameWithoutExtension(file),
+                smil.Descendants("smartPlaylist").Any(),
+                Media(smil).Count(),
+                () => ReadOrDefault(file, () => ReadTracks(file), new ExternalPlaylistTrack[0]));
         }
 
-        public void Stop()
+        private static IList<ExternalPlaylistTrack> ReadTracks(string file)
         {
+            string folder = Path.GetDirectoryName(file);
+            return Media(LoadDocument(file).Root)
+                .Select(media => (string)media.Attribute("src"))
+                .Where(source => !string.IsNullOrEmpty(source))
+                .Select(source => Path.GetFullPath(Path.Combine(folder, source.Replace('\\', Path.DirectorySeparatorChar))))
+                .Select(path => new ExternalPlaylistTrack(Path.GetFileNameWithoutExtension(path), path))
+                .ToList();
         }
 
-        public void Dispose()
+        private static IEnumerable<XElement> Media(XElement smil)
         {
+            return smil.Elements("body").Elements("seq").Elements("media");
         }
     }
 }
