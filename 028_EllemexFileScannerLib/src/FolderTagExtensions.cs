@@ -23,14 +23,14 @@ namespace    Ellemex.FileScannerLib
 
         /// <summary>
         /// This sequence is used inside the Entity Framework query in CheckAffectedFolderTag, so it
-        /// is translated into an IN list of these two lowercase kind names.
+        /// is translated into an IN list of these two kind names, as the scanners store them.
         /// </summary>
         public static IEnumerable<string> MediaKindStrings
         {
             get
             {
-                yield return MediaKind.anglive.ToString().ToLowerInvariant();
-                yield return MediaKind.angedit.ToString().ToLowerInvariant();
+                yield return MediaKind.Picture.ToString();
+                yield return MediaKind.Video.ToString();
             }
         }
 

@@ -12,7 +12,7 @@ using Ellemex.MediaLibrary.SmmComponents;
 namespace Ellemex.FileScannerLib
 {
     /// <summary>
-    /// Task that parses FileTags of files with MediaKind AngLive and AngEdited and adds their user meta tags to the library
+    /// Task that parses FileTags of files with MediaKind Picture and Video and adds their user meta tags to the library
     /// </summary>
     public class UserTagParserTask : TagParserTask
     {

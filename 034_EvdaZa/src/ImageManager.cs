@@ -699,7 +699,8 @@ namespace EvdaZa
 				{
 					// FinalReleaseComObject drops every runtime wrapper reference, so references
 					// handed out through NMImageManager become unusable as well.
-					Marshal.FinalReleaseComObject(imageManager);
+					if (Marshal.IsComObject(imageManager))
+						Marshal.FinalReleaseComObject(imageManager);
 					imageManager = null;
 				}
 			}

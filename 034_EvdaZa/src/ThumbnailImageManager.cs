@@ -90,9 +90,9 @@ namespace EvdaZa
 				{
 					// The operation list and image are released in finally on both the success and
 					// the failure path.
-					if (operationList != null)
+					if (operationList != null && Marshal.IsComObject(operationList))
 						Marshal.ReleaseComObject(operationList);
-					if (image != null)
+					if (image != null && Marshal.IsComObject(image))
 						Marshal.ReleaseComObject(image);
 				}
 			}

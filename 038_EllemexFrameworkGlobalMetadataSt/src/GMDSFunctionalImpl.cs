@@ -1948,7 +1948,7 @@ namespace Ellemex.Framework.GlobalMetadataStore
                 AppendLongPathHandlingPathAndNameAndKey(sb, moid, propertyKey);
             }
 
-            sb.Replace(Path.DirectorySeparatorChar, Path.AltDirectorySeparatorChar);//for FixedDiskMediaPath, we must use AltDirectorySeparatorChar
+            sb.Replace('\\', '/');//for FixedDiskMediaPath, we must use '/' (Mono with MONO_IOMAP sets AltDirectorySeparatorChar to '\\')
 
             // The root goes in without its trailing separator because the relative part already
             // starts with one.

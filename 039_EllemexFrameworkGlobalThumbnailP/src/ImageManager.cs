@@ -292,7 +292,8 @@ namespace Ellemex.Framework.GlobalThumbnailProvider
         {
             if (imageManager != null)
             {
-                System.Runtime.InteropServices.Marshal.FinalReleaseComObject(imageManager);
+                if (System.Runtime.InteropServices.Marshal.IsComObject(imageManager))
+                    System.Runtime.InteropServices.Marshal.FinalReleaseComObject(imageManager);
                 imageManager = null;
             }
             if (stream != null)

@@ -255,11 +255,11 @@ namespace Ellemex.Framework.GlobalThumbnailProvider
         public bool ThumbnailsUpdatedFromOutside(MediaObjectId sourceId, DateTime fileModificationTimeUtc)
         {
             bool storeThumbnails = true;
-            // Every size except StdN is checked, so a new enum value is picked up here without
-            // changes.
+            // Every size that has a thumbnail property key (Mini, Small, Large) is checked; the
+            // other sizes are never stored.
             foreach (ThumbnailSize s in Enum.GetValues(typeof(ThumbnailSize)))
             {
-                if (s != ThumbnailSize.None)
+                if (GetThumbnailPropertyKey(s) != null)
                 {
                     // Reset per size: IsThumbnailAlreadyExtracted writes course only when the
                     // thumbnail file exists. Without the reset, a FileExists flag from an earlier

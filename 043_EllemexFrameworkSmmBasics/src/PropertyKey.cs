@@ -128,7 +128,7 @@ namespace Ellemex.Framework.SmmBasics
         }
 
         /// <summary>
-        /// Returns ExtractionLevel.none when no mapping attribute exists, which includes every
+        /// Returns ExtractionLevel.Fast when no mapping attribute exists, which includes every
         /// custom key.
         /// </summary>
         public ExtractionLevel ExtractionLevel
@@ -140,7 +140,7 @@ namespace Ellemex.Framework.SmmBasics
                 {
                     return retVal.ExtractionLevel;
                 }
-                return ExtractionLevel.none;
+                return ExtractionLevel.Fast;
             }
         }
         #region IEquatable<IPropertyKey> Members

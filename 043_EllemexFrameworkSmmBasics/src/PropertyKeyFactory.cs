@@ -139,7 +139,7 @@ namespace Ellemex.Framework.SmmBasics
         public static IPropertyKey TryCreateFromLegacyId(
             string legacyIdentifier, 
             IEnumerable<IPropertyKey> requestedKeys = null, 
-            ExtractionLevel extractionLevel = ExtractionLevel.none
+            ExtractionLevel extractionLevel = ExtractionLevel.Fast
             )
         {
             IList<IPropertyKey> possibleResults;
@@ -163,7 +163,7 @@ namespace Ellemex.Framework.SmmBasics
                     }
                 }
                 // Returns null when none of the keys for this id has exactly the given extraction
-                // level, for example with the default none on a fast/thorough pair.
+                // level; the default Fast picks the fast key of a fast/thorough pair.
                 return possibleResults.Where(key => key.ExtractionLevel == extractionLevel).FirstOrDefault();
             }
             else
@@ -185,7 +185,7 @@ namespace Ellemex.Framework.SmmBasics
         public static IPropertyKey CreateFromLegacyId(
             string legacyIdentifier, 
             IEnumerable<IPropertyKey> requestedKeys = null, 
-            ExtractionLevel extractionLevel = ExtractionLevel.none
+            ExtractionLevel extractionLevel = ExtractionLevel.Fast
             )
         {
             // Same resolution rules as TryCreateFromLegacyId, but a missing result becomes an

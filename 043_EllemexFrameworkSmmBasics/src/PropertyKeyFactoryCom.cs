@@ -22,8 +22,8 @@ namespace Ellemex.Framework.SmmBasics
         }
 
         /// <summary>
-        /// No candidate list and ExtractionLevel.none are passed, so a legacy id that maps to
-        /// several keys may throw SmmException.
+        /// No candidate list and ExtractionLevel.Fast are passed, so a legacy id that maps to
+        /// several keys gives its fast key.
         /// </summary>
         public IPropertyKey CreateFromLegacyId(string legacyIdentifier)
         {

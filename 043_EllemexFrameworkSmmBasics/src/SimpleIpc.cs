@@ -12,9 +12,10 @@ namespace Ellemex.Framework.SmmBasics
     /// process or another one. A channel is an append-only file in the temp folder: Broadcast
     /// appends a record (sender id, message) under a file lock, and each endpoint reads the
     /// records appended after it was created, every <see cref="PollMilliseconds"/>, and raises
-    /// MessageReceived for each of them, its own broadcasts included.
+    /// MessageReceived for each of them, its own broadcasts included. It also serves the senders
+    /// that only broadcast (ISimpleBroadcast).
     /// </summary>
-    public sealed class SimpleIpc : ISimpleIpc
+    public sealed class SimpleIpc : ISimpleIpc, ISimpleBroadcast
     {
         public static readonly Guid SharedDataStoreChannelId = new Guid("5B0D3F0E-6A57-4C3B-9D0E-2B6E1D8C4A71");
 

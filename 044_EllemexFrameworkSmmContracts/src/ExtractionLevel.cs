@@ -10,7 +10,6 @@ namespace Ellemex.Framework.SmmContracts
     [Guid("B391C5E9-A74B-454B-A49E-EE69F5A9E3B8")]
     public enum ExtractionLevel
     {
-        none = -1,
         Fast = 0,
         Normal = 1,
         Thorough = 2

@@ -1,9 +1,11 @@
 // Stand-in for the suite's media library, absent from the first commit: the library's entity model (an
-// EF ObjectContext in the product). Here an in-memory store: each set is an IQueryable over a list,
-// so the callers' LINQ runs unchanged. Added rows are queryable at once and get their keys at
-// SaveChanges (0 until then); deleting a folder deletes its files, deleting a file its tag rows;
-// faces, persons and face groups keep their rows until they are deleted one by one.
-// Refresh has nothing to re-read: the store and the rows in memory are one.
+// EF ObjectContext in the product). Each set is an IQueryable over a list, so the callers' LINQ runs
+// unchanged; the lists are the tables of the library's SQLite file (LibraryStore), read when the
+// library opens. Added rows are queryable at once and get their keys when they are stored (0 until
+// then); Commit stores what changed and keeps the files added, modified and deleted and the folders
+// renamed until the library's save reports them. Deleting a folder deletes its files, deleting a
+// file its tag rows; faces, persons and face groups keep their rows until they are deleted one by
+// one. Refresh reads a set again from the file, the stored values winning.
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -30,7 +32,46 @@ namespace Ellemex.Framework.MediaLibrary
         private readonly List<SmartAlbumTag> smartAlbumTags = new List<SmartAlbumTag>();
         private readonly List<Tag> tags = new List<Tag>();
         private readonly List<FileInQueue> fileInQueue = new List<FileInQueue>();
-        private long lastKey;
+        private readonly List<FolderManagement.IndexedFolder> indexedFolders = new List<FolderManagement.IndexedFolder>();
+        private readonly List<File> addedFiles = new List<File>();
+        private readonly List<File> modifiedFiles = new List<File>();
+        private readonly List<Folder> renamedFolders = new List<Folder>();
+        private readonly LibraryStore store;
+
+        internal Entities(string storageFolder)
+        {
+            store = new LibraryStore(storageFolder);
+            store.Attach("Drive", drives, drive => drive.Context = this, null);
+            store.Attach("Folder", folders, folder => folder.Context = this, () =>
+            {
+                foreach (var folder in folders.Where(item => item.Drive != null))
+                    folder.FKDrive = folder.Drive.PKDrive;
+            });
+            store.Attach("File", files, file => file.Context = this, () =>
+            {
+                foreach (var file in files.Where(item => item.Folder != null))
+                    file.FKFolder = file.Folder.PKFolder;
+            });
+            store.Attach("FileTag2", fileTags, null, null);
+            store.Attach("Tag", tags, null, null);
+            store.Attach("Playlist", playlists, null, null);
+            store.Attach("PlaylistFile", playlistFiles, null, null);
+            store.Attach("FileInQueue", fileInQueue, null, null);
+            store.Attach("MediaItem", mediaItems, null, null);
+            store.Attach("MediaCollectionMedia", mediaCollectionMedia, null, null);
+            store.Attach("SmartAlbum", smartAlbums, null, null);
+            store.Attach("SmartAlbumTag", smartAlbumTags, null, null);
+            store.Attach("Face", faces, null, null);
+            store.Attach("Person", persons, null, null);
+            store.Attach("FaceGroup", faceGroups, null, null);
+            store.Attach("FaceGroupPerson", faceGroupPersons, null, null);
+            store.Attach("Configuration", configuration, null, null);
+            store.Attach("IndexedFolder", indexedFolders, folder => folder.Drive = FindDrive(folder.FKDrive), () =>
+            {
+                foreach (var folder in indexedFolders.Where(item => item.Drive != null))
+                    folder.FKDrive = folder.Drive.PKDrive;
+            });
+        }
 
         public IQueryable<File> File { get { return files.AsQueryable(); } }
         public IQueryable<File> Files { get { return files.AsQueryable(); } }
@@ -52,9 +93,14 @@ namespace Ellemex.Framework.MediaLibrary
 
         public void Refresh(System.Data.Objects.RefreshMode refreshMode, object collection)
         {
+            var set = collection as IQueryable;
+            if (set != null && refreshMode == System.Data.Objects.RefreshMode.StoreWins)
+                store.Reload(set.ElementType);
         }
 
         internal IEnumerable<Drive> Drives { get { return drives; } }
+
+        internal List<FolderManagement.IndexedFolder> IndexedFolders { get { return indexedFolders; } }
 
         public void AddToFile(File file)
         {
@@ -79,9 +125,15 @@ namespace Ellemex.Framework.MediaLibrary
             fileTags.Add(fileTag);
         }
 
-        internal void AddToConfiguration(Configuration entry)
+        /// <summary>
+        /// Sets the value of the configuration row of that key (added when there is none).
+        /// </summary>
+        internal void SetConfiguration(string key, string value)
         {
-            configuration.Add(entry);
+            var entry = configuration.FirstOrDefault(item => item.Key == key);
+            if (entry == null)
+                configuration.Add(entry = new Configuration { Key = key });
+            entry.Value = value;
         }
 
         /// <summary>
@@ -136,11 +188,10 @@ namespace Ellemex.Framework.MediaLibrary
             var file = entity as File;
             if (file != null && files.Remove(file))
             {
-                fileTags.RemoveAll(tag => file.PKFile != 0 && tag.PrimaryKey == file.PKFile);
+                fileTags.RemoveAll(tag => file.PKFile != 0 && tag.KeyType == FileTagKeyType_Old.Predefined && tag.PrimaryKey == file.PKFile);
                 playlistFiles.RemoveAll(item => file.PKFile != 0 && item.FKFile == file.PKFile);
                 file.Folder = file.Folder; // a removed row keeps its parent (for its Uri)
                 file.Context = null;
-                deletedFiles.Add(file);
                 return;
             }
             var other = entity as FileTag2;
@@ -149,42 +200,44 @@ namespace Ellemex.Framework.MediaLibrary
         }
 
         /// <summary>
-        /// Gives the added rows their keys and the foreign keys of their parents.
+        /// Stores what changed: new rows get their keys and the foreign keys of their parents.
         /// </summary>
         internal void Commit()
         {
-            foreach (var drive in drives.Where(d => d.PKDrive == 0))
-                drive.PKDrive = ++lastKey;
-            foreach (var folder in folders)
+            var changes = store.Save();
+            addedFiles.AddRange(changes.Added.OfType<File>());
+            deletedFiles.AddRange(changes.Deleted.OfType<File>());
+            foreach (var change in changes.Modified)
             {
-                if (folder.PKFolder == 0)
-                    folder.PKFolder = ++lastKey;
-                if (folder.Drive != null)
-                    folder.FKDrive = folder.Drive.PKDrive;
+                var file = change.Key as File;
+                if (file != null && !addedFiles.Contains(file))
+                {
+                    file.ChangedProperties = modifiedFiles.Contains(file) ? file.ChangedProperties.Union(change.Value).ToArray() : change.Value;
+                    if (!modifiedFiles.Contains(file))
+                        modifiedFiles.Add(file);
+                }
+                var folder = change.Key as Folder;
+                if (folder != null && change.Value.Contains("FolderName") && !renamedFolders.Contains(folder))
+                    renamedFolders.Add(folder);
             }
-            foreach (var file in files)
-            {
-                if (file.PKFile == 0)
-                    file.PKFile = ++lastKey;
-                if (file.Folder != null)
-                    file.FKFolder = file.Folder.PKFolder;
-            }
-            foreach (var face in faces.Where(f => f.PKFace == 0))
-                face.PKFace = ++lastKey;
-            foreach (var person in persons.Where(p => p.PKPerson == 0))
-                person.PKPerson = ++lastKey;
-            foreach (var faceGroup in faceGroups.Where(g => g.PKGroup == 0))
-                faceGroup.PKGroup = ++lastKey;
         }
 
         /// <summary>
-        /// The files deleted since the last call.
+        /// The files added, modified and deleted since the last call (null when there are none),
+        /// and the folders renamed.
         /// </summary>
-        internal IList<File> TakeDeletedFiles()
+        internal MediaLibraryFilesChangedEventArgs TakeChanges(out IList<Folder> renamed)
         {
-            var deleted = deletedFiles.ToArray();
+            renamed = renamedFolders.ToArray();
+            renamedFolders.Clear();
+            var deleted = deletedFiles.Where(file => !addedFiles.Contains(file)).ToArray();
+            var changes = deleted.Length + addedFiles.Count + modifiedFiles.Count == 0
+                ? null
+                : new MediaLibraryFilesChangedEventArgs(deleted, addedFiles.Where(file => !deletedFiles.Contains(file)).ToArray(), modifiedFiles.Where(file => !deletedFiles.Contains(file)).ToArray());
+            addedFiles.Clear();
+            modifiedFiles.Clear();
             deletedFiles.Clear();
-            return deleted;
+            return changes;
         }
 
         internal Folder FindFolder(long key)

@@ -60,8 +60,8 @@ namespace Ellemex.Framework.MediaLibrary
         }
 
         /// <summary>
-        /// The names of the properties a change of the file touched (set by whoever reports the
-        /// file as modified).
+        /// The names of the properties the last reported change of the file touched (set by the
+        /// library's save that reports the file as modified).
         /// </summary>
         public System.Collections.Generic.IEnumerable<string> ChangedProperties { get; set; }
 
@@ -111,11 +111,12 @@ namespace Ellemex.Framework.MediaLibrary
         }
 
         /// <summary>
-        /// Videos get their thumbnail made explicitly; pictures and music are shown from the file.
+        /// Pictures and videos get their thumbnail made explicitly (by the thumbnail extraction);
+        /// music is shown from the file.
         /// </summary>
         public bool NeedsExplicitThumbnail
         {
-            get { return MediaKind == MediaKind.Video; }
+            get { return MediaKind == MediaKind.Picture || MediaKind == MediaKind.Video; }
         }
 
         public Uri Uri

@@ -2,8 +2,8 @@
 // library. Invoke runs a call on the library and returns when it is done, one caller at a time
 // (the priority is the caller's hint and does not change the order here); BeginInvoke queues it on
 // the library's own dispatcher thread (made on first use), in the order of the priorities.
-// FaceChanged / PersonChanged tell that a save added or deleted face / person rows. The library's own files (thumbnails named by file Guid) live in its storage
-// folder.
+// FaceChanged / PersonChanged tell that a save added or deleted face / person rows. The library's own
+// files (its tables, thumbnails named by file Guid) live in its storage folder.
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -25,7 +25,7 @@ namespace Ellemex.Framework.MediaLibrary
         protected internal LibraryAdapter(string storageFolder)
         {
             this.storageFolder = storageFolder;
-            mediaLibrary = new MediaLibrary(this);
+            mediaLibrary = new MediaLibrary(this, storageFolder);
             TaskScheduler = new TaskScheduler();
         }
 
@@ -134,7 +134,7 @@ namespace Ellemex.Framework.MediaLibrary
         }
 
         /// <summary>
-        /// Closes the library: its changes are stored.
+        /// Closes the library: its changes are stored in its file.
         /// </summary>
         public void Close()
         {
@@ -151,11 +151,25 @@ namespace Ellemex.Framework.MediaLibrary
                 personHandler(this, new PersonChangedEventArgs());
         }
 
-        internal void OnFilesChanged(MediaLibraryFilesChangedEventArgs e)
+        internal void OnFilesChanged(MediaLibrary sender, MediaLibraryFilesChangedEventArgs e)
         {
             var handler = FilesChanged;
             if (handler != null)
-                handler(this, e);
+                handler(sender, e);
+        }
+
+        internal void OnFolderRenamed(MediaLibrary sender, FolderRenameEventArgs e)
+        {
+            var handler = FolderRenamed;
+            if (handler != null)
+                handler(sender, e);
+        }
+
+        internal void OnDeviceChanged(MediaLibrary sender, MediaLibraryDeviceChangedEventArgs e)
+        {
+            var handler = DeviceChanged;
+            if (handler != null)
+                handler(sender, e);
         }
 
         internal void OnFileScannerSettingsChanged(MediaLibrary sender)

@@ -1,6 +1,7 @@
 // Stand-in for the suite's media library, absent from the first commit: one library: its entity
-// store, its settings and the operations on it that go beyond single rows (folders made on demand,
-// connected drives, tags). It is reached only through its LibraryAdapter, one caller at a time.
+// store (kept in the library's storage folder), its settings (kept in the store's configuration
+// table) and the operations on it that go beyond single rows (folders made on demand, connected
+// drives, tags). It is reached only through its LibraryAdapter, one caller at a time.
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -14,14 +15,17 @@ namespace Ellemex.Framework.MediaLibrary
 {
     public class MediaLibrary
     {
+        private const string SkipSmallFilesKey = "FileScannerSettings.SkipSmallFiles.Bool";
         private readonly LibraryAdapter adapter;
-        private FileScannerSettings fileScannerSettings = new FileScannerSettings();
+        private readonly Dictionary<Drive, bool> seenConnected = new Dictionary<Drive, bool>();
+        private FileScannerSettings fileScannerSettings;
 
-        internal MediaLibrary(LibraryAdapter adapter)
+        internal MediaLibrary(LibraryAdapter adapter, string storageFolder)
         {
             this.adapter = adapter;
-            Entities = new Entities();
-            IndexedFolders = new IndexedFolderCollection();
+            Entities = new Entities(storageFolder);
+            IndexedFolders = new IndexedFolderCollection(Entities);
+            fileScannerSettings = new FileScannerSettings { SkipSmallFiles = Entities.Configuration.Any(item => item.Key == SkipSmallFilesKey && item.Value == "true") };
         }
 
         public Entities Entities { get; private set; }
@@ -44,8 +48,8 @@ namespace Ellemex.Framework.MediaLibrary
         }
 
         /// <summary>
-        /// Setting new settings tells the adapter's FileScannerSettingsChanged listeners (sender:
-        /// this library).
+        /// Setting new settings stores them and tells the adapter's FileScannerSettingsChanged
+        /// listeners (sender: this library).
         /// </summary>
         public FileScannerSettings FileScannerSettings
         {
@@ -53,6 +57,8 @@ namespace Ellemex.Framework.MediaLibrary
             set
             {
                 fileScannerSettings = value;
+                Entities.SetConfiguration(SkipSmallFilesKey, value.SkipSmallFiles ? "true" : "false");
+                Entities.Commit();
                 adapter.OnFileScannerSettingsChanged(this);
             }
         }
@@ -73,9 +79,10 @@ namespace Ellemex.Framework.MediaLibrary
         }
 
         /// <summary>
-        /// Stores the changes: new rows get their keys; the files deleted since the last save are
-        /// reported through the adapter's FilesChanged, added or deleted faces and persons through
-        /// its FaceChanged / PersonChanged.
+        /// Stores the changes: new rows get their keys; the files added, modified and deleted since
+        /// the last save are reported through the adapter's FilesChanged, renamed folders through
+        /// its FolderRenamed (sender: this library), added or deleted faces and persons through its
+        /// FaceChanged / PersonChanged.
         /// </summary>
         public void Save()
         {
@@ -83,9 +90,12 @@ namespace Ellemex.Framework.MediaLibrary
             bool faces = Entities.FacesTouched, persons = Entities.PersonsTouched;
             Entities.FacesTouched = Entities.PersonsTouched = false;
             adapter.OnFacesSaved(faces, persons);
-            var deleted = Entities.TakeDeletedFiles();
-            if (deleted.Count > 0)
-                adapter.OnFilesChanged(new MediaLibraryFilesChangedEventArgs(deleted));
+            IList<Folder> renamed;
+            var files = Entities.TakeChanges(out renamed);
+            if (files != null)
+                adapter.OnFilesChanged(this, files);
+            foreach (var folder in renamed)
+                adapter.OnFolderRenamed(this, new FolderRenameEventArgs { Entity = folder, NewName = folder.FolderName });
         }
 
         /// <summary>
@@ -116,14 +126,20 @@ namespace Ellemex.Framework.MediaLibrary
         /// <summary>
         /// The drive row of a connected drive ("C:"; "" for the root of a Unix file system); a
         /// connected drive the library does not know yet is added. Null when it is not connected.
+        /// A known drive found connected or not connected when it was not so at its last look-up
+        /// is reported through the adapter's DeviceChanged (sender: this library).
         /// </summary>
         public Drive FindConnectedDrive(string driveName)
         {
             string root = driveName + Path.DirectorySeparatorChar;
-            if (!Directory.Exists(root))
-                return null;
-
             var drive = Entities.Drives.FirstOrDefault(item => string.Equals(item.DriveName, driveName, StringComparison.OrdinalIgnoreCase));
+            if (!Directory.Exists(root))
+            {
+                if (drive != null)
+                    NoteConnection(drive, false);
+                return null;
+            }
+
             if (drive == null)
             {
                 var rootUri = new UriBuilder { Scheme = Uri.UriSchemeFile, Host = string.Empty, Path = root }.Uri;
@@ -132,7 +148,16 @@ namespace Ellemex.Framework.MediaLibrary
                 Entities.AddToDrive(drive);
                 Entities.Commit();
             }
+            NoteConnection(drive, true);
             return drive;
+        }
+
+        private void NoteConnection(Drive drive, bool connected)
+        {
+            bool before;
+            if (seenConnected.TryGetValue(drive, out before) && before != connected)
+                adapter.OnDeviceChanged(this, new MediaLibraryDeviceChangedEventArgs { Drive = drive });
+            seenConnected[drive] = connected;
         }
 
         /// <summary>

@@ -1,8 +1,8 @@
 // Stand-in for the suite's media library, absent from the first commit: the shared media services
 // (metadata store and provider, thumbnail providers, object-id path mapper) as the library reaches
 // them. They are found through MEF in the suite's own assemblies (037, 038, 039, 040) beside this
-// one, given the shared-data IPC channel; a service whose assembly is not there, or that cannot
-// be made, is null. Shutdown lets go of them when the program ends.
+// one, given the shared-data IPC channel (to listen and to broadcast); a service whose assembly is
+// not there, or that cannot be made, is null. Shutdown lets go of them when the program ends.
 using System;
 using System.ComponentModel.Composition;
 using System.ComponentModel.Composition.Hosting;
@@ -83,7 +83,9 @@ namespace Ellemex.Framework.MediaLibrary
             }
             var result = new CompositionContainer(catalog, true);
             var batch = new CompositionBatch();
-            batch.AddExportedValue<ISimpleIpc>(new SimpleIpc(SimpleIpc.SharedDataStoreChannelId, 0));
+            var ipc = new SimpleIpc(SimpleIpc.SharedDataStoreChannelId, 0);
+            batch.AddExportedValue<ISimpleIpc>(ipc);
+            batch.AddExportedValue<ISimpleBroadcast>(ipc);
             batch.AddExportedValue(SmmConfiguration.EllemexApplicationId, 0);
             batch.AddExportedValue(SmmConfiguration.PolicyParameters, default(PolicyParameters));
             result.Compose(batch);

@@ -37,7 +37,7 @@ namespace Ellemex.Framework.MediaLibrary
             OnContentUpgraded(libraryAdapter, content);
             libraryAdapter.Invoke(mediaLibrary =>
             {
-                mediaLibrary.Entities.AddToConfiguration(new Configuration { Key = flagKey, Value = "true" });
+                mediaLibrary.Entities.SetConfiguration(flagKey, "true");
                 mediaLibrary.Save();
             });
         }
@@ -52,10 +52,7 @@ namespace Ellemex.Framework.MediaLibrary
             string key = "LibraryUpgrade." + content + "Upgraded.Bool";
             libraryAdapter.Invoke(mediaLibrary =>
             {
-                var entry = mediaLibrary.Entities.Configuration.FirstOrDefault(item => item.Key == key);
-                if (entry == null)
-                    mediaLibrary.Entities.AddToConfiguration(entry = new Configuration { Key = key });
-                entry.Value = "true";
+                mediaLibrary.Entities.SetConfiguration(key, "true");
                 mediaLibrary.Save();
             });
         }

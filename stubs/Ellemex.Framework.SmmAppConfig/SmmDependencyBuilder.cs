@@ -2,8 +2,9 @@
 // first commit: the builder of an application's composition container for the shared media services.
 // The services are the suite's own (037 metadata provider, 038 metadata store, 039 thumbnail provider,
 // 040 path mapper), found through MEF in their assemblies beside this one; an assembly that is not
-// there leaves its services out. The container also holds the shared-data IPC channel, the application
-// id, the policy parameters and the consumer flavour of the shared indexed folder settings.
+// there leaves its services out. The container also holds the shared-data IPC channel (also as the
+// broadcast-only ISimpleBroadcast), the application id, the policy parameters and the consumer
+// flavour of the shared indexed folder settings.
 using System.ComponentModel.Composition;
 using System.ComponentModel.Composition.Hosting;
 using System.IO;
@@ -39,7 +40,9 @@ namespace Ellemex.Framework.SmmAppConfig
             }
             var container = new CompositionContainer(catalog, true);
             var batch = new CompositionBatch();
-            batch.AddExportedValue<ISimpleIpc>(new SimpleIpc(SimpleIpc.SharedDataStoreChannelId, ellemexApplicationId));
+            var ipc = new SimpleIpc(SimpleIpc.SharedDataStoreChannelId, ellemexApplicationId);
+            batch.AddExportedValue<ISimpleIpc>(ipc);
+            batch.AddExportedValue<ISimpleBroadcast>(ipc);
             batch.AddExportedValue(SmmConfiguration.EllemexApplicationId, ellemexApplicationId);
             batch.AddExportedValue(SmmConfiguration.PolicyParameters, policyParameters);
             batch.AddExportedValue<ISharedIndexedFolderSettings>(new ConsumerSharedIndexedFolderSettings());

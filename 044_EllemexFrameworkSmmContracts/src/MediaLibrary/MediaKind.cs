@@ -34,11 +34,6 @@ namespace Ellemex.Framework.SmmContracts.MediaLibrary
         /// </summary>
         Document,
         /// <summary>
-        /// Files of the anglive and angedit kinds, whose folder and user tags the tag parsers read.
-        /// </summary>
-        anglive,
-        angedit,
-        /// <summary>
         /// Several kinds at once (e.g. the music marked collection).
         /// </summary>
         Mixed,

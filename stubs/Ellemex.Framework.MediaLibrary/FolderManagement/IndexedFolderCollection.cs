@@ -1,5 +1,6 @@
 // Stand-in for the suite's media library, absent from the first commit: the folders the library
-// indexes; removing a deleted folder takes it out of the list.
+// indexes (a table of the library's store); removing a deleted folder takes it out of the list,
+// SaveChanges stores the list.
 using System;
 using System.Collections.Generic;
 
@@ -7,19 +8,30 @@ namespace Ellemex.Framework.MediaLibrary.FolderManagement
 {
     public class IndexedFolderCollection
     {
-        private readonly List<IndexedFolder> folders = new List<IndexedFolder>();
+        private readonly Entities entities;
+
+        internal IndexedFolderCollection(Entities entities)
+        {
+            this.entities = entities;
+        }
+
+        private List<IndexedFolder> Folders
+        {
+            get { return entities.IndexedFolders; }
+        }
 
         public void Remove(Drive drive, string folderPath)
         {
             string path = folderPath.TrimEnd('\\', '/');
-            folders.RemoveAll(folder => folder.Drive == drive && string.Equals(folder.FolderPath.TrimEnd('\\', '/'), path, StringComparison.OrdinalIgnoreCase));
+            Folders.RemoveAll(folder => folder.Drive == drive && string.Equals(folder.FolderPath.TrimEnd('\\', '/'), path, StringComparison.OrdinalIgnoreCase));
         }
 
         /// <summary>
-        /// The list lives in memory, so there is nothing to write.
+        /// Stores the list (with the library's other changes); no one listens for the notification.
         /// </summary>
         public void SaveChanges(bool notify)
         {
+            entities.Commit();
         }
     }
 }

@@ -1,5 +1,7 @@
 using System;
 using System.Collections.Generic;
+using System.Drawing;
+using System.Drawing.Imaging;
 using System.IO;
 using System.Linq;
 using System.Threading;
@@ -7,6 +9,7 @@ using Ellemex.FileScannerLib;
 using Ellemex.Framework.MediaLibrary;
 using Ellemex.Framework.SmmBasics;
 using Elnolin.IndexingManager;
+using Elnolin.Plugins.FaceRecognition.Helpers;
 using Xunit;
 
 namespace Suite.Tests.P028
@@ -35,7 +38,7 @@ namespace Suite.Tests.P028
 
             Run(new FileScannerTask(library, drive, new Uri(dir), fileSystem, null));
             Assert.Equal(new[] { "a.jpg", "b.mp3" }, FilesIn(trip));
-            Assert.Equal(100, library.Invoke(ml => ml.Entities.File.Single(f => f.FileName == "b" && f.Folder != null && f.Folder.Drive == drive).FileSize));
+            Assert.Equal(100, library.Invoke(ml => FileOf(ml, trip, "b").FileSize));
 
             System.IO.File.Move(Path.Combine(trip, "a.jpg"), Path.Combine(trip, "c.jpg"));
             Run(new RenameEntriesTask(library, fileSystem, drive,
@@ -43,11 +46,92 @@ namespace Suite.Tests.P028
             Assert.Equal(new[] { "b.mp3", "c.jpg" }, FilesIn(trip));
         }
 
+        // The library a scan built is found again by another opening of its file (as by the next
+        // program start): its files, their folder tags and thumbnail states, persons and groups.
+        [Fact]
+        public void ScannedLibraryIsFoundAgainByTheNextOpening()
+        {
+            string trip = Path.Combine(dir, "Trip");
+            Directory.CreateDirectory(trip);
+            using (var picture = new Bitmap(64, 48))
+                picture.Save(Path.Combine(trip, "a.jpg"), ImageFormat.Jpeg);
+            foreach (var name in new[] { "b.mp4", "c.mp3", "notes.txt" })
+                System.IO.File.WriteAllBytes(Path.Combine(trip, name), new byte[100]);
+            Drive drive = library.Invoke(ml => ml.FindConnectedDrive(Path.GetPathRoot(dir).TrimEnd(Path.DirectorySeparatorChar)));
+            Run(new FileScannerTask(library, drive, new Uri(dir), fileSystem, null));
+            Run(FolderTagExtensions.StartTagParserTask(TagParserTaskType.FolderTagParser));
+            Run(new ThumbnailExtractionTask(library, fileSystem, drive, 64));
+            long photo = library.Invoke(ml => FileOf(ml, trip, "a").PKFile);
+            string person = "Anna " + Guid.NewGuid().ToString("N");
+            FaceOperations.AddManualFace(photo, "0,0,10,10", person);
+            var group = FaceOperations.AddFaceGroup("Family " + person);
+            FaceOperations.AddFaceGroupPerson(group.PKGroup, library.Invoke(ml => ml.Entities.Person.Single(p => p.PersonName == person).PKPerson));
+            library.Close();
+
+            new ReopenedLibrary(library.AllFileStorageFolders.First()).Invoke(ml =>
+            {
+                Assert.Equal(new[] { "a.jpg", "b.mp4", "c.mp3" }, FilesIn(ml, trip));
+                var picture = FileOf(ml, trip, "a");
+                Assert.Equal(ThumbnailState.Extracted, picture.ThumbnailState);
+                Assert.Contains("Trip", ml.Entities.FileTag2.Where(t => t.PrimaryKey == picture.PKFile).Select(t => t.Tag));
+                var anna = ml.Entities.Person.Single(p => p.PersonName == person);
+                Assert.Equal(picture.PKFile, ml.Entities.Face.Single(f => f.FKPerson == anna.PKPerson).FKFile);
+                Assert.True(ml.Entities.FaceGroupPerson.Any(g => g.FKGroup == group.PKGroup && g.FKPerson == anna.PKPerson));
+            });
+        }
+
+        // A save tells its listeners (sender: the library) the files it added and modified, with
+        // the changed properties, and the folders it renamed.
+        [Fact]
+        public void SavesReportAddedModifiedFilesAndRenamedFolders()
+        {
+            string old = Path.Combine(dir, "Old"), renamed = Path.Combine(dir, "New");
+            Directory.CreateDirectory(old);
+            string song = Path.Combine(old, "a.mp3");
+            System.IO.File.WriteAllBytes(song, new byte[100]);
+            Drive drive = library.Invoke(ml => ml.FindConnectedDrive(Path.GetPathRoot(dir).TrimEnd(Path.DirectorySeparatorChar)));
+            var seen = new List<string>();
+            EventHandler<MediaLibraryFilesChangedEventArgs> onFiles = (sender, e) => seen.AddRange(
+                e.Added.Select(f => (sender is MediaLibrary) + " added " + f.FileName).Concat(e.Modified.Where(f => f.ChangedProperties.Contains("FileModificationTime")).Select(f => "modified " + f.FileName)));
+            EventHandler<FolderRenameEventArgs> onRenamed = (sender, e) => seen.Add("renamed " + e.NewName);
+            library.FilesChanged += onFiles;
+            library.FolderRenamed += onRenamed;
+            try
+            {
+                Run(new FileScannerTask(library, drive, new Uri(dir), fileSystem, null));
+                System.IO.File.SetLastWriteTimeUtc(song, new DateTime(2020, 1, 1, 0, 0, 0, DateTimeKind.Utc));
+                Run(new UpdateFilesTask(library, fileSystem, drive, new[] { new FileUpdateInfo(drive, new Uri(song)) }, library.FileScannerSettings));
+                Directory.Move(old, renamed);
+                Run(new RenameEntriesTask(library, fileSystem, drive, new[] { new FileUpdateInfo(drive, new Uri(renamed), new Uri(old)) }));
+            }
+            finally
+            {
+                library.FilesChanged -= onFiles;
+                library.FolderRenamed -= onRenamed;
+            }
+            string newName = renamed.Substring(Path.GetPathRoot(renamed).Length - 1) + Path.DirectorySeparatorChar;
+            Assert.Equal(new[] { "True added a", "modified a", "renamed " + newName }, seen);
+        }
+
         private string[] FilesIn(string folder)
         {
-            string name = folder.Substring(Path.GetPathRoot(folder).Length - 1) + Path.DirectorySeparatorChar;
-            return library.Invoke(ml => ml.Entities.File.Where(f => f.Folder != null && f.Folder.FolderName == name)
-                .Select(f => f.FileName + f.Extension).OrderBy(n => n).ToArray());
+            return library.Invoke(ml => FilesIn(ml, folder));
+        }
+
+        private static string[] FilesIn(MediaLibrary ml, string folder)
+        {
+            return ml.Entities.File.Where(f => f.Folder != null && f.Folder.FolderName == FolderName(folder))
+                .Select(f => f.FileName + f.Extension).OrderBy(n => n).ToArray();
+        }
+
+        private static Ellemex.Framework.MediaLibrary.File FileOf(MediaLibrary ml, string folder, string name)
+        {
+            return ml.Entities.File.Single(f => f.FileName == name && f.Folder != null && f.Folder.FolderName == FolderName(folder));
+        }
+
+        private static string FolderName(string folder)
+        {
+            return folder.Substring(Path.GetPathRoot(folder).Length - 1) + Path.DirectorySeparatorChar;
         }
 
         private void Run(Task task)
@@ -57,6 +141,14 @@ namespace Suite.Tests.P028
             library.TaskScheduler.Add(task);
             Assert.True(done.WaitOne(60000));
         }
+    }
+
+    /// <summary>
+    /// A second opening of a library's storage folder, as the next program start makes it.
+    /// </summary>
+    internal class ReopenedLibrary : LibraryAdapter
+    {
+        public ReopenedLibrary(string storageFolder) : base(storageFolder) { }
     }
 
     /// <summary>

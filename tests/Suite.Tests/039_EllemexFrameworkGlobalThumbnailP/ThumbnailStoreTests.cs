@@ -1,4 +1,6 @@
 using System;
+using System.Drawing;
+using System.Drawing.Imaging;
 using System.IO;
 using System.Reflection;
 using System.Runtime.Serialization;
@@ -6,6 +8,7 @@ using Ellemex.Framework.GlobalThumbnailProvider;
 using Ellemex.Framework.SmmBasics;
 using Ellemex.Framework.SmmContracts;
 using Xunit;
+using Library = Ellemex.Framework.MediaLibrary.MediaLibrary;
 
 namespace Suite.Tests.P039
 {
@@ -81,6 +84,49 @@ namespace Suite.Tests.P039
             Assert.Throws<ThumbnailProviderException>(() => Put(store, a, new byte[70000]));
             Assert.Equal(new byte[] { 1, 2, 3 }, Get(store, a));
             ((IDisposable)store).Dispose();
+            File.Delete(file);
+        }
+
+        static string NewPicture()
+        {
+            string file = Path.Combine(Path.GetTempPath(), "p039-" + Guid.NewGuid().ToString("N") + ".jpg");
+            using (var picture = new Bitmap(640, 480))
+                picture.Save(file, ImageFormat.Jpeg);
+            return file;
+        }
+
+        static Size SizeOf(Stream thumbnail)
+        {
+            using (thumbnail)
+            using (var image = Image.FromStream(thumbnail))
+                return image.Size;
+        }
+
+        // The shared stream provider (as the library composes it) extracts a picture's thumbnail,
+        // stores it and reads it back from its store without extracting again.
+        [Fact]
+        public void PictureThumbnailIsExtractedStoredAndReadBack()
+        {
+            string file = NewPicture();
+            var id = Library.ObjectIdPathMapper.GetObjectId(new MediaPath(new Uri(file)));
+            DateTime time = File.GetLastWriteTimeUtc(file);
+            var provider = Library.GlobalThumbnailProvider;
+            Assert.Equal(new Size(320, 240), SizeOf(provider.GetThumbnailStream(new ThumbnailQuery(id, time, ThumbnailSize.Large, GmdsUpdate.Immediate, ThumbnailExtraction.None))));
+            File.Delete(file);
+            Assert.Equal(new Size(320, 240), SizeOf(provider.GetThumbnailStream(new ThumbnailQuery(id, time, ThumbnailSize.Large, GmdsUpdate.Immediate, ThumbnailExtraction.DoNotCreate))));
+        }
+
+        // After an upgrade moved thumbnails in, the stored ones (and only the sizes that are
+        // stored) are stamped with the source's time.
+        [Fact]
+        public void ThumbnailsUpdatedFromOutsideStampsTheStoredSizes()
+        {
+            string file = NewPicture();
+            var id = Library.ObjectIdPathMapper.GetObjectId(new MediaPath(new Uri(file)));
+            var provider = Ellemex.Framework.MediaLibrary.SmmComponents.GlobalThumbnailProvider;
+            var thumbnail = provider.GetThumbnail(id, ThumbnailSize.Large, File.GetLastWriteTimeUtc(file), GmdsUpdate.Immediate, ThumbnailExtraction.None).FindUri().LocalPath;
+            Assert.True(provider.ThumbnailsUpdatedFromOutside(id, Time));
+            Assert.Equal(Time, File.GetLastWriteTimeUtc(thumbnail));
             File.Delete(file);
         }
     }
