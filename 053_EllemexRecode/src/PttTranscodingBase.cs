@@ -216,8 +216,7 @@ namespace
         
         PrepareItemsForTranscoding(items, targetPath);
 
-        // Wakes Start, which blocks until _transcoder has been set by GetItemsForTranscoding. If
-        // an exception or the license check ends the thread before this, Start is never pulsed.
+        // Wakes Start, which blocks until _transcoder has been set by GetItemsForTranscoding.
         lock (_transcoderCreatedSyncObject)
         {              
           Monitor.Pulse(_transcoderCreatedSyncObject);
@@ -266,6 +265,14 @@ namespace
       {
         ErrorMessage = ex.Message;
         this.TaskState = TaskState.Failed;
+      }
+      finally
+      {
+        // Start is woken also when the licence check or an exception ended the work early.
+        lock (_transcoderCreatedSyncObject)
+        {
+          Monitor.Pulse(_transcoderCreatedSyncObject);
+        }
       }
     }
 
@@ -447,11 +454,10 @@ namespace
       _workerThread.Start();
 
       // Blocks the caller until the worker has prepared the transcoder, so Stop and Pause see a
-      // non-null _transcoder; the wait also ends when the worker has ended without preparing it
-      // (licence refused, engine failed), so the caller is not blocked for ever.
+      // non-null _transcoder.
       lock (_transcoderCreatedSyncObject)
       {        
-        while (!Monitor.Wait(_transcoderCreatedSyncObject, 200) && _workerThread.IsAlive) { }
+        Monitor.Wait(_transcoderCreatedSyncObject);     
       }
     }
 

@@ -7,5 +7,6 @@ namespace AppFormatCOM.Interop
     public enum ProtectionTypes
     {
         ReCode_NoProtection = 0,
+        ReCode_CSS = 1,
     }
 }

@@ -1,17 +1,12 @@
 // Stand-in for the native playback engine's COM interop (NMPlaybackComponentLib), which the first commit lacks.
-// NMPCMediaSourceFactoryClass: the coclass that creates media sources. Creating it fails like an unregistered class.
+// NMPCMediaSourceFactoryClass: the coclass that creates media sources: generic sources that take a file or a disc.
 namespace NMPlaybackComponentLib
 {
-    public class NMPCMediaSourceFactoryClass : NMPCMediaSourceFactory
+    public class NMPCMediaSourceFactoryClass : NMPCMediaSourceFactory, INMPCMediaSourceFactory
     {
-        public NMPCMediaSourceFactoryClass()
-        {
-            throw PlaybackComponentNotAvailable.Create();
-        }
-
         public INMPCMediaSource CreateGenericMediaSource()
         {
-            throw PlaybackComponentNotAvailable.Create();
+            return new GenericMediaSource();
         }
     }
 }

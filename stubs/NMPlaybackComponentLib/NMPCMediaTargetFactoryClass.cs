@@ -1,19 +1,14 @@
 // Stand-in for the native playback engine's COM interop (NMPlaybackComponentLib), which the first commit lacks.
-// NMPCMediaTargetFactoryClass: the coclass that creates media targets. Creating it fails like an unregistered class.
+// NMPCMediaTargetFactoryClass: the coclass that creates media targets: the window a content handler renders to.
 using System;
 
 namespace NMPlaybackComponentLib
 {
     public class NMPCMediaTargetFactoryClass
     {
-        public NMPCMediaTargetFactoryClass()
-        {
-            throw PlaybackComponentNotAvailable.Create();
-        }
-
         public INMPCMediaTarget CreateMediaTargetByWindowHandle(IntPtr windowHandle)
         {
-            throw PlaybackComponentNotAvailable.Create();
+            return new WindowMediaTarget();
         }
     }
 }

@@ -1,27 +1,23 @@
 // Stand-in for the native transcoder's COM interop (NMTTranscoderLib, the "PTT" engine), which the first commit lacks.
-// NMHardwareAccelerationEnumeratorClass: the hardware encoder list coclass. Creating it fails like an unregistered class.
+// NMHardwareAccelerationEnumeratorClass: the hardware encoders of the plain engine: it encodes with none, so the
+// list is empty.
 namespace NMTTranscoderLib
 {
     public class NMHardwareAccelerationEnumeratorClass : NMHardwareAccelerationEnumerator
     {
-        public NMHardwareAccelerationEnumeratorClass()
-        {
-            throw TranscoderNotAvailable.Create();
-        }
-
         public int Count
         {
-            get { throw TranscoderNotAvailable.Create(); }
+            get { return 0; }
         }
 
         public string get_TypeByIndex(int index)
         {
-            throw TranscoderNotAvailable.Create();
+            throw EngineError.InvalidArgument("There is no hardware encoder " + index + ".");
         }
 
         public bool get_IsSupported(string type)
         {
-            throw TranscoderNotAvailable.Create();
+            return false;
         }
     }
 }

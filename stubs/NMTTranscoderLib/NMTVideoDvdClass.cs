@@ -1,22 +1,19 @@
 // Stand-in for the native transcoder's COM interop (NMTTranscoderLib, the "PTT" engine), which the first commit lacks.
-// NMTVideoDvdClass: the video DVD coclass. Creating it fails like an unregistered class.
+// NMTVideoDvdClass: a video DVD of the plain engine, opened from a folder that holds VIDEO_TS.IFO or from the
+// folder above it; opening anything else fails.
 namespace NMTTranscoderLib
 {
     public class NMTVideoDvdClass : NMTVideoDvd
     {
-        public NMTVideoDvdClass()
-        {
-            throw TranscoderNotAvailable.Create();
-        }
-
         public void OpenVideoDvd(string path)
         {
-            throw TranscoderNotAvailable.Create();
+            if (SourceTree.VideoTsFolder(path) == null)
+            {
+                throw EngineError.Failed("No video DVD is found at " + path + ".");
+            }
+            VideoDvdPath = path;
         }
 
-        public string VideoDvdPath
-        {
-            get { throw TranscoderNotAvailable.Create(); }
-        }
+        public string VideoDvdPath { get; private set; }
     }
 }

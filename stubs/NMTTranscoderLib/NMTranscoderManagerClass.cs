@@ -1,17 +1,13 @@
 // Stand-in for the native transcoder's COM interop (NMTTranscoderLib, the "PTT" engine), which the first commit lacks.
-// NMTranscoderManagerClass: the coclass that creates transcoders. Creating it fails like an unregistered class.
+// NMTranscoderManagerClass: the coclass that creates transcoders. The engine stood in for here is plain: it
+// decodes nothing; each transcoder it creates lists its source's items and writes their bytes (see Transcoder).
 namespace NMTTranscoderLib
 {
     public class NMTranscoderManagerClass : NMTranscoderManager
     {
-        public NMTranscoderManagerClass()
-        {
-            throw TranscoderNotAvailable.Create();
-        }
-
         public INMTranscoder CreateTranscoder(string transcoderId)
         {
-            throw TranscoderNotAvailable.Create();
+            return new Transcoder(transcoderId);
         }
     }
 }

@@ -1,17 +1,13 @@
 // Stand-in for the native transcoder's COM interop (NMTTranscoderLib, the "PTT" engine), which the first commit lacks.
-// NMTranscoderProfileFactoryClass: the older profile factory coclass. Creating it fails like an unregistered class.
+// NMTranscoderProfileFactoryClass: the older profile factory of the plain engine: it makes an empty profile of
+// the type asked for (see Profile).
 namespace NMTTranscoderLib
 {
     public class NMTranscoderProfileFactoryClass : NMTranscoderProfileFactory
     {
-        public NMTranscoderProfileFactoryClass()
-        {
-            throw TranscoderNotAvailable.Create();
-        }
-
         public INMTranscoderProfile CreateProfile(string profileType, object parameters)
         {
-            throw TranscoderNotAvailable.Create();
+            return new Profile(profileType);
         }
     }
 }

@@ -1,22 +1,25 @@
 // Stand-in for the native audio decoder's COM interop (NeAudioPCMLib), which the first commit lacks.
-// NeAudioPCMStreamFactoryClass: the PCM stream factory coclass. Creating it fails like an unregistered class.
+// NeAudioPCMStreamFactoryClass: the PCM stream factory of the plain audio decoder. It opens a file that exists
+// (another path fails with "file not found"); it decodes nothing, so the stream it gives holds no samples, in
+// whatever output format is set (see PcmStream).
+using System.IO;
+using System.Runtime.InteropServices;
+
 namespace NeAudioPCMLib
 {
     public class NeAudioPCMStreamFactoryClass : NeAudioPCMStreamFactory
     {
-        public NeAudioPCMStreamFactoryClass()
-        {
-            throw AudioDecoderNotAvailable.Create();
-        }
-
         public void SetOutputFormat(int bitsPerSample, int sampleRate, int channelMask)
         {
-            throw AudioDecoderNotAvailable.Create();
         }
 
         public NeAudioPCMStream GetStreamFromFile(string fileName)
         {
-            throw AudioDecoderNotAvailable.Create();
+            if (!File.Exists(fileName))
+            {
+                throw new COMException("The file " + fileName + " is not found.", unchecked((int)0x80070002));
+            }
+            return new PcmStream();
         }
     }
 }

@@ -8,7 +8,6 @@ namespace Ellemex.Recode.CommonContracts.Encoding
 		List,
 		Range,
 		Infinite,
-		None,
 		OnlyReadable
 	}
 }

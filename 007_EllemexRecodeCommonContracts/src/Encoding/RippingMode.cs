@@ -15,7 +15,6 @@ namespace Ellemex.Recode.CommonContracts.Encoding
 		MainMovie,
 
 		[LocalizableDescription("idsCustomMode")]
-		CustomMode,
-		FullDiscWithoutMenus
+		CustomMode
     }
 }

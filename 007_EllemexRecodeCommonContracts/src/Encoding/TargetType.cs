@@ -15,8 +15,6 @@ namespace Ellemex.Recode.CommonContracts.Encoding
         SaveToIso,
 
 		[LocalizableDescription("idsJobTargetDisc")]
-		BurnToDisc,
-		File,
-		TestBurn
+		BurnToDisc
     }
 }

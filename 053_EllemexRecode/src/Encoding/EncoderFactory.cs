@@ -167,7 +167,7 @@ namespace Ellemex.Recode.Encoding
         {
           // Nearest-value fallback applies only to list-restricted properties. Range or
           // unrestricted properties keep whatever the failed set left.
-          if (ch.Restriction == PropertyRestriction.None)
+          if (ch.Restriction == PropertyRestriction.List)
           {
             AudioChannel bestMatch = AudioChannel.Channel_Mono;
             // Assumes SupportedValues ascends. With 1 and 6 supported and 2 requested, 6-2=4 is

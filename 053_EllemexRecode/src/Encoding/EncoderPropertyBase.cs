@@ -32,7 +32,7 @@ namespace Ellemex.Recode.Encoding
     }
 
     /// <summary>
-    /// Any restriction other than Unrestricted or None, including Range, is reported as unsupported
+    /// Any restriction other than Infinite or List, including Range, is reported as unsupported
     /// here.
     /// </summary>
     public virtual bool SupportsValue(T value)
@@ -41,7 +41,7 @@ namespace Ellemex.Recode.Encoding
       {
         case PropertyRestriction.Infinite:
           return true;
-        case PropertyRestriction.None:
+        case PropertyRestriction.List:
           foreach (T listedValue in SupportedValues)
           {
             if (listedValue.Equals(value))

@@ -12,7 +12,7 @@ namespace Ellemex.Recode.Encoding
       
       switch (property.Restriction)
       {
-        case PropertyRestriction.None:
+        case PropertyRestriction.List:
           {
             var values = property.SupportedValues;
             return values != null && values.Count() > 0;
@@ -39,7 +39,7 @@ namespace Ellemex.Recode.Encoding
 
       switch (numProperty.Restriction)
       {
-        case PropertyRestriction.None:
+        case PropertyRestriction.List:
           {
             int lastProperty = 0;
             foreach (int supportedValue in numProperty.SupportedValues)
@@ -103,7 +103,7 @@ namespace Ellemex.Recode.Encoding
 
       switch (numProperty.Restriction)
       {
-        case PropertyRestriction.None:
+        case PropertyRestriction.List:
           {
             double lastProperty = 0;
             foreach (double supportedValue in numProperty.SupportedValues)
@@ -165,7 +165,7 @@ namespace Ellemex.Recode.Encoding
 
       switch (numProperty.Restriction)
       {
-        case PropertyRestriction.None:
+        case PropertyRestriction.List:
           {
             // List mode ignores desiredValue and returns the largest listed value, or 0 if the
             // list is empty.

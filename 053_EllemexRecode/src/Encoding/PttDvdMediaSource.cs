@@ -193,14 +193,15 @@ namespace Ellemex.Recode.Encoding
                 if (VideoDvd != null)
                 {
                     // FinalReleaseComObject drops every reference count this runtime wrapper
-                    // holds, so no other code may use VideoDvd or Transcoder after disposal.
-                    Marshal.FinalReleaseComObject(VideoDvd);
+                    // holds, so no other code may use VideoDvd or Transcoder after disposal. An
+                    // engine object that is not a COM object has no wrapper to release.
+                    if (Marshal.IsComObject(VideoDvd)) Marshal.FinalReleaseComObject(VideoDvd);
                     VideoDvd = null;
                 }
 
                 if (Transcoder != null)
                 {
-                    Marshal.FinalReleaseComObject(Transcoder);
+                    if (Marshal.IsComObject(Transcoder)) Marshal.FinalReleaseComObject(Transcoder);
                     Transcoder = null;
                 }
             }
@@ -251,7 +252,7 @@ namespace Ellemex.Recode.Encoding
                             // there keep their current Enabled value.
                             RestoreItemSelection(RippingMode.MainMovie);
                             break;
-                        case RippingMode.FullDiscWithoutMenus:
+                        case RippingMode.CustomMode:
                             if (_rippingMode != RippingMode.None)
                             {
                                 SaveItemSelection(_rippingMode);
@@ -288,7 +289,7 @@ namespace Ellemex.Recode.Encoding
         private Dictionary<RippingMode, Dictionary<string, bool>> itemSelection = new Dictionary<RippingMode, Dictionary<string, bool>> { 
             { RippingMode.MainMovie, new Dictionary<string, bool>()},
             { RippingMode.EntireDisc, new Dictionary<string, bool>()},
-            { RippingMode.FullDiscWithoutMenus, new Dictionary<string, bool>()},           
+            { RippingMode.CustomMode, new Dictionary<string, bool>()},           
         };
         private void SaveItemSelection(RippingMode mode)
         {

@@ -41,7 +41,7 @@ namespace Ellemex.Recode.Helper
         {            
             switch (target)
             {
-                case TargetType.File:
+                case TargetType.BurnToDisc:
                     Import = 0.3;
                     Shrink = 0.35;
                     Burn = 0.35;

@@ -1,4 +1,5 @@
 using Ellemex.Framework.Toolkit;
+using Ellemex.Framework.Toolkit.Devices;
 using NMCoFoundationLib;
 using NMTTranscoderLib;
 using System;
@@ -55,14 +56,6 @@ namespace Ellemex.Recode.Helper
             }
 
             return acceleratorList;
-        }
-
-        /// <summary>
-        /// The name the transcoder's hardware acceleration list gives the kind of hardware.
-        /// </summary>
-        public static string ToEllemexGuid(this CommonContracts.Encoding.HardwareAccelerationMode mode)
-        {
-            return "NMT.HardwareAcceleration." + mode;
         }
 
         /// <summary>

@@ -65,7 +65,9 @@ namespace Ellemex.Recode.Utilities
 
             var arguments = new StringBuilder();
             arguments.AppendFormat("/WindowHandle={0} /InPipe={1}.in /OutPipe={1}.out", Owner.ToInt64(), pipeBase);
-            arguments.AppendFormat(" \"/ClientApp={0}\" \"/ClientToken={1}\" /Selected={2}", ApplicationName, ApplicationToken, Selected);
+            // MiniHub opens movies in its image and video tab
+            arguments.AppendFormat(" \"/ClientApp={0}\" \"/ClientToken={1}\" /Selected={2}Browsing", ApplicationName, ApplicationToken,
+                                   Selected == MediaCategories.Movies ? "Video" : BrowsingName(Selected));
             foreach (var category in new[] { MediaCategories.Music, MediaCategories.Pictures, MediaCategories.Videos, MediaCategories.Movies })
             {
                 arguments.AppendFormat(" /{0}Browsing={1}", BrowsingName(category), (Categories & category) != 0);

@@ -212,7 +212,7 @@ namespace Ellemex.Recode.ViewModels
                     var ripDvdJobListVM = Locator.Instance.RipDvdJobListVM;
                     if (ripDvdJobListVM != null && ripDvdJobListVM.CurrentTarget != null && ripDvdJobListVM.CurrentTarget.ID == Ellemex.Recode.CommonContracts.Encoding.TargetType.BurnToDisc)
                     {
-                        var targets = ripDvdJobListVM.AllTargets.Where(target => target.ID == Ellemex.Recode.CommonContracts.Encoding.TargetType.File);
+                        var targets = ripDvdJobListVM.AllTargets.Where(target => target.ID == Ellemex.Recode.CommonContracts.Encoding.TargetType.SaveToHDD);
 
                         if ( targets.Count() > 0 )
                             ripDvdJobListVM.CurrentTarget = targets.ElementAt(0);

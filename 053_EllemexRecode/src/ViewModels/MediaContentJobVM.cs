@@ -101,7 +101,7 @@ namespace Ellemex.Recode.ViewModels
                     MediaSource.UpdateEstimatedSize();
 
                     // ugly special case to ensure that quality is shown correctly
-                    if (baseProfile.VideoFormatID.ID != VideoEncoding.Unknown && baseProfile.OutputSizeTypeID.ID != OutputSizeTypes.FitToTarget)
+                    if (baseProfile.VideoFormatID.ID != VideoEncoding.Unknown && baseProfile.OutputSizeTypeID.ID != OutputSizeTypes.SetQuality)
                     {
                         // Outside constant-quantizer mode, the quality comes from the encoder's
                         // computed value. In constant-quantizer mode it comes from the encoder's
@@ -174,7 +174,7 @@ namespace Ellemex.Recode.ViewModels
         public RecodeCanStart CheckTargetSize(RippingMode currentRipMode)
         {
             // Custom-size profiles are never checked against a target size.
-            var doStartEncode = CurrentBaseProfileInfo.OutputSizeTypeID.ID == OutputSizeTypes.FitToTarget;
+            var doStartEncode = CurrentBaseProfileInfo.OutputSizeTypeID.ID == OutputSizeTypes.SetQuality;
             if (!doStartEncode && ExceedsTargetSize)
             {
                 TargetSizeExceededDlg dlg = new TargetSizeExceededDlg(currentRipMode);

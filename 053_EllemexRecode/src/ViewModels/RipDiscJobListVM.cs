@@ -165,7 +165,7 @@ namespace Ellemex.Recode.ViewModels
                 // if the batch queue is running, immediately "start" the job 
                 // otherwise mark it as pending so the user can hit start with 
                 // another - real real real - item
-                this.JobViewModel.State = (this.JobStack.CurrentMode == JobStackMode.Running) ? RecodeJobState.InProgress : RecodeJobState.New;
+                this.JobViewModel.State = (this.JobStack.CurrentMode == JobStackMode.Running) ? RecodeJobState.InQueue : RecodeJobState.New;
 
                 // The selection is written to the job after the state is set, so the queued job
                 // carries the final choice.

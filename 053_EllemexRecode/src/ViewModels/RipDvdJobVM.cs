@@ -485,7 +485,7 @@ namespace Ellemex.Recode.ViewModels
                             break;
                         }
 
-                    case TargetType.TestBurn:
+                    case TargetType.BurnToDisc:
                         yield return new DVDBurnTask(this, progressSplitter.Burn, tempPath, 1, Job);
                         break;
                 }
@@ -548,8 +548,8 @@ namespace Ellemex.Recode.ViewModels
                         tempPath = Settings.Default.Options.Pathes.TempPath + Job.GUID;
                         Directory.Delete(tempPath, true);
 
-                        // A test burn writes no target file, so there is nothing to delete.
-                        if (removeTargetOutput && (this.CurrentTargetID != TargetType.TestBurn))
+                        // A burn writes no target file, so there is nothing to delete.
+                        if (removeTargetOutput && (this.CurrentTargetID != TargetType.BurnToDisc))
                             File.Delete(Job.TargetPath);
                     }
                 }
@@ -770,9 +770,9 @@ namespace Ellemex.Recode.ViewModels
 
             OutputSizeTypes sizeTypeId = this.CurrentBaseProfileInfo.OutputSizeTypeID.ID;
             bool targetNoValid = false;
-            if (CurrentTargetID != TargetType.TestBurn)
+            if (CurrentTargetID != TargetType.BurnToDisc)
             {
-                // A test burn needs no target path; any other target with no path cannot start.
+                // A burn needs no target path; any other target with no path cannot start.
                 targetNoValid |= string.IsNullOrEmpty(CurrentTargetPath);
             }
             else

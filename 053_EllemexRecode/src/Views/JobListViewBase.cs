@@ -2,6 +2,7 @@ using System;
 using System.ComponentModel;
 using System.Windows;
 using System.Windows.Controls;
+using Ellemex.Recode.CommonContracts;
 using Ellemex.Recode.ViewModels;
 using Ellemex.Recode.Views.Overlays;
 
@@ -10,7 +11,8 @@ namespace Ellemex.Recode.Views
     /// <summary>
     /// Base of the job list views. The view model is the data context; while the view model has an
     /// overlay up (OverlayIsActive, OverlayType), the overlay's view fills the control named
-    /// "OverlayView".
+    /// "OverlayView". A file job list learns when its view is shown (its import waits for it) and
+    /// when the import progress is shown: at once, as the view plays no animation.
     /// </summary>
     public class JobListViewBase<TVM> : UserControl where TVM : JobListVMBase
     {
@@ -19,6 +21,8 @@ namespace Ellemex.Recode.Views
         public JobListViewBase()
         {
             DataContextChanged += OnDataContextChanged;
+            Loaded += OnLoaded;
+            Unloaded += OnUnloaded;
         }
 
         public TVM ViewModel
@@ -42,6 +46,36 @@ namespace Ellemex.Recode.Views
                 overlayType.AddValueChanged(_viewModel, OnOverlayChanged);
             }
             OnOverlayChanged(this, EventArgs.Empty);
+        }
+
+        private void OnLoaded(object sender, RoutedEventArgs e)
+        {
+            var fileJobList = ViewModel as TranscodeFileJobListVM;
+            if (fileJobList != null)
+            {
+                fileJobList.ImportStateChange += OnImportStateChange;
+                fileJobList.JobsViewInitialized(true);
+                fileJobList.CheckForRunningImport();
+            }
+        }
+
+        private void OnUnloaded(object sender, RoutedEventArgs e)
+        {
+            var fileJobList = ViewModel as TranscodeFileJobListVM;
+            if (fileJobList != null)
+            {
+                fileJobList.ImportStateChange -= OnImportStateChange;
+                fileJobList.JobsViewInitialized(false);
+            }
+        }
+
+        private void OnImportStateChange(object sender, EventArgsProgressState e)
+        {
+            var fileJobList = sender as TranscodeFileJobListVM;
+            if (fileJobList != null && e.State == ProgressState.Started)
+            {
+                Dispatcher.BeginInvoke(new Action(fileJobList.ImportProgressAnimationCompleted));
+            }
         }
 
         private void OnOverlayChanged(object sender, EventArgs e)

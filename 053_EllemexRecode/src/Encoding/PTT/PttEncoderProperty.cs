@@ -59,14 +59,14 @@ namespace Ellemex.Recode.Encoding.PTT
 							}
 						case "RestrictionType.Infinite":
 							{
-								_currentValues.Restriction = PropertyRestriction.None;
+								_currentValues.Restriction = PropertyRestriction.Infinite;
 								break;
 							}
 						// An unknown restriction type also marks the property unsupported, so
 						// later writes through Value are ignored.
 						default:
 							{
-								_currentValues.Restriction = PropertyRestriction.None;
+								_currentValues.Restriction = PropertyRestriction.Infinite;
 								IsSupported = false;
 								break;
 							}
@@ -151,14 +151,14 @@ namespace Ellemex.Recode.Encoding.PTT
 		protected override Object ConvertBack(double value) { return value; }
 
 		/// <summary>
-		/// With no restriction, every value is accepted. A Values restriction is matched through
+		/// With no restriction, every value is accepted. A List restriction is matched through
 		/// EqualsToDouble rather than ==, and any other restriction returns false.
 		/// </summary>
 		public override bool SupportsValue(double value)
 		{
             switch (Restriction)
             {
-                case PropertyRestriction.None:
+                case PropertyRestriction.Infinite:
                     {
                         return true;
                     }

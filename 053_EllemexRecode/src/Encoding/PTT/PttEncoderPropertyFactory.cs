@@ -92,9 +92,9 @@ namespace Ellemex.Recode.Encoding.PTT
         {
         	BitrateModeConverter = new PropertyConverter<string, BitrateMode>("", BitrateMode.Unknown)
 			{
-				{ "BitrateMode.ABR", BitrateMode.ABR },
-				{ "BitrateMode.CBR", BitrateMode.CBR },
-				{ "BitrateMode.VBR", BitrateMode.VBR }
+				{ "BitrateMode.Average", BitrateMode.ABR },
+				{ "BitrateMode.Constant", BitrateMode.CBR },
+				{ "BitrateMode.Variable", BitrateMode.VBR }
 			};
 
             return new PttCustomTypeProperty<string, BitrateMode>(container, propertyName, BitrateModeConverter);

@@ -168,7 +168,7 @@ namespace Ellemex.Recode.Helper.SubOptions
         public RecodeOptionsDiscRipping()
         {
             LastSelectedRippingMode = RippingMode.MainMovie;
-            LastSelectedTargetType = TargetType.File;
+            LastSelectedTargetType = TargetType.BurnToDisc;
             LastSelectedBurnSpeed = BurnSpeed.Maximum;
             LastSelectedRecorder = "";
         }

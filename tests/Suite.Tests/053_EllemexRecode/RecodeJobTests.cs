@@ -1,0 +1,97 @@
+extern alias P053;
+using System;
+using System.IO;
+using System.Linq;
+using System.Threading;
+using Ellemex.Recode.CommonContracts;
+using Ellemex.Recode.CommonContracts.Encoding;
+using NMTTranscoderLib;
+using P053::Ellemex.Recode.Encoding;
+using P053::Ellemex.Recode.Encoding.PTT.MediaSource;
+using P053::Ellemex.Recode.Helper;
+using P053::Ellemex.Recode.JobManager;
+using Xunit;
+
+namespace Suite.Tests.P053
+{
+    // The jobs' tasks and view models need WPF; these tests join the media sources, the engine and the
+    // encoders as the tasks do (DVDImportTask, DVDRipTask, DVDShrinkTask, EditProfileDlg).
+    public class RecodeJobTests
+    {
+        private static void WithDvd(Action<string, string> test)
+        {
+            string folder = Path.Combine(Path.GetTempPath(), "p053dvd-" + Guid.NewGuid().ToString("N"));
+            string videoTs = Path.Combine(folder, "Holiday", "VIDEO_TS");
+            Directory.CreateDirectory(videoTs);
+            var random = new Random(5);
+            foreach (var file in new[] { "VIDEO_TS.IFO", "VIDEO_TS.VOB", "VTS_01_0.IFO", "VTS_01_1.VOB", "VTS_01_2.VOB", "VTS_02_0.IFO", "VTS_02_1.VOB" })
+            {
+                var data = new byte[file.StartsWith("VTS_01_") && !file.Contains("_0.") ? 200000 : 3000];
+                random.NextBytes(data);
+                File.WriteAllBytes(Path.Combine(videoTs, file), data);
+            }
+            try { test(folder, videoTs); }
+            finally { Directory.Delete(folder, true); }
+        }
+
+        private static void Run(INMTranscoder transcoder)
+        {
+            var progress = transcoder.GetTranscoderProgress();
+            transcoder.StartTranscoder();
+            for (int i = 0; i < 200 && progress.GetJobState() == NMT_PROGRESS_JOBSTATE.NMT_PROGRESS_ACTIVE; i++) Thread.Sleep(50);
+            Assert.Equal(NMT_PROGRESS_JOBSTATE.NMT_PROGRESS_SUCCESS, progress.GetJobState());
+        }
+
+        private static byte[] Bytes(string folder, params string[] files)
+        {
+            return files.SelectMany(f => File.ReadAllBytes(Path.Combine(folder, f))).ToArray();
+        }
+
+        [Fact]
+        public void DvdIsRippedToAFilePerTitleChosen() => WithDvd((folder, videoTs) =>
+        {
+            var source = PttDvdMediaSourceFactory.Create(videoTs, PttDvdMediaSourceType.DvdToFile);
+            Assert.Equal("Holiday", source.Name);
+            Assert.Equal(2, source.MediaTitles(true).Count());
+
+            // the custom mode leaves out menus and extras: the main movie is ripped alone
+            source.RippingMode = RippingMode.CustomMode;
+            var title = Assert.Single(source.MediaTitles(true));
+            Assert.Same(source.MainMovies.ImmediateChildren().Single(), title);
+
+            string target = Path.Combine(folder, "out", "Holiday.mkv");
+            OptionsHelper.SetOutputFileName(title.PttConfigurator.GetItemOptions(), target, false);
+            TranscodeHelper.SetTargetFolder(source.Transcoder, Path.GetDirectoryName(target));
+            Run(source.Transcoder);
+            Assert.Equal(Bytes(videoTs, "VTS_01_1.VOB", "VTS_01_2.VOB"), File.ReadAllBytes(target));
+            source.Dispose();
+        });
+
+        [Fact]
+        public void DvdIsCopiedToTheFolderThatIsBurnt() => WithDvd((folder, videoTs) =>
+        {
+            var source = PttDvdMediaSourceFactory.Create(videoTs, PttDvdMediaSourceType.DvdToDvd);
+            Assert.IsType<PttDvdShrinkingMediaSource>(source);
+            string temp = Path.Combine(folder, "temp");
+            TranscodeHelper.SetTargetFolder(source.Transcoder, temp);
+            Run(source.Transcoder);
+            foreach (string file in Directory.GetFiles(videoTs).Select(Path.GetFileName))
+            {
+                Assert.Equal(Bytes(videoTs, file), Bytes(Path.Combine(temp, "VIDEO_TS"), file));
+            }
+            source.Dispose();
+        });
+
+        [Fact]
+        public void EveryProfileOfferedGetsAnEncoderThatTakesItsSettings()
+        {
+            foreach (var profile in new RecodeJobManager(null).AllBaseProfiles)
+            {
+                var encoder = EncoderFactory.CreateEncoder(profile, 1);
+                Assert.NotNull(encoder);
+                Assert.True(encoder.FirstAudio.Bitrate.SetValueIfSupported(128000), profile.ProfileName);
+                Assert.Equal(128000, encoder.FirstAudio.Bitrate.Value);
+            }
+        }
+    }
+}
