@@ -5,6 +5,7 @@ using Ellemex.Framework.Wpf;
 using Elnolin.Sdk;
 using Elnolin.Sdk.Attributes;
 using Elnolin.Sdk.ViewModels;
+using MiniHub.ViewModels;
 
 namespace MiniHub.OptionTabs
 {
@@ -17,6 +18,7 @@ namespace MiniHub.OptionTabs
         public LibraryOptionTab()
         {
             InitializeComponent();
+            DataContext = CompositionHelper.Default.Container.GetExportedValue<ViewModelBase>(LibraryOptionsViewModel.ContractName);
         }
 
         /// <summary>

@@ -7,7 +7,6 @@ namespace MiniHub.Views
 
     using Ellemex.MediaLibrary;
     using Elnolin.Sdk;
-    using Elnolin.Sdk.ViewModels;
     using EvdaZa.Extensions;
 
     using MiniHub.ViewModels;
@@ -49,21 +48,10 @@ namespace MiniHub.Views
 
         private void ContentView_SelectionChanged(object sender, SelectionChangedEventArgs e)
         {
-            var items = ContentView.SelectedItems.OfType<IUIMediaItem>().ToList();
-            var marked = DataContext as MarkedViewModel;
-            var playlist = DataContext as PlaylistViewModel;
-            var browsing = DataContext as MainBrowsingViewModelBase;
-            if (marked != null)
+            var provider = DataContext as ISelectedItemsProvider;
+            if (provider != null)
             {
-                marked.SetSelectedItems(items);
-            }
-            else if (playlist != null)
-            {
-                playlist.SetSelectedItems(items);
-            }
-            else if (browsing != null)
-            {
-                browsing.SetSelectedItems(items);
+                provider.SetSelectedItems(ContentView.SelectedItems.OfType<IUIMediaItem>().ToList());
             }
         }
 

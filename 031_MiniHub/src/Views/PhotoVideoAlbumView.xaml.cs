@@ -27,7 +27,7 @@ namespace MiniHub.Views
     /// </summary>
     [PartCreationPolicy(CreationPolicy.NonShared)]
     [ExportView("MainViewMode.PhotoVideoAlbum")]
-    public partial class PhotoVideoAlbumView : UserControl
+    public partial class PhotoVideoAlbumView : CommonBrowsingView
     {
         private DependencyPropertyDescriptor itemContextPropertyDescriptor;
 
@@ -62,6 +62,11 @@ namespace MiniHub.Views
             this.ItemContextPropertyDescriptor.RemoveValueChanged(this.DataContext, this.ItemContextChanged);
             this.Loaded -= self_Loaded;
             this.Unloaded -= self_Unloaded;
+        }
+
+        protected override ListBox ContentView
+        {
+            get { return this.contentView; }
         }
 
         private DependencyPropertyDescriptor ItemContextPropertyDescriptor

@@ -4,6 +4,8 @@ namespace MiniHub.Views
     using System.ComponentModel;
     using System.Windows;
     using System.Windows.Controls;
+    using System.Windows.Data;
+    using System.Windows.Input;
 
     using Elnolin.Sdk;
     using Elnolin.Sdk.ViewModels;
@@ -11,12 +13,13 @@ namespace MiniHub.Views
     using MiniHub.ViewModels;
 
     /// <summary>
-    /// The tabs of the window: the checked tab's entries fill the menu pane, and the view of the
-    /// view mode the main view model shows (the view exported under that view mode, with the view
-    /// model as its DataContext) fills the content area. Only the image/video tab has a tab model
-    /// (ImageVideoTabViewModel); the music tab shows no entries.
+    /// The tabs of the window: the checked tab's entries (ImageVideoTabViewModel or
+    /// MusicTabViewModel) fill the menu pane, and the view of the view mode the main view model
+    /// shows (the view exported under that view mode, with the view model as its DataContext) fills
+    /// the content area. The search box is the search of the checked tab: Enter hands its text to
+    /// the search result view model of the tab's content type.
     /// </summary>
-    public partial class TabBar : UserControl
+    public partial class TabBar : UserControl, ISearchViewModel
     {
         private ITabViewModel activeTab;
         private MainViewModel mainViewModel;
@@ -24,6 +27,26 @@ namespace MiniHub.Views
         public TabBar()
         {
             InitializeComponent();
+        }
+
+        string ISearchViewModel.SearchQuery
+        {
+            get { return searchBox.Text; }
+            set { searchBox.Text = value; }
+        }
+
+        /// <summary>
+        /// The view exported under the view mode, showing the given view model; null when none is.
+        /// </summary>
+        internal static FrameworkElement CreateView(string viewMode, object viewModel)
+        {
+            var view = viewMode == null ? null : CompositionHelper.Default.Container.GetExportedValueOrDefault<FrameworkElement>(viewMode);
+            if (view != null)
+            {
+                view.DataContext = viewModel;
+            }
+
+            return view;
         }
 
         private void Tab_Checked(object sender, RoutedEventArgs e)
@@ -34,14 +57,13 @@ namespace MiniHub.Views
                 mainViewModel.ViewModeChanged += MainViewModel_ViewModeChanged;
             }
 
-            activeTab = sender == ImageVideoTab ? CompositionHelper.Default.Container.GetExportedValue<ImageVideoTabViewModel>() : null;
-            if (activeTab != null)
-            {
-                ((INotifyPropertyChanged)activeTab).PropertyChanged += Tab_PropertyChanged;
-                activeTab.OnActivated();
-            }
+            activeTab = sender == ImageVideoTab
+                ? (ITabViewModel)CompositionHelper.Default.Container.GetExportedValue<ImageVideoTabViewModel>()
+                : CompositionHelper.Default.Container.GetExportedValue<MusicTabViewModel>();
+            ((INotifyPropertyChanged)activeTab).PropertyChanged += Tab_PropertyChanged;
+            activeTab.OnActivated();
 
-            menuPane.MenuSource = activeTab != null ? activeTab.TabEntries : null;
+            menuPane.MenuSource = activeTab.TabEntries;
         }
 
         private void Tab_Unchecked(object sender, RoutedEventArgs e)
@@ -64,13 +86,24 @@ namespace MiniHub.Views
 
         private void MainViewModel_ViewModeChanged(object sender, EventArgs e)
         {
-            var view = mainViewModel.ViewMode == null ? null : CompositionHelper.Default.Container.GetExportedValueOrDefault<FrameworkElement>(mainViewModel.ViewMode);
-            if (view != null)
+            content.Content = CreateView(mainViewModel.ViewMode, mainViewModel.CurrentViewModel);
+        }
+
+        /// <summary>
+        /// The menu pane follows the search (SearchStackControl): it hides its selection while the
+        /// results show and takes it back when the search ends.
+        /// </summary>
+        private void SearchBox_KeyDown(object sender, KeyEventArgs e)
+        {
+            if (e.Key != Key.Return || string.IsNullOrEmpty(searchBox.Text))
             {
-                view.DataContext = mainViewModel.CurrentViewModel;
+                return;
             }
 
-            content.Content = view;
+            var contentType = ImageVideoTab.IsChecked == true ? "ContentType.ImageVideo" : "ContentType.Music";
+            var searchResult = CompositionHelper.Default.Container.GetExportedValue<ISearchResultViewModel>(contentType);
+            menuPane.SetBinding(MenuPane.SearchStackControlProperty, new Binding("SearchStackControl") { Source = searchResult });
+            searchResult.BeginHandleSearchRequest(this);
         }
     }
 }

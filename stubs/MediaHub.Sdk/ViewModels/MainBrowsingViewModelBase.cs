@@ -2,9 +2,11 @@
 // MainBrowsingViewModelBase: a view that browses the local library's files of some media kinds.
 // On activation it reads them (on the library thread) into CurrentCollectionView, made by
 // CreateCollectionView; SearchQuery filters the view by name (UpdateFilter), and clearing it ends
-// the search (OnSearchStopped). SetSelectedItems takes the selection of the view's list.
+// the search (OnSearchStopped). SetSelectedItems takes the selection of the view's list, which it
+// provides as an ISelectionProvider (SelectionChanged fires on each).
 
 using System;
+using System.Collections;
 using System.Collections.Generic;
 using System.ComponentModel;
 using System.Globalization;
@@ -16,12 +18,13 @@ using Ellemex.MediaLibrary;
 
 namespace Elnolin.Sdk.ViewModels
 {
-    public abstract class MainBrowsingViewModelBase : MainViewModelBase, IBrowsingViewModel, ISearchViewModel
+    public abstract class MainBrowsingViewModelBase : MainViewModelBase, IBrowsingViewModel, ISearchViewModel, ISelectionProvider
     {
         private string searchQuery = string.Empty;
         private string mediaItemViewMode;
         private MediaItemGroupingMode mediaItemGroupingMode;
         private IList<IUIMediaItem> selectedItems = EmptyItemsList;
+        private EventHandler selectionChanged;
 
         protected abstract IEnumerable<MediaKind> MediaKinds { get; }
 
@@ -98,6 +101,11 @@ namespace Elnolin.Sdk.ViewModels
         {
             selectedItems = value ?? EmptyItemsList;
             ReportPropertyChanged("SelectedItems");
+            var handler = selectionChanged;
+            if (handler != null)
+            {
+                handler(this, EventArgs.Empty);
+            }
         }
 
         protected override void OnActivated()
@@ -158,6 +166,47 @@ namespace Elnolin.Sdk.ViewModels
 
         protected virtual void OnSearchStopped()
         {
+        }
+
+        event EventHandler ISelectionProvider.SelectionChanged
+        {
+            add { selectionChanged += value; }
+            remove { selectionChanged -= value; }
+        }
+
+        IEnumerable ISelectionProvider.SelectedItems
+        {
+            get { return SelectedItems; }
+        }
+
+        bool ISelectionProvider.IsSingleSelection
+        {
+            get { return SelectedItems.Count == 1; }
+        }
+
+        bool ISelectionProvider.IsEmptySelection
+        {
+            get { return SelectedItems.Count == 0; }
+        }
+
+        SelectionSource ISelectionProvider.SelectionSource
+        {
+            get { return SelectionSource.Browsing; }
+        }
+
+        IEnumerable ISelectionProvider.Items
+        {
+            get { return ActiveCollectionView; }
+        }
+
+        GroupDescription ISelectionProvider.Description
+        {
+            get { return null; }
+        }
+
+        SortDescription? ISelectionProvider.SortDescription
+        {
+            get { return null; }
         }
     }
 }
