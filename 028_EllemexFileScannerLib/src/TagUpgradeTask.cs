@@ -178,10 +178,11 @@ namespace Ellemex.FileScannerLib
             LibraryAdapter.Invoke(mediaLibrary =>
             {
                 var folder = Folder.GetFolder(mediaLibrary.Entities, group.Key);
-                // The files of a folder that cannot be found are neither tagged nor added to the
-                // failed list.
+                // The files of a folder that cannot be found are not tagged; they go to the failed
+                // list, so the next query leaves them out.
                 if (folder == null)
                 {
+                    failedFiles.AddRange(group);
                     return;
                 }
 

@@ -4,7 +4,7 @@ namespace Ellemex.Framework.MediaLibrary
     public enum PlaylistType : short
     {
         Normal = 0,
-        Album = 1,
+        Album = 2,
         Playing = 3,
         MusicMarked = 4,
         PhotoVideoMarked = 5

@@ -1,9 +1,9 @@
 // Stand-in for the suite's media library, absent from the first commit: the record of finished library
 // upgrades: a finished content is noted in the configuration table
 // ("LibraryUpgrade.<content>Upgraded.Bool" = "true"). A program's own start-up upgrade asks an
-// instance which contents are not upgraded yet (GetUpgradeContent, IsLibraryUpgraded), brings a
-// content up to date behind a flag of its own (LibraryUpgrade) and stores the library once the
-// upgrade is over (OnLibraryUpgraded).
+// instance which contents are not upgraded yet (GetUpgradeContent, IsLibraryUpgraded), asks once for a
+// content to be brought up to date again, behind a flag of its own (LibraryUpgrade), and stores the
+// library once the upgrade is over (OnLibraryUpgraded).
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -26,7 +26,8 @@ namespace Ellemex.Framework.MediaLibrary
         }
 
         /// <summary>
-        /// Brings the content up to date unless the flag (a configuration key) tells it is, then
+        /// Unless the flag (a configuration key) tells that this upgrade was asked for already, marks
+        /// the content as not upgraded, so that the start-up upgrade brings it up to date, then
         /// sets the flag.
         /// </summary>
         public void LibraryUpgrade(LibraryAdapter libraryAdapter, UpgradeContent content, string flagKey)
@@ -34,9 +35,9 @@ namespace Ellemex.Framework.MediaLibrary
             bool flagged = libraryAdapter.Invoke(mediaLibrary => mediaLibrary.Entities.Configuration.Any(item => item.Key == flagKey && item.Value == "true"));
             if (flagged)
                 return;
-            OnContentUpgraded(libraryAdapter, content);
             libraryAdapter.Invoke(mediaLibrary =>
             {
+                mediaLibrary.Entities.SetConfiguration("LibraryUpgrade." + content + "Upgraded.Bool", "false");
                 mediaLibrary.Entities.SetConfiguration(flagKey, "true");
                 mediaLibrary.Save();
             });

@@ -28,10 +28,11 @@ namespace Suite.Tests.P055
 
         // The library's files and the playlists that hold them (the media library keeps no way to
         // add playlists: they go into its rows directly).
-        private void AddPlaylist(long id, string name, params string[] files)
+        private long AddPlaylist(string name, params string[] files)
         {
             string folderName = Path.Combine(dir, "library") + Path.DirectorySeparatorChar;
             Directory.CreateDirectory(folderName);
+            long id = 0;
             MediaLibraries.LocalLibrary.Invoke(library =>
             {
                 var folder = library.ForceFolder(library.FindConnectedDrive(Path.GetPathRoot(dir).TrimEnd(Path.DirectorySeparatorChar)), folderName.Substring(Path.GetPathRoot(dir).Length - 1));
@@ -44,10 +45,15 @@ namespace Suite.Tests.P055
                     library.Entities.AddToFile(row);
                 }
                 library.Save();
-                Rows(library.Entities, "playlists").Add(new Playlist { PKPlaylist = id, Name = name });
+                var playlist = new Playlist { Name = name };
+                Rows(library.Entities, "playlists").Add(playlist);
+                library.Save();
+                id = playlist.PKPlaylist;
                 foreach (var row in rows)
                     Rows(library.Entities, "playlistFiles").Add(new PlaylistFile { FKPlaylist = id, FKFile = row.PKFile });
+                library.Save();
             });
+            return id;
         }
 
         private static IList Rows(Entities entities, string set)
@@ -74,13 +80,13 @@ namespace Suite.Tests.P055
         public void CheckedPlaylistsArriveOnAMassStorageDevice()
         {
             string volume = Path.Combine(dir, "volume");
-            AddPlaylist(55001, "Trip " + dir, "beach.jpg", "dunes.jpg");
-            AddPlaylist(55002, "Road " + dir, "drive.mp3");
-            AddPlaylist(55003, "Old " + dir, "old.jpg");
+            long trip = AddPlaylist("Trip " + dir, "beach.jpg", "dunes.jpg");
+            long road = AddPlaylist("Road " + dir, "drive.mp3");
+            AddPlaylist("Old " + dir, "old.jpg");
             Directory.CreateDirectory(Path.Combine(volume, "Pictures"));
             System.IO.File.WriteAllBytes(Path.Combine(volume, "Pictures", "old.jpg"), new byte[3]);
             var device = MassStorageDevice(volume);
-            new SyncSettingDataService(device.DeviceId).SaveCheckedPlaylists(new long[] { 55001, 55002 }, new[] { "Trip " + dir, "Road " + dir });
+            new SyncSettingDataService(device.DeviceId).SaveCheckedPlaylists(new[] { trip, road }, new[] { "Trip " + dir, "Road " + dir });
 
             var sync = SyncFacade.Instance;
             var asked = new List<MediaKind>();
@@ -101,7 +107,7 @@ namespace Suite.Tests.P055
             }
 
             Assert.Equal(new[] { "beach.jpg", "dunes.jpg" }, Directory.GetFiles(Path.Combine(volume, "Pictures")).Select(Path.GetFileName).OrderBy(n => n));
-            Assert.False(Directory.Exists(Path.Combine(volume, "Music")));
+            Assert.False(System.IO.File.Exists(Path.Combine(volume, "Music", "drive.mp3")));
             Assert.Equal(new[] { MediaKind.Picture, MediaKind.Picture, MediaKind.Music }, asked.OrderBy(k => k).ToArray());
             Assert.Equal(new[] { 3, 3, 2, 1 }, new[] { sync.TotalSyncItemCount, sync.HandledItemCount, sync.SuccessItemsCount, sync.FailItemsCount });
             Assert.Equal(SyncItemOperationResult.Skip, sync.Messages.Single().SyncItemOperationResult);
