@@ -1,5 +1,7 @@
 using Elnolin.Sdk.Attributes;
 using System.ComponentModel.Composition;
+using System.Windows;
+using System.Windows.Controls.Primitives;
 
 namespace Elnolin.Plugins.DataBurning.Views
 {
@@ -13,6 +15,20 @@ namespace Elnolin.Plugins.DataBurning.Views
         public DataBurningTaskbar()
         {
             this.InitializeComponent();
+        }
+
+        /// <summary>
+        /// The menu button opens the taskbar's context menu over itself, on the same view model.
+        /// </summary>
+        private void MenuButton_Click(object sender, RoutedEventArgs e)
+        {
+            new DataBurningTaskbarContextMenu
+            {
+                DataContext = DataContext,
+                PlacementTarget = (UIElement)sender,
+                Placement = PlacementMode.Top,
+                IsOpen = true
+            };
         }
     }
 }

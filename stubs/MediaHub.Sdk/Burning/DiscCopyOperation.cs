@@ -2,18 +2,25 @@
 // DiscCopyOperation: the state of a disc copy on the burn model (BurnApi.Model). It keeps the
 // drives a copy may read from (every drive added) and write to (the recorders among them) as two
 // collection views, whose current items are the chosen source and target; the target becomes the
-// BurnContext's TargetDevice. While an action of that context runs, IsActive is true and
-// CurrentProgress follows the context's burn progress; CancelCommand aborts the running action
-// when it can be aborted. The stand-in has no abort warning of its own, so every cancel is
-// carried out as with "SkipWarningOnCancel".
+// BurnContext's TargetDevice. StartCommand copies the source's disc to the target: it creates the
+// burn model's copy compilation on the source drive (copying within one drive goes over a
+// temporary image file) and starts the context's burn; LastResult is the result of the copy that
+// ended last. The burn model creates its copy compilation as a class of the native burn engine;
+// where that class is not registered, the copy ends at once with the error result the burn action
+// gives a start that the library refuses (CDWriteError). While an action of that context runs,
+// IsActive is true and CurrentProgress follows the context's burn progress; CancelCommand aborts
+// the running action when it can be aborted. The stand-in has no abort warning of its own, so
+// every cancel is carried out as with "SkipWarningOnCancel".
 
 using System;
 using System.Collections.Generic;
 using System.Collections.ObjectModel;
 using System.ComponentModel;
+using System.IO;
 using System.Windows.Data;
 using System.Windows.Input;
 using Ellemex.Framework.Burn.ViewModel;
+using Ellemex.Framework.Toolkit;
 using Elnolin.Sdk.ViewModels;
 using EvdaZa;
 
@@ -27,6 +34,7 @@ namespace Elnolin.Sdk.Burning
             DependencyPropertyDescriptor.FromProperty(BurnContext.BurnProgressProperty, typeof(BurnContext));
         private double currentProgress;
         private bool isActive;
+        private BurnError? lastResult;
 
         /// <summary>
         /// Creates the operation for the view model that shows it.
@@ -36,6 +44,7 @@ namespace Elnolin.Sdk.Burning
             BurnContext = new BurnContext(BurnApi.Model);
             BurnContext.ActionStarted += BurnContext_ActionStarted;
             BurnContext.ActionFinished += BurnContext_ActionFinished;
+            BurnContext.UserInteractionEvent += BurnContext_UserInteractionEvent;
             burnProgressDescriptor.AddValueChanged(BurnContext, BurnContext_BurnProgressChanged);
 
             SourceDevicesView = new ListCollectionView(sourceDevices);
@@ -46,6 +55,12 @@ namespace Elnolin.Sdk.Burning
             {
                 CanExecuteCallback = parameter => IsActive && BurnContext.CurrentAction != null && BurnContext.CurrentAction.CanAbort,
                 ExecuteCallback = parameter => BurnContext.CurrentAction.Abort(),
+            };
+
+            StartCommand = new GenericCommand
+            {
+                CanExecuteCallback = parameter => !IsActive && SourceDevicesView.CurrentItem != null && BurnContext.TargetDevice != null,
+                ExecuteCallback = parameter => StartCopy(),
             };
         }
 
@@ -58,6 +73,21 @@ namespace Elnolin.Sdk.Burning
         public ICollectionView TargetDevicesView { get; private set; }
 
         public ICommand CancelCommand { get; private set; }
+
+        public ICommand StartCommand { get; private set; }
+
+        /// <summary>
+        /// The result of the copy that ended last; null while none has ended.
+        /// </summary>
+        public BurnError? LastResult
+        {
+            get { return lastResult; }
+            private set
+            {
+                lastResult = value;
+                ReportPropertyChanged("LastResult");
+            }
+        }
 
         /// <summary>
         /// True while an action of the copy (reading the source, burning the target) runs.
@@ -119,6 +149,52 @@ namespace Elnolin.Sdk.Burning
             }
         }
 
+        private void StartCopy()
+        {
+            LastResult = null;
+            var sourceDrive = (OpticalDevice)SourceDevicesView.CurrentItem;
+            ICopyCompilation compilation;
+            try
+            {
+                compilation = (ICopyCompilation)BurnApi.Model.CompilationFactory.CreateCopyCompilation();
+            }
+            catch (Exception ex)
+            {
+                if (!ex.IsComException())
+                {
+                    throw;
+                }
+
+                LastResult = BurnError.CDWriteError;
+                return;
+            }
+
+            compilation.SourceDrive = sourceDrive;
+            if (sourceDrive == BurnContext.TargetDevice)
+            {
+                compilation.CopyOverImageFileName = Path.Combine(Path.GetTempPath(), Path.GetRandomFileName() + ".iso");
+            }
+
+            BurnContext.Compilation = compilation;
+            BurnContext.Actions.Burn.StartMultiBurning(1);
+        }
+
+        /// <summary>
+        /// Every copy ends with the end-of-burning notice; the burn action sets its final result
+        /// after it, so the result is read once the action has returned.
+        /// </summary>
+        private void BurnContext_UserInteractionEvent(object sender, BurnContext.UserInteractionEventArgs e)
+        {
+            if (e.InteractionInput == UserInteractionInputType.EndOfBurning)
+            {
+                BurnContext.Dispatcher.BeginInvoke(new Action(() =>
+                {
+                    BurnContext.Actions.Burn.Done();
+                    LastResult = BurnContext.LastError.FinalResult;
+                }));
+            }
+        }
+
         private void TargetDevicesView_CurrentChanged(object sender, EventArgs e)
         {
             BurnContext.TargetDevice = TargetDevicesView.CurrentItem as OpticalDevice;
@@ -155,6 +231,7 @@ namespace Elnolin.Sdk.Burning
             burnProgressDescriptor.RemoveValueChanged(BurnContext, BurnContext_BurnProgressChanged);
             BurnContext.ActionStarted -= BurnContext_ActionStarted;
             BurnContext.ActionFinished -= BurnContext_ActionFinished;
+            BurnContext.UserInteractionEvent -= BurnContext_UserInteractionEvent;
             BurnContext.Shutdown();
         }
     }
