@@ -1,7 +1,7 @@
 // Stand-in for the suite's host SDK (MediaHub.Sdk), which the first commit lacks.
 // BurnApi: the application's one burn model and burn engine. Model is the suite's burn model
-// (004's BurnAPIBurnModel, over the native BurnAPI engine; without that engine it finds no
-// drives), Engine the Burn.ViewModel facade over it. Both are made on first use, on the thread
+// (004's BurnAPIBurnModel, over the BurnAPI engine: here 004's stand-in with its virtual
+// recorder and the image recorder), Engine the Burn.ViewModel facade over it. Both are made on first use, on the thread
 // that first asks (the UI thread: the model reads its drives through that thread's dispatcher).
 
 using Ellemex.Framework.Burn.BurnAPIModel;
