@@ -77,6 +77,8 @@ namespace Ellemex.Framework.UXLibrary.Controls
         /// </summary>
         static WindowHeader()
         {
+            // Its look is the default style of this type in themes/generic.xaml.
+            DefaultStyleKeyProperty.OverrideMetadata(typeof(WindowHeader), new FrameworkPropertyMetadata(typeof(WindowHeader)));
             EventManager.RegisterClassHandler(typeof(WindowHeader), ButtonBase.ClickEvent, new RoutedEventHandler(OnButtonClick));
             EventManager.RegisterClassHandler(typeof(WindowHeader), Control.MouseDoubleClickEvent, new MouseButtonEventHandler(OnControlMouseDoubleClick));
             EventManager.RegisterClassHandler(typeof(WindowHeader), UIElement.MouseLeftButtonDownEvent, new RoutedEventHandler(OnUIElementMouseLeftButtonDown));
