@@ -426,14 +426,15 @@ namespace Ellemex.Framework.GlobalMetadataProvider
                             finally
                             {
                                 // Each COM object is released in its own finally, innermost first,
-                                // so a throw while copying still frees both objects.
-                                Marshal.ReleaseComObject(objectMetadata);
+                                // so a throw while copying still frees both objects. An object that
+                                // is not a COM object has no wrapper to release.
+                                if (Marshal.IsComObject(objectMetadata)) Marshal.ReleaseComObject(objectMetadata);
                             }
                         }
                     }
                     finally
                     {
-                        Marshal.ReleaseComObject(nmds);
+                        if (Marshal.IsComObject(nmds)) Marshal.ReleaseComObject(nmds);
                     }
                 }
             }
@@ -503,7 +504,7 @@ namespace Ellemex.Framework.GlobalMetadataProvider
             }
             finally
             {
-                Marshal.ReleaseComObject(source);
+                if (Marshal.IsComObject(source)) Marshal.ReleaseComObject(source);
             }
         }
 
@@ -538,7 +539,7 @@ namespace Ellemex.Framework.GlobalMetadataProvider
                 }
                 finally
                 {
-                    Marshal.ReleaseComObject(source);
+                    if (Marshal.IsComObject(source)) Marshal.ReleaseComObject(source);
                 }
             }
         }
@@ -1051,7 +1052,7 @@ namespace Ellemex.Framework.GlobalMetadataProvider
                     Marshal.ReleaseComObject(objectGeneralMetadata);
                 if (generalContainer != null)
                     Marshal.ReleaseComObject(generalContainer);
-                if (mds != null)
+                if (mds != null && Marshal.IsComObject(mds))
                     Marshal.ReleaseComObject(mds);
             }
         }

@@ -1,5 +1,7 @@
 // Stand-in for the native NMDataServices component's COM interop: the media object metadata that the
-// metadata accessor hands out; its general part is the property container it was made with.
+// metadata accessor hands out: its general part and its streams are the property containers it was
+// made with.
+using System.Collections.Generic;
 using System.Runtime.InteropServices;
 using NMCoFoundationLib;
 
@@ -8,10 +10,12 @@ namespace NMDataServicesLib
     internal class NMDSMediaObjectMetaData : INMCFMediaObjectMetaData
     {
         private readonly NMDSPropertyContainer _general;
+        private readonly List<NMDSPropertyContainer> _streams;
 
-        public NMDSMediaObjectMetaData(NMDSPropertyContainer general)
+        public NMDSMediaObjectMetaData(NMDSPropertyContainer general, List<NMDSPropertyContainer> streams)
         {
             _general = general;
+            _streams = streams;
         }
 
         public INMCFPropertyContainer GetGeneralMetaData()
@@ -19,15 +23,16 @@ namespace NMDataServicesLib
             return _general;
         }
 
-        // The tag reader is not stood in for, so the metadata has no streams.
         public int GetStreamCount()
         {
-            return 0;
+            return _streams.Count;
         }
 
         public INMCFPropertyContainer GetStreamMetaData(int index)
         {
-            throw new COMException("Element not found.", unchecked((int)0x80070490));
+            if (index < 0 || index >= _streams.Count)
+                throw new COMException("Element not found.", unchecked((int)0x80070490));
+            return _streams[index];
         }
     }
 }

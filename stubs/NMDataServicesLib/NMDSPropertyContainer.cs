@@ -51,12 +51,15 @@ namespace NMDataServicesLib
             return Values.ContainsKey(id);
         }
 
-        // Listing properties and creating typed values are native work that is not stood in for.
         public INMCFConstStringList GetPropertyList()
         {
-            throw NMDataServicesNotAvailable.Create();
+            var list = new NMCFStringListClass();
+            foreach (string id in Values.Keys)
+                list.Add(id);
+            return list;
         }
 
+        // Creating typed values is native work that is not stood in for.
         public INMCFPropertyValueTypeRegistry GetPropertyValueTypeRegistry()
         {
             throw NMDataServicesNotAvailable.Create();

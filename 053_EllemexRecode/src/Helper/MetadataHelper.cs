@@ -147,6 +147,7 @@ namespace Ellemex.Recode.Helper
                                                                              PropertyKeyFactory.Create(PredefinedPropertyKey.ItemUri),
                                                                              PropertyKeyFactory.Create(PredefinedPropertyKey.ReleaseDate),
                                                                              PropertyKeyFactory.Create(PredefinedPropertyKey.DurationExact),
+                                                                             PropertyKeyFactory.Create(PredefinedPropertyKey.StreamType),
                                                                              PropertyKeyFactory.Create(PredefinedPropertyKey.Album),
                                                                              PropertyKeyFactory.Create(PredefinedPropertyKey.Creator),
                                                                              PropertyKeyFactory.Create(PredefinedPropertyKey.AlbumArtist),

@@ -3,6 +3,8 @@ using System;
 using System.IO;
 using System.Linq;
 using System.Threading;
+using Ellemex.Framework.SmmBasics;
+using Ellemex.Framework.SmmContracts;
 using Ellemex.Recode.CommonContracts;
 using Ellemex.Recode.CommonContracts.Encoding;
 using NMTTranscoderLib;
@@ -81,6 +83,49 @@ namespace Suite.Tests.P053
             }
             source.Dispose();
         });
+
+        // The file import (FileImportTask, PttFileMediaSource.Create) needs WPF from the licence check on;
+        // its metadata read and the transcoding of its first title are joined as they do it. The path is
+        // given as its URI, as MediaPath(string) takes Windows paths only.
+        [Fact]
+        public void FileIsReadWithItsStreamsAndConverted()
+        {
+            string folder = Path.Combine(Path.GetTempPath(), "p053file-" + Guid.NewGuid().ToString("N"));
+            Directory.CreateDirectory(folder);
+            var streamType = PropertyKeyFactory.Create(PredefinedPropertyKey.StreamType);
+            try
+            {
+                foreach (var file in new[] { Tuple.Create("song.mp3", new[] { "AUDIO" }), Tuple.Create("clip.avi", new[] { "VIDEO", "AUDIO" }) })
+                {
+                    string source = Path.Combine(folder, file.Item1);
+                    var data = new byte[100000];
+                    new Random(3).NextBytes(data);
+                    File.WriteAllBytes(source, data);
+
+                    // read twice: the second time from the metadata store
+                    var path = new MediaPath(new Uri(source));
+                    for (int read = 0; read < 2; read++)
+                    {
+                        var metadata = Ellemex.Framework.MediaLibrary.MediaLibrary.GlobalMetadataProvider.GetMetadata(path, MetadataHelper.PropertySets.All, path.TryGetLastWriteTimeUtc());
+                        Assert.Equal(file.Item2, Enumerable.Range(0, metadata.StreamCount).Select(i => metadata.GetStreamMetadata(i).GetString(streamType)));
+                    }
+
+                    var transcoder = new NMTranscoderManagerClass().CreateTranscoder("NMT.TranscoderId.File..{3E857FFE-9C32-4BC5-A1A7-016B2C4926EB}");
+                    TranscodeHelper.AddSourceFile(transcoder, source);
+                    var root = transcoder.GetRootItemConfigurator();
+                    var title = root.GetChildItemConfigurator(root.GetChildItemId(0));
+                    string target = Path.Combine(folder, "out", Path.ChangeExtension(file.Item1, ".mp4"));
+                    OptionsHelper.SetOutputFileName(title.GetItemOptions(), target, false);
+                    TranscodeHelper.SetTargetFolder(transcoder, Path.GetDirectoryName(target));
+                    Run(transcoder);
+                    Assert.Equal(data, File.ReadAllBytes(target));
+                }
+            }
+            finally
+            {
+                Directory.Delete(folder, true);
+            }
+        }
 
         [Fact]
         public void EveryProfileOfferedGetsAnEncoderThatTakesItsSettings()
