@@ -37,12 +37,7 @@ namespace Ellemex.Framework.Burn.BurnAPIModel
 
 		BurnAPILib.ICompilation Engine
 		{
-			get
-			{
-				if (PhysicalCompilation == null)
-					throw new ObjectDisposedException(GetType().Name);
-				return (BurnAPILib.ICompilation)PhysicalCompilation;
-			}
+			get { return (BurnAPILib.ICompilation)PhysicalCompilation; }
 		} // property Engine
 
 		#region ICompilation Member

@@ -114,10 +114,7 @@ namespace Ellemex.Framework.Burn.BurnAPIModel
 			UpdateDiscInfoResults results = (UpdateDiscInfoResults)e.Argument;
 			IOpticalDevice handle = results.Device.AssosiatedBurnEngineDeviceHandle;
 			Disc.DiscInfos infos = new Disc.DiscInfos();
-			infos.currentReadSpeeds = new HashSet<long>();
-			infos.currentWriteSpeeds = new HashSet<long>();
 			infos.sessionsOnDisc = new List<AbstractSession>();
-			infos.cdTextTrackInfoList = new List<CDTextInformation>();
 			// The media type, session and copy protection values are equal in the engine's enums.
 			infos.currentMediaType = (MediaType)handle.GetMediaType();
 			results.DiscInDrive = infos.currentMediaType != MediaType.MT_NO_DISC;

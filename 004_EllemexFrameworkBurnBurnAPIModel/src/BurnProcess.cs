@@ -1,3 +1,4 @@
+using System;
 using System.ComponentModel;
 using BurnAPILib;
 using Ellemex.Framework.Burn.ViewModel;
@@ -20,13 +21,20 @@ namespace Ellemex.Framework.Burn.BurnAPIModel
 
 		protected override void Polling(object sender, DoWorkEventArgs e)
 		{
-			BackgroundWorker worker = (BackgroundWorker)sender;
-			while (!BurnEngineProgress.WaitForThreadEnd(PollingInterval))
+			Poll((BackgroundWorker)sender, e, BurnEngineProgress.WaitForThreadEnd);
+		}
+
+		/// <summary>
+		/// Waits for the engine thread and reports progress every half second; after a cancel the
+		/// engine was told to abort, and its thread still has to end. The erase process polls alike.
+		/// </summary>
+		internal static void Poll(BackgroundWorker worker, DoWorkEventArgs e, Func<uint, bool> waitForThreadEnd)
+		{
+			while (!waitForThreadEnd(PollingInterval))
 			{
 				if (worker.CancellationPending)
 				{
-					// The engine was told to abort; its thread still has to end.
-					BurnEngineProgress.WaitForThreadEnd(uint.MaxValue);
+					waitForThreadEnd(uint.MaxValue);
 					e.Cancel = true;
 					return;
 				}

@@ -10,8 +10,6 @@ namespace Ellemex.Framework.Burn.BurnAPIModel
 	/// </summary>
 	internal sealed class EraseProcess : AbstractProcess<ISimpleProgress>
 	{
-		private const uint PollingInterval = 500;
-
 		internal EraseProcess(BurnContext parent, IActionInternal action)
 			: base(parent, action)
 		{
@@ -19,17 +17,7 @@ namespace Ellemex.Framework.Burn.BurnAPIModel
 
 		protected override void Polling(object sender, DoWorkEventArgs e)
 		{
-			BackgroundWorker worker = (BackgroundWorker)sender;
-			while (!BurnEngineProgress.WaitForThreadEnd(PollingInterval))
-			{
-				if (worker.CancellationPending)
-				{
-					BurnEngineProgress.WaitForThreadEnd(uint.MaxValue);
-					e.Cancel = true;
-					return;
-				}
-				worker.ReportProgress(0);
-			}
+			BurnProcess.Poll((BackgroundWorker)sender, e, BurnEngineProgress.WaitForThreadEnd);
 		}
 
 		protected override void UpdateProgress(object sender, ProgressChangedEventArgs e)

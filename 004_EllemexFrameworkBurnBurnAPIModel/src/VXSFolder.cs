@@ -76,17 +76,15 @@ namespace Ellemex.Framework.Burn.BurnAPIModel
 		/// </summary>
 		public string Path
 		{
-			get
-			{
-				if (parent == null)
-					return "\\";
-				return System.IO.Path.Combine(parent.Path, Name);
-			}
+			get { return parent == null ? "\\" : System.IO.Path.Combine(parent.Path, Name); }
 		} // property Path
 
+		/// <summary>
+		/// A folder is made in the compilation, not added from a file.
+		/// </summary>
 		public override string SourcePath
 		{
-			get { return Node.SourcePath; }
+			get { return null; }
 		} // property SourcePath
 
 		public IVXSFolderNode Parent
@@ -153,16 +151,10 @@ namespace Ellemex.Framework.Burn.BurnAPIModel
 		#endregion
 
 		/// <summary>
-		/// Returns the wrapper of the node the engine returned: the existing one when the engine
-		/// merged into an existing node, else a new one.
+		/// Wraps the node the engine added and shows it in SubNodes.
 		/// </summary>
 		IVXSNode AddSubNode(INode node)
 		{
-			foreach (IVXSNode existing in subNodes)
-			{
-				if (NodeOf(existing) == node)
-					return existing;
-			}
 			IVXSNode added = Wrap(node);
 			subNodes.Add(added);
 			return added;
@@ -173,11 +165,5 @@ namespace Ellemex.Framework.Burn.BurnAPIModel
 			node.Remove();
 			subNodes.Remove(subNode);
 		} // RemoveSubNode
-
-		static INode NodeOf(IVXSNode node)
-		{
-			VXSFolder folder = node as VXSFolder;
-			return folder != null ? folder.Node : ((VXSFile)node).Node;
-		} // NodeOf
 	} // class VXSFolder
 } // namespace

@@ -18,22 +18,17 @@ namespace Ellemex.Framework.Burn.BurnAPIModel.Actions
 
 		protected override bool CheckPrecondition(bool silent)
 		{
-			if (!base.CheckPrecondition(silent))
-			{
-				ReactOnPreconditionResult(false);
-				return false;
-			}
-			if (!(cachedTargetDevice is BurnAPIDevice))
+			bool possible = base.CheckPrecondition(silent);
+			if (possible && !(cachedTargetDevice is BurnAPIDevice))
 			{
 				if (!silent)
 				{
 					Logger.Warn("EjectAction.CheckPrecondition", "The selected recorder has no tray.");
 				}
-				ReactOnPreconditionResult(false);
-				return false;
+				possible = false;
 			}
-			ReactOnPreconditionResult(true);
-			return true;
+			ReactOnPreconditionResult(possible);
+			return possible;
 		}
 
 		public override void Start()

@@ -26,22 +26,17 @@ namespace Ellemex.Framework.Burn.BurnAPIModel.Actions
 		/// </summary>
 		protected override bool CheckPrecondition(bool silent)
 		{
-			if (!base.CheckPrecondition(silent))
-			{
-				ReactOnPreconditionResult(false);
-				return false;
-			}
-			if (!(cachedTargetDevice is BurnAPIDevice) || cachedTargetDevice.CurrentDiscInDrive == null || !cachedTargetDevice.CurrentDiscInDrive.IsEraseable)
+			bool possible = base.CheckPrecondition(silent);
+			if (possible && (!(cachedTargetDevice is BurnAPIDevice) || cachedTargetDevice.CurrentDiscInDrive == null || !cachedTargetDevice.CurrentDiscInDrive.IsEraseable))
 			{
 				if (!silent)
 				{
 					Logger.Warn("EraseAction.CheckPrecondition", "No erasable disc in the selected recorder.");
 				}
-				ReactOnPreconditionResult(false);
-				return false;
+				possible = false;
 			}
-			ReactOnPreconditionResult(true);
-			return true;
+			ReactOnPreconditionResult(possible);
+			return possible;
 		}
 
 		public override void Start()
@@ -69,10 +64,7 @@ namespace Ellemex.Framework.Burn.BurnAPIModel.Actions
 					_eraseProcess.Dispose();
 				}
 				_eraseProcess = null;
-				CanAbort = false;
-				IsRunning = false;
-				burnContext.IsAbortable = false;
-				burnContext.ActionFailed(this);
+				ProcessFinished(false);
 				throw;
 			}
 		}

@@ -8,13 +8,12 @@ namespace BurnAPILib
 
     public class Node : INode
     {
-        // The fill modes, numbered as the view model's DirectoryFillMode.
-        private const int FillAbortOnError = 0;
+        // The fill mode, numbered as in the view model's DirectoryFillMode, that renames a colliding name.
         private const int FillAutoRename = 1;
 
         private readonly List<Node> children = new List<Node>();
+        private readonly long length;
         private Node parent;
-        private long length;
 
         /// <summary>
         /// A folder node; the root of a compilation has no name.
@@ -35,19 +34,11 @@ namespace BurnAPILib
         public string Name { get; set; }
 
         /// <summary>
-        /// A file's size in bytes, a folder's the sum of its content.
+        /// A file's size in bytes; 0 for a folder.
         /// </summary>
         public ulong Size
         {
-            get
-            {
-                if (!IsFolder)
-                    return (ulong)length;
-                ulong sum = 0;
-                foreach (Node child in children)
-                    sum += child.Size;
-                return sum;
-            }
+            get { return (ulong)length; }
         }
 
         public bool IsFolder { get; private set; }
@@ -103,24 +94,15 @@ namespace BurnAPILib
         }
 
         /// <summary>
-        /// A name already in this folder aborts, gets a free name "name_(n).ext", or merges: a folder
-        /// into the existing folder, a file over the existing file.
+        /// A name already in this folder gets a free name "name_(n).ext" when the fill mode renames;
+        /// otherwise it aborts.
         /// </summary>
         private Node Add(Node node, int fillMode)
         {
-            if (!IsFolder)
-                throw new InvalidOperationException("Only a folder holds other nodes.");
-            Node existing = Find(node.Name);
-            if (existing != null)
+            if (Find(node.Name) != null)
             {
-                if (fillMode == FillAbortOnError || existing.IsFolder != node.IsFolder)
-                    throw new InvalidOperationException("\"" + node.Name + "\" is already in the folder.");
                 if (fillMode != FillAutoRename)
-                {
-                    existing.SourcePath = node.SourcePath;
-                    existing.length = node.length;
-                    return existing;
-                }
+                    throw new InvalidOperationException("\"" + node.Name + "\" is already in the folder.");
                 string baseName = node.IsFolder ? node.Name : Path.GetFileNameWithoutExtension(node.Name);
                 string extension = node.IsFolder ? "" : Path.GetExtension(node.Name);
                 for (int number = 0; Find(node.Name) != null; number++)
