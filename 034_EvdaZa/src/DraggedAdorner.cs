@@ -1,5 +1,4 @@
 using System;
-using System.Collections;
 using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Documents;
@@ -18,7 +17,7 @@ namespace EvdaZa
 		private double left;
 		private double top;
 
-		public DraggedAdorner(IList dragDropData, DataTemplate dragDropTemplate, UIElement adornedElement, AdornerLayer adornerLayer)
+		public DraggedAdorner(object dragDropData, DataTemplate dragDropTemplate, UIElement adornedElement, AdornerLayer adornerLayer)
 			: base(adornedElement)
 		{
 			if (adornerLayer == null)

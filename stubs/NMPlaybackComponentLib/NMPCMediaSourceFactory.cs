@@ -2,8 +2,7 @@
 // NMPCMediaSourceFactory: the coclass interface of the media source factory.
 namespace NMPlaybackComponentLib
 {
-    public interface NMPCMediaSourceFactory
+    public interface NMPCMediaSourceFactory : INMPCMediaSourceFactory
     {
-        INMPCMediaSource CreateGenericMediaSource();
     }
 }

@@ -2,7 +2,7 @@
 // NMPCMediaSourceFactoryClass: the coclass that creates media sources: generic sources that take a file or a disc.
 namespace NMPlaybackComponentLib
 {
-    public class NMPCMediaSourceFactoryClass : NMPCMediaSourceFactory, INMPCMediaSourceFactory
+    public class NMPCMediaSourceFactoryClass : NMPCMediaSourceFactory
     {
         public INMPCMediaSource CreateGenericMediaSource()
         {

@@ -1,6 +1,7 @@
 // Stand-in for the native transcoder's COM interop (NMTTranscoderLib, the "PTT" engine), which the first commit lacks.
 // TranscoderOptions: the options of a job, of an item or of a job's progress in the plain engine, each found
-// by its id. Each option keeps what it is given; the sizes are those of the bytes the item stands for (the
+// by its id. Each option keeps what is read back from it (the audio-only choice and the watermark's place are
+// not: the engine writes the bytes as they are); the sizes are those of the bytes the item stands for (the
 // engine compresses nothing), and the video analysis finds nothing to correct (no interlacing, no borders).
 using System;
 using System.Runtime.InteropServices.ComTypes;
@@ -46,10 +47,7 @@ namespace NMTTranscoderLib
         private long _rangeEnd = -1;
         private int _cropTop, _cropLeft, _cropBottom, _cropRight;
         private int _order;
-        private bool _audioOnly;
         private NMT_DisableStrategy _disableStrategy;
-        private int[] _watermarkPosition;
-        private byte[] _disablePicture;
 
         /// <summary>
         /// The options with the ids of the job, of the item (null for the job's own or its progress's
@@ -181,7 +179,6 @@ namespace NMTTranscoderLib
 
         public void SetAudioOnly(bool audioOnly)
         {
-            _audioOnly = audioOnly;
         }
 
         public int GetOrderNumber()
@@ -200,7 +197,6 @@ namespace NMTTranscoderLib
 
         public void put_Position(int x, int y, int width, int height)
         {
-            _watermarkPosition = new[] { x, y, width, height };
         }
 
         public void GetCropRect(out int top, out int left, out int bottom, out int right)
@@ -236,19 +232,16 @@ namespace NMTTranscoderLib
         public void RemoveDisableStrategy()
         {
             _disableStrategy = NMT_DisableStrategy.DISABLESTRATEGY_None;
-            _disablePicture = null;
         }
 
         public void ApplyDelete()
         {
             _disableStrategy = NMT_DisableStrategy.DISABLESTRATEGY_Delete;
-            _disablePicture = null;
         }
 
         public void ApplyPicture(int width, int height, int stride, byte[] data)
         {
             _disableStrategy = NMT_DisableStrategy.DISABLESTRATEGY_Picture;
-            _disablePicture = data;
         }
 
         /// <summary>

@@ -17,7 +17,6 @@ namespace Ellemex.Recode.Helper
         protected TimeSpan _currentSeekPosition;
         private double _volume;
         private bool _mute;
-        private Panel _renderingSurface;
 
         public GenericPlaybackController(RenderingTargetType renderingType = RenderingTargetType.WinHandle,
             double volume = 1.0, bool isMuted = false)
@@ -181,11 +180,10 @@ namespace Ellemex.Recode.Helper
         }
 
         /// <summary>
-        /// Puts the video picture into the panel.
+        /// Puts the video picture into the panel; the plain playback engine draws none.
         /// </summary>
         public void MoveRenderingSurfaceTo(Panel panel)
         {
-            _renderingSurface = panel;
         }
 
         private static string SourceTypeOf(IMediaSource source)

@@ -21,12 +21,10 @@ namespace Ellemex.Recode.JobManager
         private const string JobsFileName = "RecodeJobs.xml";
         private static readonly Lazy<ProfileDatabase> Database = new Lazy<ProfileDatabase>(ProfileDatabase.Load);
 
-        private readonly IApplicationLicense _license;
         private readonly List<RecodeBaseProfile> _allBaseProfiles = new List<RecodeBaseProfile>();
 
         public RecodeJobManager(IApplicationLicense license)
         {
-            _license = license;
             AllDevices = new ObservableCollection<RecodeDevice>();
             var database = Database.Value;
             IsLoaded = database.IsLoaded;

@@ -10,24 +10,9 @@ namespace Ellemex.Recode.Utilities
     /// </summary>
     public static class Utils
     {
-        [StructLayout(LayoutKind.Sequential, CharSet = CharSet.Unicode)]
-        private struct SHFILEINFO
-        {
-            public IntPtr hIcon;
-            public int iIcon;
-            public uint dwAttributes;
-            [MarshalAs(UnmanagedType.ByValTStr, SizeConst = 260)]
-            public string szDisplayName;
-            [MarshalAs(UnmanagedType.ByValTStr, SizeConst = 80)]
-            public string szTypeName;
-        }
-
         private const uint SHGFI_TYPENAME = 0x400;
         private const uint SHGFI_USEFILEATTRIBUTES = 0x10;
         private const uint FILE_ATTRIBUTE_NORMAL = 0x80;
-
-        [DllImport("shell32.dll", CharSet = CharSet.Unicode)]
-        private static extern IntPtr SHGetFileInfo(string pszPath, uint dwFileAttributes, ref SHFILEINFO psfi, uint cbFileInfo, uint uFlags);
 
         /// <summary>
         /// The name the shell gives the type of the file (e.g. "MP4 Video"); the extension in
@@ -37,8 +22,8 @@ namespace Ellemex.Recode.Utilities
         {
             try
             {
-                var info = new SHFILEINFO();
-                SHGetFileInfo(fileName, FILE_ATTRIBUTE_NORMAL, ref info, (uint)Marshal.SizeOf(info), SHGFI_TYPENAME | SHGFI_USEFILEATTRIBUTES);
+                var info = new NativeMethods.SHFILEINFO();
+                NativeMethods.SHGetFileInfo(fileName, FILE_ATTRIBUTE_NORMAL, ref info, (uint)Marshal.SizeOf(info), SHGFI_TYPENAME | SHGFI_USEFILEATTRIBUTES);
                 if (!string.IsNullOrEmpty(info.szTypeName))
                 {
                     return info.szTypeName;

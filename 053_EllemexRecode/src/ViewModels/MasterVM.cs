@@ -13,7 +13,6 @@ namespace Ellemex.Recode.ViewModels
         private MainVMBase _currentViewModel;
         private bool _enableMainView = true;
         private bool _showWaitIndicator;
-        private bool _isHomeButtonEnabled = true;
 
         /// <summary>
         /// The name of the view shown (see MainViewMode).
@@ -62,9 +61,12 @@ namespace Ellemex.Recode.ViewModels
             }
         }
 
+        /// <summary>
+        /// The home button is disabled while the view shown has an overlay up.
+        /// </summary>
         public bool IsHomeButtonEnabled
         {
-            get { return _isHomeButtonEnabled; }
+            get { return CurrentViewModel == null || !CurrentViewModel.OverlayIsActive; }
         }
 
         public bool IsAppClosing { get; private set; }
@@ -109,12 +111,8 @@ namespace Ellemex.Recode.ViewModels
             return true;
         }
 
-        /// <summary>
-        /// The home button is disabled while the view shown has an overlay up.
-        /// </summary>
         public void EnableOrDisableHomeButton()
         {
-            _isHomeButtonEnabled = CurrentViewModel == null || !CurrentViewModel.OverlayIsActive;
             ReportPropertyChanged("IsHomeButtonEnabled");
         }
 
@@ -166,18 +164,13 @@ namespace Ellemex.Recode.ViewModels
             {
                 return;
             }
-            var oldParent = LogicalTreeParent(view);
+            var oldParent = view.Parent as Panel;
             if (oldParent != null && oldParent != host)
             {
                 oldParent.Children.Remove(view);
             }
             host.Children.Clear();
             host.Children.Add(view);
-        }
-
-        private static Panel LogicalTreeParent(FrameworkElement element)
-        {
-            return element.Parent as Panel;
         }
     }
 }

@@ -7,20 +7,18 @@ using Ellemex.Recode.JobManager;
 namespace Ellemex.Recode.ViewModels
 {
     /// <summary>
-    /// A profile as the profile list of a job list offers it: the profile, its master, whether the
+    /// A profile as the profile list of a job list offers it: the profile, whether the
     /// job's settings were changed by hand from it (custom mode), and whether the licence allows
     /// its codecs.
     /// </summary>
     public class ProfilePresenter : NotifyPropertyBase
     {
-        private readonly RecodeBaseProfile _masterInfo;
         private bool _customMode;
         private RecodeLimitationState _licenseState;
 
         public ProfilePresenter(RecodeBaseProfile profileInfo, RecodeBaseProfile masterInfo, bool customMode)
         {
             ProfileInfo = profileInfo;
-            _masterInfo = masterInfo;
             _customMode = customMode;
             _licenseState = LicenseStateOf(profileInfo);
         }

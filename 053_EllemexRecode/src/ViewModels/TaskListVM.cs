@@ -10,16 +10,13 @@ namespace Ellemex.Recode.ViewModels
         /// </summary>
         public int TotalItemHeightFactor { get; private set; }
 
-        public int ItemCount { get; private set; }
-
         /// <summary>
         /// An entry of the given height factor was added.
         /// </summary>
         public void AddedButtonInfo(int itemHeightFactor)
         {
-            ItemCount++;
             TotalItemHeightFactor += itemHeightFactor;
-            ReportPropertyChanged("ItemCount", "TotalItemHeightFactor");
+            ReportPropertyChanged("TotalItemHeightFactor");
         }
     }
 }

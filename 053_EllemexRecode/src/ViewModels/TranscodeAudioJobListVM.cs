@@ -23,14 +23,5 @@ namespace Ellemex.Recode.ViewModels
         {
             get { return new ImportLocalAudioFiles(LicenseHelper.CheckLimitation(LicenseLimitationId.MediaInputSources)).Command; }
         }
-
-        /// <summary>
-        /// Imports dropped paths; like the home screen, file imports use up the TranscodeAudio
-        /// limitation.
-        /// </summary>
-        public override void StartImport(string[] paths, int insertIndex)
-        {
-            ImportMedia(paths, LicenseLimitationId.TranscodeAudio, MediaSourceType.AudioFile, insertIndex);
-        }
     }
 }

@@ -619,6 +619,16 @@ namespace Ellemex.Recode.ViewModels
 		#endregion
 
 		public abstract ICommand AddFilesCommand { get; }
+
+		/// <summary>
+		/// Imports dropped paths; like the home screen, file imports use up the TranscodeAudio
+		/// limitation.
+		/// </summary>
+		public override void StartImport(string[] paths, int insertIndex)
+		{
+			ImportMedia(paths, LicenseLimitationId.TranscodeAudio, MediaType, insertIndex);
+		}
+
 		public event EventHandlerProgressState ImportStateChange = delegate { };
 		internal void JobsViewInitialized(bool isInit)
 		{

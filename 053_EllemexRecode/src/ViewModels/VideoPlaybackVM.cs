@@ -5,9 +5,10 @@ using Ellemex.Recode.Helper;
 namespace Ellemex.Recode.ViewModels
 {
     /// <summary>
-    /// Preview of a video or audio file of a conversion job, with crop and trim.
+    /// Preview of a video or audio file of a conversion job, with crop and trim (and, as BDPlaybackVM,
+    /// of a Blu-ray or AVCHD title of a rip job).
     /// </summary>
-    public sealed class VideoPlaybackVM : MasterPlaybackVM
+    public class VideoPlaybackVM : MasterPlaybackVM
     {
         public override GenericPlaybackController CreateVideoPlaybackController(RenderingTargetType renderingType, double volume, bool isMuted)
         {
@@ -15,7 +16,7 @@ namespace Ellemex.Recode.ViewModels
         }
 
         /// <summary>
-        /// A file has one title: the title followed is the job's selected item.
+        /// The title followed is the job's selected item.
         /// </summary>
         protected override void CurrentlyPlayingTitleChanged()
         {
@@ -35,24 +36,34 @@ namespace Ellemex.Recode.ViewModels
         }
 
         /// <summary>
-        /// A file has no titles to skip to.
+        /// The titles are chosen in the job, not by the player (a file has none).
         /// </summary>
         protected override void SkipToTitleEventHandler(object sender, PlaybackSkipToTitleEventArgs args)
         {
+        }
+
+        /// <summary>
+        /// The job list the preview goes back to.
+        /// </summary>
+        protected virtual string JobListView
+        {
+            get
+            {
+                return MediaSource != null && MediaSource.SourceType == MediaSourceType.AudioFile
+                    ? "MainViewMode.AudioTranscodingJobs"
+                    : "MainViewMode.VideoTranscodingJobs";
+            }
         }
 
         protected override void OnPlaybackDone()
         {
             base.OnPlaybackDone();
             // leave preview screen if play back has been finished
-            Locator.Instance.MasterVM.TrySelectView(
-                MediaSource != null && MediaSource.SourceType == MediaSourceType.AudioFile
-                    ? "MainViewMode.AudioTranscodingJobs"
-                    : "MainViewMode.VideoTranscodingJobs");
+            Locator.Instance.MasterVM.TrySelectView(JobListView);
         }
 
         /// <summary>
-        /// The file's video stream (its first child) is played; an audio file plays the source.
+        /// The first child (a file's video stream, a disc's first title) is played; an audio file plays the source.
         /// </summary>
         protected override void MediaSourceChanged()
         {

@@ -9,6 +9,7 @@ using System.Windows.Markup;
 using System.Windows.Documents;
 using System.Windows.Input;
 using Ellemex.Recode.Utilities;
+using DraggedAdorner = EvdaZa.DraggedAdorner;
 using System.Collections;
 
 namespace Ellemex.Recode.Helper.DragDrop

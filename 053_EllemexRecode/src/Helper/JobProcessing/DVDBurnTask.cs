@@ -15,7 +15,6 @@ namespace Ellemex.Recode.Helper.JobProcessing
     /// </summary>
     internal class DVDBurnTask : RecodeTask
     {
-        private readonly JobVMBase _jobViewModel;
         private readonly string _dvdFolder;
         private readonly int _copies;
         private readonly RecodeJob _job;
@@ -23,7 +22,6 @@ namespace Ellemex.Recode.Helper.JobProcessing
 
         public DVDBurnTask(JobVMBase jobViewModel, double progressRange, string dvdFolder, int copies, RecodeJob job)
         {
-            _jobViewModel = jobViewModel;
             ProgressRange = progressRange;
             _dvdFolder = dvdFolder;
             _copies = copies;

@@ -58,14 +58,8 @@ namespace Ellemex.Recode.Helper.JobProcessing
                 }
                 recorder.DestinationImageFileName = isoPath;
                 _writer = new DVDBurnTask(null, ProgressRange, _dvdFolder, 1, new JobManager.RecodeJob());
-                _writer.PropertyChanged += (sender, e) =>
-                {
-                    if (e.PropertyName == "TaskProgress")
-                    {
-                        TaskProgress = _writer.TaskProgress;
-                    }
-                };
                 _writer.Burn(helper, recorder, _dvdFolder, 1);
+                TaskProgress = _writer.TaskProgress;
                 ErrorMessage = _writer.ErrorMessage;
                 TaskState = _writer.TaskState;
             }
