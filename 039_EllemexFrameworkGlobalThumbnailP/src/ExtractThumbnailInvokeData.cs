@@ -14,16 +14,10 @@ namespace Ellemex.Framework.GlobalThumbnailProvider
         public ExtractThumbnailInvokeData(string sourceUri, MediaKind mediaKind, string mediaType, long sourceHash)
         {
             SourceUri = sourceUri;
-            MediaKind = mediaKind;
-            MediaType = mediaType;
             SourceHash = sourceHash;
         }
 
         public string SourceUri { get; private set; }
-
-        public MediaKind MediaKind { get; private set; }
-
-        public string MediaType { get; private set; }
 
         /// <summary>
         /// Hash of the source id; its low 32 bits prefix every thumbnail in a data file.

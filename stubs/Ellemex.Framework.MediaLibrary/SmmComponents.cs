@@ -1,28 +1,19 @@
 // Stand-in for the suite's media library, absent from the first commit: the shared media services
 // (metadata store and provider, thumbnail providers, object-id path mapper) as the library reaches
-// them. They are found through MEF in the suite's own assemblies (037, 038, 039, 040) beside this
-// one, given the shared-data IPC channel (to listen and to broadcast); a service whose assembly is
+// them. They are found in the composition container that SmmDependencyBuilder (the SMM configuration
+// library) builds over the suite's own assemblies (037, 038, 039, 040); a service whose assembly is
 // not there, or that cannot be made, is null. Shutdown lets go of them when the program ends.
 using System;
 using System.ComponentModel.Composition;
 using System.ComponentModel.Composition.Hosting;
 using System.Diagnostics;
-using System.Reflection;
-using Ellemex.Framework.SmmBasics;
+using Ellemex.Framework.SmmAppConfig;
 using Ellemex.Framework.SmmContracts;
 
 namespace Ellemex.Framework.MediaLibrary
 {
     public static class SmmComponents
     {
-        private static readonly string[] serviceAssemblies =
-        {
-            "Ellemex.Framework.ObjectIdPathMapper",
-            "Ellemex.Framework.GlobalMetadataStore",
-            "Ellemex.Framework.GlobalMetadataProvider",
-            "Ellemex.Framework.GlobalThumbnailProvider"
-        };
-
         private static readonly Lazy<CompositionContainer> container = new Lazy<CompositionContainer>(CreateContainer);
 
         public static IGlobalThumbnailProvider GlobalThumbnailProvider
@@ -69,27 +60,7 @@ namespace Ellemex.Framework.MediaLibrary
 
         private static CompositionContainer CreateContainer()
         {
-            var catalog = new AggregateCatalog();
-            foreach (var name in serviceAssemblies)
-            {
-                try
-                {
-                    catalog.Catalogs.Add(new AssemblyCatalog(Assembly.Load(name)));
-                }
-                catch (System.IO.IOException)
-                {
-                    // not deployed: its services stay unavailable
-                }
-            }
-            var result = new CompositionContainer(catalog, true);
-            var batch = new CompositionBatch();
-            var ipc = new SimpleIpc(SimpleIpc.SharedDataStoreChannelId, 0);
-            batch.AddExportedValue<ISimpleIpc>(ipc);
-            batch.AddExportedValue<ISimpleBroadcast>(ipc);
-            batch.AddExportedValue(SmmConfiguration.EllemexApplicationId, 0);
-            batch.AddExportedValue(SmmConfiguration.PolicyParameters, default(PolicyParameters));
-            result.Compose(batch);
-            return result;
+            return new SmmDependencyBuilder().CreateCompositionContainer(0, default(PolicyParameters));
         }
     }
 }

@@ -7,7 +7,7 @@ namespace Ellemex.Framework.SmmAppConfig
     internal class ConsumerSharedIndexedFolderSettings : SharedIndexedFolderSettings
     {
         public ConsumerSharedIndexedFolderSettings()
-            : base(new ConsumerIndexedFolderSettings())
+            : base(new IndexedFolderSettingsConsumer())
         {
         }
     }

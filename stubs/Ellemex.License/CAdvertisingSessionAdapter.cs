@@ -12,15 +12,12 @@ namespace Ellemex.License
 {
     public class CAdvertisingSessionAdapter : IAdvertisingSession
     {
-        private readonly List<AdvertisingEvent> events = new List<AdvertisingEvent>();
-
         public CAdvertisingSessionAdapter(IntPtr ownerWindow, string applicationName, EllemexAdverSessionMode mode)
         {
         }
 
         public void ResetSession()
         {
-            events.Clear();
         }
 
         public void DisplayMessages()
@@ -34,7 +31,7 @@ namespace Ellemex.License
 
         public IEnumerable<AdvertisingEvent> GetEventList()
         {
-            return events.ToArray();
+            return new AdvertisingEvent[0];
         }
 
         public void Dispose()

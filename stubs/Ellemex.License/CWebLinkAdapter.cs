@@ -21,11 +21,6 @@ namespace Ellemex.License
 
         public void OpenPage()
         {
-            string url = GetURL();
-            if (!string.IsNullOrEmpty(url))
-            {
-                System.Diagnostics.Process.Start(url);
-            }
         }
 
         public void Dispose()

@@ -10,6 +10,5 @@ namespace Ellemex.License
     [Serializable]
     public class FatalErrorException : Exception
     {
-        public FatalErrorException(string message) : base(message) { }
     }
 }

@@ -22,7 +22,7 @@ namespace Ellemex.License
         /// </summary>
         public static IApplicationLicense CheckAndInitLicense(EllemexApplicationId applicationId)
         {
-            return new CApplicationLicenseAdapter();
+            return new ApplicationLicense();
         }
 
         /// <summary>

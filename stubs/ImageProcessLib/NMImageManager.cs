@@ -3,7 +3,8 @@
 // OperationList, with undo and redo) and its export options (its own Option). Nothing is rendered
 // until an export, a preview or a thumbnail asks for it: then the operations in force run on a copy
 // of the image, which is scaled to the size asked for and encoded (JPEG at JPEGQuality, or BMP)
-// into the target stream. EXIF data is never carried over.
+// into the target stream. EXIF data is never carried over. The direct preview and export hand out
+// image data without pixels (see NMImageData).
 using System;
 using System.Collections.Generic;
 using System.Drawing;
@@ -99,8 +100,7 @@ namespace ImageProcessLib
 
         public INMImageData PreviewDirect(INMImageOperation operation, ImageProcess_PixelFormat pixelFormat, tagSIZE size)
         {
-            using (var result = Render(operation, size))
-                return new NMImageData(result, pixelFormat);
+            return new NMImageData();
         }
 
         public void ExportTo(ImageProcess_ImageFormat format, IStream target)
@@ -110,7 +110,7 @@ namespace ImageProcessLib
 
         public INMImageData ExportDirect(ImageProcess_PixelFormat pixelFormat)
         {
-            return PreviewDirect(null, pixelFormat, default(tagSIZE));
+            return new NMImageData();
         }
 
         public void Dispose()

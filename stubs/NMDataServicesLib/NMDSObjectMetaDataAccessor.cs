@@ -35,7 +35,7 @@ namespace NMDataServicesLib
                 values = Store.TryGetValue(_path, out stored) ? new Dictionary<string, object>(stored) : new Dictionary<string, object>();
             }
 
-            var streams = new List<NMDSPropertyContainer>();
+            var streams = new List<INMCFPropertyContainer>();
             string kind = NMDSMediaKind.Of(_path);
             if (kind == NMDSMediaKind.Video)
             {
@@ -50,7 +50,7 @@ namespace NMDataServicesLib
                     values[MediaClassKey] = "object.item.audioItem.musicTrack";
                 streams.Add(Stream("AUDIO"));
             }
-            return new NMDSMediaObjectMetaData(new NMDSPropertyContainer(values), streams);
+            return new NMCFMediaObjectMetaDataClass(new NMDSPropertyContainer(values), streams);
         }
 
         /// <summary>

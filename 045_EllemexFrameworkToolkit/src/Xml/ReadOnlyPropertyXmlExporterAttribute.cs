@@ -11,12 +11,6 @@ namespace Ellemex.Framework.Toolkit.Xml
     {
         public ReadOnlyPropertyXmlExporterAttribute(bool isExported, string[] comments)
         {
-            IsExported = isExported;
-            Comments = comments;
         }
-
-        public bool IsExported { get; private set; }
-
-        public string[] Comments { get; private set; }
     }
 }

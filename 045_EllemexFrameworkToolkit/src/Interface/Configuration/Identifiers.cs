@@ -1,5 +1,3 @@
-using System;
-
 namespace Ellemex.Framework.Toolkit.Interface.Configuration
 {
     /// <summary>
@@ -9,13 +7,6 @@ namespace Ellemex.Framework.Toolkit.Interface.Configuration
     {
         public Identifiers(string uniquePrefix, string timeStamp)
         {
-            if (uniquePrefix == null) throw new ArgumentNullException("uniquePrefix");
-            if (timeStamp == null) throw new ArgumentNullException("timeStamp");
-            UniquePrefix = uniquePrefix;
-            TimeStamp = timeStamp;
         }
-
-        public string UniquePrefix { get; private set; }
-        public string TimeStamp { get; private set; }
     }
 }

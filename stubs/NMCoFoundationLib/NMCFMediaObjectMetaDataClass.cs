@@ -1,18 +1,17 @@
-// Stand-in for the native NMDataServices component's COM interop: the media object metadata that the
-// metadata accessor hands out: its general part and its streams are the property containers it was
-// made with.
+// Stand-in for the native NMCoFoundation component's COM interop: the NMCFMediaObjectMetaData coclass,
+// the metadata of a media object: its general part and its streams are the property containers it
+// was made with (the factory makes it empty: no general part, no streams).
 using System.Collections.Generic;
 using System.Runtime.InteropServices;
-using NMCoFoundationLib;
 
-namespace NMDataServicesLib
+namespace NMCoFoundationLib
 {
-    internal class NMDSMediaObjectMetaData : INMCFMediaObjectMetaData
+    public class NMCFMediaObjectMetaDataClass : INMCFMediaObjectMetaData
     {
-        private readonly NMDSPropertyContainer _general;
-        private readonly List<NMDSPropertyContainer> _streams;
+        private readonly INMCFPropertyContainer _general;
+        private readonly List<INMCFPropertyContainer> _streams;
 
-        public NMDSMediaObjectMetaData(NMDSPropertyContainer general, List<NMDSPropertyContainer> streams)
+        public NMCFMediaObjectMetaDataClass(INMCFPropertyContainer general, List<INMCFPropertyContainer> streams)
         {
             _general = general;
             _streams = streams;
