@@ -12,7 +12,6 @@ using Ellemex.DeviceManagerLibrary;
 
 namespace PluginHost
 {
-    [Export]
     [Export(typeof(IDeviceBrowsingViewModel))]
     public class DeviceBrowsingViewModel : IDeviceBrowsingViewModel, INotifyPropertyChanged
     {

@@ -9,6 +9,7 @@ using System;
 using System.ComponentModel.Composition.Hosting;
 using System.Windows;
 using System.Windows.Threading;
+using Ellemex.DeviceManagerLibrary;
 using Elnolin.Sdk;
 using Elnolin.Sdk.Dialogs;
 using Elnolin.Sdk.ViewModels;
@@ -27,8 +28,8 @@ namespace PluginHost
             CompositionContainer container = CompositionHelper.Default.Container;
             mainViewModel = container.GetExportedValue<MainViewModel>();
             DataContext = mainViewModel;
-            progressArea.DataContext = container.GetExportedValue<ProgressInfoViewModel>();
-            devices.DataContext = container.GetExportedValue<DeviceBrowsingViewModel>();
+            progressArea.DataContext = container.GetExportedValue<IProgressInfoViewModel>();
+            devices.DataContext = container.GetExportedValue<IDeviceBrowsingViewModel>();
             // A plug-in that starts joins the sidebar, once its EntryPoint has merged its resources;
             // so do those that start later (after a serial number is activated).
             CompositionHelper.Default.Catalog.Changed += (sender, e) => Dispatcher.BeginInvoke(DispatcherPriority.Background, new Action(RefreshSidebar));

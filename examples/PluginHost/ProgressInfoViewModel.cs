@@ -10,7 +10,6 @@ using Elnolin.Sdk.ViewModels;
 
 namespace PluginHost
 {
-    [Export]
     [Export(typeof(IProgressInfoViewModel))]
     public class ProgressInfoViewModel : IProgressInfoViewModel
     {

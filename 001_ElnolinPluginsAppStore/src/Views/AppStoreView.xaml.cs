@@ -1,4 +1,3 @@
-using System.ComponentModel.Composition;
 using System.Windows;
 using System.Windows.Controls;
 using Elnolin.Plugins.AppStore.ViewModels;

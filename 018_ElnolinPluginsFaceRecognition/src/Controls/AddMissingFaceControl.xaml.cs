@@ -3,6 +3,7 @@ using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Input;
 using Elnolin.Plugins.FaceRecognition.ViewModels;
+using Directions = EvdaZa.Controls.Directions;
 
 namespace Elnolin.Plugins.FaceRecognition.Controls
 {

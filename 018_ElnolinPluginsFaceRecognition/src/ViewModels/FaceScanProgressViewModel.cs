@@ -30,18 +30,6 @@ namespace Elnolin.Plugins.FaceRecognition.ViewModels
 
         public TimeSpan RemainingTime { get; private set; }
 
-        /// <summary>
-        /// Share of the photos scanned so far, 0 to 1.
-        /// </summary>
-        public double Progress
-        {
-            get
-            {
-                long total = this.DetectedFileNumber + this.UndetectedFileNumber;
-                return total == 0 ? 0 : (double)this.DetectedFileNumber / total;
-            }
-        }
-
         public void StartStop(bool isStarted)
         {
             this.IsScanning = isStarted;
@@ -56,7 +44,6 @@ namespace Elnolin.Plugins.FaceRecognition.ViewModels
             this.ReportPropertyChanged("DetectedFileNumber");
             this.ReportPropertyChanged("UndetectedFileNumber");
             this.ReportPropertyChanged("RemainingTime");
-            this.ReportPropertyChanged("Progress");
         }
 
         private void ReportPropertyChanged(string propertyName)

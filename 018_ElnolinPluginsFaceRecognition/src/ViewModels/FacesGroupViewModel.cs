@@ -69,11 +69,6 @@ namespace Elnolin.Plugins.FaceRecognition.ViewModels
 
         public IEnumerable<long> PersonKeys { get; private set; }
 
-        public int PersonCount
-        {
-            get { return this.PersonKeys.Count(); }
-        }
-
         public int FacesCount
         {
             get { return this.facesCount; }
@@ -93,7 +88,6 @@ namespace Elnolin.Plugins.FaceRecognition.ViewModels
         {
             this.PersonKeys = personKeys;
             this.ReportPropertyChanged("PersonKeys");
-            this.ReportPropertyChanged("PersonCount");
         }
 
         public void SetSelectedItems(IList<IUIMediaItem> items)

@@ -6,7 +6,7 @@ using System.Windows.Controls;
 namespace EvdaZa.Controls
 {
 	[Flags]
-	enum Directions
+	public enum Directions
 	{
 		SizeN = 0x1,
 		SizeE = 0x2,

@@ -7,8 +7,7 @@ namespace Ellemex.Framework.UXLibrary.Dialogs
     {
     /// <summary>
     /// Lets XAML write PredefinedButtons as a list of ids, e.g. PredefinedButtons="Ok, Cancel"
-    /// (comma or space separated, case-insensitive); an unknown name throws. Converts back to the
-    /// same comma-separated form.
+    /// (comma or space separated, case-insensitive); an unknown name throws.
     /// </summary>
     public class PredefinedButtonsConverter : TypeConverter
         {
@@ -26,15 +25,6 @@ namespace Ellemex.Framework.UXLibrary.Dialogs
             return text.Split(new[] { ',', ' ' }, StringSplitOptions.RemoveEmptyEntries)
                 .Select(name => (PredefinedButtonId)Enum.Parse(typeof(PredefinedButtonId), name.Trim(), true))
                 .ToArray();
-            }
-
-        public override object ConvertTo(ITypeDescriptorContext context, CultureInfo culture, object value, Type destinationType)
-            {
-            var ids = value as PredefinedButtonId[];
-            if (ids != null && destinationType == typeof(string))
-                return string.Join(", ", ids.Select(id => id.ToString()).ToArray());
-
-            return base.ConvertTo(context, culture, value, destinationType);
             }
         }
     }

@@ -12,36 +12,17 @@ namespace Elnolin.StartPage.Contracts
     [AttributeUsage(AttributeTargets.Class, AllowMultiple = false)]
     public sealed class ExportStartPageTaskAttribute : ExportAttribute, IStartPageTaskMetadata
     {
-        private readonly string groupContractName;
-        private readonly double priority;
-
         public ExportStartPageTaskAttribute(string groupContractName, double priority)
             : base(typeof(IStartPageTask))
         {
-            this.groupContractName = groupContractName;
-            this.priority = priority;
+            this.GroupContractName = groupContractName;
+            this.Priority = priority;
         }
 
-        public string GroupContractName
-        {
-            get
-            {
-                return this.groupContractName;
-            }
-        }
+        public string GroupContractName { get; private set; }
 
-        public double Priority
-        {
-            get
-            {
-                return this.priority;
-            }
-        }
+        public double Priority { get; private set; }
 
-        public double Precedence
-        {
-            get;
-            set;
-        }
+        public double Precedence { get; set; }
     }
 }

@@ -60,17 +60,7 @@ namespace Elnolin.ViewModels
         {
             get
             {
-                return new GenericCommand
-                {
-                    ExecuteCallback = e =>
-                    {
-                        var main = CompositionHelper.Default.Container.GetExportedValueOrDefault<IMainViewModel>();
-                        if (main != null)
-                        {
-                            main.TrySelectOverview("AppStore.AppStoreViewModel");
-                        }
-                    }
-                };
+                return new GenericCommand { ExecuteCallback = e => TrySelectOverview("AppStore.AppStoreViewModel") };
             }
         }
 

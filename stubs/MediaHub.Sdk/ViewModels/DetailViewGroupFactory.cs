@@ -1,6 +1,6 @@
 // Stand-in for the suite's host SDK (MediaHub.Sdk), which the first commit lacks.
 // DetailViewGroupFactory: makes the groups of a music detail view: one per album, the albums in the
-// order of their items under the given comparer.
+// order of their items (the view sorts the items with its own comparer, so the factory keeps none).
 
 using System.Collections;
 using System.ComponentModel;
@@ -12,10 +12,7 @@ namespace Elnolin.Sdk.ViewModels
     {
         public DetailViewGroupFactory(IComparer itemComparer)
         {
-            ItemComparer = itemComparer;
         }
-
-        public IComparer ItemComparer { get; private set; }
 
         public GroupDescription CreateGroupDescription()
         {
