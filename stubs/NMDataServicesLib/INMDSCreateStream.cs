@@ -1,5 +1,5 @@
 // Stand-in for the native NMDataServices component's COM interop: INMDSCreateStream, the accessor that
-// opens the content of a media object as a COM stream; other helpers will add to these stand-ins later.
+// opens the content of a media object as a COM stream.
 using System.Runtime.InteropServices.ComTypes;
 
 namespace NMDataServicesLib

@@ -1,5 +1,5 @@
 // Stand-in for the native NMDataServices component's COM interop: INMDSGetObjectMediaType, an accessor interface
-// that SmmBasics names only as a key of its accessor map; other helpers will add to these stand-ins later.
+// that SmmBasics names only as a key of its accessor map.
 namespace NMDataServicesLib
 {
     public interface INMDSGetObjectMediaType

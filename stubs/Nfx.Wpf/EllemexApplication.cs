@@ -4,11 +4,11 @@
 // application policy (licence and trial gate): the policy's Initialize runs at once, and its
 // Startup handler decides the start. A refusal is not passed over: when Initialize fails the
 // exception leaves the constructor, and when the Startup handler throws, OnStartupFailed ends the
-// application. Once the start is allowed, the UI language is set
-// from the policy. FirstWindowShow and LastWindowClose are raised for the first window shown and
-// for the last open window closed. The initializers that the
-// program names with Ellemex.Framework.Toolkit.EllemexWpfAssemblyHook run once the start is allowed
-// (OnAppStart: global dictionaries merged, then started) and at its end (OnAppExit).
+// application before its StartupUri is loaded, so no window is created. Once the start is allowed,
+// the UI language is set from the policy. FirstWindowShow and LastWindowClose are raised for the
+// first window shown and for the last open window closed. The initializers that the program names
+// with Ellemex.Framework.Toolkit.EllemexWpfAssemblyHook run once the start is allowed (OnAppStart:
+// global dictionaries merged, then started) and at its end (OnAppExit).
 
 using System;
 using System.Collections.Generic;
@@ -140,12 +140,13 @@ namespace Ellemex.Framework.Wpf
         }
 
         /// <summary>
-        /// The start was refused or failed: the application ends (the shutdown is queued on the
-        /// dispatcher and closes whatever window the start still opened).
+        /// The start was refused or failed: the application ends without loading its StartupUri,
+        /// so no main window is created.
         /// </summary>
         protected virtual void OnStartupFailed(FrameworkException ex)
         {
             Logger.Error("Application start failed", ex);
+            Navigating += (sender, args) => args.Cancel = true;
             Shutdown(1);
         }
 
