@@ -1,7 +1,9 @@
 // Stand-in for the native NMDataServices component's COM interop: the property container of the
 // metadata the metadata accessor hands out, holding its values in memory. Reading a property that was
 // never set fails like the native one, with a COMException of HRESULT 0x80070490 (element not found).
+// A dimension (the picture size of a video) is kept as a Size.
 using System.Collections.Generic;
+using System.Drawing;
 using System.Runtime.InteropServices;
 using NMCoFoundationLib;
 
@@ -65,19 +67,22 @@ namespace NMDataServicesLib
             throw NMDataServicesNotAvailable.Create();
         }
 
-        // The basic type follows the value kept: string, int and byte values are what this
-        // container holds.
+        // The basic type follows the value kept: string, int, double, byte and dimension values
+        // are what this container holds.
         public NMCFBasicPropertyValueType GetBasicTypeInfo(string id)
         {
             object value = Find(id);
             if (value is string) return NMCFBasicPropertyValueType.NMCF_PVBT_STRING;
             if (value is int) return NMCFBasicPropertyValueType.NMCF_PVBT_INTEGER;
+            if (value is double) return NMCFBasicPropertyValueType.NMCF_PVBT_REAL;
+            if (value is Size) return NMCFBasicPropertyValueType.NMCF_PVBT_COMPLEX;
             if (value is INMCFPropertyValueBytes) return NMCFBasicPropertyValueType.NMCF_PVBT_BYTES;
             return NMCFBasicPropertyValueType.NMCF_PVBT_NONE;
         }
 
         public NMCFPropertyValueType GetExactTypeInfo(string id)
         {
+            if (Find(id) is Size) return NMCFPropertyValueType.NMCF_PVT_DIMENSION;
             throw new COMException("The property is not a complex value.", unchecked((int)0x80070057));
         }
 
@@ -98,6 +103,12 @@ namespace NMDataServicesLib
 
         public int GetDimension(string id, ref int width)
         {
+            object value = Find(id);
+            if (value is Size)
+            {
+                width = ((Size)value).Width;
+                return ((Size)value).Height;
+            }
             throw new COMException("The property is not a dimension.", unchecked((int)0x80070057));
         }
 

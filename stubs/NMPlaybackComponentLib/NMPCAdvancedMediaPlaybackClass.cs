@@ -1,9 +1,9 @@
 // Stand-in for the native playback engine's COM interop (NMPlaybackComponentLib), which the first commit lacks.
 // NMPCAdvancedMediaPlaybackClass: the playback object of the plain playback engine. It opens the source of its
 // content handler (a file or a disc that exists), plays, pauses, stops and seeks, and pushes an event into the
-// client's event queue at each change of state. It decodes and draws nothing, so the duration of a source is 0;
-// a seek keeps the position asked for. Its runtime controls (playback, seeking) and its setup interface (the
-// event queue) are the object itself.
+// client's event queue at each change of state. It decodes and draws nothing: the duration of a file is the one
+// TagLibSharp reads from it (0 for a disc, a stream or a file it cannot read); a seek keeps the position asked
+// for. Its runtime controls (playback, seeking) and its setup interface (the event queue) are the object itself.
 using System;
 using System.IO;
 using System.Linq;
@@ -25,6 +25,7 @@ namespace NMPlaybackComponentLib
         private INMCFEventQueue _eventQueue;
         private PlaybackState _state;
         private long _position;
+        private long _duration;
 
         public object RequestSetupInterface(Guid riid)
         {
@@ -62,6 +63,7 @@ namespace NMPlaybackComponentLib
                 _source = generic;
                 _state = PlaybackState.Stopped;
                 _position = 0;
+                _duration = DurationOf(generic.Path);
             }
         }
 
@@ -148,7 +150,10 @@ namespace NMPlaybackComponentLib
 
         public long GetDuration()
         {
-            return 0;
+            lock (_lock)
+            {
+                return _duration;
+            }
         }
 
         public long GetCurrentPosition()
@@ -170,6 +175,29 @@ namespace NMPlaybackComponentLib
             lock (_lock)
             {
                 _position = Math.Max(0, position);
+            }
+        }
+
+        private static long DurationOf(string path)
+        {
+            if (!File.Exists(path))
+            {
+                return 0;
+            }
+            try
+            {
+                using (TagLib.File file = TagLib.File.Create(path))
+                {
+                    return file.Properties == null ? 0 : file.Properties.Duration.Ticks;
+                }
+            }
+            catch (TagLib.UnsupportedFormatException)
+            {
+                return 0;
+            }
+            catch (TagLib.CorruptFileException)
+            {
+                return 0;
             }
         }
 
