@@ -11,7 +11,8 @@ namespace Ellemex.Recode.Controls
     public partial class ProfileAudioEditControl : UserControl
     {
         /// <summary>
-        /// The combo boxes have no data or bindings in this control's markup.
+        /// The combo boxes offer and set the audio settings of the stream row (an
+        /// AudioProfileEditVM) that is the DataContext.
         /// </summary>
         public ProfileAudioEditControl()
         {

@@ -182,6 +182,18 @@ namespace Ellemex.Recode.Dialogs
             _editProfileViewModel.ProfileIsChanged = false;
         }
 
+        /// <summary>
+        /// Takes back the edits not yet applied: the working copy becomes the profile edited again.
+        /// </summary>
+        private void OnReset(object sender, RoutedEventArgs e)
+        {
+            if (_editProfileViewModel != null)
+            {
+                _editProfileViewModel.UpdateCurrentProfile(_editProfileViewModel.OriginalProfile, true);
+                _editProfileViewModel.ProfileIsChanged = false;
+            }
+        }
+
         private void OnSaveAs(object sender, RoutedEventArgs e)
         {
             // Consumes a license limitation; when that fails nothing is saved.

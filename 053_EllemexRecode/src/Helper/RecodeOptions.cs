@@ -27,6 +27,7 @@ namespace Ellemex.Recode.Helper
             Transcoding = new RecodeBaseJobTypeOptions();
             Audio = new RecodeBaseJobTypeOptions();
             BD = new RecodeBaseJobTypeOptions();
+            VideoEditing = new VideoEditingOptions();
         }
 
         public RecodeOptionsGeneral GeneralOptions { get; set; }
@@ -61,6 +62,11 @@ namespace Ellemex.Recode.Helper
         /// The last choices of the Blu-ray jobs.
         /// </summary>
         public RecodeBaseJobTypeOptions BD { get; set; }
+
+        /// <summary>
+        /// The settings of the crop and trim editor.
+        /// </summary>
+        public VideoEditingOptions VideoEditing { get; set; }
 
         /// <summary>
         /// A copy of the options that shares nothing with them (made the way they are saved).

@@ -1,6 +1,7 @@
 using System;
 using System.Linq;
 using Ellemex.Recode.CommonContracts;
+using Ellemex.Recode.Properties;
 
 namespace Ellemex.Recode.ViewModels
 {
@@ -12,6 +13,7 @@ namespace Ellemex.Recode.ViewModels
     {
         private IMediaItem _mediaItem;
         private CropRectD _crop = new CropRectD();
+        private CropMode _cropMode;
 
         public VideoCropVM(IMediaItem mediaItem)
         {
@@ -45,6 +47,53 @@ namespace Ellemex.Recode.ViewModels
         }
 
         /// <summary>
+        /// The crop mode written to the title when editing is done; Disabled takes the crop back
+        /// to the whole picture.
+        /// </summary>
+        public CropMode CropMode
+        {
+            get { return _cropMode; }
+            set
+            {
+                _cropMode = value;
+                if (value == CropMode.Disabled)
+                {
+                    RevertToOriginal();
+                }
+                ReportPropertyChanged("CropMode");
+            }
+        }
+
+        /// <summary>
+        /// The aspect ratio the crop keeps while an edge is dragged (the title's own setting).
+        /// </summary>
+        public CropAspectRatio CropAspect
+        {
+            get { return _mediaItem == null ? CropAspectRatio.None : _mediaItem.CropAspect; }
+            set
+            {
+                if (_mediaItem != null)
+                {
+                    _mediaItem.CropAspect = value;
+                    ReportPropertyChanged("CropAspect");
+                }
+            }
+        }
+
+        /// <summary>
+        /// The colour the crop selection is drawn in, kept with the options.
+        /// </summary>
+        public CropSelectionColor SelectionColor
+        {
+            get { return Settings.Default.Options.VideoEditing.CropSelectionColor; }
+            set
+            {
+                Settings.Default.Options.VideoEditing.CropSelectionColor = value;
+                ReportPropertyChanged("SelectionColor");
+            }
+        }
+
+        /// <summary>
         /// Takes another title: its crop becomes the crop edited.
         /// </summary>
         public void ResetMediaItem(IMediaItem mediaItem)
@@ -52,7 +101,10 @@ namespace Ellemex.Recode.ViewModels
             _mediaItem = mediaItem;
             var crop = mediaItem != null ? mediaItem.Crop : null;
             Crop = crop == null ? new CropRectD() : new CropRectD { Left = crop.Left, Top = crop.Top, Right = crop.Right, Bottom = crop.Bottom };
+            _cropMode = mediaItem != null ? mediaItem.CropMode : CropMode.Disabled;
             ReportPropertyChanged("SourceResolution");
+            ReportPropertyChanged("CropMode");
+            ReportPropertyChanged("CropAspect");
         }
 
         /// <summary>
@@ -66,7 +118,7 @@ namespace Ellemex.Recode.ViewModels
             }
             var crop = new CropRect((int)Math.Round(_crop.Left), (int)Math.Round(_crop.Top), (int)Math.Round(_crop.Right), (int)Math.Round(_crop.Bottom));
             _mediaItem.Crop = crop;
-            _mediaItem.CropMode = crop.IsEmpty ? CropMode.Disabled : CropMode.Custom;
+            _mediaItem.CropMode = _cropMode == CropMode.Automatic ? CropMode.Automatic : crop.IsEmpty ? CropMode.Disabled : CropMode.Custom;
         }
 
         /// <summary>
