@@ -171,11 +171,12 @@ namespace Ellemex.DeviceManagerLibrary
         }
 
         /// <summary>
-        /// A USB device whose volume is a fixed disk of this machine (an external hard disk).
+        /// A USB device whose volume is a fixed disk of this machine (an external hard disk); a
+        /// volume that is a folder below a disk's root is no disk.
         /// </summary>
         public bool IsExternalHardDisk
         {
-            get { return IsUsbDevice && Volumes.Any(volume => volume.IsOnExternalHardDisk); }
+            get { return IsUsbDevice && Volumes.Any(volume => (!volume.Uri.IsFile || volume.Uri.LocalPath == Path.GetPathRoot(volume.Uri.LocalPath)) && volume.IsOnExternalHardDisk); }
         }
 
         /// <summary>

@@ -767,7 +767,7 @@ namespace Ellemex.DeviceManagerLibrary
             }
             finally
             {
-                if (deviceDirectory != null)
+                if (deviceDirectory != null && Marshal.IsComObject(deviceDirectory))
                 {
                     Marshal.FinalReleaseComObject(deviceDirectory);
                 }
@@ -906,7 +906,7 @@ namespace Ellemex.DeviceManagerLibrary
             }
             finally
             {
-                if (deviceDirectory != null)
+                if (deviceDirectory != null && Marshal.IsComObject(deviceDirectory))
                 {
                     Marshal.FinalReleaseComObject(deviceDirectory);
                 }

@@ -255,12 +255,12 @@ namespace Ellemex.DeviceMonitorLib
 			{
 				// The directory and accessor are needed only to create the subscription and are
 				// released whether or not it succeeded; the subscription itself is kept until
-				// Stop.
-				if (rootDirectory != null)
+				// Stop. Only a COM object has a wrapper to release.
+				if (rootDirectory != null && System.Runtime.InteropServices.Marshal.IsComObject(rootDirectory))
 				{
 					System.Runtime.InteropServices.Marshal.FinalReleaseComObject(rootDirectory);
 				}
-				if (subscribeEvents != null)
+				if (subscribeEvents != null && System.Runtime.InteropServices.Marshal.IsComObject(subscribeEvents))
 				{
 					System.Runtime.InteropServices.Marshal.FinalReleaseComObject(subscribeEvents);
 				}

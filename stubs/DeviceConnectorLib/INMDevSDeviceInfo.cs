@@ -1,5 +1,4 @@
-// Stand-in for the native DeviceConnector component's COM interop: INMDevSDeviceInfo, an accessor interface
-// that SmmBasics names only as a key of its accessor map; other helpers will add to these stand-ins later.
+// Stand-in for the native DeviceConnector component's COM interop: INMDevSDeviceInfo, the accessor of a device's information.
 namespace DeviceConnectorLib
 {
     public interface INMDevSDeviceInfo

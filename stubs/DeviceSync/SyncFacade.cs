@@ -5,9 +5,10 @@
 // For each item ItemTransferConfirm is asked (false: the item is skipped); the file is then copied
 // into the folder of its media kind on the device's current volume (a mass-storage volume, a folder
 // of this machine; the native transfer engine that reaches other devices and transcodes is not
-// here). The copies on the device of the playlists not checked (the library's other normal
-// playlists, and the sidebar playlists unchecked in the run) are deleted when DeleteConfirm allows
-// it (asked on the thread that started the sync, with the run's cancel event). The counts and a
+// here). Each copy made is recorded in the device's sync settings; the recorded copies of the
+// playlists not checked (the library's other normal playlists, and the sidebar playlists unchecked
+// in the run) are deleted when DeleteConfirm allows it (asked on the thread that started the sync,
+// with the run's cancel event); a file that it did not copy stays. The counts and a
 // message per item that did not sync are reported by PropertyChanged (TotalSyncItemCount,
 // HandledItemCount, IsBusy), the end by IsSyncFinished, after the device's sync time is kept.
 // Cancel stops the run (SyncEngineHelper.IsCanceled): the items not yet handled end Cancelled.
@@ -145,6 +146,7 @@ namespace DeviceSync
             TotalSyncItemCount = items.Count;
             ReportPropertyChanged("TotalSyncItemCount");
 
+            var made = new HashSet<string>(settings.Copies);
             var copies = new List<string>();
             foreach (var item in items)
             {
@@ -169,11 +171,14 @@ namespace DeviceSync
                 ReportPropertyChanged("HandledItemCount");
             }
 
+            made.UnionWith(copies);
             if (!SyncEngineHelper.Instance.IsCanceled)
             {
-                DeleteUncheckedCopies(device, copies, GetItems(playlist => (playlist.PlaylistType == PlaylistType.Normal && !isChecked(playlist)) || uncheckedNames.Contains(playlist.Name)));
+                DeleteUncheckedCopies(device, copies, made, GetItems(playlist => (playlist.PlaylistType == PlaylistType.Normal && !isChecked(playlist)) || uncheckedNames.Contains(playlist.Name)));
                 settings.SaveLastSynced(DateTime.Now);
             }
+
+            settings.SaveCopies(made);
 
             runningDevice = null;
             IsBusy = false;
@@ -256,7 +261,7 @@ namespace DeviceSync
             return folder == null ? null : Path.Combine(folder.LocalPath, item.FileName);
         }
 
-        private void DeleteUncheckedCopies(DeviceItem device, ICollection<string> copies, IEnumerable<SyncMediaItem> uncheckedItems)
+        private void DeleteUncheckedCopies(DeviceItem device, ICollection<string> copies, ICollection<string> made, IEnumerable<SyncMediaItem> uncheckedItems)
         {
             var targets = new List<string>();
             foreach (var item in uncheckedItems)
@@ -264,7 +269,7 @@ namespace DeviceSync
                 try
                 {
                     string target = GetDevicePath(device, item);
-                    if (target != null && !copies.Contains(target) && File.Exists(target))
+                    if (target != null && !copies.Contains(target) && made.Contains(target) && File.Exists(target))
                     {
                         targets.Add(target);
                     }
@@ -285,6 +290,7 @@ namespace DeviceSync
                 try
                 {
                     File.Delete(target);
+                    made.Remove(target);
                 }
                 catch (Exception e)
                 {

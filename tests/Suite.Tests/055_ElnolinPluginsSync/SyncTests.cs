@@ -8,6 +8,7 @@ using System.Reflection;
 using System.Threading;
 using DeviceSync;
 using Ellemex.DeviceManagerLibrary;
+using Ellemex.DeviceMonitorLib;
 using Ellemex.Framework.MediaLibrary;
 using Ellemex.Framework.SmmContracts.MediaLibrary;
 using Elnolin.DeviceOperations;
@@ -61,21 +62,36 @@ namespace Suite.Tests.P055
             return (IList)typeof(Entities).GetField(set, BindingFlags.NonPublic | BindingFlags.Instance).GetValue(entities);
         }
 
-        // A mass-storage device whose volume is a folder (no device connector here: the volume is
-        // put in as the connector would report it).
-        private DeviceItem MassStorageDevice(string volume)
+        // A mass-storage device whose volume is a folder, named in the device stand-in's setting and
+        // listed by the device manager as the program starts it.
+        private static DeviceItem MassStorageDevice(string volume)
         {
-            var device = new MoveitDeviceItem(new Uri("usb://SN" + Guid.NewGuid().ToString("N") + "/"), false);
-            var volumes = (List<VolumeInfo>)typeof(DeviceItem).GetField("volumes", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(device);
-            var volumeInfo = new VolumeInfo { Uri = new Uri(volume + "/") };
-            typeof(VolumeInfo).GetProperty("IsWritable").SetValue(volumeInfo, true);
-            volumes.Add(volumeInfo);
-            return device;
+            // The watcher starts once per process; 010's and 011's tests start it too.
+            FieldInfo monitors = typeof(DeviceWatcher).GetField("deviceMonitors", BindingFlags.NonPublic | BindingFlags.Instance);
+            DeviceWatcher.Instance.StopMonitor();
+            monitors.SetValue(DeviceWatcher.Instance, null);
+            Environment.SetEnvironmentVariable("NMDEVS_DEVICE_FOLDERS", volume);
+            try
+            {
+                DeviceManager.Instance.ExecuteMonitor();
+                DeviceItem device = null;
+                for (int i = 0; i < 100 && device == null; i++, Thread.Sleep(50))
+                    device = DeviceManager.Instance.ConnectedDevices.FirstOrDefault(item => item.Volumes.Any(v => v.Uri == new Uri(volume + "/")));
+                return device;
+            }
+            finally
+            {
+                Environment.SetEnvironmentVariable("NMDEVS_DEVICE_FOLDERS", null);
+                DeviceWatcher.Instance.StopMonitor();
+                monitors.SetValue(DeviceWatcher.Instance, null);
+            }
         }
 
         // Two playlists checked for the device: the photos arrive in its Pictures folder, the song
-        // is refused as SyncManager refuses music without the add-on; the copy of a playlist no
-        // longer checked goes once the delete prompt allows it; the sync time is kept.
+        // is refused as SyncManager refuses music without the add-on; a photo that was on the
+        // device before stays although a playlist not checked holds it, while the engine's own
+        // copies go once their playlist is no longer checked and the delete prompt allows it; the
+        // checked playlists and the sync time are read back from the device's settings.
         [Fact]
         public void CheckedPlaylistsArriveOnAMassStorageDevice()
         {
@@ -93,26 +109,35 @@ namespace Suite.Tests.P055
             var deleteAsked = false;
             sync.ItemTransferConfirm = item => { asked.Add(((IOperatingMediaItem)item).MediaKind); return ((IOperatingMediaItem)item).MediaKind != MediaKind.Music; };
             sync.DeleteConfirm = canceled => deleteAsked = true;
-            var finished = new ManualResetEvent(false);
+            var finished = new AutoResetEvent(false);
             PropertyChangedEventHandler onChanged = (s, e) => { if (e.PropertyName == "IsSyncFinished") finished.Set(); };
             sync.PropertyChanged += onChanged;
+            Func<string[]> pictures = () => Directory.GetFiles(Path.Combine(volume, "Pictures")).Select(Path.GetFileName).OrderBy(n => n).ToArray();
             try
             {
                 sync.Execute(device, null, null);
                 Assert.True(finished.WaitOne(30000));
+
+                Assert.Equal(new[] { "beach.jpg", "dunes.jpg", "old.jpg" }, pictures());
+                Assert.False(System.IO.File.Exists(Path.Combine(volume, "Music", "drive.mp3")));
+                Assert.Equal(new[] { MediaKind.Picture, MediaKind.Picture, MediaKind.Music }, asked.OrderBy(k => k).ToArray());
+                Assert.Equal(new[] { 3, 3, 2, 1 }, new[] { sync.TotalSyncItemCount, sync.HandledItemCount, sync.SuccessItemsCount, sync.FailItemsCount });
+                Assert.Equal(SyncItemOperationResult.Skip, sync.Messages.Single().SyncItemOperationResult);
+                Assert.False(deleteAsked);
+                var settings = new SyncSettingDataService(device.DeviceId);
+                Assert.Equal(new[] { trip, road }, settings.CheckedPlaylistIds);
+                Assert.NotEqual(DateTime.MinValue, settings.GetLastSyncedByDeviceId());
+
+                settings.SaveCheckedPlaylists(new[] { road }, new[] { "Road " + dir });
+                sync.Execute(device, null, null);
+                Assert.True(finished.WaitOne(30000));
+                Assert.True(deleteAsked);
+                Assert.Equal(new[] { "old.jpg" }, pictures());
             }
             finally
             {
                 sync.PropertyChanged -= onChanged;
             }
-
-            Assert.Equal(new[] { "beach.jpg", "dunes.jpg" }, Directory.GetFiles(Path.Combine(volume, "Pictures")).Select(Path.GetFileName).OrderBy(n => n));
-            Assert.False(System.IO.File.Exists(Path.Combine(volume, "Music", "drive.mp3")));
-            Assert.Equal(new[] { MediaKind.Picture, MediaKind.Picture, MediaKind.Music }, asked.OrderBy(k => k).ToArray());
-            Assert.Equal(new[] { 3, 3, 2, 1 }, new[] { sync.TotalSyncItemCount, sync.HandledItemCount, sync.SuccessItemsCount, sync.FailItemsCount });
-            Assert.Equal(SyncItemOperationResult.Skip, sync.Messages.Single().SyncItemOperationResult);
-            Assert.True(deleteAsked);
-            Assert.NotEqual(DateTime.MinValue, new SyncSettingDataService(device.DeviceId).GetLastSyncedByDeviceId());
         }
     }
 }
