@@ -1,7 +1,8 @@
 // Stand-in for the native transcoder's COM interop (NMTTranscoderLib, the "PTT" engine), which the first commit lacks.
 // SourceTree: the items the plain engine lists for a source, read from its files and folders alone (nothing
 // is decoded, so no codec, language or duration is known):
-// - source files: one title per file, each with a video and an audio stream;
+// - source files: one title per file, each with a video and an audio stream; an audio file (the kind the
+//   suite gives its extension, FileExtensions.GuessMediaKindByExtension) with its audio stream only;
 // - a video DVD (a VIDEO_TS folder): the menus (VIDEO_TS.VOB, VTS_nn_0.VOB), the main movie (the title set with
 //   the most bytes) and the extras (the other title sets), each title with a video and an audio stream;
 // - a folder (Blu-ray or AVCHD): one title per stream file of BDMV\STREAM, each with a video and an audio stream;
@@ -11,6 +12,8 @@ using System.IO;
 using System.Linq;
 using System.Security.Cryptography;
 using System.Text.RegularExpressions;
+using Ellemex.Framework.SmmBasics;
+using Ellemex.Framework.SmmContracts.MediaLibrary;
 
 namespace NMTTranscoderLib
 {
@@ -31,8 +34,12 @@ namespace NMTTranscoderLib
             for (int i = 0; i < source.Files.Count; i++)
             {
                 var title = root.Add(new TranscoderItem(transcoder, "Title" + i, source.Files[i]));
-                title.Add(new TranscoderItem(transcoder, "Stream0", source.Files[i]).Set("NMT.MetaData.Item.Type", "Video"));
-                title.Add(new TranscoderItem(transcoder, "Stream1").Set("NMT.MetaData.Item.Type", "Audio").Set("NMT.MetaData.StreamLanguage", string.Empty));
+                bool audio = FileExtensions.GuessMediaKindByExtension(source.Files[i]) == MediaKind.Music;
+                if (!audio)
+                {
+                    title.Add(new TranscoderItem(transcoder, "Stream0", source.Files[i]).Set("NMT.MetaData.Item.Type", "Video"));
+                }
+                title.Add(new TranscoderItem(transcoder, audio ? "Stream0" : "Stream1").Set("NMT.MetaData.Item.Type", "Audio").Set("NMT.MetaData.StreamLanguage", string.Empty));
             }
             if (source.Timelines.Count == 0 && source.Files.Count == 0 && source.FolderPath != null)
             {

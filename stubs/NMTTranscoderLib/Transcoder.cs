@@ -2,7 +2,8 @@
 // Transcoder: one transcoding job of the plain engine. Its root item lists what the source holds (see
 // SourceTree); its options, source and target keep what they are given. Started, it reports its progress up
 // to the end, goes Running and then Finished, and writes each output it was asked for: the bytes of the items
-// it stands for (a video DVD copied again, for a DVD-to-DVD job). It decodes and encodes nothing.
+// it stands for (a video DVD copied again with its used menus and titles, for a DVD-to-DVD job). It decodes
+// and encodes nothing.
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -108,8 +109,9 @@ namespace NMTTranscoderLib
 
         /// <summary>
         /// What the job writes: each target path with the files whose bytes go into it. A DVD-to-DVD job
-        /// writes the DVD's VIDEO_TS folder into its target folder; any other job writes the items given
-        /// an output file name (analysis jobs write nothing).
+        /// writes the DVD's VIDEO_TS folder into its target folder, without the files of the menus and
+        /// titles that are not used (the IFO and BUP files are copied as they are); any other job writes
+        /// the items given an output file name (analysis jobs write nothing).
         /// </summary>
         private List<KeyValuePair<string, string[]>> Outputs(TranscoderItem root)
         {
@@ -117,7 +119,8 @@ namespace NMTTranscoderLib
             if (Id.StartsWith("NMT.TranscoderId.DvdToDvd", StringComparison.Ordinal))
             {
                 string videoTs = SourceTree.VideoTsFolder(Source.VideoDvdPath);
-                foreach (string file in Directory.GetFiles(videoTs).OrderBy(f => f, StringComparer.OrdinalIgnoreCase))
+                var unused = root.SelfAndDescendants().Where(i => !i.IsUsed).SelectMany(i => i.ContentFiles()).Except(root.ContentFiles());
+                foreach (string file in Directory.GetFiles(videoTs).Except(unused).OrderBy(f => f, StringComparer.OrdinalIgnoreCase))
                 {
                     outputs.Add(new KeyValuePair<string, string[]>(
                         Path.Combine(Path.Combine(Target.Folder ?? string.Empty, "VIDEO_TS"), Path.GetFileName(file)), new[] { file }));

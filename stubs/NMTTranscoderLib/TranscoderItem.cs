@@ -40,11 +40,12 @@ namespace NMTTranscoderLib
         }
 
         /// <summary>
-        /// Used unless its use option is off or a disable strategy replaces it (or an item above it).
+        /// Used unless its use option is off or a disable strategy replaces it, or an item above it is not used.
         /// </summary>
         internal bool IsUsed
         {
-            get { return Options.GetUseItem() == NMT_OPTION_USEITEM_STATE.NMT_OPTION_USEITEM_STATE_ON && Options.CurrentDisableStrategy == NMT_DisableStrategy.DISABLESTRATEGY_None; }
+            get { return Options.GetUseItem() == NMT_OPTION_USEITEM_STATE.NMT_OPTION_USEITEM_STATE_ON && Options.CurrentDisableStrategy == NMT_DisableStrategy.DISABLESTRATEGY_None
+                && (Parent == null || Parent.IsUsed); }
         }
 
         internal IEnumerable<TranscoderItem> SelfAndDescendants()
