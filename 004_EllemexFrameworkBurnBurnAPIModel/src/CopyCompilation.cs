@@ -17,7 +17,7 @@ namespace Ellemex.Framework.Burn.BurnAPIModel
         private HashSet<MediaType> _supportedMediaTypes = new HashSet<MediaType>();
 
         internal CopyCompilation()
-            : base( (BurnAPILib.CopyCompilation)Activator.CreateInstance(Type.GetTypeFromCLSID(new Guid("DA006C78-632E-46C8-85A5-96A5FD34DF5B"))))
+            : base(new BurnAPILib.CopyCompilation())
         {
         } 
 
@@ -46,7 +46,7 @@ namespace Ellemex.Framework.Burn.BurnAPIModel
                 if( media.LogicalFormatType == LogicalFormatType.CompactDisc ||
                     media.LogicalFormatType == LogicalFormatType.HDDvdCompactDisc )
                     _supportedMediaTypes.Add( MediaType.MT_CD_ANY );
-                else if( media.LogicalFormatType == LogicalFormatType.BDBaseMask)
+                else if( (int)media.CurrentMediaType / 100 >= 1 && (int)media.CurrentMediaType / 100 <= 3 )
                 {
                     // Read-only source discs are mapped to the general family (CD, DVD, BD), so
                     // that any writable medium of that family qualifies as a target. The DVD and

@@ -63,7 +63,6 @@ namespace Ellemex.Framework.Burn.ViewModel
 		WriteOnce,
 		CompactDisc,
 		HDDvdCompactDisc,
-		BDBaseMask,
 
 		// Format kinds the UI (Burn.UI) names in its icons and resource keys.
 		UnsupportedDisc,

@@ -1,7 +1,7 @@
 // Stands in for the native burn engine (BurnAPILib): the progress of a burn. Its thread copies the
-// source files one after another, each padded to a whole sector, into the image file, or reads them
-// for the virtual recorder's disc, which keeps only what was written, not the bytes. The phase goes
-// from idle through writing (or simulating) to finished; progress runs from 0 to 100.
+// source files one after another, each padded to a whole sector, into the image file or the file
+// that holds the virtual recorder's disc, or only reads them when simulating. The phase goes from
+// idle through writing (or simulating) to finished; progress runs from 0 to 100.
 namespace BurnAPILib
 {
     using System;
@@ -29,7 +29,7 @@ namespace BurnAPILib
         private string finalErrorReport = "";
 
         /// <param name="sourceFiles">the files to write, in their order</param>
-        /// <param name="imageFileName">the image file to write; null when the files go to a disc</param>
+        /// <param name="imageFileName">the image file, or the file of the recorder's disc, to write; null when nothing is written</param>
         /// <param name="writingPhase">Writing, or Simulating when nothing shall be written</param>
         /// <param name="prepare">tells, from the size in sectors, whether the target takes the content; may be null</param>
         /// <param name="written">told the size in sectors once everything is written; may be null</param>

@@ -1,17 +1,21 @@
 // Stands in for a drive of the native burn engine: a virtual recorder (CD and DVD) holding one
-// rewritable DVD (BurnAPI_MT_DVD_P_RW) that starts blank. A burn leaves one data track of the
-// compilation's size on it, an erase blanks it again; Eject opens the tray, or closes it when it is
-// open, unless the tray is locked. Each change is told through MediaChanged, as Windows tells a real
-// drive's.
+// rewritable DVD (BurnAPI_MT_DVD_P_RW) that starts blank. A burn leaves one data track on it that
+// holds what was written, laid out as in an image file and kept in a temporary file until the
+// process ends; an erase blanks it again. Eject opens the tray, or closes it when it is open, with
+// the next disc in it, a blank one; a locked tray refuses. Each change is told through MediaChanged,
+// as Windows tells a real drive's.
 namespace BurnAPILib
 {
     using System;
+    using System.Collections.Generic;
+    using System.IO;
 
     public class VirtualRecorder : IOpticalDevice
     {
         private const int DiscSectors = 2295104;
 
         private readonly object sync = new object();
+        private readonly string discFile = Path.Combine(Path.GetTempPath(), Path.GetRandomFileName());
         private bool trayOpen;
         private bool trayLocked;
         private BurnAPISessionStatus sessionStatus = BurnAPISessionStatus.BurnAPI_EmptyDisc;
@@ -22,6 +26,23 @@ namespace BurnAPILib
         /// Raised, on the thread that made it, when the disc was written or blanked or the tray moved.
         /// </summary>
         public event EventHandler MediaChanged;
+
+        public VirtualRecorder()
+        {
+            AppDomain.CurrentDomain.ProcessExit += (sender, e) => File.Delete(discFile);
+        }
+
+        /// <summary>
+        /// The file that holds what is on the disc; none while the disc is blank or the tray open.
+        /// </summary>
+        internal IList<string> Content
+        {
+            get
+            {
+                lock (sync)
+                    return trayOpen || sessionStatus == BurnAPISessionStatus.BurnAPI_EmptyDisc ? new string[0] : new[] { discFile };
+            }
+        }
 
         public string GetVendorName()
         {
@@ -126,6 +147,12 @@ namespace BurnAPILib
                 if (trayLocked)
                     throw new InvalidOperationException("The tray is locked.");
                 trayOpen = !trayOpen;
+                if (!trayOpen)
+                {
+                    sessionStatus = BurnAPISessionStatus.BurnAPI_EmptyDisc;
+                    usedSectors = 0;
+                    volumeLabel = "";
+                }
             }
             OnMediaChanged();
         }
@@ -151,7 +178,7 @@ namespace BurnAPILib
         {
             string label = compilation.Label;
             BurnAPISessionStatus written = finalize ? BurnAPISessionStatus.BurnAPI_SessionClosedDiscClosed : BurnAPISessionStatus.BurnAPI_SessionClosedDiscAppendable;
-            return new BurnProgress(compilation.SourceFiles, null,
+            return new BurnProgress(compilation.SourceFiles, simulate ? null : discFile,
                 simulate ? BurnAPILib_BurnPhase.BurnAPI_BurnPhase_Simulating : BurnAPILib_BurnPhase.BurnAPI_BurnPhase_Writing,
                 CheckDisc,
                 sectors => { if (!simulate) SetDisc(written, sectors, label); });

@@ -5,9 +5,7 @@
 // BurnContext's TargetDevice. StartCommand copies the source's disc to the target: it creates the
 // burn model's copy compilation on the source drive (copying within one drive goes over a
 // temporary image file) and starts the context's burn; LastResult is the result of the copy that
-// ended last. The burn model creates its copy compilation as a class of the native burn engine;
-// where that class is not registered, the copy ends at once with the error result the burn action
-// gives a start that the library refuses (CDWriteError). While an action of that context runs,
+// ended last, as the burn engine gave it. While an action of that context runs,
 // IsActive is true and CurrentProgress follows the context's burn progress; CancelCommand aborts
 // the running action when it can be aborted. The stand-in has no abort warning of its own, so
 // every cancel is carried out as with "SkipWarningOnCancel".
@@ -20,7 +18,6 @@ using System.IO;
 using System.Windows.Data;
 using System.Windows.Input;
 using Ellemex.Framework.Burn.ViewModel;
-using Ellemex.Framework.Toolkit;
 using Elnolin.Sdk.ViewModels;
 using EvdaZa;
 
@@ -153,22 +150,7 @@ namespace Elnolin.Sdk.Burning
         {
             LastResult = null;
             var sourceDrive = (OpticalDevice)SourceDevicesView.CurrentItem;
-            ICopyCompilation compilation;
-            try
-            {
-                compilation = (ICopyCompilation)BurnApi.Model.CompilationFactory.CreateCopyCompilation();
-            }
-            catch (Exception ex)
-            {
-                if (!ex.IsComException())
-                {
-                    throw;
-                }
-
-                LastResult = BurnError.CDWriteError;
-                return;
-            }
-
+            var compilation = (ICopyCompilation)BurnApi.Model.CompilationFactory.CreateCopyCompilation();
             compilation.SourceDrive = sourceDrive;
             if (sourceDrive == BurnContext.TargetDevice)
             {
