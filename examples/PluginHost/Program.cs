@@ -4,7 +4,8 @@
 // application's main view model, library options and settings), the start page (054) and the
 // [ExportPlugin] EntryPoints of the folder's plug-in assemblies (*.Plugin.dll), started with the UI
 // dispatcher; IAppPluginsLoading completed after all starts; the main window (MainWindow) opened
-// on the start page; OnMainWindowClosing / OnShutdown at the end.
+// on the start page; the local library's indexed folders scanned at the start (029's
+// MediaLibraryIndexingManager); OnMainWindowClosing / OnShutdown at the end.
 
 using System;
 using System.Collections.Generic;
@@ -17,6 +18,7 @@ using System.Threading.Tasks;
 using System.Windows.Threading;
 using Ellemex.DeviceManagerLibrary;
 using Ellemex.Framework.Wpf;
+using Elnolin.IndexingManager;
 using Elnolin.Sdk;
 using Elnolin.Sdk.Helper;
 using Elnolin.Sdk.Properties;
@@ -69,6 +71,7 @@ namespace PluginHost
             app.Startup += (sender, e) =>
             {
                 Dispatcher ui = app.Dispatcher;
+                MediaLibraryIndexingManager.Instance.StartScanning();
                 // Plug-ins are started off the UI thread, as the main application does.
                 Task.Run(() =>
                 {

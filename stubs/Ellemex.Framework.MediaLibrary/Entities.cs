@@ -5,7 +5,9 @@
 // then); Commit stores what changed and keeps the files added, modified and deleted and the folders
 // renamed until the library's save reports them. Deleting a folder deletes its files, deleting a
 // file its tag rows; faces, persons and face groups keep their rows until they are deleted one by
-// one. Refresh reads a set again from the file, the stored values winning.
+// one. The media items (one per stored file) and the playlists' queue entries (one per playlist
+// file) follow the files and playlist files when the library opens and at each Commit. Refresh
+// reads a set again from the file, the stored values winning.
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -56,8 +58,8 @@ namespace Ellemex.Framework.MediaLibrary
             store.Attach("Tag", tags, null, null);
             store.Attach("Playlist", playlists, null, null);
             store.Attach("PlaylistFile", playlistFiles, null, null);
-            store.Attach("FileInQueue", fileInQueue, null, null);
-            store.Attach("MediaItem", mediaItems, null, null);
+            store.Attach("MediaItem", mediaItems, null, UpdateMediaItems);
+            store.Attach("FileInQueue", fileInQueue, null, UpdateQueues);
             store.Attach("MediaCollectionMedia", mediaCollectionMedia, null, null);
             store.Attach("SmartAlbum", smartAlbums, null, null);
             store.Attach("SmartAlbumTag", smartAlbumTags, null, null);
@@ -71,6 +73,8 @@ namespace Ellemex.Framework.MediaLibrary
                 foreach (var folder in indexedFolders.Where(item => item.Drive != null))
                     folder.FKDrive = folder.Drive.PKDrive;
             });
+            UpdateMediaItems();
+            UpdateQueues();
         }
 
         public IQueryable<File> File { get { return files.AsQueryable(); } }
@@ -238,6 +242,52 @@ namespace Ellemex.Framework.MediaLibrary
             modifiedFiles.Clear();
             deletedFiles.Clear();
             return changes;
+        }
+
+        /// <summary>
+        /// One media item per stored file, its key the file's: the file's media kind, Flagged while a
+        /// marked playlist holds the file, Deleted while the file's drive is not connected (offline).
+        /// </summary>
+        private void UpdateMediaItems()
+        {
+            var marked = new HashSet<long>(from playlist in playlists
+                                           where playlist.PlaylistType == PlaylistType.MusicMarked || playlist.PlaylistType == PlaylistType.PhotoVideoMarked
+                                           join entry in playlistFiles on playlist.PKPlaylist equals entry.FKPlaylist
+                                           select entry.FKFile);
+            var offlineDrives = new HashSet<long>(drives.Where(drive => !drive.IsConnected).Select(drive => drive.PKDrive));
+            var offlineFolders = new HashSet<long>(folders.Where(folder => offlineDrives.Contains(folder.FKDrive)).Select(folder => folder.PKFolder));
+            var items = mediaItems.ToDictionary(item => item.PKMediaItem);
+            mediaItems.Clear();
+            foreach (var file in files.Where(item => item.PKFile != 0))
+            {
+                MediaItem item;
+                if (!items.TryGetValue(file.PKFile, out item))
+                    item = new MediaItem { PKMediaItem = file.PKFile };
+                item.Flagged = marked.Contains(file.PKFile);
+                item.MediaKind = file.MediaKind.ToString();
+                item.StateInternal = (int)(offlineFolders.Contains(file.FKFolder) ? ItemState.Deleted : ItemState.Permanent);
+                mediaItems.Add(item);
+            }
+        }
+
+        /// <summary>
+        /// One queue entry per playlist file (the queue: the playlist; the media item: the file's),
+        /// in the state of the file's media item.
+        /// </summary>
+        private void UpdateQueues()
+        {
+            var states = mediaItems.ToDictionary(item => item.PKMediaItem, item => item.StateInternal);
+            var entries = fileInQueue.GroupBy(item => Tuple.Create(item.FKQueue, item.FilePropertyId)).ToDictionary(group => group.Key, group => new Queue<FileInQueue>(group));
+            fileInQueue.Clear();
+            foreach (var file in playlistFiles)
+            {
+                Queue<FileInQueue> known;
+                var entry = entries.TryGetValue(Tuple.Create(file.FKPlaylist, file.FKFile), out known) && known.Count > 0
+                    ? known.Dequeue() : new FileInQueue { FKQueue = file.FKPlaylist, FilePropertyId = file.FKFile };
+                int state;
+                entry.StateInternal = states.TryGetValue(file.FKFile, out state) ? state : (int)ItemState.Permanent;
+                fileInQueue.Add(entry);
+            }
         }
 
         internal Folder FindFolder(long key)

@@ -1,7 +1,9 @@
 // Stand-in for the suite's media library, absent from the first commit: one library: its entity
 // store (kept in the library's storage folder), its settings (kept in the store's configuration
 // table) and the operations on it that go beyond single rows (folders made on demand, connected
-// drives, tags). It is reached only through its LibraryAdapter, one caller at a time.
+// drives, tags). Its folders get their media object id (the path mapper's) when they are made, and
+// those of a drive with a volume that have none yet when the library opens. It is reached only
+// through its LibraryAdapter, one caller at a time.
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -26,6 +28,8 @@ namespace Ellemex.Framework.MediaLibrary
             Entities = new Entities(storageFolder);
             IndexedFolders = new IndexedFolderCollection(Entities);
             fileScannerSettings = new FileScannerSettings { SkipSmallFiles = Entities.Configuration.Any(item => item.Key == SkipSmallFilesKey && item.Value == "true") };
+            foreach (var folder in Entities.Folder.Where(item => item.MediaObjectFolderId == 0 && item.Drive != null && item.Drive.VolumeId != null).ToList())
+                folder.MediaObjectFolderId = GetMediaObjectFolderId(folder.Drive, folder.FolderName);
         }
 
         public Entities Entities { get; private set; }
@@ -107,20 +111,24 @@ namespace Ellemex.Framework.MediaLibrary
             if (folder != null)
                 return folder;
 
-            long mediaObjectFolderId = 0;
-            var mapper = ObjectIdPathMapper;
-            if (mapper != null)
-            {
-                var path = MediaPath.CreateFromWindowsPath(VolumeDescriptor.Deserialize(drive.VolumeId), folderName, true);
-                var objectId = mapper.GetObjectId(path);
-                if (objectId != null)
-                    mediaObjectFolderId = objectId.FolderId;
-            }
-            folder = Folder.CreateFolder(0, drive.PKDrive, folderName, mediaObjectFolderId);
+            folder = Folder.CreateFolder(0, drive.PKDrive, folderName, GetMediaObjectFolderId(drive, folderName));
             folder.Drive = drive;
             Entities.AddToFolder(folder);
             Entities.Commit();
             return folder;
+        }
+
+        /// <summary>
+        /// The media object id of the folder on the drive, as the path mapper gives it (0 while there
+        /// is no mapper).
+        /// </summary>
+        private static long GetMediaObjectFolderId(Drive drive, string folderName)
+        {
+            var mapper = ObjectIdPathMapper;
+            if (mapper == null)
+                return 0;
+            var objectId = mapper.GetObjectId(MediaPath.CreateFromWindowsPath(VolumeDescriptor.Deserialize(drive.VolumeId), folderName, true));
+            return objectId != null ? objectId.FolderId : 0;
         }
 
         /// <summary>

@@ -1,8 +1,10 @@
 // Stand-in for the suite's media library, absent from the first commit: the adapter of the local
 // library as a program opens it itself (MediaLibraries.SetLocalLibrary); UpgradeContent is the
-// content its start-up upgrade brings up to date first (the user tags).
+// first content that the library's record of finished upgrades (UpgradeInfoHelp) does not hold yet,
+// null once every content is upgraded.
 using System;
 using System.IO;
+using System.Linq;
 
 namespace Ellemex.Framework.MediaLibrary
 {
@@ -21,9 +23,9 @@ namespace Ellemex.Framework.MediaLibrary
             get { return instance.Value; }
         }
 
-        public UpgradeContent UpgradeContent
+        public UpgradeContent? UpgradeContent
         {
-            get { return UpgradeContent.Tag; }
+            get { return new UpgradeInfoHelp().GetUpgradeContent(this).Cast<UpgradeContent?>().FirstOrDefault(); }
         }
     }
 }

@@ -2,8 +2,8 @@
 // upgrades: a finished content is noted in the configuration table
 // ("LibraryUpgrade.<content>Upgraded.Bool" = "true"). A program's own start-up upgrade asks an
 // instance which contents are not upgraded yet (GetUpgradeContent, IsLibraryUpgraded), asks once for a
-// content to be brought up to date again, behind a flag of its own (LibraryUpgrade), and stores the
-// library once the upgrade is over (OnLibraryUpgraded).
+// content (if any) to be brought up to date again, behind a flag of its own (LibraryUpgrade), and
+// stores the library once the upgrade is over (OnLibraryUpgraded).
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -26,14 +26,14 @@ namespace Ellemex.Framework.MediaLibrary
         }
 
         /// <summary>
-        /// Unless the flag (a configuration key) tells that this upgrade was asked for already, marks
-        /// the content as not upgraded, so that the start-up upgrade brings it up to date, then
-        /// sets the flag.
+        /// Unless the flag (a configuration key) tells that this upgrade was asked for already, or no
+        /// content is given, marks the content as not upgraded, so that the start-up upgrade brings
+        /// it up to date, then sets the flag.
         /// </summary>
-        public void LibraryUpgrade(LibraryAdapter libraryAdapter, UpgradeContent content, string flagKey)
+        public void LibraryUpgrade(LibraryAdapter libraryAdapter, UpgradeContent? content, string flagKey)
         {
             bool flagged = libraryAdapter.Invoke(mediaLibrary => mediaLibrary.Entities.Configuration.Any(item => item.Key == flagKey && item.Value == "true"));
-            if (flagged)
+            if (flagged || content == null)
                 return;
             libraryAdapter.Invoke(mediaLibrary =>
             {

@@ -9,7 +9,8 @@ namespace MiniHub.ViewModels
     {
         /// <summary>
         /// The marked (flagged) files of the context's media kinds; Mixed stands for the music.
-        /// Null while no media kinds are set.
+        /// While offline files are hidden, only those whose media item is not deleted. Null while no
+        /// media kinds are set.
         /// </summary>
         private static IQueryable<LibraryItemViewModel> MainQuery(MediaLibrary mediaLibrary)
         {
@@ -20,7 +21,9 @@ namespace MiniHub.ViewModels
 
             var kinds = MediaKinds.Contains(MediaKind.Mixed) ? new[] { MediaKind.Music } : MediaKinds.ToArray();
             var entities = mediaLibrary.Entities;
-            var flagged = entities.MediaItem.Where(item => item.Flagged).Select(item => item.PKMediaItem).ToList();
+            var hideOfflineFiles = Properties.Settings.Default.HideOfflineFiles;
+            var flagged = entities.MediaItem.Where(item => item.Flagged && (!hideOfflineFiles || item.StateInternal != (int)ItemState.Deleted))
+                .Select(item => item.PKMediaItem).ToList();
             return entities.File.Where(f => flagged.Contains(f.PKFile) && kinds.Contains(f.MediaKind))
                 .Select(f => new LibraryItemViewModel(f));
         }

@@ -7,13 +7,16 @@ namespace MiniHub.ViewModels
     public partial class PlaylistViewModel
     {
         /// <summary>
-        /// The files of the current playlist (none while no playlist is set).
+        /// The files of the current playlist's queue entries (none while no playlist is set); while
+        /// offline files are hidden, only entries that are not deleted.
         /// </summary>
         private static IQueryable<LibraryItemViewModel> PlaylistQuery(MediaLibrary mediaLibrary)
         {
             var playlist = CurrentPlaylist;
             var entities = mediaLibrary.Entities;
-            var fileKeys = entities.PlaylistFile.Where(item => playlist != null && item.FKPlaylist == playlist.PKPlaylist).Select(item => item.FKFile).ToList();
+            var hideOfflineFiles = Properties.Settings.Default.HideOfflineFiles;
+            var fileKeys = entities.FileInQueue.Where(item => playlist != null && item.FKQueue == playlist.PKPlaylist && (!hideOfflineFiles || item.StateInternal != (int)ItemState.Deleted))
+                .Select(item => item.FilePropertyId).ToList();
             return entities.File.Where(f => fileKeys.Contains(f.PKFile)).Select(f => new LibraryItemViewModel(f));
         }
     }

@@ -3,8 +3,9 @@
 // by the host, also as the ILibraryOptionsViewModel that the plug-ins ask for). WatchedFolders are
 // the folders the local library indexes (its IndexedFolders), then those added on the page and not
 // yet applied. TryAddFolder takes a folder that no watched folder holds yet; Apply adds the page's
-// new folders to the library, each on its drive; Revert drops them and reads the library's list
-// again. The "hide offline files" option is the base page's.
+// new folders to the library, each on its drive, and has the library's indexed folders scanned
+// (MediaLibraryIndexingManager); Revert drops them and reads the library's list again. The "hide
+// offline files" option is the base page's.
 
 using System;
 using System.Collections.Generic;
@@ -15,6 +16,7 @@ using System.Linq;
 using Ellemex.Framework.MediaLibrary;
 using Ellemex.Framework.MediaLibrary.FolderManagement;
 using Ellemex.Framework.MediaLibrary.Helper;
+using Elnolin.IndexingManager;
 using Elnolin.Sdk.ViewModels;
 
 namespace Elnolin.ViewModels
@@ -65,6 +67,10 @@ namespace Elnolin.ViewModels
 
                 library.IndexedFolders.SaveChanges(true);
             });
+            if (added.Any())
+            {
+                MediaLibraryIndexingManager.Instance.StartScanning();
+            }
         }
 
         public override void Revert()

@@ -113,6 +113,33 @@ namespace Suite.Tests.P028
             Assert.Equal(new[] { "True added a", "modified a", "renamed " + newName }, seen);
         }
 
+        // A folder stored without its media object id (made while no path mapper was there) gets it
+        // when the library opens next, so the thumbnail upgrade reaches its picture instead of
+        // leaving it NotQueried.
+        [Fact]
+        public void ThumbnailUpgradeReachesAPictureWhoseFolderWasStoredWithoutItsObjectId()
+        {
+            string storage = Path.Combine(dir, "library");
+            var first = new ReopenedLibrary(storage);
+            first.Invoke(ml =>
+            {
+                var drive = ml.FindConnectedDrive(Path.GetPathRoot(dir).TrimEnd(Path.DirectorySeparatorChar));
+                var folder = Folder.CreateFolder(0, drive.PKDrive, FolderName(Path.Combine(dir, "Trip")), 0);
+                folder.Drive = drive;
+                ml.Entities.AddToFolder(folder);
+                var picture = Ellemex.Framework.MediaLibrary.File.CreateFile(0, 0, "a", ".jpg", 100, DateTime.Now, DateTime.Now, "Picture", "Trip", Guid.NewGuid().ToString(), DateTime.Now);
+                picture.Folder = folder;
+                picture.ThumbnailState = ThumbnailState.NotAvailable;
+                ml.Entities.AddToFile(picture);
+                ml.Save();
+            });
+            first.Close();
+
+            var next = new ReopenedLibrary(storage);
+            Run(new ThumbnailUpgradeTask(next));
+            Assert.Equal(ThumbnailState.Upgraded, next.Invoke(ml => ml.Entities.File.Single().ThumbnailState));
+        }
+
         private string[] FilesIn(string folder)
         {
             return library.Invoke(ml => FilesIn(ml, folder));

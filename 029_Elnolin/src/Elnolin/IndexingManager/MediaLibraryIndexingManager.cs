@@ -41,8 +41,8 @@ namespace Elnolin.IndexingManager
         }
 
         /// <summary>
-        /// Scans again the library's folders on connected drives, each top folder with all below
-        /// it, then removes the entries of files that are gone.
+        /// Scans the library's indexed folders on connected drives, a file scan each with all below
+        /// it, then removes the stored files (thumbnails) of entries that are gone.
         /// </summary>
         public override void StartScanning()
         {
@@ -51,12 +51,9 @@ namespace Elnolin.IndexingManager
             LibraryAdapter.BeginInvoke(mediaLibrary =>
             {
                 var settings = FileScannerSettings;
-                var folders = mediaLibrary.Entities.Folder.ToList().Where(folder => folder.Drive != null && folder.Drive.IsConnected).ToList();
-                var topFolders = folders.Where(folder => !folders.Any(other => other != folder && other.FKDrive == folder.FKDrive &&
-                                                                               folder.FolderName.StartsWith(other.FolderName, StringComparison.OrdinalIgnoreCase)));
-                foreach (var folder in topFolders)
+                foreach (var folder in mediaLibrary.IndexedFolders.Where(folder => folder.Drive != null && folder.Drive.IsConnected).ToList())
                 {
-                    StartTask(new FileScannerTask(LibraryAdapter, folder.Drive, new Uri(folder.Drive.DriveName + folder.FolderName), LocalFileSystem.Instance, settings));
+                    StartTask(new FileScannerTask(LibraryAdapter, folder.Drive, new Uri(folder.FolderPath), LocalFileSystem.Instance, settings));
                 }
 
                 StartTask(new CleanupTask(LibraryAdapter, LocalFileSystem.Instance));
