@@ -13,7 +13,7 @@ namespace MITETOR.MetaDataWPF.View.Controls
         #region Constructors
         public AdvancedInfoView()
         {
-            // Builds the empty properties stack declared in the markup; this class adds no
+            // Builds the properties stack declared in the markup; this class adds no
             // code-behind logic of its own.
             InitializeComponent();
         }

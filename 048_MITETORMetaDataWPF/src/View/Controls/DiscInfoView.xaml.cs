@@ -13,7 +13,7 @@ namespace MITETOR.MetaDataWPF.View.Controls
         #region Constructors
         public DiscInfoView()
         {
-            // Loads the markup, which holds an empty grid.
+            // Loads the markup, which holds the disc fields.
             InitializeComponent();
         }
         #endregion
