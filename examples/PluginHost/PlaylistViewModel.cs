@@ -2,7 +2,6 @@
 // (SidebarItem.ItemContext, an IPlaylistViewModel). Opening an outside player's playlist
 // (ExternalPlaylistViewModel) has it read its tracks, which PlaylistView lists.
 
-using System.ComponentModel.Composition;
 using Ellemex.Framework.MediaLibrary;
 using Elnolin.Sdk.Attributes;
 using Elnolin.Sdk.ExternalPlaylist;

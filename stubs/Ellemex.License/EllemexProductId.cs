@@ -1,7 +1,7 @@
 // Stand-in for the suite's licence library (Ellemex.License), which the first commit lacks.
 // The stand-in answers "not licensed" (trial not started, no valid serial), makes no key,
 // and only a test's own call may set another state.
-// EllemexProductId: the ids of the suite's products. Each part adds the values it names.
+// EllemexProductId: the ids of the suite's products that the parts name.
 
 namespace Ellemex.License
 {

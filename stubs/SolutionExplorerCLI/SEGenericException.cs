@@ -11,6 +11,5 @@ namespace SolutionExplorerCLI
     [Serializable]
     public class SEGenericException : Exception
     {
-        public SEGenericException(string message) : base(message) { }
     }
 }

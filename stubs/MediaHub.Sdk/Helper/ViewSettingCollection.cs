@@ -12,10 +12,7 @@ namespace Elnolin.Sdk.Helper
 
         public ViewSettingCollection(string name)
         {
-            Name = name;
         }
-
-        public string Name { get; private set; }
 
         public double DefaultThumbnailSize { get; set; }
 

@@ -40,7 +40,7 @@ namespace Elnolin.Sdk.Helper
         /// </summary>
         public static IWebLink CreateWebLink(WebLinkId linkId, bool requiresRunningNumber)
         {
-            return new CWebLinkAdapter(linkId, CultureInfo.CurrentUICulture);
+            return CreateWebLink(linkId);
         }
 
         /// <summary>

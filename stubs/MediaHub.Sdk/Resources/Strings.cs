@@ -1,6 +1,6 @@
 // Stand-in for the suite's host SDK (MediaHub.Sdk), which the first commit lacks.
-// Strings: the SDK's own string ids, each loaded through StringLoader on every read (the SDK's
-// string table is not part of the first commit, so the ids come back as they are).
+// Strings: the SDK's own string ids, each loaded through StringLoader on every read (no dictionary
+// holds the SDK's strings, so the ids come back as they are).
 
 namespace Elnolin.Sdk.Resources
 {

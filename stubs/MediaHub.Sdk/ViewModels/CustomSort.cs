@@ -3,9 +3,7 @@
 // the first that tells them apart deciding; SortDescriptions are the view's own columns, which
 // come after the ones the sort puts first and before those it puts last.
 
-using System;
 using System.Collections;
-using System.Collections.Generic;
 using System.ComponentModel;
 using System.Linq;
 

@@ -1,7 +1,6 @@
 // Stand-in for the suite's host SDK (MediaHub.Sdk), which the first commit lacks.
 // FileModificationTimeGroupDescription: groups library items by the day its file was last changed, written in the given date format.
 
-using System;
 using System.ComponentModel;
 using System.Globalization;
 

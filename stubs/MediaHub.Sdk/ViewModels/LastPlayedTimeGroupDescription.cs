@@ -1,7 +1,6 @@
 // Stand-in for the suite's host SDK (MediaHub.Sdk), which the first commit lacks.
 // LastPlayedTimeGroupDescription: groups library items by the day it was last played, written in the given date format.
 
-using System;
 using System.ComponentModel;
 using System.Globalization;
 

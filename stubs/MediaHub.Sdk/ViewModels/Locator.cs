@@ -2,8 +2,6 @@
 // Locator: finds view models by view mode: Instance.ViewModels[viewMode] is the view model exported
 // under that view mode (ExportViewModelAttribute), null when none is.
 
-using System.Collections.Generic;
-
 namespace Elnolin.Sdk.ViewModels
 {
     public sealed class Locator

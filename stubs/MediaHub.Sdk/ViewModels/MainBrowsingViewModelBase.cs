@@ -92,11 +92,6 @@ namespace Elnolin.Sdk.ViewModels
             get { return MediaLibraries.LocalLibrary; }
         }
 
-        public override bool IsBrowsingView
-        {
-            get { return true; }
-        }
-
         public void SetSelectedItems(IList<IUIMediaItem> value)
         {
             selectedItems = value ?? EmptyItemsList;

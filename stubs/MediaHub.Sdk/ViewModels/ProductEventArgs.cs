@@ -1,6 +1,6 @@
 // Stand-in for the suite's host SDK (MediaHub.Sdk), which the first commit lacks.
-// ProductEventArgs: the data of IAppStore's product events (purchased, downloaded, installed):
-// the product's name and, once known, its serial number.
+// ProductEventArgs: the data of IAppStore's product events (purchased, downloaded, installed),
+// made for the product's name: once known, its serial number.
 
 using System;
 
@@ -10,10 +10,7 @@ namespace Elnolin.Sdk.ViewModels
     {
         public ProductEventArgs(string productName)
         {
-            ProductName = productName;
         }
-
-        public string ProductName { get; private set; }
 
         public string SerialNumber { get; set; }
     }
