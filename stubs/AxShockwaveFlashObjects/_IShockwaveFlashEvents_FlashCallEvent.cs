@@ -5,10 +5,5 @@ namespace AxShockwaveFlashObjects
     public class _IShockwaveFlashEvents_FlashCallEvent
     {
         public string request;
-
-        public _IShockwaveFlashEvents_FlashCallEvent(string request)
-        {
-            this.request = request;
-        }
     }
 }

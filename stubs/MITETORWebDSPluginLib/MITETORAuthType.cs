@@ -5,7 +5,6 @@ namespace MITETORWebDSPluginLib
     public enum MITETORAuthType
     {
         AuthTypeLogin,
-        AuthTypeAuthorization,
-        AuthTypeAuthorization2
+        AuthTypeAuthorization
     }
 }
