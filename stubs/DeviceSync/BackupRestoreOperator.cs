@@ -14,11 +14,7 @@ namespace DeviceSync
         {
         }
 
-        public event PropertyChangedEventHandler PropertyChanged
-        {
-            add { }
-            remove { }
-        }
+        public event PropertyChangedEventHandler PropertyChanged;
 
         public static BackupRestoreOperator Instance
         {

@@ -22,7 +22,6 @@ using System.Threading;
 using Ellemex.DeviceManagerLibrary;
 using Ellemex.Framework.MediaLibrary;
 using Ellemex.Framework.SmmBasics;
-using Ellemex.Framework.SmmContracts.MediaLibrary;
 using Elnolin.Sdk.ViewModels;
 using SyncLibrary;
 using SyncLibrary.Framework;
@@ -93,11 +92,6 @@ namespace DeviceSync
 
         public void Execute(DeviceItem device, IEnumerable<IPlaylistViewModel> checkedPlaylists, IEnumerable<IPlaylistViewModel> uncheckedPlaylists)
         {
-            if (device == null)
-            {
-                throw new ArgumentNullException("device");
-            }
-
             var settings = new SyncSettingDataService(device.DeviceId);
             var checkedIds = settings.CheckedPlaylistIds.ToList();
             var checkedNames = settings.CheckedPlaylistNames.Concat(GetNames(checkedPlaylists)).ToList();

@@ -1,5 +1,5 @@
-// Stand-in for the suite's media library, absent from the first commit: the library's entity model (an
-// EF ObjectContext in the product). Each set is an IQueryable over a list, so the callers' LINQ runs
+// Stand-in for the suite's media library, absent from the first commit: the library's entity model.
+// Each set is an IQueryable over a list, so the callers' LINQ runs
 // unchanged; the lists are the tables of the library's SQLite file (LibraryStore), read when the
 // library opens. Added rows are queryable at once and get their keys when they are stored (0 until
 // then); Commit stores what changed and keeps the files added, modified and deleted and the folders

@@ -14,7 +14,7 @@ namespace Ellemex.Framework.MediaLibrary
 {
     public static class SmmComponents
     {
-        private static readonly Lazy<CompositionContainer> container = new Lazy<CompositionContainer>(CreateContainer);
+        private static readonly Lazy<CompositionContainer> container = new Lazy<CompositionContainer>(() => new SmmDependencyBuilder().CreateCompositionContainer(0, default(PolicyParameters)));
 
         public static IGlobalThumbnailProvider GlobalThumbnailProvider
         {
@@ -56,11 +56,6 @@ namespace Ellemex.Framework.MediaLibrary
         {
             if (container.IsValueCreated)
                 container.Value.Dispose();
-        }
-
-        private static CompositionContainer CreateContainer()
-        {
-            return new SmmDependencyBuilder().CreateCompositionContainer(0, default(PolicyParameters));
         }
     }
 }

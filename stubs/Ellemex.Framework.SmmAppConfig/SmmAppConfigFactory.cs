@@ -14,7 +14,6 @@ namespace Ellemex.Framework.SmmAppConfig
         private int ellemexApplicationId;
         private PolicyParameters policyParameters;
         private CompositionContainer container;
-        private ISharedIndexedFolderSettings sharedIndexedFolderSettings;
 
         public void Init(int ellemexApplicationId, PolicyParameters policyParameters)
         {
@@ -34,7 +33,7 @@ namespace Ellemex.Framework.SmmAppConfig
 
         public ISharedIndexedFolderSettings GetSharedIndexedFolderSettings()
         {
-            return sharedIndexedFolderSettings ?? (sharedIndexedFolderSettings = new ConsumerSharedIndexedFolderSettings());
+            return new ConsumerSharedIndexedFolderSettings();
         }
     }
 }

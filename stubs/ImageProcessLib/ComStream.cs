@@ -1,5 +1,5 @@
 // Stand-in for the native imaging component's COM interop (ImageProcessLib), which the first commit lacks.
-// ComStream: reads the bytes of a COM stream from its position to its end, and writes bytes to one.
+// ComStream: reads the bytes of a COM stream from its position to its end.
 using System;
 using System.IO;
 using System.Runtime.InteropServices;
@@ -32,11 +32,6 @@ namespace ImageProcessLib
             {
                 Marshal.FreeHGlobal(count);
             }
-        }
-
-        public static void Write(IStream stream, byte[] data)
-        {
-            stream.Write(data, data.Length, IntPtr.Zero);
         }
     }
 }

@@ -14,7 +14,7 @@ using System.Runtime.InteropServices.ComTypes;
 
 namespace ImageProcessLib
 {
-    public class NMImageManager : INMImageManager, INMImageOperationList, INMImageOption, IDisposable
+    public class NMImageManager : INMImageManager, INMImageOperationList, INMImageOption
     {
         private const int OrientationPropertyId = 0x0112;
         private readonly Bitmap image;
@@ -113,11 +113,6 @@ namespace ImageProcessLib
             return new NMImageData();
         }
 
-        public void Dispose()
-        {
-            image.Dispose();
-        }
-
         private Bitmap Render(INMImageOperation operation, tagSIZE size)
         {
             var all = new NMImageOperationCombination();
@@ -128,7 +123,8 @@ namespace ImageProcessLib
             var result = all.Apply(image, exifOrientation);
             if (size.cx > 0 && size.cy > 0)
             {
-                var fitted = NMImageOperation.Fit(result, size.cx, size.cy);
+                double scale = Math.Min((double)size.cx / result.Width, (double)size.cy / result.Height);
+                var fitted = NMImageOperation.Scale(result, new Rectangle(0, 0, result.Width, result.Height), (int)Math.Round(result.Width * scale), (int)Math.Round(result.Height * scale));
                 if (result != image)
                     result.Dispose();
                 return fitted;
@@ -153,7 +149,8 @@ namespace ImageProcessLib
                 {
                     result.Save(buffer, ImageFormat.Bmp);
                 }
-                ComStream.Write(target, buffer.ToArray());
+                var data = buffer.ToArray();
+                target.Write(data, data.Length, IntPtr.Zero);
             }
         }
     }

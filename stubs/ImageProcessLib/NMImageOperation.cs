@@ -22,14 +22,5 @@ namespace ImageProcessLib
             }
             return result;
         }
-
-        /// <summary>
-        /// The whole image scaled to fit into the frame, its aspect ratio kept.
-        /// </summary>
-        internal static Bitmap Fit(Bitmap image, int frameWidth, int frameHeight)
-        {
-            double scale = System.Math.Min((double)frameWidth / image.Width, (double)frameHeight / image.Height);
-            return Scale(image, new Rectangle(0, 0, image.Width, image.Height), (int)System.Math.Round(image.Width * scale), (int)System.Math.Round(image.Height * scale));
-        }
     }
 }

@@ -2,7 +2,6 @@
 // not serve here. It hands the zip work on to the framework's System.IO.Compression.ZipArchive;
 // only the members that DesktopClientLib's BackupFile calls.
 using System.Collections.Generic;
-using System.IO;
 
 namespace System.IO.Compression
 {
@@ -49,7 +48,7 @@ namespace System.IO.Compression
         public bool ExtractFile(ZipFileEntry zfe, Stream stream)
         {
             ZipArchiveEntry entry = archive.GetEntry(zfe.FilenameInZip);
-            if (entry == null || !stream.CanWrite)
+            if (entry == null)
             {
                 return false;
             }

@@ -16,20 +16,15 @@ namespace Ellemex.Framework.MediaLibrary.FolderManagement
             this.entities = entities;
         }
 
-        private List<IndexedFolder> Folders
-        {
-            get { return entities.IndexedFolders; }
-        }
-
         public void Add(IndexedFolder folder)
         {
-            Folders.Add(folder);
+            entities.IndexedFolders.Add(folder);
         }
 
         public void Remove(Drive drive, string folderPath)
         {
             string path = folderPath.TrimEnd('\\', '/');
-            Folders.RemoveAll(folder => folder.Drive == drive && string.Equals(folder.FolderPath.TrimEnd('\\', '/'), path, StringComparison.OrdinalIgnoreCase));
+            entities.IndexedFolders.RemoveAll(folder => folder.Drive == drive && string.Equals(folder.FolderPath.TrimEnd('\\', '/'), path, StringComparison.OrdinalIgnoreCase));
         }
 
         /// <summary>
@@ -42,7 +37,7 @@ namespace Ellemex.Framework.MediaLibrary.FolderManagement
 
         public IEnumerator<IndexedFolder> GetEnumerator()
         {
-            return Folders.GetEnumerator();
+            return entities.IndexedFolders.GetEnumerator();
         }
 
         IEnumerator IEnumerable.GetEnumerator()
