@@ -3,7 +3,6 @@ using System.Diagnostics.CodeAnalysis;
 using System.Windows.Controls;
 using System.Windows.Input;
 using Ellemex.Framework.UXLibrary.Helper;
-using Ellemex.Recode.JobManager;
 
 namespace Ellemex.Recode.Controls
 {

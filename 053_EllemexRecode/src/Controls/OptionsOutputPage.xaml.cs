@@ -1,6 +1,5 @@
 using System;
 using Ellemex.Framework.UXLibrary.Helper;
-using Ellemex.Recode.JobManager;
 using System.Windows.Controls;
 using System.Windows.Input;
 using Ellemex.Recode;

@@ -107,7 +107,7 @@ namespace Ellemex.Recode.Helper
             {
                 return;
             }
-            if (IsPaused && currentSource == CurrentItem)
+            if (IsPaused)
             {
                 MediaPlayer.Play();
             }
@@ -127,10 +127,7 @@ namespace Ellemex.Recode.Helper
                 return false;
             }
             currentSource = item;
-            if (CurrentItem != item)
-            {
-                CurrentItem = item;
-            }
+            CurrentItem = item;
             return true;
         }
 

@@ -18,10 +18,6 @@ namespace Ellemex.Recode.Helper
 
         public RelayCommand(Action<object> execute, Predicate<object> canExecute)
         {
-            if (execute == null)
-            {
-                throw new ArgumentNullException("execute");
-            }
             _execute = execute;
             _canExecute = canExecute;
         }

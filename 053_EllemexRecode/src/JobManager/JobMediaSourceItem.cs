@@ -1,4 +1,3 @@
-using System;
 using Ellemex.Recode.CommonContracts;
 
 namespace Ellemex.Recode.JobManager

@@ -9,15 +9,6 @@ namespace Ellemex.Recode.JobManager
     /// </summary>
     public class ProfileAttribute<T>
     {
-        public ProfileAttribute()
-        {
-        }
-
-        public ProfileAttribute(T id)
-        {
-            ID = id;
-        }
-
         public T ID { get; set; }
 
         /// <summary>
@@ -33,7 +24,7 @@ namespace Ellemex.Recode.JobManager
         /// Sets the value from its text: an enum name or number, or a number; text that is not a
         /// value of the type leaves the value as it was.
         /// </summary>
-        public virtual void LoadFromString(string value)
+        public void LoadFromString(string value)
         {
             T parsed;
             if (TryParse(value, out parsed))

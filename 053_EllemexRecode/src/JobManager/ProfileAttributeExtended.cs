@@ -1,4 +1,6 @@
+using System;
 using System.Collections.Generic;
+using System.Globalization;
 using System.Linq;
 
 namespace Ellemex.Recode.JobManager
@@ -45,7 +47,7 @@ namespace Ellemex.Recode.JobManager
 
         public string SaveSupportedToString()
         {
-            return string.Join(",", _supportedIDs.Select(id => new ProfileAttribute<T>(id).SaveToString()));
+            return string.Join(",", _supportedIDs.Select(id => Convert.ToString(id, CultureInfo.InvariantCulture)));
         }
 
         public void CopySupportedFrom(ProfileAttributeExtended<T> other)

@@ -316,14 +316,7 @@ namespace Ellemex.Recode.JobManager
         private static void Save(XElement root, string fileName)
         {
             Directory.CreateDirectory(UserDataFolder);
-            string path = Path.Combine(UserDataFolder, fileName);
-            string temp = path + ".tmp";
-            root.Save(temp);
-            if (File.Exists(path))
-            {
-                File.Delete(path);
-            }
-            File.Move(temp, path);
+            root.Save(Path.Combine(UserDataFolder, fileName));
         }
 
         /// <summary>

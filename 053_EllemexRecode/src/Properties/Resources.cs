@@ -4,7 +4,7 @@ using System.Drawing.Drawing2D;
 namespace Ellemex.Recode.Properties
 {
     /// <summary>
-    /// The pictures Recode draws into its output, in their plainest form: the picture that replaces
+    /// The pictures Recode draws into its output: the picture that replaces
     /// the DVD items left out, and the watermark of the demo version (light stripes on black, the
     /// black of which is made transparent when it is laid over the video).
     /// </summary>

@@ -19,7 +19,7 @@ namespace Ellemex.Recode.Utilities
             _players.Add(new AutoPlayInfo(string.Empty, defaultPlayerName, string.Empty, string.Empty));
             try
             {
-                using (var eventKey = Registry.LocalMachine.OpenSubKey(AutoplayHandlers + @"\EventHandlers\" + EventName(type)))
+                using (var eventKey = Registry.LocalMachine.OpenSubKey(AutoplayHandlers + @"\EventHandlers\PlayVideoFilesOnArrival"))
                 {
                     if (eventKey == null)
                     {
@@ -57,11 +57,6 @@ namespace Ellemex.Recode.Utilities
         public static AutoPlayInfo FindAutoPlayInfoByName(string name, string defaultPlayerName)
         {
             return new AutoPlayInfos(AutoPlayType.Folder, defaultPlayerName).Players.FirstOrDefault(p => p.Description == name);
-        }
-
-        private static string EventName(AutoPlayType type)
-        {
-            return "PlayVideoFilesOnArrival";
         }
 
         private static string CommandOf(string progId, string verb)

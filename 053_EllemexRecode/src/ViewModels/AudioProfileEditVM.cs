@@ -6,8 +6,7 @@ namespace Ellemex.Recode.ViewModels
 {
     /// <summary>
     /// A row of the audio stream list of a job: the stream, its own audio settings (for streams
-    /// that have them) with the encoder that offers their values, and whether the row is opened
-    /// for editing.
+    /// that have them), and whether the row is opened for editing.
     /// </summary>
     public class AudioProfileEditVM : ViewModelBase
     {
@@ -15,17 +14,8 @@ namespace Ellemex.Recode.ViewModels
 
         public AudioProfileEditVM(RecodeBaseProfile baseProfile, IAudioEncoder encoder, IAudioStream audioStream)
         {
-            BaseProfile = baseProfile;
-            Encoder = encoder;
             AudioStream = audioStream;
         }
-
-        public RecodeBaseProfile BaseProfile { get; private set; }
-
-        /// <summary>
-        /// The audio encoder of the job; null where the stream is copied unchanged (DVD output).
-        /// </summary>
-        public IAudioEncoder Encoder { get; private set; }
 
         public IAudioStream AudioStream { get; private set; }
 

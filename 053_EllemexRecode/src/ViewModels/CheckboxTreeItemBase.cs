@@ -1,6 +1,5 @@
 using System.Collections.Generic;
 using Ellemex.Recode.Helper;
-using Ellemex.Recode.Resources;
 
 namespace Ellemex.Recode.ViewModels
 {
@@ -15,7 +14,6 @@ namespace Ellemex.Recode.ViewModels
 
         public CheckboxTreeItemBase(string captionID, CheckboxTreeItemBase parent)
         {
-            Caption = StringLoader.LoadString(captionID);
             Parent = parent;
             if (parent != null)
             {
@@ -24,14 +22,7 @@ namespace Ellemex.Recode.ViewModels
             }
         }
 
-        public string Caption { get; private set; }
-
         public CheckboxTreeItemBase Parent { get; private set; }
-
-        public IEnumerable<CheckboxTreeItemBase> Children
-        {
-            get { return _children; }
-        }
 
         public bool? IsChecked
         {

@@ -24,8 +24,6 @@ namespace Ellemex.Recode.ViewModels
             CurrentProfile.CopyFrom(currentProfile, true);
             MasterProfile = RecodeJobManager.GetMasterProfile(currentProfile) ?? currentProfile;
             Encoder = encoder;
-            MediaInfo = mediaInfo;
-            MediaSource = mediaSource;
             EditExistingProfile = editExistingProfile;
             _editProfileCaption = currentProfile.LocalizedProfileName;
         }
@@ -34,8 +32,6 @@ namespace Ellemex.Recode.ViewModels
         public RecodeBaseProfile CurrentProfile { get; private set; }
         public RecodeBaseProfile MasterProfile { get; private set; }
         public IEncoder Encoder { get; private set; }
-        public IVideoMediaInfo MediaInfo { get; private set; }
-        public IMediaSource MediaSource { get; private set; }
 
         /// <summary>
         /// Whether an existing profile is edited (else a new one is being made).

@@ -286,7 +286,9 @@ namespace Ellemex.Recode.ViewModels
                     {
                         started = true;
                     }
-                    if (!IsFinished(task.TaskState, started))
+                    var state = task.TaskState;
+                    if (!(state == TaskState.Done || state == TaskState.Failed || state == TaskState.Aborted
+                          || (state == TaskState.Idle && started)))
                     {
                         finished.WaitOne();
                     }
@@ -323,12 +325,6 @@ namespace Ellemex.Recode.ViewModels
             CurrentTask = null;
             Progress = 1.0;
             State = RecodeJobState.Done;
-        }
-
-        private static bool IsFinished(TaskState state, bool started)
-        {
-            return state == TaskState.Done || state == TaskState.Failed || state == TaskState.Aborted
-                   || (state == TaskState.Idle && started);
         }
 
         protected virtual void OnCurrentProfileHasChanged()

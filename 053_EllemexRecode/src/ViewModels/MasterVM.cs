@@ -61,14 +61,6 @@ namespace Ellemex.Recode.ViewModels
             }
         }
 
-        /// <summary>
-        /// The home button is disabled while the view shown has an overlay up.
-        /// </summary>
-        public bool IsHomeButtonEnabled
-        {
-            get { return CurrentViewModel == null || !CurrentViewModel.OverlayIsActive; }
-        }
-
         public bool IsAppClosing { get; private set; }
 
         /// <summary>
@@ -107,13 +99,14 @@ namespace Ellemex.Recode.ViewModels
             CurrentViewModel = viewModel;
             viewModel.IsActive = true;
             ReportPropertyChanged("ViewMode");
-            EnableOrDisableHomeButton();
             return true;
         }
 
+        /// <summary>
+        /// The overlay state changed; the main window has no home button that follows it.
+        /// </summary>
         public void EnableOrDisableHomeButton()
         {
-            ReportPropertyChanged("IsHomeButtonEnabled");
         }
 
         /// <summary>

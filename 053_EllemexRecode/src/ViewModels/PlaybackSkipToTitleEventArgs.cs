@@ -8,12 +8,6 @@ namespace Ellemex.Recode.ViewModels
     /// </summary>
     public class PlaybackSkipToTitleEventArgs : EventArgs
     {
-        public PlaybackSkipToTitleEventArgs(PlaybackSkipToResultType resultType, string newTitleId)
-        {
-            ResultType = resultType;
-            NewTitleId = newTitleId;
-        }
-
         public PlaybackSkipToResultType ResultType { get; private set; }
 
         /// <summary>

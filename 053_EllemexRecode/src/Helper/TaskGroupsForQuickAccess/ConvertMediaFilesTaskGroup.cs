@@ -11,7 +11,6 @@ using Ellemex.Recode.Helper.TaskGroupsForQuickAccess.TasksForConvertMediaFiles;
 using Ellemex.Recode.Resources;
 using Ellemex.Recode.ViewModels;
 
-using RelayCommand = Ellemex.Recode.Helper.RelayCommand;
 using Ellemex.Recode.Properties;
 using Ellemex.Recode.Utilities;
 
