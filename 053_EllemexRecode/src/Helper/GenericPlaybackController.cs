@@ -103,11 +103,12 @@ namespace Ellemex.Recode.Helper
 
         protected virtual void Play(IMediaSource item)
         {
+            bool resume = IsPaused && currentSource == item;
             if (!SetItem(item))
             {
                 return;
             }
-            if (IsPaused)
+            if (resume)
             {
                 MediaPlayer.Play();
             }
