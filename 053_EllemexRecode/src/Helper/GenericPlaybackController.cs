@@ -103,11 +103,12 @@ namespace Ellemex.Recode.Helper
 
         protected virtual void Play(IMediaSource item)
         {
+            bool resume = IsPaused && currentSource == item;
             if (!SetItem(item))
             {
                 return;
             }
-            if (IsPaused && currentSource == CurrentItem)
+            if (resume)
             {
                 MediaPlayer.Play();
             }
@@ -127,10 +128,7 @@ namespace Ellemex.Recode.Helper
                 return false;
             }
             currentSource = item;
-            if (CurrentItem != item)
-            {
-                CurrentItem = item;
-            }
+            CurrentItem = item;
             return true;
         }
 
