@@ -1,4 +1,3 @@
-using System.Globalization;
 using System.Resources;
 
 namespace Belnomex.Modules.Flash.ExternalInterface
@@ -8,29 +7,14 @@ namespace Belnomex.Modules.Flash.ExternalInterface
 	/// </summary>
 	internal static class Resources
 	{
-		private static ResourceManager _resourceManager;
-
-		internal static ResourceManager ResourceManager
-		{
-			get
-			{
-				if (_resourceManager == null)
-				{
-					_resourceManager = new ResourceManager("Belnomex.Modules.Flash.ExternalInterface.Resources", typeof(Resources).Assembly);
-				}
-
-				return _resourceManager;
-			}
-		}
-
-		internal static CultureInfo Culture { get; set; }
+		private static readonly ResourceManager ResourceManager = new ResourceManager("Belnomex.Modules.Flash.ExternalInterface.Resources", typeof(Resources).Assembly);
 
 		/// <summary>
 		/// Format of the error reported when calling a module function fails; {0} is the function name.
 		/// </summary>
 		internal static string ModuleControlErrorMessageFormatForCall
 		{
-			get { return ResourceManager.GetString("ModuleControlErrorMessageFormatForCall", Culture); }
+			get { return ResourceManager.GetString("ModuleControlErrorMessageFormatForCall"); }
 		}
 
 		/// <summary>
@@ -38,7 +22,7 @@ namespace Belnomex.Modules.Flash.ExternalInterface
 		/// </summary>
 		internal static string ModuleControlErrorMessageFormatForSelectFunction
 		{
-			get { return ResourceManager.GetString("ModuleControlErrorMessageFormatForSelectFunction", Culture); }
+			get { return ResourceManager.GetString("ModuleControlErrorMessageFormatForSelectFunction"); }
 		}
 
 		/// <summary>
@@ -46,7 +30,7 @@ namespace Belnomex.Modules.Flash.ExternalInterface
 		/// </summary>
 		internal static string ModuleControlErrorMessageFormatForOnModuleConnectivityStatusChange
 		{
-			get { return ResourceManager.GetString("ModuleControlErrorMessageFormatForOnModuleConnectivityStatusChange", Culture); }
+			get { return ResourceManager.GetString("ModuleControlErrorMessageFormatForOnModuleConnectivityStatusChange"); }
 		}
 	}
 }

@@ -1,5 +1,4 @@
 using System;
-using System.Runtime.InteropServices;
 using BurnAPILib;
 using Ellemex.Framework.Toolkit;
 using Ellemex.Framework.Burn.ViewModel;

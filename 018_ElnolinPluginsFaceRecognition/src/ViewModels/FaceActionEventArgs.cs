@@ -7,11 +7,6 @@ namespace Elnolin.Plugins.FaceRecognition.ViewModels
     /// </summary>
     public class FaceActionEventArgs : EventArgs
     {
-        public FaceActionEventArgs(FaceAction action)
-        {
-            this.Action = action;
-        }
-
         public FaceAction Action { get; private set; }
     }
 }

@@ -9,7 +9,6 @@ using System.Windows.Data;
 using System.Windows.Input;
 using System.Windows.Threading;
 using Ellemex.Framework.MediaLibrary;
-using EvdaZa;
 using EvdaZa.Extensions;
 using Ellemex.MediaLibrary;
 using Elnolin.Plugins.FaceRecognition.Helpers;
@@ -514,7 +513,7 @@ namespace Elnolin.Plugins.FaceRecognition.ViewModels
 
         private static FaceItemViewModel CreateFaceItem(Face face, File file, Person person)
         {
-            var item = new FaceItemViewModel(file)
+            return new FaceItemViewModel(file)
             {
                 FaceKey = face.PKFace,
                 FaceGuid = face.Guid,
@@ -526,7 +525,6 @@ namespace Elnolin.Plugins.FaceRecognition.ViewModels
                 PersonName = person.PersonName,
                 PersonKeyFace = person.FKKeyFace
             };
-            return item;
         }
 
         private void SetDetailCollection(IEnumerable<FaceItemViewModel> faces)

@@ -6,7 +6,6 @@ namespace Elnolin.Plugins.FaceRecognition.ViewModels
     public enum NotifyCustomCollectionChangedAction
     {
         Add,
-        Remove,
-        Reset
+        Remove
     }
 }

@@ -1,12 +1,10 @@
 namespace Elnolin.Plugins.FaceRecognition.ViewModels
 {
     /// <summary>
-    /// Undefined is 0, the default value of an unset TagKind.
+    /// The kind of a tag item; the faces plug-in's tag items are persons.
     /// </summary>
     public enum TagKind
     {
-        Undefined = 0,
-        Tag,
         Person
     }
 }

@@ -5,8 +5,6 @@ namespace Belnomex.Modules.Flash.ExternalInterface.Readers
     /// </summary>
     public interface IProjectReader
     {
-        string Document { get; }
-
         string ProductId { get; }
 
         string ProductPlu { get; }
