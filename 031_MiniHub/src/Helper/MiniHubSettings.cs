@@ -3,7 +3,6 @@ namespace MiniHub.Helper
     using System;
     using System.Diagnostics;
     using System.IO;
-    using System.Linq;
     using System.Windows;
     using System.Xml.Serialization;
 

@@ -1,6 +1,5 @@
 using System.Globalization;
 using Elnolin.Sdk.ExternalPlaylist;
-using MiniHub.Views;
 
 namespace MiniHub.ViewModels
 {

@@ -23,10 +23,6 @@ namespace EvdaZa.Helper
 		{
 			get
 			{
-				var list = collection as IList;
-				if (list != null)
-					return index >= 0 && index < list.Count ? list[index] : null;
-
 				if (index >= 0)
 				{
 					foreach (var item in collection)

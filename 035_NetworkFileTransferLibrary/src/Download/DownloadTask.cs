@@ -309,8 +309,7 @@ namespace NetworkFileTransferLibrary.Download
                 else if (e.Result == DownloadResult.Canceled)
                 {
                     // Only Stop, Pause, Terminate and Restart abort a request, and they set the
-                    // state themselves. Ending the task here closed the file under the segments
-                    // still running, so their data was lost while their positions were saved.
+                    // state themselves; the segments still running keep writing to the file.
                     return;
                 }
                 else if (e.Result == DownloadResult.Successful)
