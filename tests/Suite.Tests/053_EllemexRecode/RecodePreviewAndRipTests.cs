@@ -31,13 +31,14 @@ namespace Suite.Tests.P053
         [Fact]
         public void WaveformOfAWavShowsItsSamples() => InFolder(folder =>
         {
+            // an 8-bit mono tone at 22,050 Hz: the renderer asks for (and reads) 16-bit stereo at 44,100 Hz
             string wav = Path.Combine(folder, "tone.wav");
             using (var writer = new BinaryWriter(File.Create(wav)))
             {
-                writer.Write("RIFF".ToCharArray()); writer.Write(36 + 88200); writer.Write("WAVEfmt ".ToCharArray());
-                writer.Write(16); writer.Write((short)1); writer.Write((short)2); writer.Write(44100); writer.Write(176400); writer.Write((short)4); writer.Write((short)16);
-                writer.Write("data".ToCharArray()); writer.Write(88200);
-                for (int i = 0; i < 22050; i++) { short v = (short)(20000 * Math.Sin(i * 0.0627)); writer.Write(v); writer.Write(v); }
+                writer.Write("RIFF".ToCharArray()); writer.Write(36 + 11024); writer.Write("WAVEfmt ".ToCharArray());
+                writer.Write(16); writer.Write((short)1); writer.Write((short)1); writer.Write(22050); writer.Write(22050); writer.Write((short)1); writer.Write((short)8);
+                writer.Write("data".ToCharArray()); writer.Write(11024);
+                for (int i = 0; i < 11024; i++) { writer.Write((byte)(128 + 80 * Math.Sin(i * 0.1254))); }
             }
             Type renderer = typeof(OptionsHelper).Assembly.GetType("Ellemex.Recode.Helper.WaveformRenderer");
             object waveform = Activator.CreateInstance(renderer, new object[] { wav, null, TimeSpan.FromSeconds(0.5) });
