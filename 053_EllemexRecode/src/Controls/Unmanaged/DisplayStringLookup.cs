@@ -23,9 +23,6 @@ namespace Ellemex.Recode.Controls.Unmanaged
         public static string RecodeCoreButtonRestartJob => StringLoader.LoadString("RecodeCoreButtonRestartJob");
         public static string RecodeCoreButtonStartJob => StringLoader.LoadString("RecodeCoreButtonStartJob");
         public static string RecodeCoreButtonStartPauseAllJobs => StringLoader.LoadString("RecodeCoreButtonStartPauseAllJobs");
-        public static string RecodeCoreLinkBurnRightsDownload => StringLoader.LoadString("RecodeCoreLinkBurnRightsDownload");
-        public static string RecodeCoreMenuHelp => StringLoader.LoadString("RecodeCoreMenuHelp");
-        public static string RecodeCoreMenuTools => StringLoader.LoadString("RecodeCoreMenuTools");
         public static string RecodeCoreOptionsCheckBoxKeepMenusInOriginalQuality => StringLoader.LoadString("RecodeCoreOptionsCheckBoxKeepMenusInOriginalQuality");
         public static string RecodeCoreOptionsCheckBoxLaunchMiniHub => StringLoader.LoadString("RecodeCoreOptionsCheckBoxLaunchMiniHub");
         public static string RecodeCoreOptionsCheckBoxLimitImportingFiles => StringLoader.LoadString("RecodeCoreOptionsCheckBoxLimitImportingFiles");
@@ -49,14 +46,6 @@ namespace Ellemex.Recode.Controls.Unmanaged
         public static string RecodeCoreLabelVideoBitrate => StringLoader.LoadString("RecodeCoreLabelVideoBitrate");
         public static string RecodeCoreLabelVideoCodec => StringLoader.LoadString("RecodeCoreLabelVideoCodec");
         public static string RecodeCoreLinkImportOnlineVideoInfo => StringLoader.LoadString("RecodeCoreLinkImportOnlineVideoInfo");
-        public static string RecodeCoreMenuAbout => StringLoader.LoadString("RecodeCoreMenuAbout");
-        public static string RecodeCoreMenuDiscInfo => StringLoader.LoadString("RecodeCoreMenuDiscInfo");
-        public static string RecodeCoreMenuEraseDisc => StringLoader.LoadString("RecodeCoreMenuEraseDisc");
-        public static string RecodeCoreMenuGetStarted => StringLoader.LoadString("RecodeCoreMenuGetStarted");
-        public static string RecodeCoreMenuManuals => StringLoader.LoadString("RecodeCoreMenuManuals");
-        public static string RecodeCoreMenuOnlineTutorials => StringLoader.LoadString("RecodeCoreMenuOnlineTutorials");
-        public static string RecodeCoreMenuOnTheWeb => StringLoader.LoadString("RecodeCoreMenuOnTheWeb");
-        public static string RecodeCoreMenuOptions => StringLoader.LoadString("RecodeCoreMenuOptions");
         public static string RecodeCoreOptionsLabelAddAudioLanguage => StringLoader.LoadString("RecodeCoreOptionsLabelAddAudioLanguage");
         public static string RecodeCoreOptionsLabelAddSubtitleLanguage => StringLoader.LoadString("RecodeCoreOptionsLabelAddSubtitleLanguage");
         public static string RecodeCoreOptionsLabelDefaultOutputFolder => StringLoader.LoadString("RecodeCoreOptionsLabelDefaultOutputFolder");
