@@ -1,5 +1,6 @@
 using System.Windows;
 using System.Windows.Controls;
+using System.Windows.Data;
 using System.Windows.Input;
 using Ellemex.Recode.JobManager;
 using Ellemex.Framework.UXLibrary.Controls;
@@ -246,6 +247,14 @@ namespace Ellemex.Recode.Dialogs
                 this.Close();
                 return;
             }
+        }
+
+        /// <summary>
+        /// A value typed into the editor has reached the working copy, so OnOK applies it.
+        /// </summary>
+        private void OnProfileEdited(object sender, DataTransferEventArgs e)
+        {
+            _editProfileViewModel.ProfileIsChanged = true;
         }
 
         private void OnShowItemMenusOnAlt(object sender, KeyEventArgs e)
