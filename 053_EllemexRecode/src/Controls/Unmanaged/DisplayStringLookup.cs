@@ -63,7 +63,5 @@ namespace Ellemex.Recode.Controls.Unmanaged
         public static string RecodeCoreOptionsSubTitlePlayback => StringLoader.LoadString("RecodeCoreOptionsSubTitlePlayback");
         public static string RecodeCoreOptionsSubTitlePowerManagement => StringLoader.LoadString("RecodeCoreOptionsSubTitlePowerManagement");
         public static string RecodeCoreOptionsSubTitleSubtitleLanguages => StringLoader.LoadString("RecodeCoreOptionsSubTitleSubtitleLanguages");
-        public static string RecodeCoreWindowButtonSave => StringLoader.LoadString("RecodeCoreWindowButtonSave");
-        public static string RecodeCoreWindowButtonSaveAs => StringLoader.LoadString("RecodeCoreWindowButtonSaveAs");
     }
 }
