@@ -24,7 +24,6 @@ namespace Ellemex.Recode.Controls
         public static readonly DependencyProperty IsDragAndDropRunningProperty = DependencyProperty.Register("IsDragAndDropRunning", typeof(bool), typeof(StreamSelectionControl));
         public static readonly DependencyProperty OutputIsDVDProperty = DependencyProperty.Register("OutputIsDVD", typeof(bool), typeof(StreamSelectionControl));
         public static readonly DependencyProperty StreamContainerProperty = DependencyProperty.Register("StreamContainer", typeof(IItem), typeof(StreamSelectionControl), new UIPropertyMetadata(new PropertyChangedCallback(OnStreamContainerChanged)));
-        public static readonly DependencyProperty SelectionChangedProperty = DependencyProperty.Register("SelectionChanged", typeof(RoutedEventHandler), typeof(StreamSelectionControl));
         public static readonly DependencyProperty AudioStreamsProperty = DependencyProperty.Register("AudioStreams", typeof(ObservableCollection<AudioProfileEditVM>), typeof(StreamSelectionControl));
         public static readonly DependencyProperty SubtitleStreamsProperty = DependencyProperty.Register("SubtitleStreams", typeof(IEnumerable<object>), typeof(StreamSelectionControl));
         public static readonly DependencyProperty ShowFileSizeProperty = DependencyProperty.Register("ShowFileSize", typeof(bool), typeof(StreamSelectionControl), new UIPropertyMetadata(true));
@@ -339,11 +338,7 @@ namespace Ellemex.Recode.Controls
             set { SetValue(StreamContainerProperty, value); }
         } 
 
-        public RoutedEventHandler SelectionChanged
-        {
-            get { return (RoutedEventHandler)GetValue(SelectionChangedProperty); }
-            set { SetValue(SelectionChangedProperty, value); }
-        } 
+        public event RoutedEventHandler SelectionChanged;
 
         public ObservableCollection<AudioProfileEditVM> AudioStreams
         {
