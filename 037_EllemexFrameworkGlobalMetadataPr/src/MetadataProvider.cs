@@ -1046,11 +1046,11 @@ namespace Ellemex.Framework.GlobalMetadataProvider
             }
             finally
             {
-                if (propertyValueRegistry != null)
+                if (propertyValueRegistry != null && Marshal.IsComObject(propertyValueRegistry))
                     Marshal.ReleaseComObject(propertyValueRegistry);
-                if (objectGeneralMetadata != null)
+                if (objectGeneralMetadata != null && Marshal.IsComObject(objectGeneralMetadata))
                     Marshal.ReleaseComObject(objectGeneralMetadata);
-                if (generalContainer != null)
+                if (generalContainer != null && Marshal.IsComObject(generalContainer))
                     Marshal.ReleaseComObject(generalContainer);
                 if (mds != null && Marshal.IsComObject(mds))
                     Marshal.ReleaseComObject(mds);
@@ -1202,7 +1202,7 @@ namespace Ellemex.Framework.GlobalMetadataProvider
                     INMCFPropertyValueString pvString = (INMCFPropertyValueString)propertyValueRegistry.CreateInstanceOfType("NMCF.PVT.String");
                     pvString.Set(value as string);
                     container.SetProperty(id, pvString);
-                    Marshal.ReleaseComObject(pvString);
+                    if (Marshal.IsComObject(pvString)) Marshal.ReleaseComObject(pvString);
                     return true;
                 }
 
@@ -1211,7 +1211,7 @@ namespace Ellemex.Framework.GlobalMetadataProvider
                     INMCFPropertyValueLong pvInt = (INMCFPropertyValueLong)propertyValueRegistry.CreateInstanceOfType("NMCF.PVT.Long");
                     pvInt.Set((int)value);
                     container.SetProperty(id, pvInt);
-                    Marshal.ReleaseComObject(pvInt);
+                    if (Marshal.IsComObject(pvInt)) Marshal.ReleaseComObject(pvInt);
                     return true;
                 }
 
@@ -1248,7 +1248,7 @@ namespace Ellemex.Framework.GlobalMetadataProvider
                     byte[] array = (byte[])value;
                     pvBytes.Set(array.Length, ref array[0]);
                     container.SetProperty(id, pvBytes);
-                    Marshal.ReleaseComObject(pvBytes);
+                    if (Marshal.IsComObject(pvBytes)) Marshal.ReleaseComObject(pvBytes);
                     return true;
                 }
 

@@ -1,7 +1,9 @@
 // Stand-in for the native NMDataServices component's COM interop: the property container of the
 // metadata the metadata accessor hands out, holding its values in memory. Reading a property that was
 // never set fails like the native one, with a COMException of HRESULT 0x80070490 (element not found).
-// A dimension (the picture size of a video) is kept as a Size.
+// A dimension (the picture size of a video) is kept as a Size. Its value type registry creates the values
+// of the types that the metadata accessor writes into a file (strings, longs and bytes); a value set with
+// SetProperty is kept as the plain value it holds.
 using System.Collections.Generic;
 using System.Drawing;
 using System.Runtime.InteropServices;
@@ -20,7 +22,8 @@ namespace NMDataServicesLib
 
         public void SetProperty(string id, object value)
         {
-            Values[id] = value;
+            var created = value as PropertyValue;
+            Values[id] = created != null ? created.Value : value;
         }
 
         public string GetString(string id)
@@ -61,10 +64,9 @@ namespace NMDataServicesLib
             return list;
         }
 
-        // Creating typed values is native work that is not stood in for.
         public INMCFPropertyValueTypeRegistry GetPropertyValueTypeRegistry()
         {
-            throw NMDataServicesNotAvailable.Create();
+            return new PropertyValueTypeRegistry();
         }
 
         // The basic type follows the value kept: string, int, double, byte and dimension values
@@ -123,6 +125,40 @@ namespace NMDataServicesLib
             if (!Values.TryGetValue(id, out value))
                 throw new COMException("Element not found.", unchecked((int)0x80070490));
             return value;
+        }
+
+        // The other types (Int64, Double, Boolean, DateTime, Dimension) are not registered here: the
+        // accessor writes none of them into a file.
+        private class PropertyValueTypeRegistry : INMCFPropertyValueTypeRegistry
+        {
+            public object CreateInstanceOfType(string typeName)
+            {
+                switch (typeName)
+                {
+                    case "NMCF.PVT.String":
+                    case "NMCF.PVT.Long":
+                        return new PropertyValue();
+                    case "NMCF.PVT.Bytes":
+                        return new NMCFPropertyValueBytesClass();
+                    default:
+                        throw NMDataServicesNotAvailable.Create();
+                }
+            }
+        }
+
+        private class PropertyValue : INMCFPropertyValueString, INMCFPropertyValueLong
+        {
+            internal object Value;
+
+            public void Set(string value)
+            {
+                Value = value;
+            }
+
+            public void Set(int value)
+            {
+                Value = value;
+            }
         }
     }
 }

@@ -1,8 +1,11 @@
 using System;
 using System.IO;
+using System.Linq;
 using System.Text;
 using Ellemex.Framework.SmmBasics;
 using Ellemex.Framework.SmmContracts;
+using NMCoFoundationLib;
+using NMDataServicesLib;
 using Xunit;
 
 namespace Suite.Tests.P037
@@ -48,6 +51,31 @@ namespace Suite.Tests.P037
                 Dimension size = metadata.GetStreamMetadata(0).GetDimension(keys[1]);
                 Assert.Equal(320, size.Width);
                 Assert.Equal(240, size.Height);
+            }
+            finally
+            {
+                File.Delete(file);
+            }
+        }
+
+        // A Title and Genre stored through the provider (as Recode stores them after a conversion) go into a
+        // made mp3 (20 silent MPEG-1 layer III frames): a new accessor reads them from the file.
+        [Fact]
+        public void StoredTagsAreWrittenIntoTheFile()
+        {
+            string file = Path.Combine(Path.GetTempPath(), "p037-" + Guid.NewGuid().ToString("N") + ".mp3");
+            var frame = new byte[417];
+            frame[0] = 0xFF; frame[1] = 0xFB; frame[2] = 0x90;
+            File.WriteAllBytes(file, Enumerable.Repeat(frame, 20).SelectMany(b => b).ToArray());
+            try
+            {
+                var values = new PropertyContainer();
+                values.SetString(PropertyKeyFactory.Create(PredefinedPropertyKey.Title), "Song");
+                values.SetString(PropertyKeyFactory.Create(PredefinedPropertyKey.Genre), "Jazz");
+                Ellemex.Framework.MediaLibrary.MediaLibrary.GlobalMetadataProvider.StoreMetadata(new MediaPath(new Uri(file)), values, new DateTime());
+                var fromFile = (INMCFPropertyContainer2)UriAccessFactory.OpenUriAs<INMDSGetObjectMetaData>(new Uri(file)).GetObjectMetaData(0).GetGeneralMetaData();
+                Assert.Equal("Song", fromFile.GetString("NMDS.MetaData.Title"));
+                Assert.Equal("Jazz", fromFile.GetString("NMDS.MetaData.Genre"));
             }
             finally
             {

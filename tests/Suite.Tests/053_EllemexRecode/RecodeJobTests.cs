@@ -127,6 +127,48 @@ namespace Suite.Tests.P053
             }
         }
 
+        private static byte[] Chunk(string id, params byte[][] parts)
+        {
+            byte[] data = parts.SelectMany(p => p).ToArray();
+            return System.Text.Encoding.ASCII.GetBytes(id).Concat(BitConverter.GetBytes(data.Length)).Concat(data).ToArray();
+        }
+
+        private static byte[] Data(string text, params int[] values)
+        {
+            return System.Text.Encoding.ASCII.GetBytes(text).Concat(values.SelectMany(BitConverter.GetBytes)).ToArray();
+        }
+
+        // The streams of a made AVI (H.264 video, MP3 audio) give IsAllowedByLicense the limitations of their codecs.
+        // The check itself (LicenseHelper, through App.Current) and PttFileAudioStream's constructor need WPF: the
+        // audio stream's GetAudioEncoding is joined as its Init does it.
+        [Fact]
+        public void StreamsOfAFileGiveTheLicenceLimitationsOfTheirCodecs()
+        {
+            string file = Path.Combine(Path.GetTempPath(), "p053lic-" + Guid.NewGuid().ToString("N") + ".avi");
+            byte[] video = Chunk("LIST", Data("strl"), Chunk("strh", Data("vidsH264", 0, 0, 0, 1, 25, 0, 100, 0, 0, 0, 0, 0)), Chunk("strf", Data("", 40, 320, 240, 0x180001), Data("H264", 0, 0, 0, 0, 0)));
+            byte[] audio = Chunk("LIST", Data("strl"), Chunk("strh", Data("auds\0\0\0\0", 0, 0, 0, 1, 44100, 0, 176400, 0, 0, 0, 0, 0)), Chunk("strf", Data("", 0x20055, 44100, 16000, 1)));
+            byte[] hdrl = Chunk("LIST", Data("hdrl"), Chunk("avih", Data("", 40000, 0, 0, 0, 100, 0, 2, 0, 320, 240, 0, 0, 0, 0)), video, audio);
+            File.WriteAllBytes(file, Chunk("RIFF", Data("AVI "), hdrl, Chunk("LIST", Data("movi"))));
+            try
+            {
+                var path = new MediaPath(new Uri(file));
+                var metadata = Ellemex.Framework.MediaLibrary.MediaLibrary.GlobalMetadataProvider.GetMetadata(path, MetadataHelper.PropertySets.All, path.TryGetLastWriteTimeUtc());
+                var videoStream = new PttFileVideoStream(metadata.GetStreamMetadata(0), null, null, null, "Stream0", false, 0);
+                Assert.Equal(Ellemex.License.LicenseLimitationId.AVCENCODING, videoStream.LicenseLimitation);
+
+                var audioStream = metadata.GetStreamMetadata(1);
+                var args = new object[] { audioStream.GetStringValue(PredefinedPropertyKey.StreamFormat), audioStream.GetInt32Value(PredefinedPropertyKey.NumberOfChannels), Ellemex.License.LicenseLimitationId.Unknown };
+                var encoding = typeof(PttFileVideoStream).Assembly.GetType("Ellemex.Recode.Encoding.PTT.MediaSource.PttFileAudioStream").GetMethod("GetAudioEncoding").Invoke(null, args);
+                Assert.Equal(AudioEncoding.Mp3, encoding);
+                Assert.Equal(Ellemex.License.LicenseLimitationId.NEROAACCODECLAME, args[2]);
+                Assert.Equal(new[] { 2, 44100, 128000 }, new[] { (int)args[1], audioStream.GetInt32Value(PredefinedPropertyKey.SamplingRate), audioStream.GetInt32Value(PredefinedPropertyKey.Bitrate) });
+            }
+            finally
+            {
+                File.Delete(file);
+            }
+        }
+
         [Fact]
         public void EveryProfileOfferedGetsAnEncoderThatTakesItsSettings()
         {
