@@ -31,7 +31,7 @@ namespace BurnAPILib
         /// <param name="sourceFiles">the files to write, in their order</param>
         /// <param name="imageFileName">the image file, or the file of the recorder's disc, to write; null when nothing is written</param>
         /// <param name="writingPhase">Writing, or Simulating when nothing shall be written</param>
-        /// <param name="prepare">tells, from the size in sectors, whether the target takes the content; may be null</param>
+        /// <param name="prepare">tells, from the size in sectors, whether the content can be read and the target takes it; may be null</param>
         /// <param name="written">told the size in sectors once everything is written; may be null</param>
         internal BurnProgress(IList<string> sourceFiles, string imageFileName, BurnAPILib_BurnPhase writingPhase, Func<int, BurnAPILib_BurnError> prepare, Action<int> written)
         {
@@ -55,7 +55,7 @@ namespace BurnAPILib
                 BurnAPILib_BurnError error = prepare == null ? BurnAPILib_BurnError.BurnAPI_NoError : prepare(sectors);
                 if (error != BurnAPILib_BurnError.BurnAPI_NoError)
                 {
-                    End(error, "The target can't take the compilation: " + error + ".");
+                    End(error, "The compilation can't be burnt: " + error + ".");
                     return;
                 }
                 SetState(writingPhase, 0, "");

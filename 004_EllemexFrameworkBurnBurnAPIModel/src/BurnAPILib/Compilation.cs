@@ -24,6 +24,14 @@ namespace BurnAPILib
             get { return ""; }
         }
 
+        /// <summary>
+        /// Why the content can't be read, or NoError; the burn then ends with it.
+        /// </summary>
+        internal virtual BurnAPILib_BurnError ReadError
+        {
+            get { return BurnAPILib_BurnError.BurnAPI_NoError; }
+        }
+
         public void GetDiscLayout(out int NumSessions, out int NumTracks)
         {
             NumSessions = 1;
@@ -59,7 +67,7 @@ namespace BurnAPILib
 
         public IBurnProgress BurnToImage(string ImageFileName, bool Finalize)
         {
-            return new BurnProgress(SourceFiles, ImageFileName, BurnAPILib_BurnPhase.BurnAPI_BurnPhase_Writing, null, null);
+            return new BurnProgress(SourceFiles, ImageFileName, BurnAPILib_BurnPhase.BurnAPI_BurnPhase_Writing, sectors => ReadError, null);
         }
     }
 }

@@ -180,7 +180,7 @@ namespace BurnAPILib
             BurnAPISessionStatus written = finalize ? BurnAPISessionStatus.BurnAPI_SessionClosedDiscClosed : BurnAPISessionStatus.BurnAPI_SessionClosedDiscAppendable;
             return new BurnProgress(compilation.SourceFiles, simulate ? null : discFile,
                 simulate ? BurnAPILib_BurnPhase.BurnAPI_BurnPhase_Simulating : BurnAPILib_BurnPhase.BurnAPI_BurnPhase_Writing,
-                CheckDisc,
+                sectors => compilation.ReadError != BurnAPILib_BurnError.BurnAPI_NoError ? compilation.ReadError : CheckDisc(sectors),
                 sectors => { if (!simulate) SetDisc(written, sectors, label); });
         }
 

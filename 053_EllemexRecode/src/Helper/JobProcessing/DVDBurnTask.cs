@@ -19,6 +19,7 @@ namespace Ellemex.Recode.Helper.JobProcessing
         private readonly int _copies;
         private readonly RecodeJob _job;
         private BurnContext _context;
+        private volatile bool _stopRequested;
 
         public DVDBurnTask(JobVMBase jobViewModel, double progressRange, string dvdFolder, int copies, RecodeJob job)
         {
@@ -52,6 +53,7 @@ namespace Ellemex.Recode.Helper.JobProcessing
 
         public override void Stop()
         {
+            _stopRequested = true;
             var context = _context;
             if (context != null && context.CurrentAction != null && context.CurrentAction.CanAbort)
             {
@@ -60,8 +62,8 @@ namespace Ellemex.Recode.Helper.JobProcessing
         }
 
         /// <summary>
-        /// Writes the DVD folder to the target (a recorder or an image recorder) and waits for the
-        /// end; the task ends Done, Failed (with the engine's report) or Aborted.
+        /// Writes the DVD folder to the target (a recorder or an image recorder) once per copy and
+        /// waits for the end; the task ends Done, Failed (with the engine's report) or Aborted.
         /// </summary>
         internal void Burn(BurnHelper helper, OpticalDevice target, string dvdFolder, int copies)
         {
@@ -74,24 +76,37 @@ namespace Ellemex.Recode.Helper.JobProcessing
                 compilation.RootNode.AddRecursive(Directory.GetDirectories(dvdFolder).ToList(), DirectoryFillMode.FillAbortOnError);
                 _context.TargetDevice = target;
                 _context.Compilation = compilation;
-                _context.CopyNumber = copies;
                 _context.ActionFinished += onFinished;
                 var burn = _context.Actions.Burn;
-                if (!burn.CanStart)
+                OpticalMedia burnt = null;
+                for (int copy = 1; copy <= copies; copy++)
                 {
-                    ErrorMessage = StringLoader.LoadString("idsBurningFailed");
-                    TaskState = TaskState.Failed;
-                    return;
-                }
-                if (copies > 1)
-                {
-                    burn.StartMultiBurning((uint)copies);
-                }
-                else
-                {
+                    if (copy > 1)
+                    {
+                        // StartMultiBurning makes several copies of a disc copy only, so each copy is
+                        // burnt alone; between copies the tray opens, as between a disc copy's, and the
+                        // burn waits for a new blank disc.
+                        _context.Actions.Eject.Start();
+                        while (!_stopRequested && (target.CurrentDiscInDrive == null || target.CurrentDiscInDrive == burnt || target.CurrentDiscInDrive.SessionStatus != SessionStatus.EmptyDisc))
+                        {
+                            Thread.Sleep(500);
+                        }
+                        if (_stopRequested)
+                        {
+                            TaskState = TaskState.Aborted;
+                            return;
+                        }
+                    }
+                    burnt = target.CurrentDiscInDrive;
+                    finished.Reset();
+                    _context.CopyNumber = copy;
                     burn.Start();
+                    finished.WaitOne();
+                    if (_context.LastError != null && _context.LastError.FinalResult != BurnError.NoError)
+                    {
+                        break;
+                    }
                 }
-                finished.WaitOne();
                 var result = _context.LastError;
                 if (result == null || result.FinalResult == BurnError.NoError)
                 {
