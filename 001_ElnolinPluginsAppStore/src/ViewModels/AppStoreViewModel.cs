@@ -48,7 +48,7 @@ namespace Elnolin.Plugins.AppStore.ViewModels
         private const string CommandPrefixAddSerialNumber = "/a";
         private const string CommandPrefixRemoveSerialNumber = "/r";
         private const string CommandPrefixShowBluePlayerShortcut = "/s";
-        private const string DolbyFilesLinkUri = "http://www.vendor.example/download.php?id=nap1";
+        private const string DolbyFilesLinkUri = "https://www.vendor.example/download.php?id=nap1";
         
         private string xmlSnip;
         private int generationId;
