@@ -34,6 +34,10 @@ namespace Ellemex.Framework.Burn.BurnAPIModel
             {
                 throw new InvalidCastException("The given compilation is not a BurnAPI ImageCompilation!");
             }
+            if (_updateVirtualDiscThread != null)
+            {
+                _updateVirtualDiscThread.CancelAsync();
+            }
             _updateVirtualDiscThread = new BackgroundWorker();
             _updateVirtualDiscThread.WorkerSupportsCancellation = true;
             _updateVirtualDiscThread.WorkerReportsProgress = false;
@@ -88,6 +92,10 @@ namespace Ellemex.Framework.Burn.BurnAPIModel
         /// </summary>
         private void UpdateVirtualDiscCompleted(object sender, RunWorkerCompletedEventArgs e)
         {
+            if (sender != _updateVirtualDiscThread)
+            {
+                return;
+            }
             if (e.Cancelled)
             {
                 // Both cancellation and failure end in NoInformationAvailable. Only the log level tells
