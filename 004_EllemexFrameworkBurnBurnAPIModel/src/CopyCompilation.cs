@@ -75,6 +75,9 @@ namespace Ellemex.Framework.Burn.BurnAPIModel
             get { return _sourceDrive; }
             set
             {
+                if (_sourceDrive != null)
+                    DependencyPropertyDescriptor.FromProperty(OpticalDevice.DiscRecognitionStatusProperty,
+                                                   typeof(OpticalDevice)).RemoveValueChanged(_sourceDrive, SourceMediaChange);
                 // An image recorder cannot serve as the source. The field is cleared and the
                 // change is reported before throwing, so bindings see no source at all instead of
                 // the old one.
@@ -101,8 +104,8 @@ namespace Ellemex.Framework.Burn.BurnAPIModel
                 ((BurnAPILib.ICopyCompilation)PhysicalCompilation).SetSourceDrive(burnDevice);
        
                 ReportPropertyChanged("SourceDrive");
-                // The value-changed handler is added on every set, and it is never removed from
-                // drives that were set earlier.
+                // The value-changed handler is added on every set, after being removed from the
+                // drive that was set earlier.
                 DependencyPropertyDescriptor mediaStatus = DependencyPropertyDescriptor.FromProperty(OpticalDevice.DiscRecognitionStatusProperty,
                                                    typeof(OpticalDevice));
 
