@@ -69,8 +69,8 @@ namespace Ellemex.Framework.Burn.UI
 			// well.
 			startTimer();
 
-			// If starting the erase throws either exception, the handler stays attached and the
-			// window stays open with its timer running.
+			// If starting the erase throws either exception, the timer stops, the handler is
+			// detached and the window closes, unless the failed start has already finished it.
 			try
 			{	
 				this.burnContextInt.ActionFinished += new BurnContext.ActionFinishedHandler(ProcessFinishedHandler);
@@ -78,9 +78,13 @@ namespace Ellemex.Framework.Burn.UI
 			}
 			catch (System.InvalidOperationException)
 			{
+				if (!this.allowedToClose)
+					ProcessFinishedHandler(this, null);
 			}
 			catch (System.Runtime.InteropServices.COMException)
 			{
+				if (!this.allowedToClose)
+					ProcessFinishedHandler(this, null);
 			}
 		}
 				
