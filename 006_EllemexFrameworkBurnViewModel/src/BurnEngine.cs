@@ -117,11 +117,12 @@ namespace Ellemex.Framework.Burn.ViewModel
 		/// </summary>
 		private void InitBurnEngine()
 		{
-			// Status stays NotInitialized until the provider raises its first CollectionChanged,
-			// since the handler is only subscribed here and not run once.
+			// Status is NotInitialized until the handler below evaluates the current device list once,
+			// after which each CollectionChanged from the provider updates it.
 			Status = BurnEngineStatus.NotInitialized;
 
 			_burnModel.OpticalDevicesProvider.CollectionChanged += UpdateEngineState;
+			UpdateEngineState(_burnModel.OpticalDevicesProvider, new NotifyCollectionChangedEventArgs(NotifyCollectionChangedAction.Reset));
 
 			try
 			{
