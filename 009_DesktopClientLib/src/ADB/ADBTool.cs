@@ -261,7 +261,7 @@ namespace DesktopClientLib.ADB
                 Trace.TraceInformation("proxy server started on {0}", mAdbServerPort);
             }
 
-            if (mAdbServerPort > 0)
+            if (mAdbServerPort > 0 && (mAdbPath != null || mAdbProxy != null))
             {
                 mState = State.Running;
             }
@@ -466,7 +466,7 @@ namespace DesktopClientLib.ADB
                             deviceSNs = null;
                         }
                     }
-                    else
+                    else if (mAdbProxy != null)
                     {
                         Trace.TraceInformation("Looking for the usb-devices via the internal tool");
                         try
