@@ -394,6 +394,18 @@ namespace DesktopClientLib.ADB
             // entry must be added before Start, or early lines are dropped with a warning.
             process.OutputDataReceived += new DataReceivedEventHandler (NetOutputDataHandler);
 
+            StringBuilder errorResults = new StringBuilder();
+            process.ErrorDataReceived += (sender, e) =>
+            {
+                if (!String.IsNullOrEmpty(e.Data))
+                {
+                    lock (errorResults)
+                    {
+                        errorResults.Append(System.Environment.NewLine + "  " + e.Data);
+                    }
+                }
+            };
+
             //pair object with sorting result.
             StringBuilder sortingResults = new StringBuilder();
             
@@ -406,23 +418,25 @@ namespace DesktopClientLib.ADB
             {
                 process.Start ();
                 process.BeginOutputReadLine();
+                process.BeginErrorReadLine();
                 bool ok = true;
 
                 // This loop waits in 30-second slices. It stops early, with ok set to false, when
-                // WaitForExit reports that the process ended. Otherwise it keeps going while
-                // ProcessExisted returns false, which happens when the PID is still listed in the
-                // process table.
+                // WaitForExit reports that the process ended. Otherwise it keeps going only while
+                // ProcessExisted returns true, which happens when the PID is no longer listed in
+                // the process table.
                 do
                 {
 
                     Trace.TraceWarning("Waiting for exit of the process {0}", process.Id);
                     if (process.WaitForExit(30 * 1000))
                     {
+                        process.WaitForExit();
                         ok = false;
                         break;
                     }
                 }
-                while (!ProcessExisted(process.Id));
+                while (ProcessExisted(process.Id));
 
                 // ok is still true only when the process was not seen to exit. Output reading is
                 // then cancelled and the entry is removed from outputIndexer here, because the
@@ -446,6 +460,7 @@ namespace DesktopClientLib.ADB
                     }
 
                     process.CancelOutputRead();
+                    process.CancelErrorRead();
 
                     lock (outputIndexer)
                     {
@@ -467,6 +482,11 @@ namespace DesktopClientLib.ADB
                     }
 
                     Thread.Sleep(5000);
+                }
+
+                lock (errorResults)
+                {
+                    sortingResults.Append(errorResults.ToString());
                 }
 
                 // An empty result becomes null only in the cancelled case. A process that exited
@@ -684,7 +704,7 @@ namespace DesktopClientLib.ADB
                  * The forward command returned because a forwarding from a (now) different port on the host to the on-device service already exists.
                  * Drop it from the collection and retry with a newly allocated port.
                  */
-                if (result != null && result.StartsWith("error:"))
+                if (result != null && result.TrimStart().StartsWith("error:"))
                 {
                     Trace.TraceWarning("forward tcp failed, adb {0} => retry", forwardArguments);
                     forwardedPorts.Remove(key);
