@@ -44,6 +44,20 @@ namespace DesktopClientLib.ADB
 	        new Mutex(false, "nas_06F56E8A-B9BC-48C5-863C-38EB834897E2");
 
 	    /// <summary>
+	    /// Waits for the named mutex; an abandoned mutex is still owned on return.
+	    /// </summary>
+	    private static void AcquireNasMutex()
+	    {
+	        try
+	        {
+	            sGlobalNasMutex.WaitOne();
+	        }
+	        catch (System.Threading.AbandonedMutexException)
+	        {
+	        }
+	    }
+
+	    /// <summary>
 	    /// The image name of Nas process
 	    /// </summary>
 	    const String NAS_STANDARD_PATH = "Ellemex.AndroidServer.exe";
@@ -333,6 +347,7 @@ namespace DesktopClientLib.ADB
 	    {
             lock (sGlobalNasMutex)
             {
+                AcquireNasMutex();
                 try
                 {
                     // if current NAS process is valid
@@ -342,6 +357,10 @@ namespace DesktopClientLib.ADB
                 catch (Exception)
                 {
                     //swallow it 
+                }
+                finally
+                {
+                    sGlobalNasMutex.ReleaseMutex();
                 }
             }
 
@@ -358,6 +377,7 @@ namespace DesktopClientLib.ADB
                 // if current NAS process is valid then release the reference count.
                 // we need to prevent the outdated process kill our process
 
+                AcquireNasMutex();
                 try
                 {
                 	// Passing false means a foreign server is never adopted here, so Stop only
@@ -378,6 +398,10 @@ namespace DesktopClientLib.ADB
                 {
                     Trace.TraceWarning("ADB exception in AdbProxy.Stop => ignore it");
                     // swallow it
+                }
+                finally
+                {
+                    sGlobalNasMutex.ReleaseMutex();
                 }
 
 			    // The identity is dropped even when the release failed, so a later call has to
