@@ -134,6 +134,12 @@ namespace DesktopClientLib.DeviceFinder
 
                 if (retVal == 0)
                 {
+                    mIsRunning = false;
+                    mWorkerTimer.Stop();
+                    mWorkerTimer = null;
+                    mMonitorEvent.Exit();
+                    mMonitorEvent = null;
+                    mDeviceChangeListener = null;
                     throw new ApplicationException(
                             "cannot start the adb tool");
                 }
@@ -307,7 +313,14 @@ namespace DesktopClientLib.DeviceFinder
                     // Called for its side effect only: it re-adds the forwarding entry in
                     // mDevicesIndexer when the entry was dropped, so the device keeps a local
                     // port. The returned url and port are not used here.
-                    String url = ConnectToDeviceImpl(usbDevice.device.Uri, out port);
+                    try
+                    {
+                        String url = ConnectToDeviceImpl(usbDevice.device.Uri, out port);
+                    }
+                    catch (Exception ex)
+                    {
+                        System.Diagnostics.Trace.TraceError("ConnectToDeviceImpl failed: " + ex.Message);
+                    }
                 }
 
                 if (usbDevice.serviceClient != null)
@@ -425,7 +438,11 @@ namespace DesktopClientLib.DeviceFinder
 
                     try
                     {
-                        String url = ConnectToDeviceImpl(usbDevice.device.Uri, out rport);
+                        String url;
+                        lock (mMutex)
+                        {
+                            url = ConnectToDeviceImpl(usbDevice.device.Uri, out rport);
+                        }
 
                         serviceClient = new ServiceClient(new Uri(url));
 
