@@ -54,8 +54,7 @@ namespace DesktopClientLib.ServiceHttpClient
 
 		public T ReadAsXmlSerializable<T>()
 		{
-			// Any read or parse error is logged and default(T) is returned, so callers cannot tell
-			// a failure from a null result.
+			// Any read or parse error is logged and then rethrown to the caller.
 			T result = default(T);
 			
 			try
@@ -67,7 +66,7 @@ namespace DesktopClientLib.ServiceHttpClient
 			catch (Exception exp)
 			{
 				Trace.TraceError("ReadAsXmlSerializable error " + exp.Message);
-				return result;
+				throw;
 			}
 			finally
 			{

@@ -65,5 +65,15 @@ namespace Suite.Tests.P009
                 Assert.Contains("<sDisplayName>Grace</sDisplayName>", post);
             }
         }
+
+        [Fact]
+        public void AnAnswerThatIsNotTheAskedXmlReachesTheCallerAsAnError()
+        {
+            using (var phone = new PhoneServiceStandIn())
+            {
+                phone.Answer("ContactsService/getRawContactsInGroup", 200, "<html><body>busy</body></html>");
+                Assert.Throws<System.InvalidOperationException>(() => ContactsService.getRawContactsInGroup(new ServiceClient(phone.BaseUri), 7, true, null));
+            }
+        }
     }
 }
