@@ -127,7 +127,7 @@ namespace DesktopClientLib.Services
             }
             else if (dwOrigin == (int)STREAM_SEEK.END)
             {
-                currentPosition = fileSize - dlibMove;
+                currentPosition = fileSize + dlibMove;
             }
 
             // Clamps position

@@ -75,5 +75,20 @@ namespace Suite.Tests.P009
                 Assert.Throws<System.InvalidOperationException>(() => ContactsService.getRawContactsInGroup(new ServiceClient(phone.BaseUri), 7, true, null));
             }
         }
+
+        [Fact]
+        public void AStreamSeekFromTheEndReadsTheTailOfTheFile()
+        {
+            using (var phone = new PhoneServiceStandIn())
+            {
+                phone.Answer("FileService/getFileAttibutes", 200, "<FileAttributes" + Ns + "><length>1000</length><isExists>true</isExists></FileAttributes>");
+                phone.Answer("FileService/read", 200, "TAIL");
+                var stream = new ComStreamWrapper(new ServiceClient(phone.BaseUri), "/sdcard/a.mp3");
+                stream.Seek(-4, (int)STREAM_SEEK.END, System.IntPtr.Zero);
+                stream.Read(new byte[4], 4, System.IntPtr.Zero);
+
+                Assert.Equal("GET FileService/read?path=%2Fsdcard%2Fa.mp3&offset=996&limit=4", phone.Requests.Last());
+            }
+        }
     }
 }
