@@ -268,6 +268,7 @@ namespace DesktopClientLib.Services {
                 if (file != null) {
                     file.Close(); file.Dispose();
                 }
+                stream.Close();
             }
         }
 
