@@ -186,6 +186,10 @@ namespace DesktopClientLib.bluetooth
 
         protected void OnAccept(IAsyncResult ar) {
             lock(mSyncRoot){
+                if( mState == BtConnPointState.Stopping
+                    || mState == BtConnPointState.Stopped ){
+                    return;
+                }
                 mPendingAccept = ar;
                 mAcceptHandle.Set();
             }
@@ -532,6 +536,12 @@ namespace DesktopClientLib.bluetooth
             
             lock(mSyncRoot){
                 TerminateAllClients();
+
+                try {
+                    mListener.Stop();
+                } catch(Exception e) {
+                    Console.WriteLine(e);
+                }
 
                 mAcceptHandle.Close();
                 mTcpRecvHandle.Close();
