@@ -1945,6 +1945,7 @@ namespace Ellemex.DeviceManagerLibrary
             INeDevDBValues videoFrameRates = null;
             INMTranscoderProfileExtensionEllemexDigitalAVC avcValue = null;
             INeDevDBValues bitMacroblocks = null;
+            INeDevDBValues useAvcBvop = null;
             INeDevDBValues useDbf = null;
             INeDevDBValues useCabac = null;
             INeDevDBValues useWp = null;
@@ -2052,8 +2053,8 @@ namespace Ellemex.DeviceManagerLibrary
                     avcValue.SetEnableMacroBlocks(enableBit);
 
                     bool enableBvop = false;
-                    bitMacroblocks = lookup.GetValues(NeDevDBValuesType.DEVDB_INFO_VIDEOOUTPUT_MACROBLOCKS);
-                    enableBvop = GetBool(bitMacroblocks);
+                    useAvcBvop = lookup.GetValues(NeDevDBValuesType.DEVDB_INFO_VIDEOOUTPUT_BVOP);
+                    enableBvop = GetBool(useAvcBvop);
                     avcValue.SetEnableBidirectionalPrediction(enableBvop);
                     
                     bool enableDbf = false;
@@ -2118,6 +2119,7 @@ namespace Ellemex.DeviceManagerLibrary
                 ReleaseComObject(avcValue);
 
                 ReleaseComObject(bitMacroblocks);
+                ReleaseComObject(useAvcBvop);
                 ReleaseComObject(useDbf);
                 ReleaseComObject(useCabac);
                 ReleaseComObject(useWp);
@@ -2594,7 +2596,8 @@ namespace Ellemex.DeviceManagerLibrary
                 type = "aac";
                 mode = "lc";
             }
-            else if (string.Equals(typeMode, "HE-AAC", StringComparison.OrdinalIgnoreCase))
+            else if (string.Equals(typeMode, "HE-AAC", StringComparison.OrdinalIgnoreCase)
+                || string.Equals(typeMode, "HE", StringComparison.OrdinalIgnoreCase))
             {
                 type = "aac";
                 mode = "he";
