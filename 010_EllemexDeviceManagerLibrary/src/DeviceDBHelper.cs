@@ -833,7 +833,7 @@ namespace Ellemex.DeviceManagerLibrary
                     }
                     else if (File.Exists(localVersionFileAbsolutePath))
                     {
-                        if (IsNewVersion(new Uri(localVersionFileAbsolutePath), new Uri(sourceVersionFileAbsolutePath)))
+                        if (!File.Exists(localDBFileAbsolutePath) || IsNewVersion(new Uri(localVersionFileAbsolutePath), new Uri(sourceVersionFileAbsolutePath)))
                         {
                             // Attributes are reset to Normal before overwriting, because File.Copy
                             // with overwrite fails on a read-only target.
@@ -844,7 +844,7 @@ namespace Ellemex.DeviceManagerLibrary
                             }
                             // The version file is written before the database. If the second copy
                             // fails, the version file already claims the new version and later
-                            // calls will not retry the copy.
+                            // calls will not retry the copy unless the database is missing.
                             File.Copy(sourceVersionFileAbsolutePath, localVersionFileAbsolutePath, true);
                             File.Copy(sourceDBFileAbsolutePath, localDBFileAbsolutePath, true);
                         }
