@@ -124,7 +124,7 @@ namespace Ellemex.DeviceManagerLibrary
                 File.Copy(newDbUri.LocalPath, currentDbUri.LocalPath, true);
             }
 
-            if (File.Exists(newVersionUri.LocalPath))
+            if (File.Exists(newVersionUri.LocalPath) && File.Exists(newDbUri.LocalPath))
             {
                 File.SetAttributes(currentVersionUri.LocalPath, FileAttributes.Normal);
                 File.Copy(newVersionUri.LocalPath, currentVersionUri.LocalPath, true);
@@ -185,6 +185,11 @@ namespace Ellemex.DeviceManagerLibrary
                 if(!ex.IsIORelatedException() && !(ex is InvalidOperationException))
                 {
                     throw;
+                }
+                System.Diagnostics.Trace.TraceWarning(ex.ToString());
+                if (File.Exists(targetPath.LocalPath))
+                {
+                    File.Delete(targetPath.LocalPath);
                 }
             }
         }
