@@ -827,8 +827,8 @@ namespace Ellemex.DeviceManagerLibrary
                 }
             });
 
+            connectorThread.IsBackground = true;
             connectorThread.Start();
-            connectorThread.Join();
         }
 
         /// <summary>
