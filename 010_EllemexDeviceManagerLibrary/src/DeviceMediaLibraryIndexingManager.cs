@@ -76,6 +76,13 @@ namespace Ellemex.DeviceManagerLibrary
             // Cancels running work before every known device is queued again.
             StopScanning();
 
+            lock (devicesToScan)
+            {
+                devicesToScan.Clear();
+            }
+            volumesUri.Clear();
+            scanningDevice = null;
+
             foreach (var device in devices)
             {
                 StartScanning(device);
