@@ -201,7 +201,7 @@ namespace Ellemex.DeviceManagerLibrary
 
         public override int GetHashCode()
         {
-            return base.GetHashCode();
+            return Uri == null ? 0 : Uri.GetHashCode();
         }
 
         #endregion
