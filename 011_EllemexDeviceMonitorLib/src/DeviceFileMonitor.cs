@@ -35,6 +35,7 @@ namespace Ellemex.DeviceMonitorLib
 		static readonly PathComparer pathComparer = new PathComparer();
 		private Dictionary<string, FileChangedEventArgs> accumulatedChanges
 			= new Dictionary<string, FileChangedEventArgs>(pathComparer);
+		private readonly object accumulatedChangesLock = new object();
 
 		public DeviceFileMonitor(Dispatcher dispatcher)
 		{
@@ -51,7 +52,7 @@ namespace Ellemex.DeviceMonitorLib
 			{
 				// Stopping the timer here and restarting it in finally, even on the early returns,
 				// makes every incoming event push the report back by another 0.5 s.
-				lock (accumulatedChanges)
+				lock (accumulatedChangesLock)
 				{
 					this.timer.Stop();
 					FileChangedEventArgs existingArgs = null;
@@ -138,7 +139,7 @@ namespace Ellemex.DeviceMonitorLib
 			var newAccumulatedChanges =
 				new Dictionary<string, FileChangedEventArgs>(pathComparer);
 			var changedFilesToReport = new List<FileChangedEventArgs>(accumulatedChanges.Count);
-			lock (accumulatedChanges)
+			lock (accumulatedChangesLock)
 			{
 				foreach (var change in accumulatedChanges)
 				{
