@@ -32,14 +32,18 @@ namespace Elnolin.Plugins.DiscCopy.ViewModels
                 return new GridLength(0.0);
             }
 
-            // The casts need exactly a double, a double and a bool at indexes 0 to 2; any other
-            // type throws.
-            var totalWidth = (double) values[0];
-            var maxWidth = (double) values[1];
-            var activate = (bool) values[2];
+            // The values need to be a double, a double and a bool at indexes 0 to 2; any other
+            // type collapses the column to zero width.
+            var totalWidth = values[0] as double?;
+            var maxWidth = values[1] as double?;
+            var activate = values[2] as bool?;
+            if (totalWidth == null || maxWidth == null || activate == null)
+            {
+                return new GridLength(0.0);
+            }
             // When active, the column takes half the total width, capped at the maximum. Total 800
             // and max 300 give min(300, 400) = 300; total 500 gives 250.
-            return new GridLength(activate ? Math.Min(maxWidth, totalWidth * 0.5) : 0.0);
+            return new GridLength(activate.Value ? Math.Min(maxWidth.Value, totalWidth.Value * 0.5) : 0.0);
         }
 
         /// <summary>
