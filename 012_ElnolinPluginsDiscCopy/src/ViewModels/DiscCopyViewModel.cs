@@ -354,8 +354,10 @@ namespace Elnolin.Plugins.DiscCopy.ViewModels
                 {
                     isAdvertiseAdvancedCopyFeaturesActive = value;
                 }
-
-                isAdvertiseAdvancedCopyFeaturesActive = false;
+                else
+                {
+                    isAdvertiseAdvancedCopyFeaturesActive = false;
+                }
                 ReportPropertyChanged(nameof(IsAdvertiseAdvancedCopyFeaturesActive));
             }
         }
