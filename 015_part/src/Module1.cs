@@ -748,6 +748,7 @@ internal partial class Module1
                 source = new string(hv(stream));
                 compressed = Compression.CompressString(source);
                 WPFHost.MarshalString(compressed, stream);
+                return true;
             }
             catch (Exception)
             {
