@@ -161,7 +161,7 @@ namespace Elnolin.Plugins.FaceRecognition.Controls
       {
         // Box and offsets scale by the container's size ratio, e.g. width 800 to 400 halves
         // LeftOffset and FaceWidth, keeping the box on the same part of the image.
-        double xDistance = e.NewSize.Width/e.PreviousSize.Width;
+        double xDistance = e.PreviousSize.Width > 0 ? e.NewSize.Width/e.PreviousSize.Width : 1;
         LeftOffset *= xDistance;
         FaceWidth *= xDistance;
         Canvas.SetLeft(faceArea, LeftOffset);
@@ -176,7 +176,7 @@ namespace Elnolin.Plugins.FaceRecognition.Controls
       }
       if (e.HeightChanged)
       {
-        double yDistance = e.NewSize.Height/e.PreviousSize.Height;
+        double yDistance = e.PreviousSize.Height > 0 ? e.NewSize.Height/e.PreviousSize.Height : 1;
         TopOffset *= yDistance;
         FaceHeight *= yDistance;
         Canvas.SetTop(faceArea, TopOffset);
