@@ -75,8 +75,8 @@ namespace Elnolin.Plugins.FaceRecognition.Converters
                     return 0;
                 }
 
-                // Example: value 256 and parameter 2 give 128.
-                return System.Convert.ToDouble(value, CultureInfo.InvariantCulture) / System.Convert.ToDouble(parameter, CultureInfo.InvariantCulture);
+                // Example: value 256 and parameter 2 give 256 / 2 - 28 = 100.
+                return System.Convert.ToDouble(value, CultureInfo.InvariantCulture) / System.Convert.ToDouble(parameter, CultureInfo.InvariantCulture) - 28.0;
             }
             catch (System.InvalidCastException )
             {
