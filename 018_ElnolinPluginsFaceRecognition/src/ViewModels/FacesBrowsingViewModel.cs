@@ -1828,7 +1828,7 @@ namespace Elnolin.Plugins.FaceRecognition.ViewModels
                                                {
                                                    foreach (var pair in groupPersons as System.Collections.Generic.List<KeyValuePair<Int64, IEnumerable<Int64>>>)
                                                    {
-                                                       this.UpdateItemCountInGroup(pair.Key, pair.Value);
+                                                       this.Dispatcher.BeginInvoke(DispatcherPriority.Background, new Action(() => this.UpdateItemCountInGroup(pair.Key, pair.Value)));
                                                    }
                                                },
                                                this.changedGroupPersons.ToList());
@@ -1844,12 +1844,13 @@ namespace Elnolin.Plugins.FaceRecognition.ViewModels
         {
             // group persons
             List<Int64> groupPersonKeys = this.faceGroupList.SelectMany(g => g.PersonKeys).Distinct().Where(key => personKeys.Contains(key)).ToList();
+            List<FacesGroupViewModel> groupSnapshot = this.faceGroupList.ToList();
 
             this.LibraryAdapter.BeginInvoke(mediaLibrary =>
                                             {
                                                 if (!groupPersonKeys.Any() && groupKey > -1)
                                                 {
-                                                    FacesGroupViewModel personGroup = this.faceGroupList.Where(item => item.GroupKey == groupKey).FirstOrDefault();
+                                                    FacesGroupViewModel personGroup = groupSnapshot.Where(item => item.GroupKey == groupKey).FirstOrDefault();
                                                     if (personGroup == null)
                                                     {
                                                         return;
@@ -1863,7 +1864,7 @@ namespace Elnolin.Plugins.FaceRecognition.ViewModels
                                                 {
                                                     var dic = new Dictionary<Int64, Int32>();
 
-                                                    List<FacesGroupViewModel> groups = this.faceGroupList.ToList();
+                                                    List<FacesGroupViewModel> groups = groupSnapshot.ToList();
                                                     foreach (FacesGroupViewModel group in groups)
                                                     {
                                                         if (groupPersonKeys.Any(personKey => group.PersonKeys.Contains(personKey)))
@@ -3028,7 +3029,7 @@ namespace Elnolin.Plugins.FaceRecognition.ViewModels
                                                                  // With one face selected, the slideshow starts at
                                                                  // that face and wraps around. Example: items A B C D
                                                                  // with C selected play C D A B.
-                                                                 if (this.SelectedFaceItems.Count == 1)
+                                                                 if (this.SelectedFaceItems?.Count == 1)
                                                                  {
                                                                      if (this.SelectedFaceItems[0] is FaceItemViewModel selectedItem)
                                                                      {
