@@ -287,7 +287,7 @@ namespace Elnolin.Plugins.FaceRecognition.ViewModels
                 
                 // Reselects the view for the moved item so the selection follows it to its new
                 // position.
-                if (sidebarItem.ItemContext != null)
+                if (sidebarItem != null && sidebarItem.ItemContext != null)
                 {
                     this.MainView.TrySelectView(sidebarItem.ViewMode, sidebarItem.ItemContext);
                 }
