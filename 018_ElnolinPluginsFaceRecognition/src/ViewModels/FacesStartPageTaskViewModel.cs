@@ -702,6 +702,7 @@ namespace Elnolin.Plugins.FaceRecognition.ViewModels
                 var personInformation = this.currentPersonInformationList.FirstOrDefault(person => person.PersonKey == this.currentPerson.PersonKey);
                 if (personInformation != null)
                 {
+                    this.displayPersonIndex = this.currentPersonInformationList.IndexOf(personInformation) - 1;
                     this.currentPersonInformationList.Remove(personInformation);
 
                     // Never add to the shared empty list; make a private list first.
@@ -742,7 +743,7 @@ namespace Elnolin.Plugins.FaceRecognition.ViewModels
                         this.displayPersonKey = -1;
                     }
 
-                    // The index now points past the removed entry, so the next call shows the
+                    // The index now points before the removed entry, so the next call shows the
                     // following person.
                     this.NextPerson(true);
                 }
