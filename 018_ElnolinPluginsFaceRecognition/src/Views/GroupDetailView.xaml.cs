@@ -120,7 +120,7 @@ namespace Elnolin.Plugins.FaceRecognition.Views
         private void ReportSelectionChanged()
         {
             // Selection changes that arrive before load or without a DataContext are ignored.
-            if ( IsLoaded && DataContext != null )
+            if ( IsLoaded && DataContext != null && viewModel != null )
             {
                 viewModel.SetSelectedItems(contentView.SelectedItems.OfType<IUIMediaItem>().ToArray());
             }
