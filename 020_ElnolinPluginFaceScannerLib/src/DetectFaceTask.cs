@@ -285,7 +285,7 @@ namespace Elnolin.Plugin.FaceScannerLib
                     return;
                 }
 
-                e.BasePhoto.IsCanceled = this.StopCallback() || availablePhoto.IsCanceled;
+                e.BasePhoto.IsCanceled = e.BasePhoto.IsCanceled || this.StopCallback() || availablePhoto.IsCanceled;
             }
             finally
             {
