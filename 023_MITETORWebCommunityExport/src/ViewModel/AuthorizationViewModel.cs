@@ -166,8 +166,12 @@ namespace MITETOR.WebCommunity.Export.ViewModel
 					}
 					catch (Exception exception )
 					{
-						HandleError(Strings.IDS_ERROR, exception, false);
-						throw;
+						MainThread.BeginInvoke( DispatcherPriority.Normal, new Action(() =>
+						{
+							Cursor = Cursors.Arrow;
+							HandleError(Strings.IDS_ERROR, exception, false);
+						}
+						) );
 					}
 				});
 		}
