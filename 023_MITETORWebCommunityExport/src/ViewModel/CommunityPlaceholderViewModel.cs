@@ -179,8 +179,8 @@ namespace MITETOR.WebCommunity.Export.ViewModel
 
         private void DoLogout(object obj)
         {
-            // The wait cursor is reset to the arrow on both handled outcomes; the general catch
-            // below leaves it unchanged.
+            // The wait cursor is reset to the arrow on every outcome, including the general catch
+            // below.
             Cursor = Cursors.Wait;
             ThreadPool.QueueUserWorkItem(x =>
             {
@@ -207,10 +207,13 @@ namespace MITETOR.WebCommunity.Export.ViewModel
                 }
                 catch (System.Exception e)
                 {
-                    // Unlike the branch above, this runs on the worker thread, and the rethrow
-                    // leaves the thread pool work item with an unhandled exception.
-                    HandleError(Strings.IDS_ERROR, e, false);
-                    throw;
+                    // Other exceptions are reported on the main thread and not rethrown, so the
+                    // thread pool work item ends normally.
+                    MainThread.BeginInvoke(DispatcherPriority.Normal, new System.Action(() =>
+                    {
+                        Cursor = Cursors.Arrow;
+                        HandleError(Strings.IDS_ERROR, e, false);
+                    }));
                 }
             });
         }
