@@ -161,6 +161,8 @@ namespace MITETOR.WebCommunity.Export.ViewModel
                 if (this.Providers.Count > 0)
                     this.WebExportProxy.SetAsCurrentCommunity(this.Providers[value].Id);
                  OnPropertyChanged(() => this.SelectedProvider);
+                 OnPropertyChanged(() => this.CommunityName);
+                 OnPropertyChanged(() => this.DetailsVisibility);
                  // Every selection change reloads the main area, including setting the same index
                  // again.
                  this.UpdateMainControl();
