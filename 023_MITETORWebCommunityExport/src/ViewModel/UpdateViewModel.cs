@@ -75,8 +75,15 @@ namespace MITETOR.WebCommunity.Export.ViewModel
       {
         // DidUpdate is set only if Update returns without throwing, so a failed update leaves it
         // false.
-        WebUpdateManager.Update();
-        DidUpdate = true;
+        try
+        {
+          WebUpdateManager.Update();
+          DidUpdate = true;
+        }
+        catch (Exception)
+        {
+          DidUpdate = false;
+        }
         // Closing the window must happen on the UI thread, hence the marshal back through
         // MainThread.
         MainThread.BeginInvoke(DispatcherPriority.Normal, new Action(() =>
