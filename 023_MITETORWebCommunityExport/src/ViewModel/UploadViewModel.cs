@@ -27,6 +27,8 @@ namespace MITETOR.WebCommunity.Export.ViewModel
 		ICommand _cancelCommand = null;
 		bool _transferNotificationsReceived = false;
 		ITransferStream _currentTransferStream = null;
+		bool _uploadFinishedPosted = false;
+		bool _uploadResultsShown = false;
 		#endregion
 
 		#region PROPERTIES
@@ -141,6 +143,10 @@ namespace MITETOR.WebCommunity.Export.ViewModel
 
 		void PostUploadFinishedNotification()
 		{
+			if (_uploadFinishedPosted)
+				return;
+
+			_uploadFinishedPosted = true;
 			NotificationCenter.Post(this, Model.Notifications.UploadDidFinish, null, true);
 			// Observing stops once the upload ends, so a late TranscodingDone or cancel request is
 			// not handled again.
@@ -496,9 +502,9 @@ namespace MITETOR.WebCommunity.Export.ViewModel
 				catch (Exception ex)
 				{
 					HandleError(StringResources.Strings.IDS_ERROR, ex, false);
-					// An unexpected exception is rethrown on the pool thread, so the finish
-					// notification and results are not posted.
-					throw;
+					// An unexpected exception marks the item as failed with an unknown error, and
+					// the loop goes on so the finish notification and results are still posted.
+					mediaItem.Result = ResultType.Unknown;
 				}
 				finally
 				{
@@ -563,6 +569,10 @@ namespace MITETOR.WebCommunity.Export.ViewModel
 		{
 			// DoWhenDone must be assigned before the upload ends. UploadWindowViewModel sets it in
 			// ViewDidLoad.
+			if (_uploadResultsShown)
+				return;
+
+			_uploadResultsShown = true;
 			DoWhenDone.Execute(null);
 		}
 
@@ -586,7 +596,7 @@ namespace MITETOR.WebCommunity.Export.ViewModel
 				}
 			}
 
-			// This can post UploadDidFinish a second time after the worker's own post.
+			// UploadDidFinish is posted only once, whichever of cancel or the worker comes first.
 			PostUploadFinishedNotification();
 		}
 		#endregion
