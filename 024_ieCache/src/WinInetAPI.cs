@@ -53,7 +53,11 @@ namespace ieCache {
         public static extern IntPtr FindFirstUrlCacheEntry(string lpszUrlSearchPattern, IntPtr lpFirstCacheEntryInfo, out UInt32 lpdwFirstCacheEntryInfoBufferSize);
         
         [DllImport("wininet.dll", SetLastError = true, EntryPoint = "FindNextUrlCacheEntry")]
-        public static extern long FindNextUrlCacheEntry(IntPtr hEnumHandle, IntPtr lpNextCacheEntryInfo, out UInt32 lpdwNextCacheEntryInfoBufferSize);
+        private static extern int FindNextUrlCacheEntryNative(IntPtr hEnumHandle, IntPtr lpNextCacheEntryInfo, out UInt32 lpdwNextCacheEntryInfoBufferSize);
+
+        public static long FindNextUrlCacheEntry(IntPtr hEnumHandle, IntPtr lpNextCacheEntryInfo, out UInt32 lpdwNextCacheEntryInfoBufferSize) {
+            return FindNextUrlCacheEntryNative(hEnumHandle, lpNextCacheEntryInfo, out lpdwNextCacheEntryInfoBufferSize);
+        }
 
         [DllImport("wininet.dll", SetLastError = true, EntryPoint = "ReadUrlCacheEntryStream")]
         public static extern IntPtr ReadUrlCacheEntryStream(IntPtr hUrlCacheStream, UInt32 dwLocation, IntPtr lpBuffer, out UInt32 lpdwLen, UInt32 dwReserved);
