@@ -131,6 +131,7 @@ namespace MITETOR.WebCommunity.Core.Model
         public void Start(long totalBytes)
         {
             Reset(totalBytes);
+            _transferedBytes = 0;
             _startTime = DateTime.Now;
         }
     }

@@ -53,5 +53,18 @@ namespace Suite.Tests.P025
             Assert.Equal(2000, calc.TransferRate);
             Assert.Equal(2, calc.TimeLeft);
         }
+
+        [Fact]
+        public void StartAgainCountsTheNewTransferFromZero()
+        {
+            var calc = new TransferCalculator();
+            calc.Start(1000);
+            calc.ReportTransferedBytes(1000);
+            calc.Start(2000);
+            calc.ReportTransferedBytes(500);
+
+            Assert.Equal(500, calc.TransferedBytes);
+            Assert.Equal(25, calc.PercentageTransfered);
+        }
     }
 }
