@@ -44,9 +44,9 @@ namespace MITETOR.WebCommunity.Core.ViewModel.Utilities
             {
                 string uri = e.NewValue as string;
 
-                // new Uri(string) needs an absolute address. A relative or empty string throws
-                // UriFormatException, while null is passed on to Source as null.
-                webBrowser.Source = (uri != null) ? new Uri(uri) : null;
+                // new Uri(string) needs an absolute address. A relative string throws
+                // UriFormatException, while null or empty is passed on to Source as null.
+                webBrowser.Source = !string.IsNullOrEmpty(uri) ? new Uri(uri) : null;
             }
         }
     }
