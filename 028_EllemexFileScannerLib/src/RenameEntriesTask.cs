@@ -219,9 +219,10 @@ namespace Ellemex.FileScannerLib
 			if (!newAddedFiles.IsNullOrEmpty())
 			{
 				// some new added file needs to update tags accordingly
-				var fileMetadataPairs = newAddedFiles.Select(item => new KeyValuePair<Framework.MediaLibrary.File, MetadataProvider>(item.FileEntity, item.Metadata));
-				// Tags are added to every file collected so far; the list is never cleared.
+				var fileMetadataPairs = newAddedFiles.Select(item => new KeyValuePair<Framework.MediaLibrary.File, MetadataProvider>(item.FileEntity, item.Metadata)).ToArray();
+				// Tags are added to the files collected in this chunk; the list is then cleared.
 				mediaLibrary.AddTagsToFiles(fileMetadataPairs);
+				newAddedFiles.Clear();
 			}
 		}
 	}

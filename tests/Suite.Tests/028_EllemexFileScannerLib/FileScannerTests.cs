@@ -46,6 +46,34 @@ namespace Suite.Tests.P028
             Assert.Equal(new[] { "b.mp3", "c.jpg" }, FilesIn(trip));
         }
 
+        // Media files that a rename brings in without a catalog entry get their tag rows once,
+        // however many chunks of 64 the rename takes.
+        [Fact]
+        public void RenameOverSeveralChunksTagsEachAddedFileOnce()
+        {
+            string trip = Path.Combine(dir, "Trip");
+            Directory.CreateDirectory(trip);
+            System.IO.File.WriteAllBytes(Path.Combine(trip, "a.mp3"), new byte[100]);
+            Drive drive = library.Invoke(ml => ml.FindConnectedDrive(Path.GetPathRoot(dir).TrimEnd(Path.DirectorySeparatorChar)));
+            Run(new FileScannerTask(library, drive, new Uri(dir), fileSystem, null));
+            var renames = Enumerable.Range(0, 70).Select(i =>
+            {
+                string song = Path.Combine(trip, "s" + i + ".mp3");
+                System.IO.File.WriteAllBytes(song, new byte[100]);
+                return new FileUpdateInfo(drive, new Uri(song), new Uri(Path.Combine(trip, "old" + i + ".mp3")));
+            }).ToArray();
+
+            Run(new RenameEntriesTask(library, fileSystem, drive, renames));
+            library.Invoke(ml =>
+            {
+                var added = ml.Entities.File.Where(f => f.Folder != null && f.Folder.FolderName == FolderName(trip) && f.FileName.StartsWith("s")).Select(f => f.PKFile).ToArray();
+                var rows = ml.Entities.FileTag2.Where(t => added.Contains(t.PrimaryKey)).Select(t => t.PrimaryKey + "/" + t.Tag).ToArray();
+                Assert.Equal(70, added.Length);
+                Assert.Equal(70, rows.Select(r => r.Split('/')[0]).Distinct().Count());
+                Assert.Equal(rows.Distinct().Count(), rows.Length);
+            });
+        }
+
         // The library a scan built is found again by another opening of its file (as by the next
         // program start): its files, their folder tags and thumbnail states, persons and groups.
         [Fact]
