@@ -153,7 +153,7 @@ namespace Ellemex.FileScannerLib
                         {
                             // it is an IO exception, but the drive is not ready, so maybe the disk is removed.
                             // just abort this task, and the next task should find this drive missing.
-                            this.activeSubTask = this.QueryFiles;
+                            this.activeSubTask = null;
                         }
                     }
                     else
