@@ -91,7 +91,7 @@ namespace Elnolin.IndexingManager
                         Drive newDrive = mediaLib.FindConnectedDrive(newDrivePath);
                         if (newDrive != null)
                         {
-                            Folder newFolder = oldDrive.GetFolder(newFolderPath);
+                            Folder newFolder = newDrive.GetFolder(newFolderPath);
                             //! existing folder
                             if (newFolder != null)
                             {
@@ -273,7 +273,14 @@ namespace Elnolin.IndexingManager
             {
                 // EndInvoke rethrows any exception from QueryNewChanges here, on the callback
                 // thread.
-                this.queryResult = this.kfwDelegate.EndInvoke(ar);
+                try
+                {
+                    this.queryResult = this.kfwDelegate.EndInvoke(ar);
+                }
+                catch (Exception ex)
+                {
+                    Trace.TraceError("NTFS journal query failed: " + ex.Message);
+                }
                 this.asyncCallReturned = true;
             }
         }
