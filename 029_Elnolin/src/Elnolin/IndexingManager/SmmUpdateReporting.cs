@@ -63,9 +63,12 @@ namespace Elnolin.IndexingManager
                             {
                                 // if uri is not on a device (protocol=XXX) ignore it, because these uris are stored in
                                 // protectedFolders as local paths (just the localized folder name part of a path without its parent)
-                                if (protectedFolders.Any(folder => uri.LocalPath.StartsWith(folder, StringComparison.OrdinalIgnoreCase)))
+                                lock (protectedFolders)
                                 {
-                                    continue;
+                                    if (protectedFolders.Any(folder => uri.LocalPath.StartsWith(folder, StringComparison.OrdinalIgnoreCase)))
+                                    {
+                                        continue;
+                                    }
                                 }
                             }
 
@@ -119,7 +122,10 @@ namespace Elnolin.IndexingManager
             if (Directory.Exists(folder.FolderPath) == true || folder.Drive.IsConnected == false)
             {
                 // SMM renames GMD at indexing at later point in time for this folder
-                protectedFolders.Add(folder.FolderPath);
+                lock (protectedFolders)
+                {
+                    protectedFolders.Add(folder.FolderPath);
+                }
             }
             else
             {
@@ -140,9 +146,12 @@ namespace Elnolin.IndexingManager
             // Every protected path starting with the new folder's path is removed. This comparison
             // is ordinal and case-sensitive, unlike the case-insensitive check in the delete
             // handler.
-            while ((affectedPath = protectedFolders.FirstOrDefault(path => path.StartsWith(folder.FolderPath, StringComparison.Ordinal))) != null)
+            lock (protectedFolders)
             {
-                protectedFolders.Remove(affectedPath);
+                while ((affectedPath = protectedFolders.FirstOrDefault(path => path.StartsWith(folder.FolderPath, StringComparison.Ordinal))) != null)
+                {
+                    protectedFolders.Remove(affectedPath);
+                }
             }
         }
 
