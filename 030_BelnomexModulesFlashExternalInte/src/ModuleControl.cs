@@ -527,35 +527,41 @@ namespace Belnomex.Modules.Flash.ExternalInterface
         private void flashPlayer_FlashCall(object sender, AxShockwaveFlashObjects._IShockwaveFlashEvents_FlashCallEvent e)
         {
             // Counts FlashCall dispatches in progress. UnloadModule reads this count to decide
-            // whether the player can be disposed at once. The decrement below runs only if
-            // decoding, dispatch, encoding and SetReturnValue all return normally.
+            // whether the player can be disposed at once. The decrement below runs even if
+            // decoding, dispatch, encoding or SetReturnValue throws.
+            FlashPlayer player = _flashPlayer;
             _inCall++;
 
-            // Decode.
-            ExternalInterfaceCall functionCall = ExternalInterfaceSerializer.DecodeInvoke(e.request);
-
-            // Dispatch.
-            var result = SelectFunction(functionCall);
-            
-            // Encode.
-            var encodedResult = ExternalInterfaceSerializer.EncodeResult(result);
-
-            // Return Encoded Result.
-            _flashPlayer.SetReturnValue(encodedResult);
-
-            _inCall--;
-
-            // Delayed Dispose?
-            if (_toDispose)
+            try
             {
-                // A handler called UnloadModule during this dispatch. Disposal was deferred
-                // because this method still needed the player for SetReturnValue. Clearing the
-                // flag first means only one disposal thread is started. Disposing on a separate
-                // thread lets this event handler return to the player before the player is torn
-                // down.
-                _toDispose = false;
-                System.Threading.Thread thread = new System.Threading.Thread(DisposeModule);
-                thread.Start();
+                // Decode.
+                ExternalInterfaceCall functionCall = ExternalInterfaceSerializer.DecodeInvoke(e.request);
+
+                // Dispatch.
+                var result = SelectFunction(functionCall);
+
+                // Encode.
+                var encodedResult = ExternalInterfaceSerializer.EncodeResult(result);
+
+                // Return Encoded Result.
+                player.SetReturnValue(encodedResult);
+            }
+            finally
+            {
+                _inCall--;
+
+                // Delayed Dispose?
+                if (_toDispose)
+                {
+                    // A handler called UnloadModule during this dispatch. Disposal was deferred
+                    // because this method still needed the player for SetReturnValue. Clearing the
+                    // flag first means only one disposal is posted. Posting the disposal to the UI
+                    // thread lets this event handler return to the player before the player is torn
+                    // down.
+                    _toDispose = false;
+                    _flashPlayer = null;
+                    BeginInvoke(new MethodInvoker(player.Dispose));
+                }
             }
         }
 
@@ -595,6 +601,13 @@ namespace Belnomex.Modules.Flash.ExternalInterface
                 {
                     // A fresh player is created for each load. UnloadModule disposes it, and a
                     // later load builds a new one.
+                    if (_toDispose)
+                    {
+                        // The previous player still awaits disposal after a running dispatch; post
+                        // it to the UI thread so it runs once that dispatch has returned.
+                        _toDispose = false;
+                        BeginInvoke(new MethodInvoker(_flashPlayer.Dispose));
+                    }
                     _flashPlayer = new FlashPlayer();
                     _flashPlayer.BeginInit();
 
@@ -717,14 +730,13 @@ namespace Belnomex.Modules.Flash.ExternalInterface
         }
 
         /// <summary>
-        /// Disposes the flash module; used as a thread target.
+        /// Disposes the flash module.
         /// </summary>
         /// 
         private void DisposeModule()
         {
-            // Runs either inline from UnloadModule or on a worker thread started by
-            // flashPlayer_FlashCall. _loaded is already false by then, so Call returns before it
-            // reaches the nulled field.
+            // Runs inline from UnloadModule. _loaded is already false by then, so Call returns
+            // before it reaches the nulled field.
             _flashPlayer.Dispose();
             _flashPlayer = null;
         }
