@@ -85,7 +85,10 @@ namespace MiniHub.Controls
         /// </summary>
         void ScrollOwner_SizeChanged(object sender, EventArgs e)
         {
-            ItemWidth = ScrollOwner.ActualWidth;
+            if (Orientation == Orientation.Vertical)
+            {
+                ItemWidth = ScrollOwner.ActualWidth;
+            }
             InvalidateMeasure();
         }
 
@@ -214,9 +217,19 @@ namespace MiniHub.Controls
         {
             int itemCount = ItemsOwner.Items.Count;
 
-            // With no items, the method returns before sizing, extent or container work.
+            // With no items, the extent and viewport are reset before the method returns, skipping sizing and container work.
             if (itemCount == 0)
             {
+                if (ExtentWidth != 0 || ExtentHeight != 0 || ViewportWidth != 0 || ViewportHeight != 0)
+                {
+                    ExtentWidth = 0;
+                    ExtentHeight = 0;
+                    ViewportWidth = 0;
+                    ViewportHeight = 0;
+                    InvalidateScrollInfo();
+                }
+                SetVerticalOffset(VerticalOffset);
+                SetHorizontalOffset(HorizontalOffset);
                 return Size.Empty;
             }
 
