@@ -91,7 +91,7 @@ namespace MiniHub.Helper
         }
 
         /// <summary>
-        /// OutputWriter must already be set; only CloseCommand checks for null. The value is always
+        /// OutputWriter must already be set; only CloseCommand and SendOnCloseCommand check for null. The value is always
         /// written, as an empty string when there is none.
         /// </summary>
         private void SendCommand(string command, string value)
@@ -117,7 +117,10 @@ namespace MiniHub.Helper
 
         public void SendOnCloseCommand()
         {
-            SendCommand(OnCloseCommandKey);
+            if (OutputWriter != null)
+            {
+                SendCommand(OnCloseCommandKey);
+            }
         }
 
         public void AddFilesCommand(System.Collections.Generic.IEnumerable<string> files)
