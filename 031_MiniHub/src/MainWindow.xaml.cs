@@ -396,6 +396,8 @@ namespace MiniHub
 
         protected override void OnSourceInitialized(EventArgs e)
         {
+            base.OnSourceInitialized(e);
+
             this.messageSource = PresentationSource.FromDependencyObject(this) as HwndSource;
 
             if (this.messageSource != null)
@@ -432,7 +434,7 @@ namespace MiniHub
             // WM_NCHITTEST packs screen coordinates as two signed 16-bit words in lParam; the
             // short casts keep negative values on monitors left of or above the primary one, e.g.
             // X=-100 arrives as 0xFF9C in the low word.
-            NativeMethods.NativePoint nativePoint = new NativeMethods.NativePoint { X = unchecked((short)lParam.ToInt32()), Y = unchecked((short)(lParam.ToInt32() >> 16)) };
+            NativeMethods.NativePoint nativePoint = new NativeMethods.NativePoint { X = unchecked((short)lParam.ToInt64()), Y = unchecked((short)(lParam.ToInt64() >> 16)) };
             NativeMethods.RECT windowRect;
 
             NativeMethods.GetWindowRect(windowHandle, out windowRect);
