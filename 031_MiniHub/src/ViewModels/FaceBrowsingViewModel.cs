@@ -88,7 +88,7 @@ namespace MiniHub.ViewModels
                 }
 
                 //also for already calculated FaceItemViewModels
-                foreach (FaceItemViewModel faceItemViewModel in DetailCollection)
+                foreach (FaceItemViewModel faceItemViewModel in DetailCollection ?? Enumerable.Empty<FaceItemViewModel>())
                 {
                     faceItemViewModel.UseFaceThumbnail = value;
                 }
@@ -652,6 +652,7 @@ namespace MiniHub.ViewModels
             IUIMediaItem newControlledViewModel = this.SelectedItem;
 
             this.OnSelectedItemsChanged();
+            this.selectionChanged(this, System.EventArgs.Empty);
 
             // OnSelectedItemChanged runs only when the first selected item actually changes.
             if (oldControlledViewModel != newControlledViewModel)
