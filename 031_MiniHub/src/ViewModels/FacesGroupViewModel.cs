@@ -80,10 +80,13 @@ namespace MiniHub.ViewModels
       set
       {
         FaceBrowsingViewModel.ShowFaceThumbnail = value;
-        // Assumes Items is loaded; before the first query completes it is null.
-        foreach (var item in Items)
+        // Before the first query completes Items is null; UpdateCollection applies the setting then.
+        if (Items != null)
         {
-          item.UseFaceThumbnail = value;
+          foreach (var item in Items)
+          {
+            item.UseFaceThumbnail = value;
+          }
         }
         ReportPropertyChanged("UseFaceThumbnail");
       }
@@ -193,6 +196,7 @@ namespace MiniHub.ViewModels
       // check.
       selectedItems = value ?? EmptyItemsList;
       ReportPropertyChanged("SelectedItems");
+      selectionChanged(this, EventArgs.Empty);
     }
 
     bool ISelectedItemsProvider.CanSingleSelect
