@@ -368,6 +368,11 @@ namespace MiniHub.ViewModels
             // loop.
             this.smartAlbumList = mediaLibrary.Entities.SmartAlbum.Where(album => SupportedSmartAlbumTypes.Contains(album.AlbumType)).OrderBy(album => album.AlbumType).ToList();
 
+            this.smartAlbumList.ToList().ForEach(a =>
+            {
+                mediaLibrary.Entities.SmartAlbum.Detach(a);
+            });
+
             /// Discard outdated FaceGroup items.
             List<FaceGroup> faceGroupList = mediaLibrary.Entities.FaceGroup.OrderBy(item => item.GroupName).ToList();
             this.faceGroupList = faceGroupList;
