@@ -12,7 +12,7 @@ namespace MiniHub.ViewModels
         /// While offline files are hidden, only those whose media item is not deleted. Null while no
         /// media kinds are set.
         /// </summary>
-        private static IQueryable<LibraryItemViewModel> MainQuery(MediaLibrary mediaLibrary)
+        private IQueryable<LibraryItemViewModel> MainQuery(MediaLibrary mediaLibrary)
         {
             if (MediaKinds == null)
             {

@@ -63,8 +63,8 @@ namespace MiniHub.ViewModels
         /// <param name="newValue">The new value.</param>
         protected override void OnItemContextChanged(object oldValue, object newValue)
         {
-            // Throws if the context is not an IEnumerable of MediaKind. MediaKinds is static, so
-            // this value is shared by every instance.
+            // Throws if the context is not an IEnumerable of MediaKind. MediaKinds belongs to this
+            // instance only.
             MediaKinds = (IEnumerable<MediaKind>)newValue;
             UpdateQuery();
         }
@@ -101,9 +101,9 @@ namespace MiniHub.ViewModels
         /// <summary>
         /// Gets or sets the actual MediaKinds of this specific context.
         /// </summary>
-        private static IEnumerable<MediaKind> MediaKinds
+        private IEnumerable<MediaKind> MediaKinds
         {
-            // Static, so both exported view modes read whichever kinds were set last.
+            // Per instance, so each exported view mode reads its own kinds.
             get;
             set;
         }
@@ -111,10 +111,9 @@ namespace MiniHub.ViewModels
         /// <summary>
         /// Gets or sets the CurrentPlaylist of which the items should be retrieved.
         /// </summary>
-        private static Playlist CurrentPlaylist
+        private Playlist CurrentPlaylist
         {
-            // Static and overwritten by each query, so it reflects the last query run by any
-            // instance.
+            // Overwritten by each query, so it reflects the last query run by this instance.
             get;
             set;
         }
@@ -179,6 +178,8 @@ namespace MiniHub.ViewModels
         {
             // A null selection becomes the empty list, so the selection properties never see null.
             selectedItems = value ?? EmptyItemsList;
+            ReportPropertyChanged("SelectedItems");
+            selectionChanged(this, EventArgs.Empty);
         }
 
         #region ISelectedItemsProvider Members
@@ -458,16 +459,16 @@ namespace MiniHub.ViewModels
                 }
 
                 // Republishes only when the results differ, avoiding needless view rebuilds; Items
-                // must already be set or this throws.
-                if (!Items.SequenceEqual(items))
+                // is compared on the UI thread, where it is set.
+                this.Dispatcher.BeginInvoke((Action)(() =>
                 {
-                    this.Dispatcher.BeginInvoke((Action)(() =>
+                    if (Items == null || !Items.SequenceEqual(items))
                     {
                         Items = items;
                         ReportPropertyChanged("Items");
                         CreateCollectionView();
-                    }));
-                }
+                    }
+                }));
             }));
         }
 
