@@ -130,7 +130,10 @@ namespace MiniHub.ViewModels
 
                     if (value == 5)
                     {
-                        ratingMediaItemsFilter.MoveCurrentToFirst();
+                        if (ratingMediaItemsFilter.CurrentPosition != 0)
+                            ratingMediaItemsFilter.MoveCurrentToFirst();
+                        else
+                            UpdateData();
                     }
                     else
                     {
