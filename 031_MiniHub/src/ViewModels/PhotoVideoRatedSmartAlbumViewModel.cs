@@ -44,9 +44,8 @@ namespace MiniHub.ViewModels
         {
             // This is the list of items for drop down control
             mediaItemsFilter = typeof(SmartAlbumStarLevel).CreateViewFromEnum();
-            // Reads the music setting, while the Rating setter writes SmartAlbumRatedStars, so the
-            // two can hold different values.
-            rating = Settings.Default.MusicSmartAlbumRatedStars;
+            // Reads SmartAlbumRatedStars, the same setting the Rating setter writes.
+            rating = Settings.Default.SmartAlbumRatedStars;
             // At five stars there is no higher level, so the drop down falls back to its first
             // entry instead of the saved level.
             if (rating == 5)
@@ -83,7 +82,14 @@ namespace MiniHub.ViewModels
                     // Five stars forces the first drop down entry, matching the constructor.
                     if (value == 5)
                     {
-                        mediaItemsFilter.MoveCurrentToFirst();
+                        if (mediaItemsFilter.CurrentPosition == 0)
+                        {
+                            UpdateData();
+                        }
+                        else
+                        {
+                            mediaItemsFilter.MoveCurrentToFirst();
+                        }
                     }
                     else
                     {
@@ -170,24 +176,30 @@ namespace MiniHub.ViewModels
             }
 
             // Swaps the album to the queried context for the base count, then restores the old one
-            // at the end; an exception leaves the new context in place.
+            // at the end, also when the count throws.
             MiniHubSmartAlbum = newContext as MiniHubSmartAlbum;
             var itemsCount = 0;
 
-            isOnly = Settings.Default.SmartAlbumStarLevel == SmartAlbumStarLevel.Only || rating == 5;
-            // A newContext that is not a MiniHubSmartAlbum makes this a null reference.
-            switch (MiniHubSmartAlbum.SmartAlbumType)
+            try
             {
+                isOnly = Settings.Default.SmartAlbumStarLevel == SmartAlbumStarLevel.Only || rating == 5;
+                // A newContext that is not a MiniHubSmartAlbum makes this a null reference.
+                switch (MiniHubSmartAlbum.SmartAlbumType)
+                {
 
-                case MiniHubSmartAlbumType.Rated:
-                    itemsCount = base.GetItemsCount(mediaLibrary, oldContext, newContext);
-                    break;
-                default:
-                    // Only rated albums are counted here; any other type is rejected.
-                    throw new InvalidOperationException("Can't supported smart album operation");
+                    case MiniHubSmartAlbumType.Rated:
+                        itemsCount = base.GetItemsCount(mediaLibrary, oldContext, newContext);
+                        break;
+                    default:
+                        // Only rated albums are counted here; any other type is rejected.
+                        throw new InvalidOperationException("Can't supported smart album operation");
+                }
+            }
+            finally
+            {
+                MiniHubSmartAlbum = oldContext as MiniHubSmartAlbum;
             }
 
-            MiniHubSmartAlbum = oldContext as MiniHubSmartAlbum;
             return itemsCount;
         }
 
