@@ -106,23 +106,29 @@ namespace MiniHub.ViewModels
 
       // The count for the new context needs its own album type, because PrefixFilter reads it to
       // choose the date field and the saved span.
+      var previousMode = this.mediaItemsView.CurrentItem;
       this.MiniHubSmartAlbum = newContext as MiniHubSmartAlbum;
-      if (MiniHubSmartAlbum.SmartAlbumType == MiniHubSmartAlbumType.RecentlyAdded)
+      try
       {
-        this.mediaItemsView.MoveCurrentTo(Settings.Default.SmartAlbumRecentlyAdded);
+        if (MiniHubSmartAlbum.SmartAlbumType == MiniHubSmartAlbumType.RecentlyAdded)
+        {
+          this.mediaItemsView.MoveCurrentTo(Settings.Default.SmartAlbumRecentlyAdded);
+        }
+        else
+        {
+          this.mediaItemsView.MoveCurrentTo(Settings.Default.SmartAlbumRecentlyModified);
+        }
+
+        return base.GetItemsCount(mediaLibrary, oldContext, newContext);
       }
-      else
+      finally
       {
-        this.mediaItemsView.MoveCurrentTo(Settings.Default.SmartAlbumRecentlyModified);
+        // MiniHubSmartAlbum is swapped to the new context only for the base count, then set back to
+        // the old one. Without this, counting another album would leave this view model pointed at
+        // that album.
+        this.MiniHubSmartAlbum = oldContext as MiniHubSmartAlbum;
+        this.mediaItemsView.MoveCurrentTo(previousMode);
       }
-
-      var itemsCount = base.GetItemsCount(mediaLibrary, oldContext, newContext);
-
-      // MiniHubSmartAlbum is swapped to the new context only for the base count, then set back to
-      // the old one. Without this, counting another album would leave this view model pointed at
-      // that album.
-      this.MiniHubSmartAlbum = oldContext as MiniHubSmartAlbum;
-      return itemsCount;
     }
 
     protected override void OnFilesChanged(IEnumerable<LibraryItemViewModel> addedItems, IEnumerable<LibraryItemViewModel> modifiedItems)
