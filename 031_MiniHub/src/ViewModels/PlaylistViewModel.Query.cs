@@ -10,7 +10,7 @@ namespace MiniHub.ViewModels
         /// The files of the current playlist's queue entries (none while no playlist is set); while
         /// offline files are hidden, only entries that are not deleted.
         /// </summary>
-        private static IQueryable<LibraryItemViewModel> PlaylistQuery(MediaLibrary mediaLibrary)
+        private IQueryable<LibraryItemViewModel> PlaylistQuery(MediaLibrary mediaLibrary)
         {
             var playlist = CurrentPlaylist;
             var entities = mediaLibrary.Entities;

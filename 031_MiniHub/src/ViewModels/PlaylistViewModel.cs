@@ -42,10 +42,10 @@ namespace MiniHub.ViewModels
 		}
 
 		/// <summary>
-		/// Static, so the sort chosen in CreateCollectionView follows the playlist most recently
-		/// set by any instance of this view model.
+		/// Per instance, so the sort chosen in CreateCollectionView follows this view model's own
+		/// playlist.
 		/// </summary>
-		private static Playlist CurrentPlaylist { get; set; }
+		private Playlist CurrentPlaylist { get; set; }
 
 		public override string SearchEmptyText
 		{
@@ -96,6 +96,8 @@ namespace MiniHub.ViewModels
 			// A null selection becomes the shared empty list, so the selection properties never
 			// have to test for null.
 			selectedItems = value ?? EmptyItemsList;
+			ReportPropertyChanged("SelectedItems");
+			selectionChanged(this, EventArgs.Empty);
 		}
 
 		protected override Ellemex.Framework.MediaLibrary.LibraryAdapter LibraryAdapter
@@ -214,7 +216,7 @@ namespace MiniHub.ViewModels
 				// Only a changed result replaces Items; rebuilding the view on every external
 				// notification would reset sorting and selection even when nothing in the playlist
 				// differs.
-				if (!items.SequenceEqual(Items))
+				if (Items == null || !items.SequenceEqual(Items))
 				{
 					Dispatcher.BeginInvoke((Action)(() =>
 					{
