@@ -30,6 +30,7 @@ namespace MiniHub.Views
     public partial class PhotoVideoAlbumView : CommonBrowsingView
     {
         private DependencyPropertyDescriptor itemContextPropertyDescriptor;
+        private object subscribedDataContext;
 
         public PhotoVideoAlbumView()
         {
@@ -44,7 +45,8 @@ namespace MiniHub.Views
         /// </summary>
         private void self_Loaded(object sender, RoutedEventArgs e)
         {
-            this.ItemContextPropertyDescriptor.AddValueChanged(this.DataContext, this.ItemContextChanged);
+            this.subscribedDataContext = this.DataContext;
+            this.ItemContextPropertyDescriptor.AddValueChanged(this.subscribedDataContext, this.ItemContextChanged);
             this.ItemContextChanged();
         }
 
@@ -56,10 +58,10 @@ namespace MiniHub.Views
         /// </summary>
         private void self_Unloaded(object sender, RoutedEventArgs e)
         {
-            // RemoveValueChanged uses the current DataContext. If the DataContext changed after
-            // loading, this call targets a different object than the one subscribed in
-            // self_Loaded.
-            this.ItemContextPropertyDescriptor.RemoveValueChanged(this.DataContext, this.ItemContextChanged);
+            // RemoveValueChanged uses the DataContext that was subscribed in self_Loaded, even if
+            // the DataContext changed after loading.
+            this.ItemContextPropertyDescriptor.RemoveValueChanged(this.subscribedDataContext, this.ItemContextChanged);
+            this.subscribedDataContext = null;
             this.Loaded -= self_Loaded;
             this.Unloaded -= self_Unloaded;
         }
