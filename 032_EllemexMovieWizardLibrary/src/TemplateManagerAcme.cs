@@ -279,6 +279,7 @@ namespace Ellemex.MovieWizardLibrary
         // Check if we aborted in the meantime...
         if (aborting)
         {
+          aborting = false;
           RaiseTemplateScanFinished();
           return;
         }
@@ -315,6 +316,7 @@ namespace Ellemex.MovieWizardLibrary
               }
 
               CleanMaps();
+              aborting = false;
               RaiseTemplateScanFinished();
 
               return;
@@ -324,6 +326,14 @@ namespace Ellemex.MovieWizardLibrary
             // authoring menu in the menu map filled here.
             ScanMenuTemplates(acmeEnum, acmeMaster);
             ScanMovieWizardTemplates(acmeEnum, acmeMaster);
+
+            if (aborting)
+            {
+              CleanMaps();
+              aborting = false;
+              RaiseTemplateScanFinished();
+              return;
+            }
 
             ++successCount;
           }
