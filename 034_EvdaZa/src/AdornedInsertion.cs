@@ -44,7 +44,8 @@ namespace EvdaZa
           ShowAdorner(isShow);
         }
 
-        insertionAdorner.InvalidateVisual();
+        if (insertionAdorner != null)
+          insertionAdorner.InvalidateVisual();
       }
     }
 
