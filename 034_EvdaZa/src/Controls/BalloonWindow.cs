@@ -202,10 +202,12 @@ namespace EvdaZa.Controls
          FrameworkElement clippingElement = hostingControl.ClippingElement;
          if (clippingElement != null)
          {
-            Point clipTopLeft = clippingElement.PointToScreen(new Point(0, 0));
-            Point clipBottomRight = clippingElement.PointToScreen(
-                new Point(clippingElement.ActualWidth,
-                          clippingElement.ActualHeight));
+            Point clipTopLeft = NativeMethods.ConvertPixelToDIU(
+                clippingElement.PointToScreen(new Point(0, 0)));
+            Point clipBottomRight = NativeMethods.ConvertPixelToDIU(
+                clippingElement.PointToScreen(
+                    new Point(clippingElement.ActualWidth,
+                              clippingElement.ActualHeight)));
 
             // Keeps the whole balloon inside the clipping element's screen bounds; the top-left
             // corner wins when the balloon is larger.
