@@ -86,8 +86,7 @@ namespace EvdaZa.Controls
             Loaded += MouseWheelSliderContextMenu_Loaded;
             Unloaded += MouseWheelSliderContextMenu_Unloaded;
 
-            // Handlers are removed on Unloaded and never attached again, so a menu that is loaded
-            // a second time loses them.
+            // Handlers are removed on Unloaded and attached again on Loaded.
             Opened += self_Opened;
 
             IsVisibleChanged += self_IsVisibleChanged;
@@ -95,6 +94,11 @@ namespace EvdaZa.Controls
 
         void MouseWheelSliderContextMenu_Loaded(object sender, RoutedEventArgs e)
         {
+            Opened -= self_Opened;
+            Opened += self_Opened;
+
+            this.IsVisibleChanged -= self_IsVisibleChanged;
+            this.IsVisibleChanged += self_IsVisibleChanged;
         }
 
         void MouseWheelSliderContextMenu_Unloaded(object sender, RoutedEventArgs e)
@@ -145,18 +149,17 @@ namespace EvdaZa.Controls
 
             if (WheelControlledSlider.IsVisible)
             {
-                // The step scales with the slider range and shrinks as the wheel delta grows. A
-                // range of 100 with delta 120 gives 6 * 100 / 120 = 5.
+                // The step scales with the slider range and grows with the wheel delta. A
+                // range of 100 with delta 120 gives 100 * 120 / 2400 = 5.
                 double range = WheelControlledSlider.Maximum - WheelControlledSlider.Minimum;
                 double delta = e.Delta;
-                // Deltas below 1 in magnitude, including 0, become 1 to avoid dividing by zero or
-                // by a tiny value.
+                // Deltas below 1 in magnitude, including 0, become 1.
                 if (Math.Abs(delta) < 1)
                 {
                     delta = 1;
                 }
 
-                double adaptedDelta = 6.0 * range / delta;
+                double adaptedDelta = range * delta / 2400.0;
                 // Clamped to the slider's Minimum and Maximum.
                 WheelControlledSlider.Value =
                     Math.Min(
