@@ -14,9 +14,14 @@ namespace EvdaZa.Controls
         /// Every change to SpinValue is clamped by the coerce callback.
         /// </summary>
         public static readonly DependencyProperty SpinValueProperty = DependencyProperty.Register("SpinValue", typeof(double), typeof(SpinButton), new FrameworkPropertyMetadata(null, new CoerceValueCallback(ConstrainValueToRange)));
-        public static readonly DependencyProperty MinimumProperty = DependencyProperty.Register("Minimum", typeof(double), typeof(SpinButton));
-        public static readonly DependencyProperty MaximumProperty = DependencyProperty.Register("Maximum", typeof(double), typeof(SpinButton));
+        public static readonly DependencyProperty MinimumProperty = DependencyProperty.Register("Minimum", typeof(double), typeof(SpinButton), new FrameworkPropertyMetadata(new PropertyChangedCallback(OnRangeChanged)));
+        public static readonly DependencyProperty MaximumProperty = DependencyProperty.Register("Maximum", typeof(double), typeof(SpinButton), new FrameworkPropertyMetadata(new PropertyChangedCallback(OnRangeChanged)));
         public static readonly DependencyProperty IntervalProperty = DependencyProperty.Register("Interval", typeof(double), typeof(SpinButton));
+
+        private static void OnRangeChanged(DependencyObject d, DependencyPropertyChangedEventArgs e)
+        {
+            d.CoerceValue(SpinValueProperty);
+        }
 
         public SpinButton():
             base()
