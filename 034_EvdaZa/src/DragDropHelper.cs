@@ -1343,6 +1343,7 @@ namespace EvdaZa
 				{
 					scrollStoryboard.Pause(scrollerElem);
 				}
+				scrollVelocity = velocity;
 				return;
 			}
 
@@ -1421,9 +1422,9 @@ namespace EvdaZa
 			{
 				duration = TimeSpan.MaxValue.TotalSeconds;
 			}
-			if (duration < TimeSpan.MinValue.TotalSeconds)
+			if (duration < 0)
 			{
-				duration = TimeSpan.MinValue.TotalSeconds;
+				duration = 0;
 			}
 
 			// set horizontal offset
@@ -1485,6 +1486,7 @@ namespace EvdaZa
 		private void StopScrollAnimation()
 		{
 			isScrollAnimationInitialized = false;
+			scrollVelocity = new Vector();
 
 			FrameworkElement scrollerElem = scroller as FrameworkElement; 
 			if (scrollerElem != null)
