@@ -108,7 +108,7 @@ namespace EvdaZa.Extensions
     /// <returns>A group index or -1.</returns>
     public static Int32 GetGroupIndexFromItemIndex(this ICollectionView view, int itemIndex)
     {
-      if (view != null)
+      if (view != null && view.Groups != null)
       {
         int groupIndex = 0;
         // Walks the top-level groups, subtracting each group's count so the index becomes relative
