@@ -37,9 +37,10 @@ namespace EvdaZa.Extensions
         // target - 1; the target itself stays put.
         if (oldIndex < target - 1)
           self.Move(oldIndex, target - 1);
-        else if (oldIndex > target)
+        else if (oldIndex >= target)
         {
-          self.Move(oldIndex, target);
+          if (oldIndex > target)
+            self.Move(oldIndex, target);
           ++target;
         }
       }
