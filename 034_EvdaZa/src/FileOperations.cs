@@ -312,7 +312,7 @@ namespace EvdaZa {
 			if (dirEntry != null) {
 				int attributes = (int)dirEntry.GetAttributes();
 				if ((attributes & (int)FileAttributes.ReadOnly) != 0) {
-					return ((attributes & (int)DirectoryOrTemporary) != 0);
+					return ((attributes & (int)DirectoryOrTemporary) == 0);
 				}
 
 				return false;
