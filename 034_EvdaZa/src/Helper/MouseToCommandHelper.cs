@@ -46,10 +46,11 @@ namespace EvdaZa.Helper
         /// <param name="e"></param>
         private static void OnMouseDownToCommandChanged(DependencyObject d, DependencyPropertyChangedEventArgs e)
         {
-            // Every change of the value subscribes again, so setting the command twice adds two
-            // handlers and runs it twice per click. Non-FrameworkElement targets make element null
+            // Every change of the value removes the previous subscription before subscribing again,
+            // so the element holds at most one handler. Non-FrameworkElement targets make element null
             // here.
             FrameworkElement element = d as FrameworkElement;
+            element.MouseDown -= new System.Windows.Input.MouseButtonEventHandler(element_MouseDown);
             element.MouseDown += new System.Windows.Input.MouseButtonEventHandler(element_MouseDown);
         }
 
