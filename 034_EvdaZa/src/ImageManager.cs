@@ -349,6 +349,7 @@ namespace EvdaZa
 					// Without an operation the preview is a bitmap scaled to fit frameSize, and
 					// the memory stream is handed to the caller instead of being disposed.
 					imageManager.Preview(null, ImageProcess_ImageFormat.ImageProcess_ImageFormat_Bmp, imageManager.CalculateTargetSize(frameSize), stream);
+					stream.OriginalStream.Position = 0L;
 					return stream.DetachOriginal();
 				}
 			}
