@@ -246,7 +246,12 @@ namespace EvdaZa
         // off screen.
         generator.RemoveAll();
       }
-      RemoveInternalChildRange(0, int.MaxValue);
+      RemoveInternalChildRange(0, this.InternalChildren.Count);
+      if (_realizedChildren != null)
+      {
+        _realizedChildren.Clear();
+      }
+      lastMeasureConstraints.IsItemsUpdated = true;
     }
 
     public double VerticalOffset
@@ -491,7 +496,7 @@ namespace EvdaZa
         var itemContainerOld = e.OldValue as IVirtualizingAware;
         if (itemContainerOld != null)
         {
-          itemContainerOld.RenderingStopped(this);
+          itemContainerOld.RenderingStopped((FrameworkElement)sender);
         }
       }
 
@@ -501,7 +506,7 @@ namespace EvdaZa
         var itemContainerNew = e.NewValue as IVirtualizingAware;
         if (itemContainerNew != null)
         {
-          itemContainerNew.RenderingStarted(this);
+          itemContainerNew.RenderingStarted((FrameworkElement)sender);
         }
       }
     }
@@ -595,16 +600,23 @@ namespace EvdaZa
       }
       switch (args.Action)
       {
+        case NotifyCollectionChangedAction.Reset:
+          if (_realizedChildren != null)
+          {
+            _realizedChildren.Clear();
+          }
+          lastMeasureConstraints.IsItemsUpdated = true;
+          return;
         case NotifyCollectionChangedAction.Remove:
         case NotifyCollectionChangedAction.Replace:
         case NotifyCollectionChangedAction.Move:
           // Removed, replaced or moved items drop their containers from the visual children and
           // from the realized list.
-          RemoveInternalChildRange(args.Position.Index, args.ItemUICount);
-          GeneratorPosition removePosition = args.Position;
+          GeneratorPosition removePosition = args.Action == NotifyCollectionChangedAction.Move ? args.OldPosition : args.Position;
           if (removePosition.Index >= 0)
           {
-            _realizedChildren.RemoveRange(args.Position.Index, args.ItemUICount);
+            RemoveInternalChildRange(removePosition.Index, args.ItemUICount);
+            _realizedChildren.RemoveRange(removePosition.Index, args.ItemUICount);
           }
           // Forces the next measure to run even if the visible range is unchanged.
           lastMeasureConstraints.IsItemsUpdated |= args.ItemUICount > 0;
