@@ -611,8 +611,8 @@ namespace EvdaZa
 
 		private void ItemsOwner_ContextMenuOpening(object sender, ContextMenuEventArgs e)
 		{
-			// This cast assumes the menu source is a FrameworkElement.
-			var targetElement = (FrameworkElement)e.OriginalSource;
+			// The menu source may be a visual or a content element, such as inline text.
+			var targetElement = (DependencyObject)e.OriginalSource;
 
 			// Without a selection, no context menu opens anywhere. With one, it opens on items or
 			// on elements marked with the inherited IsContextMenuAllowed.
@@ -666,6 +666,8 @@ namespace EvdaZa
 
 			// Handlers are added on Loaded and removed on Unloaded. This keeps one subscription
 			// per load cycle.
+			scrollStoryboard.Completed -= scrollStoryboard_Completed;
+			scrollStoryboard.Completed += scrollStoryboard_Completed;
 			ItemsOwner.GotKeyboardFocus += ItemsOwner_GotKeyboardFocus;
 			ItemsOwner.PreviewMouseDown += ItemsOwner_PreviewMouseDown;
 			ItemsOwner.PreviewKeyDown += ItemsOwner_PreviewKeyDown;
@@ -741,7 +743,7 @@ namespace EvdaZa
 				Trace.TraceWarning("null ItemContainerGenerator when unloading VirtualizingListBoxPanel");
 			}
 			// All containers and children are dropped, so the next load generates them again.
-			RemoveInternalChildRange(0, int.MaxValue);
+			RemoveInternalChildRange(0, InternalChildren.Count);
 		}
 
 		#region Dependency properties
@@ -815,9 +817,9 @@ namespace EvdaZa
 			}
 			else if (ItemsOwner.SelectedItems.Count == 1)
 			{
-				// The index is looked up in ItemsSource, not Items. When several items are
-				// selected, the focused index is left as it is.
-				FocusedItemIndex = ((System.Collections.IEnumerable)ItemsOwner.ItemsSource).Cast<object>().IndexOf(ItemsOwner.SelectedItem);
+				// The index is looked up in Items, so it follows the view order. When several
+				// items are selected, the focused index is left as it is.
+				FocusedItemIndex = ItemsOwner.Items.IndexOf(ItemsOwner.SelectedItem);
 				BringIndexIntoView(FocusedItemIndex);
 			}
 		}
@@ -847,7 +849,10 @@ namespace EvdaZa
 					goto case ModifierKeys.Control;
 
 				case ModifierKeys.Control | ModifierKeys.Shift:
-					itemsOwner.SelectedItems.Add(item);
+					if (itemsOwner.SelectionMode != SelectionMode.Single)
+					{
+						itemsOwner.SelectedItems.Add(item);
+					}
 					goto case ModifierKeys.Control;
 
 				case ModifierKeys.Control:
