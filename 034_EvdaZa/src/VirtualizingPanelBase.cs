@@ -24,7 +24,11 @@ namespace EvdaZa
                 case NotifyCollectionChangedAction.Move:
                     // Only existing visuals are discarded here; Add and Reset need no action
                     // because measuring regenerates containers for items that become visible.
-                    RemoveInternalChildRange(args.Position.Index, args.ItemUICount);
+                    // A moved item's container sits at its old position; an item before the
+                    // first realized container has index -1 and no visual.
+                    GeneratorPosition position = args.Action == NotifyCollectionChangedAction.Move ? args.OldPosition : args.Position;
+                    if (position.Index >= 0)
+                        RemoveInternalChildRange(position.Index, args.ItemUICount);
                     break;
                 case NotifyCollectionChangedAction.Add:
                 case NotifyCollectionChangedAction.Reset:
@@ -106,14 +110,14 @@ namespace EvdaZa
             {
                 var ctrl = e.OldValue as IVirtualizingAware;
                 if (ctrl != null)
-                    ctrl.RenderingStopped(this);
+                    ctrl.RenderingStopped((FrameworkElement)sender);
             }
 
             if (e.NewValue != null)
             {
                 var ctrl = e.NewValue as IVirtualizingAware;
                 if (ctrl != null)
-                    ctrl.RenderingStarted(this);
+                    ctrl.RenderingStarted((FrameworkElement)sender);
             }
         }
     }
