@@ -363,9 +363,10 @@ namespace EvdaZa
         protected override Size ArrangeOverride(Size finalSize)
         {
             IItemContainerGenerator generator = ItemContainerGenerator;
-            // The layout is always row-major, even when scrolling horizontally, so positions here
-            // follow rows of finalSize.Width.
+            // The layout is row-major when scrolling vertically and column-major otherwise,
+            // matching the order in which measure realizes items.
             int itemsPerRow = CalculateItemsPerRow(finalSize.Width);
+            int itemsPerColumn = CalculateItemsPerColumn(ExtentHeight);
             var itemSize = new Size(ItemWidth, ItemHeight);
 
             for (int i = 0; i < InternalChildren.Count; ++i)
@@ -374,8 +375,8 @@ namespace EvdaZa
                 // The child at position i maps to its item index through the generator. This
                 // relies on InternalChildren staying in generator order.
                 int itemIndex = generator.IndexFromGeneratorPosition(new GeneratorPosition(i, 0));
-                int row = itemIndex / itemsPerRow;
-                int column = itemIndex % itemsPerRow;
+                int row = CanVerticallyScroll ? itemIndex / itemsPerRow : itemIndex % itemsPerColumn;
+                int column = CanVerticallyScroll ? itemIndex % itemsPerRow : itemIndex / itemsPerColumn;
                 // Subtracting the animated offsets moves the children, so a smooth scroll shows
                 // without remeasuring.
                 child.Arrange(new Rect(column * itemSize.Width - AnimatedHorizontalOffset, row * itemSize.Height - AnimatedVerticalOffset, itemSize.Width, itemSize.Height));
@@ -500,7 +501,6 @@ namespace EvdaZa
 
         /// <summary>
         /// Keeps RenderingStarted and RenderingStopped paired when a live container's data changes.
-        /// Here the panel is passed, not the container.
         /// </summary>
         private void child_DataContextChanged(object sender, DependencyPropertyChangedEventArgs e)
         {
@@ -508,13 +508,13 @@ namespace EvdaZa
             {
                 IVirtualizingAware virtualizing = e.OldValue as IVirtualizingAware;
                 if (virtualizing != null)
-                    virtualizing.RenderingStopped(this);
+                    virtualizing.RenderingStopped((FrameworkElement)sender);
             }
             if (e.NewValue != null)
             {
                 IVirtualizingAware virtualizing = e.NewValue as IVirtualizingAware;
                 if (virtualizing != null)
-                    virtualizing.RenderingStarted(this);
+                    virtualizing.RenderingStarted((FrameworkElement)sender);
             }
         }
 
@@ -854,6 +854,7 @@ namespace EvdaZa
             // per-row count used in layout.
             Size extent = CalculateExtent(new Size(ActualWidth, ActualHeight), itemSize, totalItemCount);
             int itemsPerRow = CalculateItemsPerRun(extent.Width, itemSize.Width);
+            int itemsPerColumn = CalculateItemsPerRun(extent.Height, itemSize.Height);
 
             var fullRectangle = new Rect(0, 0, extent.Width, extent.Height);
 
@@ -868,13 +869,13 @@ namespace EvdaZa
                 // items scrolled out of view.
                 for (int itemNumber = 0; itemNumber < totalItemCount; itemNumber++)
                 {
-                    // We split items into rows, where each row has the same number of items in it, with the exception of the last row.
+                    // Items fill rows when scrolling vertically and columns otherwise, as in ArrangeOverride.
 
                     // Find the row this item would be drawn on
-                    int row = itemNumber / itemsPerRow;
+                    int row = CanVerticallyScroll ? itemNumber / itemsPerRow : itemNumber % itemsPerColumn;
 
                     // Once we know the row, we can find the column of the item on that row.
-                    int actualSiblingItemNumber = itemNumber % itemsPerRow;
+                    int actualSiblingItemNumber = CanVerticallyScroll ? itemNumber % itemsPerRow : itemNumber / itemsPerColumn;
 
                     // Calculate the rectangle of the current item from its row and column.
                     var itemOrigin = new Point();
