@@ -301,7 +301,8 @@ namespace NetworkFileTransferLibrary.Download
                             // The response must cover at least the remaining range. For example,
                             // with Current 512 and End 1023 it needs a ContentLength of 512 or
                             // more. An unknown length (-1) fails here.
-                            if (response == null || response.ContentLength < EndPosition - CurrentPosition + 1)
+                            if (response == null || response.ContentLength < EndPosition - CurrentPosition + 1
+                                || (CurrentPosition > 0 && response is HttpWebResponse && ((HttpWebResponse)response).StatusCode != HttpStatusCode.PartialContent))
                             {
                                 OnDownloadFinished(DownloadResult.FailedToConnect);
                                 return;
@@ -334,6 +335,7 @@ namespace NetworkFileTransferLibrary.Download
                         else
                         {
                             // Any other exception propagates out of the pool work item.
+                            downloadFinishedEvent.Set();
                             throw;
                         }
                     }
@@ -346,9 +348,16 @@ namespace NetworkFileTransferLibrary.Download
             {
                 // Clamping to the bytes left keeps data past EndPosition out of the event. The int
                 // cast cannot overflow, because the minimum never exceeds the count Read returned.
+                int bytesRead = responseStream.Read(readBuffer, 0, readBuffer.Length);
+                if (bytesRead <= 0)
+                {
+                    OnDownloadFinished(DownloadResult.FailedToConnect);
+                    return;
+                }
+
                 int readLength =
                     (int)
-                    Math.Min(responseStream.Read(readBuffer, 0, readBuffer.Length), EndPosition - CurrentPosition + 1);
+                    Math.Min(bytesRead, EndPosition - CurrentPosition + 1);
 
                 if (readLength > 0)
                 {

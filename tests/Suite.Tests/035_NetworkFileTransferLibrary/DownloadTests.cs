@@ -24,6 +24,7 @@ namespace Suite.Tests.P035
         readonly string url;
         readonly long[] rangeBytes = new long[2]; // bytes sent to range requests, per phase
         volatile int phase, delayMs;
+        int cutShort; // 1: the next range answer ends after its first KiB
 
         public DownloadTests()
         {
@@ -80,6 +81,16 @@ namespace Suite.Tests.P035
             Assert.Equal(TaskCompletedCode.Normal, second.Code);
             Assert.Equal(data, File.ReadAllBytes(Path.Combine(dir, "file.bin")));
             Assert.Equal(data.Length - saved, Interlocked.Read(ref rangeBytes[1]));
+        }
+
+        [Fact]
+        public void RangeCutShortByTheServerIsFetchedAgain()
+        {
+            cutShort = 1;
+            Run run = Start("file.bin");
+            Assert.True(run.Done.Wait(30000));
+            Assert.Equal(TaskCompletedCode.Normal, run.Code);
+            Assert.Equal(data, File.ReadAllBytes(Path.Combine(dir, "file.bin")));
         }
 
         [Fact]
@@ -181,6 +192,11 @@ namespace Suite.Tests.P035
                     {
                         Interlocked.Add(ref rangeBytes[at], n);
                         Thread.Sleep(delayMs);
+                        if (Interlocked.Exchange(ref cutShort, 0) == 1)
+                        {
+                            c.Response.Abort();
+                            return;
+                        }
                     }
                 }
 
