@@ -85,11 +85,11 @@ namespace Ellemex.Framework.Burn.ViewModel
                     if (String.IsNullOrEmpty(path))
                         throw new ArgumentException("file path cannot be null or empty");
                     
-                    // Only a missing file is swallowed, returning null; an empty path and other
-                    // errors go to the worker.
+                    // Any error getting the icon is swallowed, returning null, so the worker keeps
+                    // running.
                     return Icon.ExtractAssociatedIcon(path);
                 }
-                catch (System.IO.FileNotFoundException)
+                catch (Exception)
                 { }
             }
 
