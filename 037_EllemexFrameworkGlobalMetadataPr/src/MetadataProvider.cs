@@ -178,10 +178,11 @@ namespace Ellemex.Framework.GlobalMetadataProvider
 
             for (int i = 0; i < mediaObjectIds.Count(); ++i)
             {
+                DateTime changeTime = lastChangeTimes.ElementAt(i);
                 MetadataQuery query = new MetadataQuery
                 {
                     ObjectId = mediaObjectIds.ElementAt(i),
-                    FileChangeDate = lastChangeTimes.ElementAt(i)
+                    FileChangeDate = (changeTime.Kind == DateTimeKind.Local) ? changeTime.ToUniversalTime() : changeTime
                 };
 
                 queryList.Add(query);
@@ -1246,7 +1247,8 @@ namespace Ellemex.Framework.GlobalMetadataProvider
                 {
                     INMCFPropertyValueBytes pvBytes = (INMCFPropertyValueBytes)propertyValueRegistry.CreateInstanceOfType("NMCF.PVT.Bytes");
                     byte[] array = (byte[])value;
-                    pvBytes.Set(array.Length, ref array[0]);
+                    byte[] buffer = array.Length > 0 ? array : new byte[1];
+                    pvBytes.Set(array.Length, ref buffer[0]);
                     container.SetProperty(id, pvBytes);
                     if (Marshal.IsComObject(pvBytes)) Marshal.ReleaseComObject(pvBytes);
                     return true;
@@ -1656,6 +1658,8 @@ namespace Ellemex.Framework.GlobalMetadataProvider
                 throw new ArgumentNullException("mediaPath");
 
             MediaObjectId objectId = this.pathMapper.GetObjectId(mediaPath);
+            if (lastChangeTime.Kind == DateTimeKind.Local)
+                lastChangeTime = lastChangeTime.ToUniversalTime();
             var objectMetadata = globalMetadataStore.GetMetadata(objectId, lastChangeTime, keySet);
             if (objectMetadata == null)
             {
@@ -1680,6 +1684,8 @@ namespace Ellemex.Framework.GlobalMetadataProvider
                 throw new ArgumentNullException("data");
 
             MediaObjectId objectId = pathMapper.GetObjectId(mediaPath);
+            if (lastChangeTime.Kind == DateTimeKind.Local)
+                lastChangeTime = lastChangeTime.ToUniversalTime();
             IObjectMetadata objectMetadata = globalMetadataStore.CreateEmptyObjectMetadata();
             objectMetadata.GeneralMetadata.SetObject(key, data);
             objectMetadata.ExtractionInfo.SetPropertySourceType(key, PropertySource.ExtractedFromFile);
