@@ -62,7 +62,7 @@ namespace Ellemex.Framework.GlobalMetadataStore
         /// Writes the values that SerializeBytesInProperty queued because their full path was too
         /// long. Each file name is the key-based path with the property part appended as plain
         /// text. The queue is never cleared, so calling this again rewrites the same files. A
-        /// failed write is only traced.
+        /// failed write is traced and rethrown.
         /// </summary>
         public void WriteAllBinaryDataIntoDbExtension()
         {
@@ -84,6 +84,7 @@ namespace Ellemex.Framework.GlobalMetadataStore
                 catch (IOException e)
                 {
                     Trace.TraceInformation("Cannot write binary file at present:" + e.Message);
+                    throw;
                 }
             }
 
@@ -127,6 +128,7 @@ namespace Ellemex.Framework.GlobalMetadataStore
             catch (IOException e)
             {
                 Trace.TraceInformation("Cannot write binary file at present:" + e.Message);
+                throw;
             }
             return System.Text.Encoding.UTF8.GetBytes(filePath);
         }
@@ -270,8 +272,7 @@ namespace Ellemex.Framework.GlobalMetadataStore
                 newFolder = Path.GetDirectoryName(filepath);
                 newName = Path.GetFileName(filepath);
             }
-            // When the old primary folder is used, the method returns after it, and the old
-            // key-based location is not visited.
+            // The old primary folder is handled first, and then the old key-based location.
             if (Directory.Exists(fullFolder) && !GMDSFunctionalImpl.IsPathSurpassMaxLength(fullFolder + name))
             {
                 Directory.CreateDirectory(newFolder);
@@ -286,7 +287,6 @@ namespace Ellemex.Framework.GlobalMetadataStore
                     File.Delete(newFileName);
                     File.Move(fileNameEachOne, newFileName);
                 }
-                return;
             }
 
             {
@@ -294,15 +294,17 @@ namespace Ellemex.Framework.GlobalMetadataStore
                 string partfolder = Path.GetDirectoryName(filepath);
                 if (Directory.Exists(partfolder))
                 {
-                    Directory.CreateDirectory(newFolder);
+                    string newPartPath = Path.Combine(this.dbExtentPath, GMDSFunctionalImpl.GetPartPathFromPkandIdObject(this.pkMediaObject, newId));
+                    string newPartFolder = Path.GetDirectoryName(newPartPath);
+                    Directory.CreateDirectory(newPartFolder);
                     string partialNameNotConsiderPart = Path.GetFileName(filepath);
                     string[] allPartFileNames = Directory.GetFiles(partfolder, partialNameNotConsiderPart + "*");
                     foreach (var fileNameEachOne in allPartFileNames)
                     {
-                        // Files from the key-based location keep their whole file name; only the
-                        // folder changes.
-                        string converted = Path.GetFileName(fileNameEachOne);
-                        string newFileName = Path.Combine(newFolder, converted);
+                        // Files from the key-based location move to the key-based location of
+                        // newId; the property part of the name is kept.
+                        string converted = Path.GetFileName(fileNameEachOne).Substring(partialNameNotConsiderPart.Length);
+                        string newFileName = Path.Combine(newPartFolder, Path.GetFileName(newPartPath) + converted);
                         File.Delete(newFileName);
                         File.Move(fileNameEachOne, newFileName);
                     }
