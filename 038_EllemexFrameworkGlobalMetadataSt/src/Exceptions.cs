@@ -62,7 +62,9 @@ namespace Ellemex.Framework.GlobalMetadataStore
 
         protected GlobalMetadataStoreDatabaseException(SerializationInfo info, StreamingContext context)
             : base(info, context)
-        { }
+        {
+            this.DBErrorCode = (DBErrorCode)info.GetValue(@"DBErrorCode", typeof(DBErrorCode));
+        }
 
 
         public GlobalMetadataStoreDatabaseException(DBErrorCode errorCode)
