@@ -235,7 +235,14 @@ namespace Ellemex.Framework.GlobalMetadataStore
 
         private int ReadVersionInfo(XmlTextReader reader)
         {
+            // Read before ReadVersion, because moving to the attribute node makes IsEmptyElement
+            // report false.
+            bool isEmptyVersion = reader.IsEmptyElement;
             int size = ReadVersion(reader);
+            if (isEmptyVersion)
+            {
+                return size;
+            }
 
             string fileType = null;
             while (reader.Read())
@@ -466,6 +473,7 @@ namespace Ellemex.Framework.GlobalMetadataStore
             try
             {
                 int count = 0;
+                var pendingBinaryRemovals = new List<KeyValuePair<BinaryDataHandler, HashSet<IPropertyKey>>>();
                 foreach (var dbMd in dbMds)
                 {
                     if (accessor == null)
@@ -517,10 +525,10 @@ namespace Ellemex.Framework.GlobalMetadataStore
                         adapter.StoreMetadata(accessor, dbMd.ObjectId, newdb);
                         ++count;
                         // Binary files are deleted only after the record without those fields has
-                        // been stored.
+                        // been committed.
                         if (remiveBinaryKeys.Any())
                         {
-                            handler.RemoveBinaryFiles(remiveBinaryKeys);
+                            pendingBinaryRemovals.Add(new KeyValuePair<BinaryDataHandler, HashSet<IPropertyKey>>(handler, remiveBinaryKeys));
                         }
                     }
 
@@ -532,6 +540,7 @@ namespace Ellemex.Framework.GlobalMetadataStore
                         var tmp = accessor;
                         accessor = null;
                         tmp.Dispose();
+                        RemovePendingBinaryFiles(pendingBinaryRemovals);
 
                         Thread.Sleep(100);
                     }
@@ -542,6 +551,7 @@ namespace Ellemex.Framework.GlobalMetadataStore
                         var tmp = accessor;
                         accessor = null;
                         tmp.Dispose();
+                        RemovePendingBinaryFiles(pendingBinaryRemovals);
                     }
                 }
             }
@@ -557,6 +567,15 @@ namespace Ellemex.Framework.GlobalMetadataStore
                     accessor = null;
                 }
             }
+        }
+
+        private static void RemovePendingBinaryFiles(List<KeyValuePair<BinaryDataHandler, HashSet<IPropertyKey>>> pending)
+        {
+            foreach (var p in pending)
+            {
+                p.Key.RemoveBinaryFiles(p.Value);
+            }
+            pending.Clear();
         }
 
         private void Initialize(Stream extractorVersionHistory, IDataStorageAdapter dbAdapter, string dbBasePath)
