@@ -26,6 +26,8 @@ namespace Ellemex.Framework.GlobalMetadataStore
 
             databaseFolder = Path.GetDirectoryName(databasePath);
             databaseRoot = Path.GetPathRoot(databasePath);
+            int index = databaseRoot.LastIndexOf(Path.DirectorySeparatorChar);
+            databaseRootWithoutSeparator = index == -1 ? databaseRoot : databaseRoot.Substring(0, index);
 
             databaseFolderWithoutRoot = databaseFolder.Substring(databaseRoot.Length);
 
@@ -38,6 +40,7 @@ namespace Ellemex.Framework.GlobalMetadataStore
             // afterwards.
             transactionNumberManager = new TransactionNumberManager(dataStorageAdapter, databaseFolder);
             ((SQLiteAdapter)dataStorageAdapter).TransactionNumberManager = transactionNumberManager;
+            cleaner = new BinaryFilesCleaner(dataStorageAdapter, databaseFolder, BinaryFilesCleaner.CheckTimeDefaultMSeconds);
         }
 
      
@@ -628,9 +631,8 @@ namespace Ellemex.Framework.GlobalMetadataStore
 
 
                         ObjectMetadata oMd = MetadataConverter.DeserializeMetadata(new MemoryStream(dbMd.Metadata), null, dataHandler);
-                        // The stored extracted-fields list is loaded only when tried-to-extract
-                        // keys were given.
-                        if (dbMd.ExtractedFields != null && keysToDeleteFromPropertiesHaveBeenTriedToExtract != null)
+                        // The stored extracted-fields list is loaded whenever it is present.
+                        if (dbMd.ExtractedFields != null)
                         {
                             oMd.ExtractedFields = MetadataConverter.DeserializePropertyKeyList(new MemoryStream(dbMd.ExtractedFields));
                         }
@@ -776,7 +778,9 @@ namespace Ellemex.Framework.GlobalMetadataStore
                     }
                     else
                     {
-                        PkMediaObject = metaReadInDB.PKMediaObject;
+                        DBMetadata dbMetadataRead = new DBMetadata() { PKMediaObject = 0 };
+                        dataStorageAdapter.GetMetadata(connector, mediaObjectId.ToString(), dbMetadataRead);
+                        PkMediaObject = dbMetadataRead.PKMediaObject.Value;
                     }
 
                     StringBuilder sb = new StringBuilder(binaryHandlerBaseFolder);
@@ -1978,10 +1982,7 @@ namespace Ellemex.Framework.GlobalMetadataStore
             catch (AbandonedMutexException)
             {
                 // AbandonedMutexException means the previous holder ended without releasing; the
-                // handle is replaced and the wait repeated.
-                globalAccessorLock.Dispose();
-                globalAccessorLock = new Mutex(false, globalLockId);
-                globalAccessorLock.WaitOne();
+                // wait has still given this thread ownership, so nothing more is needed.
             }
         }
 
