@@ -61,13 +61,14 @@ namespace Ellemex.Framework.GlobalMetadataStore
                 while (hasNeedStoreData)
                 {
                     var storeData = new Dictionary<MediaObjectId, IObjectMetadata>();
+                    var batch = new List<MediaObjectIdMetadata>();
                     hasNeedStoreData = false;
                     foreach (var i in data)
                     {
                         if (!i.Done && !storeData.ContainsKey(i.MediaObjectId))
                         {
                             storeData.Add(i.MediaObjectId, i.Metadata);
-                            i.Done = true;
+                            batch.Add(i);
                             if (!hasNeedStoreData)
                             {
                                 hasNeedStoreData = true;
@@ -77,10 +78,14 @@ namespace Ellemex.Framework.GlobalMetadataStore
                     if (hasNeedStoreData)
                     {
                         this.globalMetadataStore.StoreRange(storeData);
+                        foreach (var b in batch)
+                        {
+                            b.Done = true;
+                        }
                     }
                 }
                 // Clearing happens only after every pass returns; if StoreRange throws, records
-                // already marked Done stay queued and are skipped by the next flush.
+                // of the failed batch stay unmarked and are sent again by the next flush.
                 data.Clear();
             }
         }
