@@ -382,7 +382,7 @@ namespace Ellemex.Framework.GlobalMetadataStore
         }
 
         /// <summary>
-        /// The returned stream is left positioned at its end and is not trimmed, unlike the other
+        /// The returned stream is rewound to its start but is not trimmed, unlike the other
         /// serializers.
         /// </summary>
         internal static MemoryStream SerializeObjectIdList(IEnumerable<MediaObjectId> list)
@@ -398,6 +398,7 @@ namespace Ellemex.Framework.GlobalMetadataStore
             }
             // write end flag
             bw.Write(endOfMetadataMark);
+            buffer.Seek(0, SeekOrigin.Begin);
             return buffer;
         }
 
