@@ -286,6 +286,7 @@ namespace Ellemex.Framework.GlobalMetadataStore
 				if (this.extractedFields.Contains(key))
 				{
 					this.extractedFields.Remove(key);
+					this.ChangedEntyries |= ChangedEntries.ExtractedFields;
 					result = true;
 				}
 			}
