@@ -274,7 +274,7 @@ namespace Ellemex.Framework.GlobalMetadataStore
             }
             catch (DbException ex)
             {
-                TraceDatabaseException("StoreMetadata", ex);
+                HandleDatabaseException("StoreMetadata Failed", ex);
             }
 
             return connector.ObjectId;
@@ -308,7 +308,7 @@ namespace Ellemex.Framework.GlobalMetadataStore
             }
             catch (DbException ex)
             {
-                TraceDatabaseException("StoreConfiguration", ex);
+                HandleDatabaseException("StoreConfiguration Failed", ex);
             }
         }
 
@@ -349,7 +349,7 @@ namespace Ellemex.Framework.GlobalMetadataStore
             }
             catch (DbException ex)
             {
-                TraceDatabaseException("StoreExtractorVersionHistory Failed", ex);
+                HandleDatabaseException("StoreExtractorVersionHistory Failed", ex);
             }
         }
 
