@@ -109,8 +109,10 @@ namespace Ellemex.Framework.GlobalMetadataStore
 				}
 				catch (AbandonedMutexException)
 				{
-					// A previous owner ended without releasing the mutex, so the handle is
-					// reopened under the same name and waited on again.
+					// A previous owner ended without releasing the mutex. The ownership granted with
+					// the exception is released, then the handle is reopened under the same name
+					// and waited on again.
+					accessorLock.ReleaseMutex();
 					accessorLock.Close();
 					accessorLock = new Mutex(false, databaseLockId);
 					accessorLock.WaitOne();
