@@ -45,10 +45,10 @@ namespace Ellemex.Framework.GlobalThumbnailProvider
                 // STATFLAG_NONAME keeps Stat from allocating a name string that would then have to
                 // be freed.
                 stream.Stat(out stats, (int)STATFLAG.STATFLAG_NONAME);
-                // Exact match: a mode with extra bits, such as share flags, matches neither value
-                // and reports false.
-                return stats.grfMode == (unchecked((int)(STGM.STGM_READ))) ||
-                    stats.grfMode == (unchecked((int)(STGM.STGM_READWRITE)));
+                // Only the access bits are compared, so extra bits such as share flags are ignored.
+                int access = stats.grfMode & unchecked((int)(STGM.STGM_WRITE | STGM.STGM_READWRITE));
+                return access == (unchecked((int)(STGM.STGM_READ))) ||
+                    access == (unchecked((int)(STGM.STGM_READWRITE)));
             }
         }
 
@@ -63,8 +63,9 @@ namespace Ellemex.Framework.GlobalThumbnailProvider
             {
                 System.Runtime.InteropServices.ComTypes.STATSTG stats;
                 stream.Stat(out stats, (int)STATFLAG.STATFLAG_NONAME);
-                return stats.grfMode == (unchecked((int)(STGM.STGM_WRITE))) ||
-                    stats.grfMode == (unchecked((int)(STGM.STGM_READWRITE)));
+                int access = stats.grfMode & unchecked((int)(STGM.STGM_WRITE | STGM.STGM_READWRITE));
+                return access == (unchecked((int)(STGM.STGM_WRITE))) ||
+                    access == (unchecked((int)(STGM.STGM_READWRITE)));
             }
         }
 
