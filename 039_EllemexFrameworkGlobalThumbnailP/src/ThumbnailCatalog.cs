@@ -644,7 +644,7 @@ namespace Ellemex.Framework.GlobalThumbnailProvider
             offset += 2; // a short for the version
             int count = BitConverter.ToInt32(buffer, offset);
             offset += 4;
-            tc.nextThumbnailPosition = BitConverter.ToUInt32(buffer, offset);
+            tc.nextThumbnailPosition = BitConverter.ToInt64(buffer, offset);
             // The snapshot entries and the journal follow the header, and all of them are read as
             // records.
             while (tc.ReadEntry(s)) { }
