@@ -450,10 +450,10 @@ namespace Ellemex.Framework.GlobalThumbnailProvider
 
             if (thumbnailPath != null)
             {
-                // The caller owns the stream and must close it. FileStream defaults to read/write
-                // access with read-only sharing, so the thumbnail file can't be written elsewhere
+                // The caller owns the stream and must close it. The file is opened for reading
+                // with read-only sharing, so the thumbnail file can't be written elsewhere
                 // while it is open.
-                thumbnailStream = new FileStream(thumbnailPath.FindUri().LocalPath, FileMode.Open);
+                thumbnailStream = new FileStream(thumbnailPath.FindUri().LocalPath, FileMode.Open, FileAccess.Read, FileShare.Read);
             }
 
             // Null means no thumbnail could be provided. No exception is thrown for that case.

@@ -116,6 +116,18 @@ namespace Suite.Tests.P039
             Assert.Equal(new Size(320, 240), SizeOf(provider.GetThumbnailStream(new ThumbnailQuery(id, time, ThumbnailSize.Large, GmdsUpdate.Immediate, ThumbnailExtraction.DoNotCreate))));
         }
 
+        [Fact]
+        public void AThumbnailStreamCanBeOpenedAgainWhileTheFirstIsOpen()
+        {
+            string file = NewPicture();
+            var id = Library.ObjectIdPathMapper.GetObjectId(new MediaPath(new Uri(file)));
+            var provider = (IGlobalStreamThumbnailProvider)Ellemex.Framework.MediaLibrary.SmmComponents.GlobalThumbnailProvider;
+            var query = new ThumbnailQuery(id, File.GetLastWriteTimeUtc(file), ThumbnailSize.Large, GmdsUpdate.Immediate, ThumbnailExtraction.None);
+            using (provider.GetThumbnailStream(query))
+                Assert.Equal(new Size(320, 240), SizeOf(provider.GetThumbnailStream(query)));
+            File.Delete(file);
+        }
+
         // After an upgrade moved thumbnails in, the stored ones (and only the sizes that are
         // stored) are stamped with the source's time.
         [Fact]
