@@ -333,8 +333,8 @@ namespace Ellemex.Framework.ObjectIdPathMapper
                     if (oldPath.IsAncestorOf(path) || oldPath.CompareTo(path) == MatchingScore.PerfectMatch)
                     {
                         // Example: old "\A", new "\B", stored "\A\x" becomes "\B\x".
-                        // String.Replace is ordinal and case-sensitive.
-                        string newFolderPath = folderItem.FolderPath.Replace(oldPath.PathOnVolume, newPath.PathOnVolume);
+                        // Only the leading part is replaced, and its case is ignored.
+                        string newFolderPath = ReplacePathPrefix(folderItem.FolderPath, oldPath.PathOnVolume, newPath.PathOnVolume);
                         data.UpdateFolder(folderItem.FolderId, folderItem.VolumeId, newFolderPath);
                     }
                 }
@@ -384,7 +384,7 @@ namespace Ellemex.Framework.ObjectIdPathMapper
 
                     if (oldPath.IsAncestorOf(path) || oldPath.CompareTo(path) == MatchingScore.PerfectMatch)
                     {
-                        string newFolderPath = folderItem.FolderPath.Replace(oldPath.PathOnVolume, newPath.PathOnVolume);
+                        string newFolderPath = ReplacePathPrefix(folderItem.FolderPath, oldPath.PathOnVolume, newPath.PathOnVolume);
                         data.UpdateFolder(folderItem.FolderId, newVolumeId, newFolderPath);
                     }
                 }
@@ -553,6 +553,13 @@ namespace Ellemex.Framework.ObjectIdPathMapper
         /// May be null, and change broadcasts are then skipped.
         /// </summary>
         public ISimpleIpc SimpleIpc { get { return this.ipcListener; } }
+
+        private static string ReplacePathPrefix(string folderPath, string oldPrefix, string newPrefix)
+        {
+            if (!folderPath.StartsWith(oldPrefix, StringComparison.OrdinalIgnoreCase))
+                return folderPath;
+            return newPrefix + folderPath.Substring(oldPrefix.Length);
+        }
 
         #region Fields
 

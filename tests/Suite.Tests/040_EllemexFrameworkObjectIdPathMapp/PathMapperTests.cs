@@ -55,6 +55,14 @@ namespace Suite.Tests.P040
         }
 
         [Fact]
+        public void RenamedFolderGivenInAnotherCaseLeadsToTheNewPath()
+        {
+            var id = mapper.GetObjectId(PathOf(Path.Combine("Photos", "a.jpg")));
+            mapper.RenameFolder(new MediaPath(new Uri(Path.Combine(dir, "photos")), true), new MediaPath(new Uri(Path.Combine(dir, "Pics")), true));
+            Assert.Equal(Path.Combine(dir, "Pics", "a.jpg"), mapper.GetPathToObject(id).FindUri().LocalPath);
+        }
+
+        [Fact]
         public void RenameAcrossFoldersAndMoveWithinAFolderAreRefused()
         {
             Directory.CreateDirectory(Path.Combine(dir, "sub"));
