@@ -150,8 +150,11 @@ namespace Ellemex.Framework.SmmBasics
 
                 if (uri.Segments.Length >= 2)
                 {
-                    ret += uri.Segments[0]; //the root, e.g. 'Users', 'G'
-                    ret += uri.Segments[1]; //the first dir under the root, e.g. 'Ellemex', 'Renesas-3.apk'
+                    ret += uri.Segments[1]; //the root, e.g. 'Users', 'G'
+                    if (uri.Segments.Length >= 3)
+                    {
+                        ret += uri.Segments[2]; //the first dir under the root, e.g. 'Ellemex', 'Renesas-3.apk'
+                    }
                 }
                 else
                 {
