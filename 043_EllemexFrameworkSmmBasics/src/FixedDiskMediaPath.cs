@@ -94,7 +94,7 @@ namespace Ellemex.Framework.SmmBasics
             }
             // Normalizes once, on first comparison, by round-tripping through MediaPath; this
             // overwrites the path, the volume path, the URI and the descriptor.
-            if (!isNormalized)
+            if (!isNormalized && pathToVolume != null)
             {
                 // We don't trust anyone with arbitrary path components, have to normalize here.
                 var path = new MediaPath(FindUri().LocalPath, IsDirectory);
@@ -194,8 +194,10 @@ namespace Ellemex.Framework.SmmBasics
                 if (entryMatchesOnDisk)
                 {
                     // Enhance the basename of the file to match the characters in the file system.
-                    var dirInfo = new DirectoryInfo(Path.GetDirectoryName(uri.LocalPath));
-                    FileInfo[] results = dirInfo.GetFiles(Path.GetFileName(uri.LocalPath));
+                    string parentDir = Path.GetDirectoryName(uri.LocalPath);
+                    FileSystemInfo[] results = parentDir == null
+                        ? new FileSystemInfo[0]
+                        : new DirectoryInfo(parentDir).GetFileSystemInfos(Path.GetFileName(uri.LocalPath));
                     // Only a single unambiguous match supplies the on-disk casing of the name.
                     if (results.Length == 1)
                     {
