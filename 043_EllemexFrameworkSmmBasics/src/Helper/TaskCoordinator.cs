@@ -194,7 +194,7 @@ namespace Ellemex.Framework.SmmBasics.Helper
          int len = Math.Max(readersKey.Length, writersKey.Length) + 1;
          if (this.name.Length > 260 - len)
          {
-            this.name = this.name.Substring(260 - len);
+            this.name = this.name.Substring(0, 260 - len);
          }
 
          // Windows reserves the backslash in kernel object names for a namespace prefix such as
@@ -255,8 +255,13 @@ namespace Ellemex.Framework.SmmBasics.Helper
       /// </summary>
       public void EnterReader()
       {
-         // we must not allow a writer while we are entering a reader
-         writerLock.WaitOne();
+         // we must not allow a writer while we are entering a reader; a thread that already
+         // reads skips the mutex so a waiting writer cannot block its nested read
+         bool nested = this.IsCurrentThreadReader;
+         if (!nested)
+         {
+            writerLock.WaitOne();
+         }
 
          // wait for place to stand as a reader
          readersCounter.WaitOne();
@@ -270,7 +275,10 @@ namespace Ellemex.Framework.SmmBasics.Helper
          }
 
          // we allow a writer to try again to get in
-         writerLock.ReleaseMutex();
+         if (!nested)
+         {
+            writerLock.ReleaseMutex();
+         }
       }
 
       /// <summary>

@@ -93,6 +93,32 @@ namespace Suite.Tests.P043
             }
         }
 
+        [Fact]
+        public void NestedReadGoesOnWhileAWriterWaits()
+        {
+            var rw = new Ellemex.Framework.SmmBasics.Helper.NamedMultiReaderSingleWriter("p043-" + Guid.NewGuid().ToString("N"));
+            var reading = new ManualResetEvent(false);
+            var goOn = new ManualResetEvent(false);
+            var reader = new Thread(() =>
+            {
+                rw.EnterReader();
+                reading.Set();
+                goOn.WaitOne();
+                rw.EnterReader(); // nested read while the writer waits
+                rw.LeaveReader();
+                rw.LeaveReader();
+            }) { IsBackground = true };
+            var writer = new Thread(() => { rw.EnterWriter(); rw.LeaveWriter(); }) { IsBackground = true };
+            reader.Start();
+            Assert.True(reading.WaitOne(5000));
+            writer.Start();
+            Thread.Sleep(200); // the writer now holds the writer lock and waits for the reader to leave
+            goOn.Set();
+            Assert.True(reader.Join(5000));
+            Assert.True(writer.Join(5000));
+            rw.Dispose();
+        }
+
         private sealed class LoggingTask : Ellemex.Framework.SmmBasics.Task
         {
             private readonly string name;
