@@ -104,8 +104,8 @@ namespace Ellemex.Framework.SmmBasics
         /// </summary>
         public void Change(IMediaObjectId oldMediaObjectId, IMediaObjectId newMediaObjectId)
         {
-            // Matching here goes through IEquatable, while the loop below compares with ==, so the
-            // two checks may not agree on equality.
+            // Matching here and in the loop below compares values, so both checks agree on equality;
+            // the loop also takes a null new id.
             int oldIndex = mediaObjectIds.FindIndex(fileid => ((IEquatable<IMediaObjectId>)fileid).Equals(oldMediaObjectId));
             if (oldIndex >= 0 && oldIndex < mediaObjectIds.Count)
             {
@@ -114,12 +114,12 @@ namespace Ellemex.Framework.SmmBasics
 
             // If the new id was already in the list, copies are removed from the back until one
             // remains, so the earliest position wins.
-            while (mediaObjectIds.Count(moid => moid == newMediaObjectId) > 1)
+            while (mediaObjectIds.Count(moid => Object.Equals(moid, newMediaObjectId)) > 1)
             {
                 int i = mediaObjectIds.Count - 1;
                 for (; i >= 0; i--)
                 {
-                    if (mediaObjectIds[i] == newMediaObjectId)
+                    if (Object.Equals(mediaObjectIds[i], newMediaObjectId))
                     {
                         break;
                     }
