@@ -241,7 +241,9 @@ namespace Ellemex.Framework.SmmBasics
          catch (AbandonedMutexException)
          {
             // An abandoned mutex means its previous holder ended without releasing it. The handle
-            // is reopened by name and the wait retried once.
+            // is reopened by name and the wait retried once. The abandoned wait already owns the
+            // mutex, so that ownership is released first and only the retried wait is counted.
+            this.globalMutex.ReleaseMutex();
             this.globalMutex.Dispose();
             this.globalMutex = new Mutex(false, this.globalLockId);
             val = this.globalMutex.WaitOne(MutexTask.waitingChunkInMilliseconds);
