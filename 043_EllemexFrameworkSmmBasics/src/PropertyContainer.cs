@@ -283,7 +283,7 @@ namespace Ellemex.Framework.SmmBasics
 
     public void ComSetStringList(IPropertyKey propertyKey, IEnumerable strings)
     {
-      this.SetStringList(propertyKey, strings as IEnumerable<string>);
+      this.SetStringList(propertyKey, strings as IEnumerable<string> ?? strings?.Cast<string>().ToList());
     }
 
     public IEnumerable ComGetStringList(IPropertyKey propertyKey)
@@ -298,6 +298,7 @@ namespace Ellemex.Framework.SmmBasics
       }
 
       lock (containerLocker) {
+        handledBinaryProperties.Remove(propertyKey);
         internalContainer[propertyKey] = value;
       }
     }
@@ -330,7 +331,7 @@ namespace Ellemex.Framework.SmmBasics
         string path = GetPath(valueData, key);
         if (path != null) {
           try {
-            using (BinaryReader binaryReader = new BinaryReader(new FileStream(path, FileMode.Open))) {
+            using (BinaryReader binaryReader = new BinaryReader(new FileStream(path, FileMode.Open, FileAccess.Read, FileShare.Read))) {
               valueData = binaryReader.ReadBytes((int)binaryReader.BaseStream.Length);
               if (valueData != null) {
                 internalContainer[key] = valueData;
