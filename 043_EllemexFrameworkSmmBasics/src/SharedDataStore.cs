@@ -71,7 +71,7 @@ namespace Ellemex.Framework.SmmBasics
             try
             {
                 using (FileStream inputStream = new FileStream(
-                    GetFilename(sharedObjectId), FileMode.Open))
+                    GetFilename(sharedObjectId), FileMode.Open, FileAccess.Read, FileShare.Read))
                 {
                     BinaryReader br = new BinaryReader(inputStream);
 
@@ -162,8 +162,8 @@ namespace Ellemex.Framework.SmmBasics
                     // The new version is one above the version the caller read, e.g. read 7,
                     // written 8.
                     dataVersion++;
-                    // The stream is not truncated, so a shorter payload leaves old bytes after the
-                    // new data.
+                    // The stream is truncated after writing, so a shorter payload leaves no old
+                    // bytes after the new data.
                     outputStream.Seek(0, SeekOrigin.Begin);
                     BinaryWriter binaryWriter = new BinaryWriter(outputStream);
 
@@ -171,6 +171,8 @@ namespace Ellemex.Framework.SmmBasics
                     binaryWriter.Write(dataVersion);
                     binaryWriter.Write(PropertyConverter.Version);
                     PropertyConverter.WritePropertiesToStream(data, binaryWriter);
+                    binaryWriter.Flush();
+                    outputStream.SetLength(outputStream.Position);
                     
                     // update version when we know it has succeed
                     data.SetInt32(dataVersionKey, dataVersion);
