@@ -58,6 +58,12 @@ namespace Ellemex.Framework.SmmContracts
             // locale; a non-numeric prefix throws here.
             FolderId = long.Parse(splitResult[0], CultureInfo.InvariantCulture);
             BaseName = splitResult[1];
+            lock (this)
+            {
+                mystring = null;
+                fileStoreDistributionHash = 0;
+                longHash = 0;
+            }
         }
 
         /// <summary>
@@ -67,8 +73,8 @@ namespace Ellemex.Framework.SmmContracts
         {
             lock (this)
             {
-                // The string is built once and cached, so BaseName and FolderId are assumed not to
-                // change after it is first read.
+                // The string is built once and cached; SetId clears the cache when BaseName and
+                // FolderId change.
                 if (mystring == null) // note that string are immutable and do not reference types like an array does -> ok for assignment :)
                 {
                     // Ten extra characters leave room for the folder id and the separator; the
