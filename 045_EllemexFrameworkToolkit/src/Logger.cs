@@ -86,9 +86,9 @@ namespace Ellemex.Framework.Toolkit
             StackFrame stackFrame;
             MethodBase mb = null;
             int i;
-            // Walks up to two frames to reach the first method outside Logger; if none is found,
+            // Walks up to three frames to reach the first method outside Logger; if none is found,
             // mb stays the last frame read.
-            for (i = 0; i <= 2; i++)
+            for (i = 0; i <= 3; i++)
             {
                 stackFrame = new StackFrame(i, false);
                 mb = stackFrame.GetMethod();
