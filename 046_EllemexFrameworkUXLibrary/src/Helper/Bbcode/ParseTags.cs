@@ -28,7 +28,7 @@ namespace Ellemex.Framework.UXLibrary.Helper.Bbcode
 					throw new BbcodeException("Argument already defined: " + argname);
 				}
 				
-				arguments[argname] = null;
+				arguments[key] = null;
 			}
 		}
 
@@ -81,7 +81,7 @@ namespace Ellemex.Framework.UXLibrary.Helper.Bbcode
 					throw new BbcodeException("Cannot parse argument: " + arg_valPair);
 				}
 				
-				name = arg_valPair.Remove(indexOfSeparater).Trim();
+				name = arg_valPair.Remove(indexOfSeparater).Trim().ToUpper(System.Globalization.CultureInfo.InvariantCulture);
 				if (!arguments.ContainsKey(name))
 				{
 					throw new BbcodeException("Unknown parameter name: " + name);
@@ -173,7 +173,16 @@ namespace Ellemex.Framework.UXLibrary.Helper.Bbcode
 		protected override void OnRequestNavigate()
 		{
 			Uri uri;
-			if (!Uri.TryCreate(this.Href, UriKind.Absolute, out uri)
+			string href;
+			try
+			{
+				href = this.Href;
+			}
+			catch (BbcodeException)
+			{
+				return;
+			}
+			if (!Uri.TryCreate(href, UriKind.Absolute, out uri)
 				|| ((uri.Scheme != Uri.UriSchemeHttp) && (uri.Scheme != Uri.UriSchemeHttps)))
 			{
 				return;
