@@ -152,6 +152,12 @@ namespace Ellemex.Framework.UXLibrary.Helper
 				case 't':
 				case 'r':
 				case 'b':
+					if (saved != empty && "ltrb".IndexOf(saved) < 0)
+					{
+						char held = saved;
+						saved = c;
+						return held;
+					}
 					if (saved != empty)
 					{
 						c = translateLTRB(saved, c);
