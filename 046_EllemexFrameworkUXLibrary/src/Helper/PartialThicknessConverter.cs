@@ -56,10 +56,10 @@ namespace Ellemex.Framework.UXLibrary.Helper
 						case '5': case '6': case '7': case '8': case '9':
 							// A digit outside an 'i' adds its value to all four sides. It is not
 							// the start of a multi-digit number.
-							r.Left		+= mul * (s - '0');
-							r.Top		+= mul * (s - '0');
-							r.Right		+= mul * (s - '0');
-							r.Bottom	+= mul * (s - '0');
+							r.Left		+= (s - '0');
+							r.Top		+= (s - '0');
+							r.Right		+= (s - '0');
+							r.Bottom	+= (s - '0');
 							break;
 						default:
 							throw new ArgumentException("unrecognized character in parameter: " + s, "parameter");
