@@ -145,7 +145,7 @@ namespace Ellemex.Framework.UXLibrary.Helper
 		{
 			if (rd.Source != null)
 			{
-				string p = rd.Source.AbsolutePath;
+				string p = rd.Source.IsAbsoluteUri ? rd.Source.AbsolutePath : rd.Source.OriginalString;
 				string filename = System.IO.Path.GetFileName(p);
 
 				bool isMatch = (filename == fileName);
