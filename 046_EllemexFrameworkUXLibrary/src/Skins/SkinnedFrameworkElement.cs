@@ -52,6 +52,9 @@ namespace Ellemex.Framework.UXLibrary.Skins
                 // which replaces the global one.
                 if (srd == null)
                 {
+                    if (newSkin == null)
+                        return;
+
                     // If no SkinnedResourcedictionary is in rootResources
                     // we create one and insert it and remove the existing
                     // Skinning.CurrentResources
