@@ -62,8 +62,10 @@ namespace Ellemex.Framework.UXLibrary.Skins {
 				newSkin.AddSelf (rd);
 				prevSkinToSet.RemoveSelf (rd);
 
-				SetWeakDictValue (previouslySetSkins, rd, prevSkinToSet);
-				SetWeakDictValue (currentlySetSkins, rd, newSkin); 
+				lock (currentlySetSkins) {
+					SetWeakDictValue (previouslySetSkins, rd, prevSkinToSet);
+					SetWeakDictValue (currentlySetSkins, rd, newSkin); 
+				}
 			}
 		}
 
