@@ -79,7 +79,9 @@ namespace Ellemex.Framework.UXLibrary.Skins
                     // is non-hicontrast, changed to hicontrast
                     if (!currentSkinIsHiContrast)
                     {
-                        // activate hiContrast skin if available
+                        // activate hiContrast skin if available; the current skin is kept to be
+                        // restored when high contrast ends
+                        PreviousSkin = currentSkin;
                         ActivateHiContrastSkin();
                     }
                 }
@@ -89,7 +91,7 @@ namespace Ellemex.Framework.UXLibrary.Skins
                     // was hicontrast, changed to non-hicontrast
                     if (currentSkinIsHiContrast)
                     {
-                        // PreviousSkin is assigned only in SystemColorsChanged.
+                        // PreviousSkin is the skin that was current when high contrast began.
                         ActivateSkin(PreviousSkin);
                     }
                 }
@@ -104,6 +106,7 @@ namespace Ellemex.Framework.UXLibrary.Skins
         {
             // backup skin, to be restored by SystemColorsChanged
             prevSkin = PreviousSkin;
+            PreviousSkin = CurrentSkin;
 
             // generic pre-activation
             if (Skinning.DefaultSkin == null)
@@ -126,8 +129,8 @@ namespace Ellemex.Framework.UXLibrary.Skins
         }
 
         /// <summary>
-        /// Read by the high-contrast and system-colour handlers; written only when system colours
-        /// are restored.
+        /// Read by the high-contrast and system-colour handlers; written when high contrast
+        /// begins, when system colours change and when they are restored.
         /// </summary>
         internal ISkinInfo PreviousSkin { get; private set; }
 
