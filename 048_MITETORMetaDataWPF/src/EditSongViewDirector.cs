@@ -36,6 +36,7 @@ namespace MITETOR.MetaDataWPF
 		private ITrackDataFactory TrackDataFactory { get; set; }
 		private ITrackDataPropertyMapper TrackDataPropertyMapper { get; set; }
 		private IList<TrackData> ChangedTracks { get; set; }
+		private readonly object _tracksLock = new object();
 		
 		#region DI
 		public EditSongViewDirector(IViewFactory viewFactory, IViewModelFactory viewModelFactory, ITrackDataFactory trackDataFactory, ITrackDataPropertyMapper trackDataPropertyMapper, INotificationCenter notificationCenter)
@@ -153,30 +154,43 @@ namespace MITETOR.MetaDataWPF
 		
 		void CleanTracks ()
 		{
-			foreach (TrackData item in Tracks.Values) {
-				item.Dispose();
+			lock (_tracksLock) {
+				foreach (TrackData item in Tracks.Values) {
+					item.Dispose();
+				}
+				Tracks.Clear();
 			}
-			Tracks.Clear();
 		}
 		
 		/// <summary>
 		/// Replaces the placeholder's fields with freshly read values, then posts a per-track
-		/// update so the matching view can refresh. An unknown id throws KeyNotFoundException on
-		/// this pool thread.
+		/// update so the matching view can refresh. An unknown id, or a track removed when the
+		/// dialog closed, is skipped.
 		/// </summary>
 		void FetchTrackMetaDataAndUpdate(string trackDataId)
 		{
-			var fetchedTrackData = Tracks[trackDataId];
+			TrackData fetchedTrackData;
+			lock (_tracksLock) {
+				if (!Tracks.TryGetValue(trackDataId, out fetchedTrackData)) {
+					return;
+				}
+			}
 			var freshTrackData = TrackDataFactory.CreateTrackDataForFile(fetchedTrackData.Id);
 			
-			fetchedTrackData.Track = freshTrackData.Track;
-			fetchedTrackData.Title = freshTrackData.Title;
-			fetchedTrackData.Artist = freshTrackData.Artist;
-			fetchedTrackData.Genre = freshTrackData.Genre;
-			fetchedTrackData.Year = freshTrackData.Year;
-			fetchedTrackData.Album = freshTrackData.Album;
-			fetchedTrackData.AlbumArtStream = freshTrackData.AlbumArtStream;
-			fetchedTrackData.AlbumArtFactoryMethod = freshTrackData.AlbumArtFactoryMethod;
+			lock (_tracksLock) {
+				TrackData currentTrackData;
+				if (!Tracks.TryGetValue(trackDataId, out currentTrackData) || currentTrackData != fetchedTrackData) {
+					return;
+				}
+				fetchedTrackData.Track = freshTrackData.Track;
+				fetchedTrackData.Title = freshTrackData.Title;
+				fetchedTrackData.Artist = freshTrackData.Artist;
+				fetchedTrackData.Genre = freshTrackData.Genre;
+				fetchedTrackData.Year = freshTrackData.Year;
+				fetchedTrackData.Album = freshTrackData.Album;
+				fetchedTrackData.AlbumArtStream = freshTrackData.AlbumArtStream;
+				fetchedTrackData.AlbumArtFactoryMethod = freshTrackData.AlbumArtFactoryMethod;
+			}
 			
 			TrackDidUpdateProperties(fetchedTrackData.Id, true);
 		}
