@@ -286,8 +286,8 @@ namespace MITETOR.MetaDataWPF.Factory
                     var role = rolelist.get_ElementAt(0);
                     if (role != null)
                     {
-                        // Only the first performer in the first matching subcategory is recorded.
-                        simpleDiscInfo.MetaData["MITETOR.MetaData.PerformerInstrument"] = role.Name;
+                        // Only the instrument of the first matching subcategory is recorded.
+                        simpleDiscInfo.MetaData["MITETOR.MetaData.PerformerInstrument"] = rolelistSubcategory.Name;
                         return true;
                     }
                 }
@@ -298,8 +298,8 @@ namespace MITETOR.MetaDataWPF.Factory
         private void SetEnsembleType(SimpleDiscInfo simpleDiscInfo, INOSMDDiscInfo disc, INOSMDRolelistFactory rolelistFactory)
         {
             INOSMDRolelistArray rolelistSubCategories = null;
-            // Searches the ensemble subcategories and stores the first role found on the disc. If
-            // nothing matches, EnsembleType is left unset.
+            // Searches the ensemble subcategories and stores the name of the first one with a role
+            // on the disc. If nothing matches, EnsembleType is left unset.
             rolelistFactory.GetRolelistSubCategories(NOSMDRolelistType.NOSMDRolelistType_Ensemble, out rolelistSubCategories);
             if (rolelistSubCategories == null)
             {
@@ -314,7 +314,7 @@ namespace MITETOR.MetaDataWPF.Factory
                     var role = rolelist.get_ElementAt(0);
                     if (role != null)
                     {
-                        simpleDiscInfo.MetaData["MITETOR.MetaData.EnsembleType"] = role.Name;
+                        simpleDiscInfo.MetaData["MITETOR.MetaData.EnsembleType"] = rolelistSubCategory.Name;
                         break;
                     }
                 }
