@@ -328,7 +328,8 @@ namespace MITETOR.MetaDataWPF
 
             // View model updates run on pool threads so the caller is not blocked; AddTrack is
             // silently dropped if the view model is not yet created.
-            ThreadPool.QueueUserWorkItem(obj => (ViewModel as GetMetaDataViewModel).AddTrack(data));
+            var viewModel = ViewModel as GetMetaDataViewModel;
+            ThreadPool.QueueUserWorkItem(obj => viewModel.AddTrack(data));
         }
 
         public void TrackDidUpdateProperties(string trackId, bool isNewValue)
@@ -350,7 +351,8 @@ namespace MITETOR.MetaDataWPF
                 return;
             }
 
-            ThreadPool.QueueUserWorkItem(obj => (ViewModel as GetMetaDataViewModel).UpdateTrackStatus(id, status));
+            var viewModel = ViewModel as GetMetaDataViewModel;
+            ThreadPool.QueueUserWorkItem(obj => viewModel.UpdateTrackStatus(id, status));
         }
 
         public void UpdateGeneralStatus(string status)
@@ -360,7 +362,8 @@ namespace MITETOR.MetaDataWPF
                 return;
             }
 
-            ThreadPool.QueueUserWorkItem(obj => (ViewModel as GetMetaDataViewModel).Status = status);
+            var viewModel = ViewModel as GetMetaDataViewModel;
+            ThreadPool.QueueUserWorkItem(obj => viewModel.Status = status);
         }
 
         public void NewPropertiesAreAvailableForTrack(string trackId)
