@@ -84,7 +84,9 @@ namespace MITETOR.MetaDataWPF.Interop
             PerformInMainThread(() =>
             {
                 // Throws if filename was never added through AddFileToList or received properties.
-                var track = Tracks[filename];
+                TrackData track;
+                lock (Tracks)
+                    track = Tracks[filename];
                 metaData = TrackDataPropertyMapper.GenerateMetaDataDictionaryForTrackData(track);
             });
 
@@ -137,8 +139,13 @@ namespace MITETOR.MetaDataWPF.Interop
                 // Files keeps one entry per call, duplicates included, because UpdateFileStatus
                 // looks paths up by this position; Tracks keeps one entry per path.
                 Files.Add(absPath);
-                if (!Tracks.ContainsKey(absPath))
-                    Tracks[absPath] = TrackDataFactory.CreateEmptyTrackData(absPath);
+                TrackData track;
+                lock (Tracks)
+                {
+                    if (!Tracks.ContainsKey(absPath))
+                        Tracks[absPath] = TrackDataFactory.CreateEmptyTrackData(absPath);
+                    track = Tracks[absPath];
+                }
 
                 // AddTrack and UpdateTrackStatus run on a pool thread so the main thread is not
                 // held while the director takes the track. Each step takes the lock on its own, so
@@ -148,7 +155,7 @@ namespace MITETOR.MetaDataWPF.Interop
                     lock (objDirectorLock)
                     {
                         if (Director != null)
-                            Director.AddTrack(absPath, Tracks[absPath]);
+                            Director.AddTrack(absPath, track);
                     }
 
                     lock (objDirectorLock)
