@@ -62,7 +62,7 @@ namespace MITETOR.MetaDataWPF.View.Controls
         #region Private Methods
 
         /// <summary>
-        /// Pushes this control's Width to the view model as a whole number, dropping any fraction;
+        /// Pushes this control's rendered width to the view model as a whole number, dropping any fraction;
         /// 120.7 becomes 120.
         /// </summary>
         private void TheRevocablePropertyView_SizeChanged(object sender, SizeChangedEventArgs e)
@@ -70,7 +70,7 @@ namespace MITETOR.MetaDataWPF.View.Controls
             // The width is not sent until a DataContext is present.
             if (this.DataContext == null) return;
             var vm = this.DataContext as IRevocablePropertyControlViewModel;
-            vm.Width = (int)this.Width;
+            vm.Width = (int)this.ActualWidth;
         }
 
         private void TheRevocablePropertyView_Loaded(object sender, RoutedEventArgs e)
