@@ -192,12 +192,14 @@ namespace MITETOR.MetaDataWPF.ViewModel
             {
                 performerInstrumentType = AdvancedDiscInfoRevocableProperties["PerformerInstrumentType"].Value as String;
                 instrumentTypeHasChanged = DiscInstrumentTypeHasChanged;
+                DiscInstrumentTypeHasChanged = false;
             }
             else if (performerInstrumentViewModel.PropertyOwner is AdvancedTrackData)
             {
                 TrackData trackData = DiscInfo.Tracks[SelectedTrackIndex];
                 performerInstrumentType = AdvancedTrackDataRevocableProperties[trackData.Id]["PerformerInstrumentType"].Value as String;
                 instrumentTypeHasChanged = TrackInstrumentTypeHasChanged;
+                TrackInstrumentTypeHasChanged = false;
             }
 
             // If instrument type has changed, we need to reset performer instrument and its view visibility
@@ -245,7 +247,7 @@ namespace MITETOR.MetaDataWPF.ViewModel
             }
 
             // All tracks share one TrackInstrumentTypeHasChanged flag, so a change on any track
-            // affects the next fetch of every track's instrument.
+            // affects the next fetch of any track's instrument.
             foreach (IDictionary<String, IRevocablePropertyViewModel> trackDataViewModels in AdvancedTrackDataRevocableProperties.Values)
             {
                 IRevocablePropertyControlViewModel trackViewModel = trackDataViewModels["PerformerInstrumentType"] as IRevocablePropertyControlViewModel;
