@@ -88,11 +88,20 @@ namespace MITETOR.MetaDataWPF.ViewModel
                             String path = dialog.FileName;
 
                             // The file is checked again because it may have vanished after the
-                            // dialog closed. If the file cannot be decoded, BitmapFrame.Create
-                            // still throws.
+                            // dialog closed. If the file cannot be decoded, the current value
+                            // is kept.
                             if (System.IO.File.Exists(path))
                             {
-                                Value = BitmapFrame.Create(new Uri(path));
+                                BitmapFrame frame;
+                                try
+                                {
+                                    frame = BitmapFrame.Create(new Uri(path), BitmapCreateOptions.None, BitmapCacheOption.OnLoad);
+                                }
+                                catch (Exception)
+                                {
+                                    return;
+                                }
+                                Value = frame;
                                 RevokeVisibility = Visibility.Visible;
                             }
                         }
