@@ -127,6 +127,7 @@ namespace MITETOR.MetaDataWPF.ViewModel
 
             if (viewModel is IRevocablePropertyControlViewModel)
             {
+                (viewModel as IRevocablePropertyControlViewModel).PropertyValueChanged -= DiscInfoViewModel_PropertyValueChanged;
                 (viewModel as IRevocablePropertyControlViewModel).PropertyValueChanged += DiscInfoViewModel_PropertyValueChanged;
                 (viewModel as IRevocablePropertyControlViewModel).Width = width;
             }
