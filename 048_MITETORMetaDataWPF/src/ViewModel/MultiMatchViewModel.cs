@@ -70,8 +70,8 @@ namespace MITETOR.MetaDataWPF.ViewModel
             base.ViewDidClose();
 
             // Forwards the close to the shown disc view model; with an empty list DiscInfo is null
-            // and this line throws.
-            DiscInfo.ViewDidClose();
+            // and nothing is forwarded.
+            if (DiscInfo != null) { DiscInfo.ViewDidClose(); }
 
             // Closing the window any way other than a button counts as a cancel.
             if (!_buttonWasPressed && CancelButtonPressed != null)
