@@ -469,7 +469,7 @@ namespace MITETOR.MetaDataWPF.ViewModel
             }
             else
             {
-                // Each key must have been saved by a previous PackState, or the lookup throws.
+                // Keys saved by a previous PackState are restored; others keep their current value.
                 UnpackState();
             }
 
@@ -482,7 +482,10 @@ namespace MITETOR.MetaDataWPF.ViewModel
         {
             PerformOperationOnAllRevocableProperties((propertyName, revocableProperty) =>
                                                          {
-                                                             revocableProperty.Value = LastValues[propertyName];
+                                                             if (LastValues.ContainsKey(propertyName))
+                                                             {
+                                                                 revocableProperty.Value = LastValues[propertyName];
+                                                             }
                                                              OnPropertyChanged(propertyName);
                                                          });
         }
