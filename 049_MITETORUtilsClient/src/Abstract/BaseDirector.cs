@@ -24,12 +24,12 @@ namespace MITETOR.Utils.Client.Abstract
 
         #region IViewDirector Implementation
         /// <summary>
-        /// Builds and shows the view only once; while a view is held, later calls do nothing.
+        /// Builds and shows the view only once; while an open view is held, later calls do nothing.
         /// Nothing is passed to CreateViewModel when args is null.
         /// </summary>
         protected virtual void ComposeView(bool showModal, Window owner, params object[] args)
         {
-            if (View != null)
+            if (View != null && View.IsOpen)
                 return;
 
             var viewModel = CreateViewModel(args);
