@@ -392,12 +392,28 @@ namespace MITETOR.Utils.Client.NotificationCenter
         /// </summary>
         private void ProcessQueuedNotifications()
         {
-            lock (NotificationQueue)
+            while (true)
             {
-                while (NotificationQueue.Count > 0)
+                lock (NotificationQueue)
                 {
-                    Notification nextItem = NotificationQueue.Dequeue();
-                    SendNotification(nextItem);
+                    while (NotificationQueue.Count > 0)
+                    {
+                        Notification nextItem = NotificationQueue.Dequeue();
+                        SendNotification(nextItem);
+                    }
+                }
+
+                lock (obj)
+                {
+                    lock (NotificationQueue)
+                    {
+                        if (NotificationQueue.Count == 0)
+                        {
+                            if (PostingThread == Thread.CurrentThread)
+                                PostingThread = null;
+                            return;
+                        }
+                    }
                 }
             }
         }
