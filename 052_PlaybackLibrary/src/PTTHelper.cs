@@ -424,7 +424,7 @@ namespace PlaybackLibrary
                 switch (mode)
                 {
                     case AudioOutputMode.EllemexSurround20:
-                        setupInterface.Ptr.PreferredOutputHardware = "NMPC.Settings.Value.Preferred.Output.Hardware.Two.Channel..{48DC5550-04C7-4639-B4B5-C692C93B3676";
+                        setupInterface.Ptr.PreferredOutputHardware = "NMPC.Settings.Value.Preferred.Output.Hardware.Two.Channel..{48DC5550-04C7-4639-B4B5-C692C93B3676}";
                         setupInterface.Ptr.DownmixMode = "NMPC.Settings.Value.Downmix.Mode.Ellemex.Surround..{07438BAD-3A53-42a4-AC22-E8C7885EBE26}";
                         setupInterface.Ptr.UpmixMode = "NMPC.Settings.Value.Upmix.Mode.Default..{8C5381D4-CAC4-44df-B2DA-CC0F1A7BD73F}";
                         break;
@@ -479,9 +479,9 @@ namespace PlaybackLibrary
                             setupInterface.Ptr.DownmixMode = "NMPC.Settings.Value.Downmix.Mode.Ellemex.Surround..{07438BAD-3A53-42a4-AC22-E8C7885EBE26}";
                             setupInterface.Ptr.UpmixMode = "NMPC.Settings.Value.Upmix.Mode.Ellemex.Surround..{C5EE77F7-E322-47ec-944C-A20BE114E0AB}";
                         }
-                        else if (setupInterfaceSysSetting.SystemSpeakerConfig.Equals("NMPC.Settings.Value.Preferred.Output.Hardware.Two.Channel..{48DC5550-04C7-4639-B4B5-C692C93B3676"))
+                        else if (setupInterfaceSysSetting.SystemSpeakerConfig.Equals("NMPC.Settings.Value.Preferred.Output.Hardware.Two.Channel..{48DC5550-04C7-4639-B4B5-C692C93B3676}"))
                         {
-                            setupInterface.Ptr.PreferredOutputHardware = "NMPC.Settings.Value.Preferred.Output.Hardware.Two.Channel..{48DC5550-04C7-4639-B4B5-C692C93B3676";
+                            setupInterface.Ptr.PreferredOutputHardware = "NMPC.Settings.Value.Preferred.Output.Hardware.Two.Channel..{48DC5550-04C7-4639-B4B5-C692C93B3676}";
                             setupInterface.Ptr.DownmixMode = "NMPC.Settings.Value.Downmix.Mode.Ellemex.Surround..{07438BAD-3A53-42a4-AC22-E8C7885EBE26}";
                             setupInterface.Ptr.UpmixMode = "NMPC.Settings.Value.Upmix.Mode.Default..{8C5381D4-CAC4-44df-B2DA-CC0F1A7BD73F}";
                         }
@@ -892,7 +892,7 @@ namespace PlaybackLibrary
                 {
                     VideoStreamInfo newVideoStreamInfo = new VideoStreamInfo();
                     var innerInfo = videoStreamInfo.Ptr.GetStreamType();
-                    newVideoStreamInfo.Coding = Int32ConvertEnumType<VideoCoding>((int)innerInfo);
+                    newVideoStreamInfo.Coding = innerInfo == NMPC_VIDEOSTREAMINFO_STREAMTYPE.NMPC_VIDEOSTREAMINFO_STREAMTYPE_MPEG2 ? VideoCoding.MPEG2 : innerInfo == NMPC_VIDEOSTREAMINFO_STREAMTYPE.NMPC_VIDEOSTREAMINFO_STREAMTYPE_VC1 ? VideoCoding.VC1 : Int32ConvertEnumType<VideoCoding>((int)innerInfo + 10 + 1);
                     var snrInfo = videoStreamInfo.Ptr.GetNativeResolution();
                     newVideoStreamInfo.Resolution = new System.Windows.Size(snrInfo.cx, snrInfo.cy);
                     newVideoStreamInfo.FrameRate = videoStreamInfo.Ptr.GetStreamFrameRate();
