@@ -1227,7 +1227,7 @@ namespace PlaybackLibrary
                 {
                     this.isMute = value;
 
-                    this.BeginReportPropertyChanged("Mute");
+                    this.BeginReportPropertyChanged("IsMute");
                 }
             }
         }
@@ -1248,7 +1248,7 @@ namespace PlaybackLibrary
                         {
                             if (player.SetMute(mute))
                             {
-                                this.isMute = mute;
+                                this.IsMute = mute;
                             }
                         }
                     }
