@@ -19,7 +19,7 @@ namespace Ellemex.Recode.Controls
             // True only if at least one audio stream anywhere below the source is enabled; a
             // source with no audio streams gives false. A value that is not an IMediaSource yields
             // null for source.
-            return source.Descendants().Where(i => i is IAudioStream && i.Enabled).Any();
+            return source != null && source.Descendants().Where(i => i is IAudioStream && i.Enabled).Any();
         }
 
         public object ConvertBack(object value, Type targetType, object parameter, CultureInfo culture)
