@@ -86,6 +86,32 @@ namespace Ellemex.Recode.Controls
                 // rebuilds RootUIItem.
                 DependencyPropertyDescriptor d = DependencyPropertyDescriptor.FromProperty(RootItemProperty, typeof(MediaSourceTreeListControl));
                 d.AddValueChanged(this, OnRootItemChanged);
+
+                // The descriptor would otherwise keep this control alive, so the handler is
+                // detached while unloaded and attached again on the next load. A RootItem change
+                // made in between is applied on that load.
+                bool detached = false;
+                IItem rootItemAtUnload = null;
+                this.Unloaded += (s, e) =>
+                {
+                    d.RemoveValueChanged(this, OnRootItemChanged);
+                    detached = true;
+                    rootItemAtUnload = this.RootItem;
+                };
+                this.Loaded += (s, e) =>
+                {
+                    if (detached)
+                    {
+                        detached = false;
+                        d.AddValueChanged(this, OnRootItemChanged);
+                        if (!ReferenceEquals(this.RootItem, rootItemAtUnload))
+                        {
+                            this.OnRootItemChanged(this, EventArgs.Empty);
+                        }
+
+                        rootItemAtUnload = null;
+                    }
+                };
             }
 
             /// <summary>
