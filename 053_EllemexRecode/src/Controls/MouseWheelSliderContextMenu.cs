@@ -76,15 +76,15 @@ namespace Ellemex.Recode.Controls
             {
                 double range = this.WheelControlledSlider.Maximum - this.WheelControlledSlider.Minimum;
                 double delta = e.Delta;
-                // Keeps the division below away from zero.
+                // Treats a zero delta as the smallest step.
                 if (Math.Abs(delta) < 1)
                 {
                     delta = 1;
                 }
 
-                // With a range of 100 and a delta of 120, diff = 600 / 120 = 5. A delta of -120
+                // With a range of 100 and a delta of 120, diff = 600 * 120 / 14400 = 5. A delta of -120
                 // gives -5.
-                double diff = 6 * range / delta;
+                double diff = 6 * range * delta / (Mouse.MouseWheelDeltaForOneLine * Mouse.MouseWheelDeltaForOneLine);
                 this.WheelControlledSlider.Value = Math.Min(Math.Max(this.WheelControlledSlider.Value + diff, this.WheelControlledSlider.Minimum), this.WheelControlledSlider.Maximum);
                 // Marking the event handled stops the menu from also scrolling on the same wheel
                 // notch.
