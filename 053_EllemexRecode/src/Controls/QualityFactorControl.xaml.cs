@@ -253,7 +253,7 @@ namespace Ellemex.Recode.Controls
             "AudioFormatID", 
             "AudioQuality",
             "OutputFitToTargetSizeID",
-            "OutputSizeType",
+            "OutputSizeTypeID",
             "IsManualSetQuality"
         };
 
