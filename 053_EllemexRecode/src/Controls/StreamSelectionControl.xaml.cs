@@ -64,6 +64,9 @@ namespace Ellemex.Recode.Controls
 
             // After a drop, AudioStream.Index is renumbered 0, 1, 2... to match the list order, so
             // the stored order follows what the user sees.
+            if (AudioStreams == null)
+                return;
+
             int index = 0;
             foreach (AudioProfileEditVM vm in AudioStreams)
             {
