@@ -48,6 +48,11 @@ namespace Ellemex.Recode.Controls
             {
                 _bitmap.Dispose();
             }
+            if ((int)e.NewSize.Width < 1 || (int)e.NewSize.Height < 1)
+            {
+                _bitmap = null;
+                return;
+            }
             _bitmap = new System.Drawing.Bitmap((int)e.NewSize.Width,(int)e.NewSize.Height, System.Drawing.Imaging.PixelFormat.Format32bppArgb);
 
             UpdateWaveForm();
