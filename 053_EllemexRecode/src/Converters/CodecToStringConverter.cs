@@ -34,7 +34,7 @@ namespace Ellemex.Recode.Converters
             {"ALAC", "Apple Lossless"},            
             {"WMA_LL", "WMA lossless"},
             {"VP8", "VP8"},
-            {"DTS", ""},
+            {"DTS", "DTS"},
             {"DTS_HD", "DTS-HD"},
             {"DTS_HD_Lossless", "DTS-HD Master Audio"},
             {"MONKEYSAUDIO", "Monkey's Audio"},
