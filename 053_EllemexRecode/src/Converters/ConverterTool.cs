@@ -22,18 +22,19 @@ namespace Ellemex.Recode.Converters
                 return 0;
             }
 
-            // All non-digits are removed, decimal point included, so "128.0" becomes 1280, and
-            // times 100 gives 128000.
-            strVal = Regex.Replace(strVal, @"[^\d]", "");
+            // All characters except digits and the decimal separator are removed, so "128.0" stays
+            // 128.0, and times 1000 gives 128000.
+            string sep = CultureInfo.CurrentCulture.NumberFormat.NumberDecimalSeparator;
+            strVal = Regex.Replace(strVal, @"[^\d" + Regex.Escape(sep) + "]", "");
            
 
             try
             {
-                long result = long.Parse(strVal);
+                decimal result = decimal.Parse(strVal, NumberStyles.AllowDecimalPoint, CultureInfo.CurrentCulture);
 
                 // A digit string too long for long throws OverflowException, which is not caught
                 // here.
-                return result * 100;
+                return (long)(result * 1000);
             }
             catch (FormatException) 
             { 
