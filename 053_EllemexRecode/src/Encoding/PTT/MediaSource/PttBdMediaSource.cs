@@ -64,6 +64,7 @@ namespace Ellemex.Recode.Encoding.PTT.MediaSource
 				SourceType = MediaSourceType.Unknown;
 			}
 
+			SourcePath = sourcePath;
 			Uri = new Uri(sourcePath);
 		}
 
