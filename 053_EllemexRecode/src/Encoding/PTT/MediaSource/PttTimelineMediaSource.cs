@@ -74,9 +74,9 @@ namespace Ellemex.Recode.Encoding.PTT.MediaSource
 			// Add children
 			AddChildren(this, transcoder.GetRootItemConfigurator());
 
-			// Throws if masterVideoJob is null, although Create accepts a null job when collecting
+			// Stays null if masterVideoJob is null, since Create accepts a null job when collecting
 			// linked jobs.
-			Encoder = masterVideoJob.Encoder.Default;
+			Encoder = masterVideoJob != null ? masterVideoJob.Encoder.Default : null;
 			SetEncoderProfile(Encoder as PttEncoder);
 		}
 
