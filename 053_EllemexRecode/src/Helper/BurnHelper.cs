@@ -327,6 +327,7 @@ namespace Ellemex.Recode.Helper
             if (null != _ellemexWPFInstance)
             {
                 _ellemexWPFInstance.Dispose();
+                _ellemexWPFInstance = null;
             }
 
             if (null != _burnEngine)
