@@ -129,8 +129,8 @@ namespace Ellemex.Recode.Helper
         }
 
         /// <summary>
-        /// Checked state is not considered here, so leaving a checked toggle button shows the
-        /// default icon until the next check change.
+        /// A checked toggle button shows its checked icon when one is set; otherwise the
+        /// default icon is shown.
         /// </summary>
         private static void button_MouseLeave(object sender, RoutedEventArgs args)
         {
@@ -146,8 +146,12 @@ namespace Ellemex.Recode.Helper
             }
             else
             {
-                // Show default now.
-                state = ButtonHelperVector.GetButtonIconDefault(button);
+                // Show checked or default now.
+                ToggleButton toggleButton = button as ToggleButton;
+                if (toggleButton != null && toggleButton.IsChecked == true)
+                    state = ButtonHelperVector.GetButtonIconChecked(button);
+                if (state == null)
+                    state = ButtonHelperVector.GetButtonIconDefault(button);
             }
 
             // Set button icon.
@@ -211,8 +215,8 @@ namespace Ellemex.Recode.Helper
         #region Attached properties
 
         /// <summary>
-        /// Registered with ImageSource type while the getter casts to Style; values must satisfy
-        /// both for the getter to succeed.
+        /// Registered with ImageSource type while the getter returns Style; a value that is not
+        /// a Style reads as null.
         /// </summary>
         public static readonly DependencyProperty ButtonIconCheckedProperty =
             DependencyProperty.RegisterAttached("ButtonIconChecked", typeof(System.Windows.Media.ImageSource), typeof(ButtonHelperVector), new UIPropertyMetadata(null, ButtonIconCheckedChanged));
@@ -220,7 +224,7 @@ namespace Ellemex.Recode.Helper
         public static Style GetButtonIconChecked(DependencyObject obj)
         {
             if (obj == null) throw new ArgumentNullException("obj");
-            return (Style)obj.GetValue(ButtonIconCheckedProperty);
+            return obj.GetValue(ButtonIconCheckedProperty) as Style;
         }
         public static void SetButtonIconChecked(DependencyObject obj, System.Windows.Media.ImageSource value)
         {
