@@ -157,8 +157,6 @@ namespace Ellemex.Recode.Helper.DragDrop
 				Point position = e.GetPosition(sender as IInputElement);
 				if (this.IsGreaterThanMinimumDragDistance(position, this.StartPosition))
 				{
-					DragDropHelper.FireBeginDragDropEvent(this.ItemsControl);
-
 					DragDropHandlerArgs args = new DragDropHandlerArgs();
 					this.DragDropBegin(args);
 
