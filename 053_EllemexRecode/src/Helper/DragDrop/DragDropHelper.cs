@@ -92,10 +92,12 @@ namespace Ellemex.Recode.Helper.DragDrop
                 // IDragDropHandler would fail at Attach.
                 IDragDropHandler handler = e.NewValue as IDragDropHandler;
 
-                // A new handler is attached without detaching the previous one, so replacing a
-                // handler directly keeps the old one attached.
+                // A new handler is attached after detaching the previous one, if any.
                 if (null != e.NewValue)
                 {
+                    IDragDropHandler oldHandler = e.OldValue as IDragDropHandler;
+                    if (null != oldHandler)
+                        oldHandler.Detach();
                     handler.Attach(itemsControl);
                     // The map holds a strong reference to the control until the property is
                     // cleared, keeping it alive until then.
@@ -103,7 +105,7 @@ namespace Ellemex.Recode.Helper.DragDrop
                 }
                 else
                 {
-                    // Only clearing the property to null detaches the old handler and drops the
+                    // Clearing the property to null detaches the old handler and drops the
                     // control from the map.
                     handler = e.OldValue as IDragDropHandler;
                     if (null != handler)
