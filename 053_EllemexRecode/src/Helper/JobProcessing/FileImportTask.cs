@@ -78,10 +78,11 @@ namespace Ellemex.Recode.Helper.JobProcessing
         }
 
         /// <summary>
-        /// Only the state changes; a running import keeps going until its next abort check.
+        /// Requests an abort and sets the state; a running import keeps going until its next abort check.
         /// </summary>
         public override void Stop()
         {
+            Abort();
             TaskState = TaskState.Aborted;
         }
 
@@ -140,9 +141,13 @@ namespace Ellemex.Recode.Helper.JobProcessing
                     /// is getting aborted and removed to be not shown to the user.
                     if (_abortRequested)
                     {
-                        // An aborted import ends as Done with full progress rather than Failed.
+                        // An aborted import ends as Done with full progress rather than Failed,
+                        // unless Stop already set it to Aborted.
                         TaskProgress = 1;
-                        TaskState = TaskState.Done;
+                        if (TaskState != TaskState.Aborted)
+                        {
+                            TaskState = TaskState.Done;
+                        }
                         return;
                     }
                 }
@@ -159,7 +164,10 @@ namespace Ellemex.Recode.Helper.JobProcessing
                     if (_abortRequested)
                     {
                         TaskProgress = 1;
-                        TaskState = TaskState.Done;
+                        if (TaskState != TaskState.Aborted)
+                        {
+                            TaskState = TaskState.Done;
+                        }
                         return;
                     }
                 }
