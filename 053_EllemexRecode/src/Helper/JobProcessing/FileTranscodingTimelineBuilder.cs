@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
+using System.Globalization;
 using System.Text;
 using System.Xml;
 using System.Xml.Linq;
@@ -92,15 +93,15 @@ namespace Ellemex.Recode.Helper.JobProcessing
 										CreateXmlValue("DOUBLE", "valueY", "0.5"))),
 								CreateXmlDynamicPropSets(1,
 									CreateXmlProperty("Position", "Position", 0,
-										CreateXmlValue("DOUBLE", "valueX", validatedValueX.ToString()),
-										CreateXmlValue("DOUBLE", "valueY", validatedValueY.ToString()))),
+										CreateXmlValue("DOUBLE", "valueX", validatedValueX.ToString(CultureInfo.InvariantCulture)),
+										CreateXmlValue("DOUBLE", "valueY", validatedValueY.ToString(CultureInfo.InvariantCulture)))),
 								CreateXmlDynamicPropSets(2,
 									CreateXmlProperty("Scale X", "Double", 0,
-										CreateXmlValue("DOUBLE", "fValue", validatedScaleX.ToString()),
+										CreateXmlValue("DOUBLE", "fValue", validatedScaleX.ToString(CultureInfo.InvariantCulture)),
 										CreateXmlValue("DOUBLE", "minValue", "0", true),
 										CreateXmlValue("DOUBLE", "maxValue", "600", true)),
 									CreateXmlProperty("Scale Y", "Double", 1,
-										CreateXmlValue("DOUBLE", "fValue", validatedScaleY.ToString()),
+										CreateXmlValue("DOUBLE", "fValue", validatedScaleY.ToString(CultureInfo.InvariantCulture)),
 										CreateXmlValue("DOUBLE", "minValue", "0", true),
 										CreateXmlValue("DOUBLE", "maxValue", "600", true))),
 								CreateXmlDynamicPropSets(3,
