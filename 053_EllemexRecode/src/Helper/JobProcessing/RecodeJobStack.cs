@@ -869,10 +869,9 @@ namespace Ellemex.Recode.Helper.JobProcessing
         {
             Locator.Instance.SimpleLogger.WriteLine("Exiting Recode.");
 
-            // The mode change is queued rather than immediate. When DoFinalize runs on the
-            // dispatcher thread, CurrentMode still holds its old value while the Stop calls below
-            // raise their state changes.
-            SetModeThreadSafe(JobStackMode.Terminating);
+            // The mode is set directly rather than queued, so CurrentMode already holds
+            // Terminating while the Stop calls below raise their state changes.
+            CurrentMode = JobStackMode.Terminating;
             foreach (var item in Items)
             {
                 item.Stop();
