@@ -60,10 +60,19 @@ namespace Ellemex.Recode.Helper
                 // Set outside the lock, so between dequeue and this line a task is neither pending
                 // nor running.
                 this.IsTaskRunning = true;
-                // An exception thrown by the action ends the worker thread and leaves
-                // IsTaskRunning true.
-                task.Run(this._dispatcher);
-                this.IsTaskRunning = false;
+                // An exception thrown by the action is traced so the worker thread keeps running.
+                try
+                {
+                    task.Run(this._dispatcher);
+                }
+                catch (Exception ex)
+                {
+                    System.Diagnostics.Trace.TraceError(ex.ToString());
+                }
+                finally
+                {
+                    this.IsTaskRunning = false;
+                }
 
             } // while( true )
         }
@@ -248,29 +257,35 @@ namespace Ellemex.Recode.Helper
                     }
                 }
 
-                this.Action();
-                showWaitIndicator = false;
-
-                if (t != null)
+                try
                 {
-                    // A callback already running may still post the show request after this; the
-                    // hide below is posted afterwards.
-                    t.Dispose();
+                    this.Action();
                 }
-
-                // Hide is always sent when the indicator was requested, even if the delay ran out
-                // unused.
-                if (this.Params.ShowWaitIndicator)
+                finally
                 {
-                    DispatcherHelper.InvokeAccessAction(dispatcher,
-                                                        () => Locator.Instance.MasterVM.ShowWaitIndicator = false);
-                }
+                    showWaitIndicator = false;
 
-                // The main view is re-enabled only after the action returns.
-                if (this.Params.DisableMainView)
-                {
-                    DispatcherHelper.InvokeAccessAction(dispatcher,
-                                                        () => Locator.Instance.MasterVM.EnableMainView = true);
+                    if (t != null)
+                    {
+                        // A callback already running may still post the show request after this; the
+                        // hide below is posted afterwards.
+                        t.Dispose();
+                    }
+
+                    // Hide is always sent when the indicator was requested, even if the delay ran out
+                    // unused.
+                    if (this.Params.ShowWaitIndicator)
+                    {
+                        DispatcherHelper.InvokeAccessAction(dispatcher,
+                                                            () => Locator.Instance.MasterVM.ShowWaitIndicator = false);
+                    }
+
+                    // The main view is re-enabled only after the action ends.
+                    if (this.Params.DisableMainView)
+                    {
+                        DispatcherHelper.InvokeAccessAction(dispatcher,
+                                                            () => Locator.Instance.MasterVM.EnableMainView = true);
+                    }
                 }
             }
 
