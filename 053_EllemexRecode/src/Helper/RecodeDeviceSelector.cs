@@ -189,8 +189,8 @@ namespace Ellemex.Recode.Helper
                 TopLeft = new System.Drawing.Point(currentPlacement.NormalPosition.Left, currentPlacement.NormalPosition.Top);
                 BottomRight = new System.Drawing.Point(currentPlacement.NormalPosition.Right, currentPlacement.NormalPosition.Bottom);
 
-                // A minimized window (SW_MINIMIZE = 6) is stored as SW_NORMAL
-                ShowMode = currentPlacement.ShowCmd != 6 ? (int)currentPlacement.ShowCmd : 1;//SW_NORMAL
+                // A minimized window (SW_SHOWMINIMIZED = 2 or SW_MINIMIZE = 6) is stored as SW_NORMAL
+                ShowMode = currentPlacement.ShowCmd != 2 && currentPlacement.ShowCmd != 6 ? (int)currentPlacement.ShowCmd : 1;//SW_NORMAL
             }
         }
     }
