@@ -95,13 +95,15 @@ namespace Ellemex.Recode.Helper
                         if (_importScanStatus == ImportScanerStatus.Aborted)
                             _scan.Abort();
                         _timer.Stop();
-                        if (_scanProgressDlg != null)
-                        {
-							// Invoke, not BeginInvoke, so the dialog is closed before the
-							// reference is cleared.
-							_dispatcher.Invoke(DispatcherPriority.Normal, new Action(() => _scanProgressDlg.Close()));
-							_scanProgressDlg = null;
-                        }
+                        // BeginInvoke queues the close behind any pending dialog creation, so the
+                        // dialog is closed once shown and StatusMutex is never held across a UI call.
+                        _dispatcher.BeginInvoke(DispatcherPriority.Normal, new Action(() => {
+                            if (_scanProgressDlg != null)
+                            {
+                                _scanProgressDlg.Close();
+                                _scanProgressDlg = null;
+                            }
+                        }));
                         break;
                 }
             }
@@ -265,6 +267,7 @@ namespace Ellemex.Recode.Helper
                 try
                 {
                     var ret = RunThread();
+                    Success = ret == FileScanResult.Success;
                     OnFinish(this, new PathScanFinishedArgs()
                     {
                         FoundPaths = ret == FileScanResult.Success ? _importScanner.ToStringArray() : new string[0],
