@@ -158,6 +158,8 @@ namespace Ellemex.Recode
         /// </summary>
         protected override void OnSourceInitialized(EventArgs e)
         {
+            base.OnSourceInitialized(e);
+
             messageSource = (HwndSource)PresentationSource.FromDependencyObject(this);
             if (messageSource != null)
             {
@@ -212,8 +214,10 @@ namespace Ellemex.Recode
 
             // After SetWindowRgn succeeds the system owns the region, and it must not be used
             // again.
-            NativeMethods.SetWindowRgn(handle, hrgn, 1);
-            NativeMethods.DeleteObject(hrgn);
+            if (NativeMethods.SetWindowRgn(handle, hrgn, 1) == 0)
+            {
+                NativeMethods.DeleteObject(hrgn);
+            }
         }
 
         /// <summary>
@@ -271,8 +275,8 @@ namespace Ellemex.Recode
             NativeMethods.NativePoint position = new NativeMethods.NativePoint();
             // Casts to Int16 so coordinates on monitors left of or above the primary one come out
             // negative.
-            position.X = (Int16)lParam;
-            position.Y = (Int16)((int)lParam >> 16);
+            position.X = (Int16)lParam.ToInt64();
+            position.Y = (Int16)(lParam.ToInt64() >> 16);
 
             // Determine the window frame in Screen coordinates. 
             NativeMethods.RECT windowRect;
@@ -342,8 +346,7 @@ namespace Ellemex.Recode
         }
 
         /// <summary>
-        /// Returns true if any Button exists anywhere under the element while the point hits the
-        /// element, not only a button under the point.
+        /// Returns true if a Button under the element is hit by the point.
         /// </summary>
         private static bool IsMouseOverButtons(Point pt, object obj)
         {
@@ -362,7 +365,7 @@ namespace Ellemex.Recode
             for (int i = 0; i < numVisuals; i++)
             {
                 DependencyObject dob = VisualTreeHelper.GetChild(vis, i);
-                if (dob is Button)
+                if (dob is Button && IsMouseOverControl(pt, dob))
                 {
                     return true;
                 }
