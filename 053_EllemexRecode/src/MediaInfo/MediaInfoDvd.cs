@@ -46,10 +46,10 @@ namespace Ellemex.Recode.MediaInfo
             IStreamContainer streamContainer = GetStreamContainerOfLongestTitle();
             if (streamContainer != null)
             {
-                // First() throws if the container has no video or audio streams; a stream of
+                // A missing video or audio stream leaves the property null; a stream of
                 // another type becomes null through the cast.
-                VideoStream = streamContainer.VideoStreams.First() as PttDvdVideoStream;
-                AudioStream = streamContainer.AudioStreams.First() as PttDvdAudioStream;
+                VideoStream = streamContainer.VideoStreams.FirstOrDefault() as PttDvdVideoStream;
+                AudioStream = streamContainer.AudioStreams.FirstOrDefault() as PttDvdAudioStream;
                 if (AudioStream != null)
                 {
                     AudioBitRate = AudioStream.BitRate;
@@ -58,9 +58,12 @@ namespace Ellemex.Recode.MediaInfo
 
                     // The codec is built up from the formats of all audio streams under the main
                     // movies, not only the chosen stream.
-                    foreach (var stream in mediaSource.MainMovies.Descendants().Where(a => a is IAudioStream).Select(a => (IAudioStream)a))
+                    if (mediaSource.MainMovies != null)
                     {
-                        AudioCodec = stream.Format.AddAudioCodec(AudioCodec);
+                        foreach (var stream in mediaSource.MainMovies.Descendants().Where(a => a is IAudioStream).Select(a => (IAudioStream)a))
+                        {
+                            AudioCodec = stream.Format.AddAudioCodec(AudioCodec);
+                        }
                     }
                 }
             }
