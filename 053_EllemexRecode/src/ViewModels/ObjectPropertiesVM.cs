@@ -41,7 +41,7 @@ namespace Ellemex.Recode.ViewModels
             {
                 ObjectProperty property = null;
                 // Names that are unknown, or empty for "all properties changed", are ignored.
-                if (_properties.TryGetValue(e.PropertyName, out property))
+                if (e.PropertyName != null && _properties.TryGetValue(e.PropertyName, out property))
                 {
                     property.UpdateValue();
 
@@ -85,7 +85,7 @@ namespace Ellemex.Recode.ViewModels
                     Value = _propertyInfo.GetValue(_item, null);
                     
                 }
-                catch(SystemException exp)
+                catch(Exception exp)
                 {
                     // The exception object itself becomes the displayed value, so one failing
                     // getter does not stop the inspector.
