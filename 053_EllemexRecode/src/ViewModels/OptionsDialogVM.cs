@@ -1119,7 +1119,7 @@ namespace Ellemex.Recode.ViewModels
                 _selectedCustomProfile = value;
                 // The command availability depends on the selection, so both commands are told to
                 // re-query it.
-                ReportPropertyChanged("CurrentPage");
+                ReportPropertyChanged("SelectedCustomProfile");
                 if (_customProfileCopyToDeviceCommand != null)
                 {
                     _customProfileCopyToDeviceCommand.RaiseCanExecuteChanged();
