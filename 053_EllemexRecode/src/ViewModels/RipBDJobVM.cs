@@ -239,8 +239,11 @@ namespace Ellemex.Recode.ViewModels
                     // Selection is saved before the encoder update and size estimate, which build
                     // on the saved settings.
                     this.SaveMediaSourceSelectionToJob();
-                    this.UpdateEncoder(this.CurrentBaseProfileInfo);
-                    this.MediaSource.UpdateEstimatedSize();
+                    if (this.MediaSource != null)
+                    {
+                        this.UpdateEncoder(this.CurrentBaseProfileInfo);
+                        this.MediaSource.UpdateEstimatedSize();
+                    }
                 }
             }
         }
