@@ -462,7 +462,7 @@ namespace Ellemex.Recode.ViewModels
 
                 using( new NestedUpdater( this ) )
                 {
-
+                    CurrentTarget = _allTargets.FirstOrDefault( t => t.ID == value );
                 }
             }
         }
