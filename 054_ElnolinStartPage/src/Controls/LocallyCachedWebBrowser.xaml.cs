@@ -138,19 +138,25 @@ namespace Elnolin.StartPage.Controls
 					throw new FileNotFoundException("SevenZipSharp or 7-Zip library not found.");
 				}
 
-				if (newFilesExist)
-				{
-					DeleteLocalWebSite();
-				}
-				else
+				if (!newFilesExist)
 				{
 					return;
 				}
 
-				if (!SevenZipHelper.ExtractStream(stream, LocalWebSitePath))
+				String newWebSitePath = LocalWebSitePath + ".new";
+
+				if (Directory.Exists(newWebSitePath))
+				{
+					Directory.Delete(newWebSitePath, true);
+				}
+
+				if (!SevenZipHelper.ExtractStream(stream, newWebSitePath))
 				{
 					throw new FileNotFoundException("SevenZipSharp or 7-Zip library not found.");
 				}
+
+				DeleteLocalWebSite();
+				Directory.Move(newWebSitePath, LocalWebSitePath);
 			}
 			catch (Exception ex)
 			{
