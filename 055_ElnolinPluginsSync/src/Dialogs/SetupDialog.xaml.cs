@@ -123,8 +123,12 @@ namespace Elnolin.Plugins.Sync.Dialogs
                 case SetupView.UserRegister:
                     this.ViewModel.RegisterUserAccount.FirstName = this.RegisterFirstName.Text;
                     this.ViewModel.RegisterUserAccount.LastName = this.RegisterLastName.Text;
-                    // Assumes a country is selected; the cast fails on a null selection.
-                    this.ViewModel.RegisterUserAccount.Country = ((Country)this.RegisterCountry.SelectedItem).EnglishKey;
+                    // The country is copied only when one is selected.
+                    if (this.RegisterCountry.SelectedItem != null)
+                    {
+                        this.ViewModel.RegisterUserAccount.Country = ((Country)this.RegisterCountry.SelectedItem).EnglishKey;
+                    }
+
                     break;
                 case SetupView.LogOn:
                     if (this.ViewModel.ExecuteLogOn() == true)
