@@ -70,9 +70,18 @@ namespace Ellemex.Recode.Views.Overlays
             if (treeListControl != null)
             {
 				var property = DependencyPropertyDescriptor.FromProperty(MediaSourceTreeListControl.SelectedMediaSourceItemProperty, typeof(MediaSourceTreeListControl));
-                // The handler is added on every Loaded; a control loaded again receives duplicate
-                // notifications.
+                // The handler is added on every Loaded and removed on Unloaded, so the descriptor
+                // does not keep a closed view alive.
                 property.AddValueChanged(treeListControl, OnSelectedItemChanged);
+            }
+        }
+
+        private void root_Unloaded(object sender, RoutedEventArgs e)
+        {
+            if (treeListControl != null)
+            {
+				var property = DependencyPropertyDescriptor.FromProperty(MediaSourceTreeListControl.SelectedMediaSourceItemProperty, typeof(MediaSourceTreeListControl));
+                property.RemoveValueChanged(treeListControl, OnSelectedItemChanged);
             }
         }
 
