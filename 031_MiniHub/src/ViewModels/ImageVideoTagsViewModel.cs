@@ -737,6 +737,8 @@ namespace MiniHub.ViewModels
             // A null value becomes the shared empty list, so the Count checks below never see
             // null.
             selectedItems = value ?? EmptyItemsList;
+            ReportPropertyChanged("SelectedItems");
+            selectionChanged(this, EventArgs.Empty);
         }
         private IList<IUIMediaItem> selectedItems = EmptyItemsList;
         public System.Collections.IEnumerable SelectedItems
