@@ -117,8 +117,8 @@ namespace EvdaZa
                 if (operation != null)
                     Marshal.ReleaseComObject(operation);
 
-                // The returned stream's position is whatever the preview left it at; callers may
-                // need to rewind before reading.
+                // The returned stream is rewound so that callers read the preview from its start.
+                stream.OriginalStream.Position = 0L;
                 return stream.DetachOriginal();
             }
         }
