@@ -260,6 +260,7 @@ namespace Elnolin.Plugins.Sync.Service
                     // copying. An empty body is sent with an explicit zero Content-Length.
                     if (requestStream != null && requestStream.Length > 0)
                     {
+                        HttpRequest.ContentType = HttpContentApplicationXml;
                         using (var requestBodyStream = HttpRequest.GetRequestStream())
                         using (requestStream)
                         {
@@ -268,7 +269,6 @@ namespace Elnolin.Plugins.Sync.Service
                             requestStream.Seek(0, SeekOrigin.Begin);
                             CopyStream(requestStream, requestBodyStream);
                         }
-                        HttpRequest.ContentType = HttpContentApplicationXml;
                     }
                     else
                     {
