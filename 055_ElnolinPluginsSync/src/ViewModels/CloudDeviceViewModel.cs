@@ -220,8 +220,8 @@ namespace Elnolin.Plugins.Sync.ViewModels
             SetupDialogViewModel viewModel = dialog.DataContext as SetupDialogViewModel;
             if (viewModel != null && viewModel.IsLogOnSuccessfully)
             {
-                // Unlike ExecuteLogOn, this does not store the user name, so the account line
-                // later shows whatever logOnMail held before.
+                // As in ExecuteLogOn, the user name is stored for the account line.
+                logOnMail = viewModel.LogOnUserName;
                 CurrentStep = LogOnStep.AmongLogOn;
             }
             //failed to login,do nothing.
