@@ -232,17 +232,20 @@ namespace Elnolin.Plugins.Sync.ViewModels
         #endregion
 
         /// <summary>
-        /// Runs on every property change of the facade. When a cancel is seen, the whole queue is
-        /// dropped, including the running head. A later UpdateNeed2SyncList then finds nothing to
-        /// remove or start.
+        /// Runs on every property change of the facade. When a cancel is seen, every waiting request
+        /// is dropped, but the running head stays queued. A later UpdateNeed2SyncList then removes
+        /// the head and starts whatever was queued after the cancel.
         /// </summary>
         private void Instance_PropertyChanged(object sender, System.ComponentModel.PropertyChangedEventArgs e)
         {
             if (SyncEngineHelper.Instance.IsCanceled)
             {
-                allItemsNeedToSync.Clear();
-                allPlaylistNeedToSync.Clear();
-                allPlaylistNeedToDelete.Clear();
+                while (allItemsNeedToSync.Count > 1)
+                {
+                    allItemsNeedToSync.RemoveAt(1);
+                    allPlaylistNeedToSync.RemoveAt(1);
+                    allPlaylistNeedToDelete.RemoveAt(1);
+                }
             }
         }
 
