@@ -55,9 +55,9 @@ namespace Elnolin.Plugins.Sync.ViewModels
                 if (isChecked != value)
                 {
                     bool propertyChanged = SetIsChecked(value);
-                    // value.Value throws if the bound value is null, as happens with a three-state
-                    // checkbox.
-                    var handlerResult = (Parent != null && Parent.OnCheckedChainUp(this, value.Value));
+                    // A null value, as set by a three-state checkbox, is passed up as
+                    // checked, as partial members count everywhere else.
+                    var handlerResult = (Parent != null && Parent.OnCheckedChainUp(this, value != false));
                     // The upgrade prompt shows only when a subclass override of SetIsChecked or
                     // the parent handler returns true; the base SetIsChecked always returns false.
                     if (propertyChanged || handlerResult)
