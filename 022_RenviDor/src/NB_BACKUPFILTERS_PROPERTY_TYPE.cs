@@ -1,0 +1,14 @@
+#pragma warning disable 1591
+
+namespace RenviDor
+{
+    public enum NB_BACKUPFILTERS_PROPERTY_TYPE
+    {
+        NB_BACKUPFILTERS_PROPERTY_BACKUPFILTERSTYPE,
+        NB_BACKUPFILTERS_PROPERTY_STANDARDTYPE,
+        NB_BACKUPFILTERS_PROPERTY_NAME,
+        NB_BACKUPFILTERS_PROPERTY_SIZE,
+    }
+}
+
+#pragma warning restore 1591
