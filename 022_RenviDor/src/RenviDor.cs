@@ -60,7 +60,7 @@ namespace RenviDor
 					// Count is read once. The loop breaks right after its single RemoveAt, so the
 					// shifted indices are never visited.
 					int size = m_aEventSinkHelpers.Count;
-					int index = (int)0;
+					int index = 0;
 					for (
 					; (index < size); 
 					index = (index + 1))
@@ -117,7 +117,7 @@ namespace RenviDor
 				if((m_aEventSinkHelpers != null))
 				{
 					int size = m_aEventSinkHelpers.Count;
-					int index = (int)0;
+					int index = 0;
 					for (
 					; (index < size); 
 					index = (index + 1))
@@ -168,7 +168,7 @@ namespace RenviDor
 					37, 
 					142});
 			((System.Runtime.InteropServices.ComTypes.IConnectionPointContainer)(m_wkConnectionPointContainer.Target)).FindConnectionPoint(ref g, out tmp);
-			m_ConnectionPoint = ((System.Runtime.InteropServices.ComTypes.IConnectionPoint)(tmp));
+			m_ConnectionPoint = tmp;
 			// A fresh list is created whenever Init runs again after a full release, so sinks from
 			// earlier connections are never reused.
 			m_aEventSinkHelpers = new System.Collections.ArrayList();
@@ -287,7 +287,7 @@ namespace RenviDor
 				if((m_aEventSinkHelpers != null))
 				{
 					int size = m_aEventSinkHelpers.Count;
-					int index = (int)0;
+					int index = 0;
 					for (
 					; (index < size); 
 					index = (index + 1))
@@ -341,7 +341,7 @@ namespace RenviDor
 				if((m_aEventSinkHelpers != null))
 				{
 					int size = m_aEventSinkHelpers.Count;
-					int index = (int)0;
+					int index = 0;
 					for (
 					; (index < size); 
 					index = (index + 1))
@@ -395,7 +395,7 @@ namespace RenviDor
 				if((m_aEventSinkHelpers != null))
 				{
 					int size = m_aEventSinkHelpers.Count;
-					int index = (int)0;
+					int index = 0;
 					for (
 					; (index < size); 
 					index = (index + 1))
@@ -446,7 +446,7 @@ namespace RenviDor
 					220, 
 					8});
 			((System.Runtime.InteropServices.ComTypes.IConnectionPointContainer)(m_wkConnectionPointContainer.Target)).FindConnectionPoint(ref g, out tmp);
-			m_ConnectionPoint = ((System.Runtime.InteropServices.ComTypes.IConnectionPoint)(tmp));
+			m_ConnectionPoint = tmp;
 			m_aEventSinkHelpers = new System.Collections.ArrayList();
 		}
 		public  _INBRemoteHostEvents_EventProvider(object container)

@@ -32,7 +32,7 @@ namespace RenviDor
 			// points.
 			Guid eventsGuid = new Guid(new byte[] { 87, 138, 40, 127, 252, 7, 45, 75, 178, 77, 6, 89, 220, 183, 109, 226 });
 			((IConnectionPointContainer)this.m_wkConnectionPointContainer.Target).FindConnectionPoint(ref eventsGuid, out connectionPoint);
-			this.m_ConnectionPoint = (IConnectionPoint)connectionPoint;
+			this.m_ConnectionPoint = connectionPoint;
 			this.m_aEventSinkHelpers = new ArrayList();
 		}
 

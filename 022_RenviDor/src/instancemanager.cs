@@ -42,7 +42,7 @@ namespace RenviDor {
             // A failing HRESULT is thrown as an exception. Both fields then stay null, the finally
             // still releases the lock, and the next add tries again.
             tmp_ConnectionPointContainer.FindConnectionPoint(ref tmp_guid, out tmp_ConnectionPoint);
-            m_ConnectionPoint = ((System.Runtime.InteropServices.ComTypes.IConnectionPoint)(tmp_ConnectionPoint));
+            m_ConnectionPoint = tmp_ConnectionPoint;
             // The list is created together with the connection point, and remove clears both
             // together, so either both are null or neither is.
             m_aEventSinkHelpers = new System.Collections.ArrayList();
@@ -513,7 +513,7 @@ namespace RenviDor {
                     238});
             System.Runtime.InteropServices.ComTypes.IConnectionPointContainer tmp_ConnectionPointContainer = ((System.Runtime.InteropServices.ComTypes.IConnectionPointContainer)(this.m_wkConnectionPointContainer.Target));
             tmp_ConnectionPointContainer.FindConnectionPoint(ref tmp_guid, out tmp_ConnectionPoint);
-            m_ConnectionPoint = ((System.Runtime.InteropServices.ComTypes.IConnectionPoint)(tmp_ConnectionPoint));
+            m_ConnectionPoint = tmp_ConnectionPoint;
             m_aEventSinkHelpers = new System.Collections.ArrayList();
         }
         
@@ -663,7 +663,7 @@ namespace RenviDor {
                     71});
             System.Runtime.InteropServices.ComTypes.IConnectionPointContainer tmp_ConnectionPointContainer = ((System.Runtime.InteropServices.ComTypes.IConnectionPointContainer)(this.m_wkConnectionPointContainer.Target));
             tmp_ConnectionPointContainer.FindConnectionPoint(ref tmp_guid, out tmp_ConnectionPoint);
-            m_ConnectionPoint = ((System.Runtime.InteropServices.ComTypes.IConnectionPoint)(tmp_ConnectionPoint));
+            m_ConnectionPoint = tmp_ConnectionPoint;
             m_aEventSinkHelpers = new System.Collections.ArrayList();
         }
         

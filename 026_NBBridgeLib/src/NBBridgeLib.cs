@@ -196,12 +196,12 @@ namespace NBBridgeLib
                 // Each handler gets its own sink and its own advise cookie, and the native side
                 // calls every advised sink for every event. The other four delegate fields on this
                 // sink stay null, so those calls do nothing here.
-                this.m_ConnectionPoint.Advise((object) sinkHelper, out pdwCookie);
+                this.m_ConnectionPoint.Advise(sinkHelper, out pdwCookie);
                 sinkHelper.m_dwCookie = pdwCookie;
                 sinkHelper.m_AddLogMsgDelegate = handler;
                 // The sink is recorded only after Advise succeeds, so if Advise throws the list
                 // never holds a sink without a cookie.
-                this.m_aEventSinkHelpers.Add((object)sinkHelper);
+                this.m_aEventSinkHelpers.Add(sinkHelper);
             }
             finally
             {
@@ -234,7 +234,7 @@ namespace NBBridgeLib
                     // Delegate Equals compares target and method, so an equal but separately
                     // created handler also matches. Only the first match is removed, so a handler
                     // added twice needs two removes.
-                    if (null != sinkHelper.m_AddLogMsgDelegate && sinkHelper.m_AddLogMsgDelegate.Equals((object)handler))
+                    if (null != sinkHelper.m_AddLogMsgDelegate && sinkHelper.m_AddLogMsgDelegate.Equals(handler))
                     {
                         this.m_aEventSinkHelpers.RemoveAt(index);
                         this.m_ConnectionPoint.Unadvise(sinkHelper.m_dwCookie);
@@ -244,8 +244,8 @@ namespace NBBridgeLib
                             break;
                         // The last sink is gone. The connection point is released and the list
                         // dropped, so the next add_* call runs Init again and gets a fresh one.
-                        Marshal.ReleaseComObject((object)this.m_ConnectionPoint);
-                        this.m_ConnectionPoint = (IConnectionPoint) null;
+                        Marshal.ReleaseComObject(this.m_ConnectionPoint);
+                        this.m_ConnectionPoint = null;
                         this.m_aEventSinkHelpers = null;
                         break;
                     }
@@ -273,10 +273,10 @@ namespace NBBridgeLib
                     this.Init();
                 _INBBridgeEvents_SinkHelper sinkHelper = new _INBBridgeEvents_SinkHelper();
                 int pdwCookie = 0;
-                this.m_ConnectionPoint.Advise((object) sinkHelper, out pdwCookie);
+                this.m_ConnectionPoint.Advise(sinkHelper, out pdwCookie);
                 sinkHelper.m_dwCookie = pdwCookie;
                 sinkHelper.m_LoadStringDelegate = handler;
-                this.m_aEventSinkHelpers.Add((object)sinkHelper);
+                this.m_aEventSinkHelpers.Add(sinkHelper);
             }
             finally
             {
@@ -304,14 +304,14 @@ namespace NBBridgeLib
                 do
                 {
                     _INBBridgeEvents_SinkHelper sinkHelper = (_INBBridgeEvents_SinkHelper) this.m_aEventSinkHelpers[index];
-                    if (null != sinkHelper.m_LoadStringDelegate && sinkHelper.m_LoadStringDelegate.Equals((object)handler))
+                    if (null != sinkHelper.m_LoadStringDelegate && sinkHelper.m_LoadStringDelegate.Equals(handler))
                     {
                         this.m_aEventSinkHelpers.RemoveAt(index);
                         this.m_ConnectionPoint.Unadvise(sinkHelper.m_dwCookie);
                         if (count > 1)
                             break;
-                        Marshal.ReleaseComObject((object)this.m_ConnectionPoint);
-                        this.m_ConnectionPoint = (IConnectionPoint) null;
+                        Marshal.ReleaseComObject(this.m_ConnectionPoint);
+                        this.m_ConnectionPoint = null;
                         this.m_aEventSinkHelpers = null;
                         break;
                     }
@@ -339,10 +339,10 @@ namespace NBBridgeLib
                     this.Init();
                 _INBBridgeEvents_SinkHelper sinkHelper = new _INBBridgeEvents_SinkHelper();
                 int pdwCookie = 0;
-                this.m_ConnectionPoint.Advise((object) sinkHelper, out pdwCookie);
+                this.m_ConnectionPoint.Advise(sinkHelper, out pdwCookie);
                 sinkHelper.m_dwCookie = pdwCookie;
                 sinkHelper.m_GetSizeStringDelegate = handler;
-                this.m_aEventSinkHelpers.Add((object)sinkHelper);
+                this.m_aEventSinkHelpers.Add(sinkHelper);
             }
             finally
             {
@@ -369,14 +369,14 @@ namespace NBBridgeLib
                 do
                 {
                     _INBBridgeEvents_SinkHelper sinkHelper = (_INBBridgeEvents_SinkHelper) this.m_aEventSinkHelpers[index];
-                    if (null != sinkHelper.m_GetSizeStringDelegate && sinkHelper.m_GetSizeStringDelegate.Equals((object)handler))
+                    if (null != sinkHelper.m_GetSizeStringDelegate && sinkHelper.m_GetSizeStringDelegate.Equals(handler))
                     {
                         this.m_aEventSinkHelpers.RemoveAt(index);
                         this.m_ConnectionPoint.Unadvise(sinkHelper.m_dwCookie);
                         if (count > 1)
                             break;
-                        Marshal.ReleaseComObject((object)this.m_ConnectionPoint);
-                        this.m_ConnectionPoint = (IConnectionPoint) null;
+                        Marshal.ReleaseComObject(this.m_ConnectionPoint);
+                        this.m_ConnectionPoint = null;
                         this.m_aEventSinkHelpers = null;
                         break;
                     }
@@ -404,10 +404,10 @@ namespace NBBridgeLib
                     this.Init();
                 _INBBridgeEvents_SinkHelper sinkHelper = new _INBBridgeEvents_SinkHelper();
                 int pdwCookie = 0;
-                this.m_ConnectionPoint.Advise((object) sinkHelper, out pdwCookie);
+                this.m_ConnectionPoint.Advise(sinkHelper, out pdwCookie);
                 sinkHelper.m_dwCookie = pdwCookie;
                 sinkHelper.m_GetKBSizeStringDelegate = handler;
-                this.m_aEventSinkHelpers.Add((object)sinkHelper);
+                this.m_aEventSinkHelpers.Add(sinkHelper);
             }
             finally
             {
@@ -434,14 +434,14 @@ namespace NBBridgeLib
                 do
                 {
                     _INBBridgeEvents_SinkHelper sinkHelper = (_INBBridgeEvents_SinkHelper) this.m_aEventSinkHelpers[index];
-                    if (null != sinkHelper.m_GetKBSizeStringDelegate && sinkHelper.m_GetKBSizeStringDelegate.Equals((object)handler))
+                    if (null != sinkHelper.m_GetKBSizeStringDelegate && sinkHelper.m_GetKBSizeStringDelegate.Equals(handler))
                     {
                         this.m_aEventSinkHelpers.RemoveAt(index);
                         this.m_ConnectionPoint.Unadvise(sinkHelper.m_dwCookie);
                         if (count > 1)
                             break;
-                        Marshal.ReleaseComObject((object)this.m_ConnectionPoint);
-                        this.m_ConnectionPoint = (IConnectionPoint) null;
+                        Marshal.ReleaseComObject(this.m_ConnectionPoint);
+                        this.m_ConnectionPoint = null;
                         this.m_aEventSinkHelpers = null;
                         break;
                     }
@@ -469,10 +469,10 @@ namespace NBBridgeLib
                     this.Init();
                 _INBBridgeEvents_SinkHelper sinkHelper = new _INBBridgeEvents_SinkHelper();
                 int pdwCookie = 0;
-                this.m_ConnectionPoint.Advise((object) sinkHelper, out pdwCookie);
+                this.m_ConnectionPoint.Advise(sinkHelper, out pdwCookie);
                 sinkHelper.m_dwCookie = pdwCookie;
                 sinkHelper.m_UpdateFileNameDelegate = handler;
-                this.m_aEventSinkHelpers.Add((object)sinkHelper);
+                this.m_aEventSinkHelpers.Add(sinkHelper);
             }
             finally
             {
@@ -499,14 +499,14 @@ namespace NBBridgeLib
                 do
                 {
                     _INBBridgeEvents_SinkHelper sinkHelper = (_INBBridgeEvents_SinkHelper) this.m_aEventSinkHelpers[index];
-                    if (null != sinkHelper.m_UpdateFileNameDelegate && sinkHelper.m_UpdateFileNameDelegate.Equals((object)handler))
+                    if (null != sinkHelper.m_UpdateFileNameDelegate && sinkHelper.m_UpdateFileNameDelegate.Equals(handler))
                     {
                         this.m_aEventSinkHelpers.RemoveAt(index);
                         this.m_ConnectionPoint.Unadvise(sinkHelper.m_dwCookie);
                         if (count > 1)
                             break;
-                        Marshal.ReleaseComObject((object)this.m_ConnectionPoint);
-                        this.m_ConnectionPoint = (IConnectionPoint) null;
+                        Marshal.ReleaseComObject(this.m_ConnectionPoint);
+                        this.m_ConnectionPoint = null;
                         this.m_aEventSinkHelpers = null;
                         break;
                     }
@@ -531,7 +531,7 @@ namespace NBBridgeLib
         public void Dispose()
         {
             typeof(object).GetMethod("Finalize", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(this, null);
-            GC.SuppressFinalize((object)this);
+            GC.SuppressFinalize(this);
         }
 
         /// <summary>
@@ -540,7 +540,7 @@ namespace NBBridgeLib
         /// </summary>
         private void Init()
         {
-            IConnectionPoint ppCP = (IConnectionPoint) null;
+            IConnectionPoint ppCP = null;
             // IID of the event interface whose connection point the sinks advise on.
             Guid iidEvent = new Guid(new byte[16]
             {
@@ -562,7 +562,7 @@ namespace NBBridgeLib
                 80
             });
             ((IConnectionPointContainer)this.m_wkConnectionPointContainer.Target).FindConnectionPoint(ref iidEvent, out ppCP);
-            this.m_ConnectionPoint = (IConnectionPoint) ppCP;
+            this.m_ConnectionPoint = ppCP;
             // A fresh list each time, paired with the new connection point.
             this.m_aEventSinkHelpers = new ArrayList();
         }

@@ -30,7 +30,7 @@ namespace AlleNex.Interop
             Guid tmpIId = new Guid(new byte[] { 0x9e, 0xda, 0x40, 0x42, 0x36, 0xa0, 0xf5, 0x4a, 0xb5, 0x8a, 0x51, 0x6b, 0xf2, 0x30, 0x7e, 0x06 });
 
             ((IConnectionPointContainer)m_wkConnectionPointContainer.Target).FindConnectionPoint(ref tmpIId, out tmpConnectionPoint);
-            m_ConnectionPoint = (IConnectionPoint)tmpConnectionPoint;
+            m_ConnectionPoint = tmpConnectionPoint;
             m_aEventSinkHelpers = new System.Collections.ArrayList();
         }
 

@@ -24,7 +24,7 @@ namespace AlleNex.Interop
             Guid tmpIId = new Guid(new byte[] { 0x7a, 0x81, 0x65, 0x84, 0x1b, 0xc9, 0x42, 0x48, 0x97, 0x8d, 0xf7, 0x9b, 0x92, 0x19, 0xf5, 0x1b });
 
             ((IConnectionPointContainer)m_wkConnectionPointContainer.Target).FindConnectionPoint(ref tmpIId, out tmpConnectionPoint);
-            m_ConnectionPoint = (IConnectionPoint)tmpConnectionPoint;
+            m_ConnectionPoint = tmpConnectionPoint;
             m_aEventSinkHelpers = new System.Collections.ArrayList();
         }
 

@@ -27,7 +27,7 @@ namespace AlleNex.Interop
             Guid tmpIId = new Guid(new byte[] { 0x54, 0x89, 0xd4, 0x08, 0x63, 0x87, 0x76, 0x47, 0x9d, 0x44, 0x52, 0xfb, 0x27, 0x48, 0x92, 0x23 });
 
             ((IConnectionPointContainer)m_wkConnectionPointContainer.Target).FindConnectionPoint(ref tmpIId, out tmpConnectionPoint);
-            m_ConnectionPoint = (IConnectionPoint)tmpConnectionPoint;
+            m_ConnectionPoint = tmpConnectionPoint;
             m_aEventSinkHelpers = new System.Collections.ArrayList();
         }
 
