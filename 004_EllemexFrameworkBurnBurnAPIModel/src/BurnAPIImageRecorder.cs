@@ -145,7 +145,6 @@ namespace Ellemex.Framework.Burn.BurnAPIModel
             bool audioCD = false;    // default
             if ((virtualDiscInfos.currentMediaType == MediaType.MT_CD_ROM
                 || virtualDiscInfos.currentMediaType == MediaType.MT_CD_R
-                || virtualDiscInfos.currentMediaType == MediaType.MT_CD_RW
                 || virtualDiscInfos.currentMediaType == MediaType.MT_CD_RW))
             {
                 // Only one- or two-session layouts are examined; any other count leaves the result
