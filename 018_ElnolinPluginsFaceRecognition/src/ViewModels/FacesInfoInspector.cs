@@ -166,8 +166,8 @@ namespace Elnolin.Plugins.FaceRecognition.ViewModels
                 this.personNames.AddRange(GetFacesFromMediaItem(take));
             }
 
-            var linqMethod = personNames.GroupBy(personName => personName);
-            foreach (var group in linqMethod)
+            var nameGroups = personNames.GroupBy(personName => personName);
+            foreach (var group in nameGroups)
             {
                 if (!string.IsNullOrEmpty(group.Key))
                 {
