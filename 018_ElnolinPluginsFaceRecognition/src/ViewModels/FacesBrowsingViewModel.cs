@@ -2700,7 +2700,7 @@ namespace Elnolin.Plugins.FaceRecognition.ViewModels
 
         public static void DeletePersons(IEnumerable<CollectionViewGroupWrapper> groups)
         {
-            if (!(groups == null))
+            if (groups != null)
             {
                 foreach (CollectionViewGroupWrapper personItem in groups)
                 {
