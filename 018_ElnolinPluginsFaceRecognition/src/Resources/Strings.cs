@@ -5,7 +5,7 @@ namespace Elnolin.Plugins.FaceRecognition.Resources
 {
     /// <summary>
     /// The plug-in's texts, looked up by id through StringLoader on every read (in the string table
-    /// 019's EntryPoint merges, Resources/FaceRecognitionPluginStrings.xaml).
+    /// the plug-in's EntryPoint merges, Resources/FaceRecognitionPluginStrings.xaml).
     /// </summary>
     [SuppressMessage("Microsoft.Performance", "CA1811:AvoidUncalledPrivateCode")]
     internal static class Strings
