@@ -26,9 +26,9 @@ namespace DesktopClientLib.Services
         /// </summary>
         public static Stream acceptBin(ServiceClient client, String contentType, Stream body, OnReadyStateChangeListener listener) 
         {
-            ServiceQueryParams params1 = new ServiceQueryParams();
+            ServiceQueryParams queryParams = new ServiceQueryParams();
             String urlString =  "SerializerTestService/acceptBin";
-            ServiceRequest request = client.OpenRequest(new Uri(urlString, UriKind.Relative), params1);
+            ServiceRequest request = client.OpenRequest(new Uri(urlString, UriKind.Relative), queryParams);
             // The header name is passed in this exact casing; whether it is matched
             // case-insensitively depends on how the request adds headers.
             request.AddRequestHeader("content-Type", contentType);
@@ -51,13 +51,13 @@ namespace DesktopClientLib.Services
         /// </summary>
         public static view acceptDatabase(ServiceClient client, view data, OnReadyStateChangeListener listener) 
         {
-            ServiceQueryParams params1 = new ServiceQueryParams();
+            ServiceQueryParams queryParams = new ServiceQueryParams();
             // Adding the record under the key "data" serializes it into a query value; the server
             // expects that exact key.
-            params1.Add<view>("data", data);
+            queryParams.Add<view>("data", data);
             String urlString =  "SerializerTestService/acceptDatabase";
 
-            ServiceRequest request = client.OpenRequest(new Uri(urlString, UriKind.Relative), params1);
+            ServiceRequest request = client.OpenRequest(new Uri(urlString, UriKind.Relative), queryParams);
             ServiceResponse response = request.Send("GET", listener);
             response.EnsureResponseIsSuccessful();
             view result = response.Content.ReadAsXmlSerializable<view>();
@@ -70,11 +70,11 @@ namespace DesktopClientLib.Services
         /// </summary>
         public static void deserializerArrayPerformance(ServiceClient client, ArrayDataList data, OnReadyStateChangeListener listener) 
         {
-            ServiceQueryParams params1 = new ServiceQueryParams();
-            params1.Add<ArrayDataList>("data", data);
+            ServiceQueryParams queryParams = new ServiceQueryParams();
+            queryParams.Add<ArrayDataList>("data", data);
             String urlString =  "SerializerTestService/deserializerArrayPerformance";
 
-            ServiceRequest request = client.OpenRequest(new Uri(urlString, UriKind.Relative), params1);
+            ServiceRequest request = client.OpenRequest(new Uri(urlString, UriKind.Relative), queryParams);
             ServiceResponse response = request.Send("GET", listener);
             response.EnsureResponseIsSuccessful();
             // Closing is needed here because no content is read; without it the connection could
@@ -87,11 +87,11 @@ namespace DesktopClientLib.Services
         /// </summary>
         public static void deserializerVectorPerformance(ServiceClient client, PSVectorDataList data, OnReadyStateChangeListener listener) 
         {
-            ServiceQueryParams params1 = new ServiceQueryParams();
-            params1.Add<PSVectorDataList>("data", data);
+            ServiceQueryParams queryParams = new ServiceQueryParams();
+            queryParams.Add<PSVectorDataList>("data", data);
             String urlString =  "SerializerTestService/deserializerVectorPerformance";
 
-            ServiceRequest request = client.OpenRequest(new Uri(urlString, UriKind.Relative), params1);
+            ServiceRequest request = client.OpenRequest(new Uri(urlString, UriKind.Relative), queryParams);
             ServiceResponse response = request.Send("GET", listener);
             response.EnsureResponseIsSuccessful();
             // Closed for the same reason as in deserializerArrayPerformance: nothing else reads or
@@ -100,10 +100,10 @@ namespace DesktopClientLib.Services
         }
         public static CollectionOfLong getListLong(ServiceClient client, OnReadyStateChangeListener listener) 
         {
-            ServiceQueryParams params1 = new ServiceQueryParams();
+            ServiceQueryParams queryParams = new ServiceQueryParams();
             String urlString =  "SerializerTestService/getListLong";
 
-            ServiceRequest request = client.OpenRequest(new Uri(urlString, UriKind.Relative), params1);
+            ServiceRequest request = client.OpenRequest(new Uri(urlString, UriKind.Relative), queryParams);
             ServiceResponse response = request.Send("GET", listener);
             response.EnsureResponseIsSuccessful();
             CollectionOfLong result = response.Content.ReadAsXmlSerializable<CollectionOfLong>();
@@ -112,10 +112,10 @@ namespace DesktopClientLib.Services
         }
         public static ArrayDataList serializerArrayPerformance(ServiceClient client, OnReadyStateChangeListener listener) 
         {
-            ServiceQueryParams params1 = new ServiceQueryParams();
+            ServiceQueryParams queryParams = new ServiceQueryParams();
             String urlString =  "SerializerTestService/serializerArrayPerformance";
 
-            ServiceRequest request = client.OpenRequest(new Uri(urlString, UriKind.Relative), params1);
+            ServiceRequest request = client.OpenRequest(new Uri(urlString, UriKind.Relative), queryParams);
             ServiceResponse response = request.Send("GET", listener);
             response.EnsureResponseIsSuccessful();
             ArrayDataList result = response.Content.ReadAsXmlSerializable<ArrayDataList>();
@@ -124,10 +124,10 @@ namespace DesktopClientLib.Services
         }
         public static PSVectorDataList serializerVectorPerformance(ServiceClient client, OnReadyStateChangeListener listener) 
         {
-            ServiceQueryParams params1 = new ServiceQueryParams();
+            ServiceQueryParams queryParams = new ServiceQueryParams();
             String urlString =  "SerializerTestService/serializerVectorPerformance";
 
-            ServiceRequest request = client.OpenRequest(new Uri(urlString, UriKind.Relative), params1);
+            ServiceRequest request = client.OpenRequest(new Uri(urlString, UriKind.Relative), queryParams);
             ServiceResponse response = request.Send("GET", listener);
             response.EnsureResponseIsSuccessful();
             PSVectorDataList result = response.Content.ReadAsXmlSerializable<PSVectorDataList>();
@@ -140,10 +140,10 @@ namespace DesktopClientLib.Services
         /// </summary>
         public static void testAddCouple(ServiceClient client, CollectionOfPSTSCouple body, OnReadyStateChangeListener listener) 
         {
-            ServiceQueryParams params1 = new ServiceQueryParams();
+            ServiceQueryParams queryParams = new ServiceQueryParams();
             String urlString =  "SerializerTestService/testAddCouple";
 
-            ServiceRequest request = client.OpenRequest(new Uri(urlString, UriKind.Relative), params1);
+            ServiceRequest request = client.OpenRequest(new Uri(urlString, UriKind.Relative), queryParams);
             // The generic overload serializes the object as the body, unlike acceptBin, which
             // passes a raw stream.
             request.AddRequestBody<CollectionOfPSTSCouple>("body", body);
@@ -155,10 +155,10 @@ namespace DesktopClientLib.Services
         }
         public static PSAggregator testAggregation(ServiceClient client, OnReadyStateChangeListener listener) 
         {
-            ServiceQueryParams params1 = new ServiceQueryParams();
+            ServiceQueryParams queryParams = new ServiceQueryParams();
             String urlString =  "SerializerTestService/testAggregation";
 
-            ServiceRequest request = client.OpenRequest(new Uri(urlString, UriKind.Relative), params1);
+            ServiceRequest request = client.OpenRequest(new Uri(urlString, UriKind.Relative), queryParams);
             ServiceResponse response = request.Send("GET", listener);
             response.EnsureResponseIsSuccessful();
             PSAggregator result = response.Content.ReadAsXmlSerializable<PSAggregator>();
@@ -167,10 +167,10 @@ namespace DesktopClientLib.Services
         }
         public static testBooleanXmlResult testBooleanXml(ServiceClient client, OnReadyStateChangeListener listener) 
         {
-            ServiceQueryParams params1 = new ServiceQueryParams();
+            ServiceQueryParams queryParams = new ServiceQueryParams();
             String urlString =  "SerializerTestService/testBooleanXml";
 
-            ServiceRequest request = client.OpenRequest(new Uri(urlString, UriKind.Relative), params1);
+            ServiceRequest request = client.OpenRequest(new Uri(urlString, UriKind.Relative), queryParams);
             ServiceResponse response = request.Send("GET", listener);
             response.EnsureResponseIsSuccessful();
             testBooleanXmlResult result = response.Content.ReadAsXmlSerializable<testBooleanXmlResult>();
@@ -179,10 +179,10 @@ namespace DesktopClientLib.Services
         }
         public static buffer testBytes(ServiceClient client, OnReadyStateChangeListener listener) 
         {
-            ServiceQueryParams params1 = new ServiceQueryParams();
+            ServiceQueryParams queryParams = new ServiceQueryParams();
             String urlString =  "SerializerTestService/testBytes";
 
-            ServiceRequest request = client.OpenRequest(new Uri(urlString, UriKind.Relative), params1);
+            ServiceRequest request = client.OpenRequest(new Uri(urlString, UriKind.Relative), queryParams);
             ServiceResponse response = request.Send("GET", listener);
             response.EnsureResponseIsSuccessful();
             buffer result = response.Content.ReadAsXmlSerializable<buffer>();
@@ -191,10 +191,10 @@ namespace DesktopClientLib.Services
         }
         public static CollectionOfPSTSAlice testCollection(ServiceClient client, OnReadyStateChangeListener listener) 
         {
-            ServiceQueryParams params1 = new ServiceQueryParams();
+            ServiceQueryParams queryParams = new ServiceQueryParams();
             String urlString =  "SerializerTestService/testCollection";
 
-            ServiceRequest request = client.OpenRequest(new Uri(urlString, UriKind.Relative), params1);
+            ServiceRequest request = client.OpenRequest(new Uri(urlString, UriKind.Relative), queryParams);
             ServiceResponse response = request.Send("GET", listener);
             response.EnsureResponseIsSuccessful();
             CollectionOfPSTSAlice result = response.Content.ReadAsXmlSerializable<CollectionOfPSTSAlice>();
@@ -207,10 +207,10 @@ namespace DesktopClientLib.Services
         /// </summary>
         public static PSTSAlice testComplexInputParam(ServiceClient client, PSTSAlice body, OnReadyStateChangeListener listener) 
         {
-            ServiceQueryParams params1 = new ServiceQueryParams();
+            ServiceQueryParams queryParams = new ServiceQueryParams();
             String urlString =  "SerializerTestService/testComplexInputParam";
 
-            ServiceRequest request = client.OpenRequest(new Uri(urlString, UriKind.Relative), params1);
+            ServiceRequest request = client.OpenRequest(new Uri(urlString, UriKind.Relative), queryParams);
             request.AddRequestBody<PSTSAlice>("body", body);
 
             ServiceResponse response = request.Send("POST", listener);
@@ -221,10 +221,10 @@ namespace DesktopClientLib.Services
         }
         public static complextype testComplexInputParam2(ServiceClient client, complextype body, OnReadyStateChangeListener listener) 
         {
-            ServiceQueryParams params1 = new ServiceQueryParams();
+            ServiceQueryParams queryParams = new ServiceQueryParams();
             String urlString =  "SerializerTestService/testComplexInputParam2";
 
-            ServiceRequest request = client.OpenRequest(new Uri(urlString, UriKind.Relative), params1);
+            ServiceRequest request = client.OpenRequest(new Uri(urlString, UriKind.Relative), queryParams);
             request.AddRequestBody<complextype>("body", body);
 
             ServiceResponse response = request.Send("POST", listener);
@@ -240,10 +240,10 @@ namespace DesktopClientLib.Services
         /// </summary>
         public static String testComplexInputParams(ServiceClient client, PSTSAlice alice, complextype complexType, OnReadyStateChangeListener listener) 
         {
-            ServiceQueryParams params1 = new ServiceQueryParams();
+            ServiceQueryParams queryParams = new ServiceQueryParams();
             String urlString =  "SerializerTestService/testComplexInputParams";
 
-            ServiceRequest request = client.OpenRequest(new Uri(urlString, UriKind.Relative), params1);
+            ServiceRequest request = client.OpenRequest(new Uri(urlString, UriKind.Relative), queryParams);
             // The first named body part. The names must match what the server expects for each
             // parameter.
             request.AddRequestBody<PSTSAlice>("alice", alice);
@@ -258,10 +258,10 @@ namespace DesktopClientLib.Services
         }
         public static complextype testComplexType(ServiceClient client, OnReadyStateChangeListener listener) 
         {
-            ServiceQueryParams params1 = new ServiceQueryParams();
+            ServiceQueryParams queryParams = new ServiceQueryParams();
             String urlString =  "SerializerTestService/testComplexType";
 
-            ServiceRequest request = client.OpenRequest(new Uri(urlString, UriKind.Relative), params1);
+            ServiceRequest request = client.OpenRequest(new Uri(urlString, UriKind.Relative), queryParams);
             ServiceResponse response = request.Send("GET", listener);
             response.EnsureResponseIsSuccessful();
             complextype result = response.Content.ReadAsXmlSerializable<complextype>();
@@ -270,10 +270,10 @@ namespace DesktopClientLib.Services
         }
         public static PSTSAlice testComplexType2(ServiceClient client, OnReadyStateChangeListener listener) 
         {
-            ServiceQueryParams params1 = new ServiceQueryParams();
+            ServiceQueryParams queryParams = new ServiceQueryParams();
             String urlString =  "SerializerTestService/testComplexType2";
 
-            ServiceRequest request = client.OpenRequest(new Uri(urlString, UriKind.Relative), params1);
+            ServiceRequest request = client.OpenRequest(new Uri(urlString, UriKind.Relative), queryParams);
             ServiceResponse response = request.Send("GET", listener);
             response.EnsureResponseIsSuccessful();
             PSTSAlice result = response.Content.ReadAsXmlSerializable<PSTSAlice>();
@@ -282,10 +282,10 @@ namespace DesktopClientLib.Services
         }
         public static Value testCustomResponseHeaders(ServiceClient client, OnReadyStateChangeListener listener) 
         {
-            ServiceQueryParams params1 = new ServiceQueryParams();
+            ServiceQueryParams queryParams = new ServiceQueryParams();
             String urlString =  "SerializerTestService/testCustomResponseHeaders";
 
-            ServiceRequest request = client.OpenRequest(new Uri(urlString, UriKind.Relative), params1);
+            ServiceRequest request = client.OpenRequest(new Uri(urlString, UriKind.Relative), queryParams);
             ServiceResponse response = request.Send("GET", listener);
             response.EnsureResponseIsSuccessful();
             Value result = response.Content.ReadAsXmlSerializable<Value>();
@@ -298,10 +298,10 @@ namespace DesktopClientLib.Services
         /// </summary>
         public static String testDouble(ServiceClient client, OnReadyStateChangeListener listener) 
         {
-            ServiceQueryParams params1 = new ServiceQueryParams();
+            ServiceQueryParams queryParams = new ServiceQueryParams();
             String urlString =  "SerializerTestService/testDouble";
 
-            ServiceRequest request = client.OpenRequest(new Uri(urlString, UriKind.Relative), params1);
+            ServiceRequest request = client.OpenRequest(new Uri(urlString, UriKind.Relative), queryParams);
             ServiceResponse response = request.Send("GET", listener);
             response.EnsureResponseIsSuccessful();
             String result = response.Content.ReadAsString();
@@ -313,10 +313,10 @@ namespace DesktopClientLib.Services
         /// </summary>
         public static String testFloat(ServiceClient client, OnReadyStateChangeListener listener) 
         {
-            ServiceQueryParams params1 = new ServiceQueryParams();
+            ServiceQueryParams queryParams = new ServiceQueryParams();
             String urlString =  "SerializerTestService/testFloat";
 
-            ServiceRequest request = client.OpenRequest(new Uri(urlString, UriKind.Relative), params1);
+            ServiceRequest request = client.OpenRequest(new Uri(urlString, UriKind.Relative), queryParams);
             ServiceResponse response = request.Send("GET", listener);
             response.EnsureResponseIsSuccessful();
             String result = response.Content.ReadAsString();
@@ -328,15 +328,15 @@ namespace DesktopClientLib.Services
         /// </summary>
         public static String testInputParams(ServiceClient client, int int1, int int2, String string1, OnReadyStateChangeListener listener) 
         {
-            ServiceQueryParams params1 = new ServiceQueryParams();
-            params1.Add("int1", int1);
-            params1.Add("int2", int2);
+            ServiceQueryParams queryParams = new ServiceQueryParams();
+            queryParams.Add("int1", int1);
+            queryParams.Add("int2", int2);
             // A null string1 is passed straight through; how it is encoded depends on
             // ServiceQueryParams.
-            params1.Add("string1", string1);
+            queryParams.Add("string1", string1);
             String urlString =  "SerializerTestService/testInputParams";
 
-            ServiceRequest request = client.OpenRequest(new Uri(urlString, UriKind.Relative), params1);
+            ServiceRequest request = client.OpenRequest(new Uri(urlString, UriKind.Relative), queryParams);
             ServiceResponse response = request.Send("GET", listener);
             response.EnsureResponseIsSuccessful();
             String result = response.Content.ReadAsString();
@@ -348,10 +348,10 @@ namespace DesktopClientLib.Services
         /// </summary>
         public static String testInt(ServiceClient client, OnReadyStateChangeListener listener) 
         {
-            ServiceQueryParams params1 = new ServiceQueryParams();
+            ServiceQueryParams queryParams = new ServiceQueryParams();
             String urlString =  "SerializerTestService/testInt";
 
-            ServiceRequest request = client.OpenRequest(new Uri(urlString, UriKind.Relative), params1);
+            ServiceRequest request = client.OpenRequest(new Uri(urlString, UriKind.Relative), queryParams);
             ServiceResponse response = request.Send("GET", listener);
             response.EnsureResponseIsSuccessful();
             String result = response.Content.ReadAsString();
@@ -360,10 +360,10 @@ namespace DesktopClientLib.Services
         }
         public static String testInteger(ServiceClient client, OnReadyStateChangeListener listener) 
         {
-            ServiceQueryParams params1 = new ServiceQueryParams();
+            ServiceQueryParams queryParams = new ServiceQueryParams();
             String urlString =  "SerializerTestService/testInteger";
 
-            ServiceRequest request = client.OpenRequest(new Uri(urlString, UriKind.Relative), params1);
+            ServiceRequest request = client.OpenRequest(new Uri(urlString, UriKind.Relative), queryParams);
             ServiceResponse response = request.Send("GET", listener);
             response.EnsureResponseIsSuccessful();
             String result = response.Content.ReadAsString();
@@ -372,10 +372,10 @@ namespace DesktopClientLib.Services
         }
         public static ArrayOfInteger testIntegerArray(ServiceClient client, OnReadyStateChangeListener listener) 
         {
-            ServiceQueryParams params1 = new ServiceQueryParams();
+            ServiceQueryParams queryParams = new ServiceQueryParams();
             String urlString =  "SerializerTestService/testIntegerArray";
 
-            ServiceRequest request = client.OpenRequest(new Uri(urlString, UriKind.Relative), params1);
+            ServiceRequest request = client.OpenRequest(new Uri(urlString, UriKind.Relative), queryParams);
             ServiceResponse response = request.Send("GET", listener);
             response.EnsureResponseIsSuccessful();
             ArrayOfInteger result = response.Content.ReadAsXmlSerializable<ArrayOfInteger>();
@@ -384,10 +384,10 @@ namespace DesktopClientLib.Services
         }
         public static PSIntegerXml testIntegerXml(ServiceClient client, OnReadyStateChangeListener listener) 
         {
-            ServiceQueryParams params1 = new ServiceQueryParams();
+            ServiceQueryParams queryParams = new ServiceQueryParams();
             String urlString =  "SerializerTestService/testIntegerXml";
 
-            ServiceRequest request = client.OpenRequest(new Uri(urlString, UriKind.Relative), params1);
+            ServiceRequest request = client.OpenRequest(new Uri(urlString, UriKind.Relative), queryParams);
             ServiceResponse response = request.Send("GET", listener);
             response.EnsureResponseIsSuccessful();
             PSIntegerXml result = response.Content.ReadAsXmlSerializable<PSIntegerXml>();
@@ -396,10 +396,10 @@ namespace DesktopClientLib.Services
         }
         public static CollectionOfPSTSAlice testList(ServiceClient client, OnReadyStateChangeListener listener) 
         {
-            ServiceQueryParams params1 = new ServiceQueryParams();
+            ServiceQueryParams queryParams = new ServiceQueryParams();
             String urlString =  "SerializerTestService/testList";
 
-            ServiceRequest request = client.OpenRequest(new Uri(urlString, UriKind.Relative), params1);
+            ServiceRequest request = client.OpenRequest(new Uri(urlString, UriKind.Relative), queryParams);
             ServiceResponse response = request.Send("GET", listener);
             response.EnsureResponseIsSuccessful();
             CollectionOfPSTSAlice result = response.Content.ReadAsXmlSerializable<CollectionOfPSTSAlice>();
@@ -412,10 +412,10 @@ namespace DesktopClientLib.Services
         /// </summary>
         public static String testLong(ServiceClient client, OnReadyStateChangeListener listener) 
         {
-            ServiceQueryParams params1 = new ServiceQueryParams();
+            ServiceQueryParams queryParams = new ServiceQueryParams();
             String urlString =  "SerializerTestService/testLong";
 
-            ServiceRequest request = client.OpenRequest(new Uri(urlString, UriKind.Relative), params1);
+            ServiceRequest request = client.OpenRequest(new Uri(urlString, UriKind.Relative), queryParams);
             ServiceResponse response = request.Send("GET", listener);
             response.EnsureResponseIsSuccessful();
             String result = response.Content.ReadAsString();
@@ -424,10 +424,10 @@ namespace DesktopClientLib.Services
         }
         public static CollectionOfMyLong testLongs(ServiceClient client, OnReadyStateChangeListener listener) 
         {
-            ServiceQueryParams params1 = new ServiceQueryParams();
+            ServiceQueryParams queryParams = new ServiceQueryParams();
             String urlString =  "SerializerTestService/testLongs";
 
-            ServiceRequest request = client.OpenRequest(new Uri(urlString, UriKind.Relative), params1);
+            ServiceRequest request = client.OpenRequest(new Uri(urlString, UriKind.Relative), queryParams);
             ServiceResponse response = request.Send("GET", listener);
             response.EnsureResponseIsSuccessful();
             CollectionOfMyLong result = response.Content.ReadAsXmlSerializable<CollectionOfMyLong>();
@@ -440,14 +440,14 @@ namespace DesktopClientLib.Services
         /// </summary>
         public static String testParamInPath(ServiceClient client, int iParamValue, OnReadyStateChangeListener listener) 
         {
-            ServiceQueryParams params1 = new ServiceQueryParams();
+            ServiceQueryParams queryParams = new ServiceQueryParams();
             String urlString =  "SerializerTestService/testParamInPath/{iParamValue}";
             // int.ToString uses the current culture. For negative numbers the sign is whatever
             // that culture uses, which may not be "-". The replaced placeholder must match the
             // token in the template exactly, or the literal braces stay in the path.
             urlString = urlString.Replace("{iParamValue}", iParamValue.ToString());
 
-            ServiceRequest request = client.OpenRequest(new Uri(urlString, UriKind.Relative), params1);
+            ServiceRequest request = client.OpenRequest(new Uri(urlString, UriKind.Relative), queryParams);
             ServiceResponse response = request.Send("GET", listener);
             response.EnsureResponseIsSuccessful();
             String result = response.Content.ReadAsString();
@@ -459,10 +459,10 @@ namespace DesktopClientLib.Services
         /// </summary>
         public static testSetBytesRetVal testSetBytes(ServiceClient client, byteArray body, OnReadyStateChangeListener listener) 
         {
-            ServiceQueryParams params1 = new ServiceQueryParams();
+            ServiceQueryParams queryParams = new ServiceQueryParams();
             String urlString =  "SerializerTestService/testSetBytes";
 
-            ServiceRequest request = client.OpenRequest(new Uri(urlString, UriKind.Relative), params1);
+            ServiceRequest request = client.OpenRequest(new Uri(urlString, UriKind.Relative), queryParams);
             request.AddRequestBody<byteArray>("body", body);
 
             ServiceResponse response = request.Send("POST", listener);
@@ -476,10 +476,10 @@ namespace DesktopClientLib.Services
         /// </summary>
         public static SetStringMapBoolean testSetStringMap(ServiceClient client, CollectionOfPSTSMapEntry body, OnReadyStateChangeListener listener) 
         {
-            ServiceQueryParams params1 = new ServiceQueryParams();
+            ServiceQueryParams queryParams = new ServiceQueryParams();
             String urlString =  "SerializerTestService/testSetStringMap";
 
-            ServiceRequest request = client.OpenRequest(new Uri(urlString, UriKind.Relative), params1);
+            ServiceRequest request = client.OpenRequest(new Uri(urlString, UriKind.Relative), queryParams);
             request.AddRequestBody<CollectionOfPSTSMapEntry>("body", body);
 
             ServiceResponse response = request.Send("POST", listener);
@@ -490,10 +490,10 @@ namespace DesktopClientLib.Services
         }
         public static String testString(ServiceClient client, OnReadyStateChangeListener listener) 
         {
-            ServiceQueryParams params1 = new ServiceQueryParams();
+            ServiceQueryParams queryParams = new ServiceQueryParams();
             String urlString =  "SerializerTestService/testString";
 
-            ServiceRequest request = client.OpenRequest(new Uri(urlString, UriKind.Relative), params1);
+            ServiceRequest request = client.OpenRequest(new Uri(urlString, UriKind.Relative), queryParams);
             ServiceResponse response = request.Send("GET", listener);
             response.EnsureResponseIsSuccessful();
             String result = response.Content.ReadAsString();
@@ -502,10 +502,10 @@ namespace DesktopClientLib.Services
         }
         public static ArrayOfString testStringArray(ServiceClient client, OnReadyStateChangeListener listener) 
         {
-            ServiceQueryParams params1 = new ServiceQueryParams();
+            ServiceQueryParams queryParams = new ServiceQueryParams();
             String urlString =  "SerializerTestService/testStringArray";
 
-            ServiceRequest request = client.OpenRequest(new Uri(urlString, UriKind.Relative), params1);
+            ServiceRequest request = client.OpenRequest(new Uri(urlString, UriKind.Relative), queryParams);
             ServiceResponse response = request.Send("GET", listener);
             response.EnsureResponseIsSuccessful();
             ArrayOfString result = response.Content.ReadAsXmlSerializable<ArrayOfString>();
@@ -514,10 +514,10 @@ namespace DesktopClientLib.Services
         }
         public static ArrayOfString testStringArray2(ServiceClient client, OnReadyStateChangeListener listener) 
         {
-            ServiceQueryParams params1 = new ServiceQueryParams();
+            ServiceQueryParams queryParams = new ServiceQueryParams();
             String urlString =  "SerializerTestService/testStringArray2";
 
-            ServiceRequest request = client.OpenRequest(new Uri(urlString, UriKind.Relative), params1);
+            ServiceRequest request = client.OpenRequest(new Uri(urlString, UriKind.Relative), queryParams);
             ServiceResponse response = request.Send("GET", listener);
             response.EnsureResponseIsSuccessful();
             ArrayOfString result = response.Content.ReadAsXmlSerializable<ArrayOfString>();
@@ -526,10 +526,10 @@ namespace DesktopClientLib.Services
         }
         public static CollectionOfString testStringArrayList(ServiceClient client, OnReadyStateChangeListener listener) 
         {
-            ServiceQueryParams params1 = new ServiceQueryParams();
+            ServiceQueryParams queryParams = new ServiceQueryParams();
             String urlString =  "SerializerTestService/testStringArrayList";
 
-            ServiceRequest request = client.OpenRequest(new Uri(urlString, UriKind.Relative), params1);
+            ServiceRequest request = client.OpenRequest(new Uri(urlString, UriKind.Relative), queryParams);
             ServiceResponse response = request.Send("GET", listener);
             response.EnsureResponseIsSuccessful();
             CollectionOfString result = response.Content.ReadAsXmlSerializable<CollectionOfString>();
@@ -538,10 +538,10 @@ namespace DesktopClientLib.Services
         }
         public static CollectionOfString testStringCollection(ServiceClient client, OnReadyStateChangeListener listener) 
         {
-            ServiceQueryParams params1 = new ServiceQueryParams();
+            ServiceQueryParams queryParams = new ServiceQueryParams();
             String urlString =  "SerializerTestService/testStringCollection";
 
-            ServiceRequest request = client.OpenRequest(new Uri(urlString, UriKind.Relative), params1);
+            ServiceRequest request = client.OpenRequest(new Uri(urlString, UriKind.Relative), queryParams);
             ServiceResponse response = request.Send("GET", listener);
             response.EnsureResponseIsSuccessful();
             CollectionOfString result = response.Content.ReadAsXmlSerializable<CollectionOfString>();
@@ -550,10 +550,10 @@ namespace DesktopClientLib.Services
         }
         public static CollectionOfString testStringList(ServiceClient client, OnReadyStateChangeListener listener) 
         {
-            ServiceQueryParams params1 = new ServiceQueryParams();
+            ServiceQueryParams queryParams = new ServiceQueryParams();
             String urlString =  "SerializerTestService/testStringList";
 
-            ServiceRequest request = client.OpenRequest(new Uri(urlString, UriKind.Relative), params1);
+            ServiceRequest request = client.OpenRequest(new Uri(urlString, UriKind.Relative), queryParams);
             ServiceResponse response = request.Send("GET", listener);
             response.EnsureResponseIsSuccessful();
             CollectionOfString result = response.Content.ReadAsXmlSerializable<CollectionOfString>();
@@ -562,10 +562,10 @@ namespace DesktopClientLib.Services
         }
         public static CollectionOfString testStringList2(ServiceClient client, OnReadyStateChangeListener listener) 
         {
-            ServiceQueryParams params1 = new ServiceQueryParams();
+            ServiceQueryParams queryParams = new ServiceQueryParams();
             String urlString =  "SerializerTestService/testStringList2";
 
-            ServiceRequest request = client.OpenRequest(new Uri(urlString, UriKind.Relative), params1);
+            ServiceRequest request = client.OpenRequest(new Uri(urlString, UriKind.Relative), queryParams);
             ServiceResponse response = request.Send("GET", listener);
             response.EnsureResponseIsSuccessful();
             CollectionOfString result = response.Content.ReadAsXmlSerializable<CollectionOfString>();
@@ -578,10 +578,10 @@ namespace DesktopClientLib.Services
         /// </summary>
         public static CollectionOfPSTSMapEntry testStringMap(ServiceClient client, OnReadyStateChangeListener listener) 
         {
-            ServiceQueryParams params1 = new ServiceQueryParams();
+            ServiceQueryParams queryParams = new ServiceQueryParams();
             String urlString =  "SerializerTestService/testStringMap";
 
-            ServiceRequest request = client.OpenRequest(new Uri(urlString, UriKind.Relative), params1);
+            ServiceRequest request = client.OpenRequest(new Uri(urlString, UriKind.Relative), queryParams);
             ServiceResponse response = request.Send("GET", listener);
             response.EnsureResponseIsSuccessful();
             CollectionOfPSTSMapEntry result = response.Content.ReadAsXmlSerializable<CollectionOfPSTSMapEntry>();
@@ -590,10 +590,10 @@ namespace DesktopClientLib.Services
         }
         public static testStringXmlResult testStringXml(ServiceClient client, OnReadyStateChangeListener listener) 
         {
-            ServiceQueryParams params1 = new ServiceQueryParams();
+            ServiceQueryParams queryParams = new ServiceQueryParams();
             String urlString =  "SerializerTestService/testStringXml";
 
-            ServiceRequest request = client.OpenRequest(new Uri(urlString, UriKind.Relative), params1);
+            ServiceRequest request = client.OpenRequest(new Uri(urlString, UriKind.Relative), queryParams);
             ServiceResponse response = request.Send("GET", listener);
             response.EnsureResponseIsSuccessful();
             testStringXmlResult result = response.Content.ReadAsXmlSerializable<testStringXmlResult>();
@@ -607,10 +607,10 @@ namespace DesktopClientLib.Services
         /// </summary>
         public static String service_wadl(ServiceClient client, String host, OnReadyStateChangeListener listener) 
         {
-            ServiceQueryParams params1 = new ServiceQueryParams();
+            ServiceQueryParams queryParams = new ServiceQueryParams();
             String urlString =  "SerializerTestService/service.wadl";
 
-            ServiceRequest request = client.OpenRequest(new Uri(urlString, UriKind.Relative), params1);
+            ServiceRequest request = client.OpenRequest(new Uri(urlString, UriKind.Relative), queryParams);
             // Added before Send because headers cannot be changed once the request is sent.
             request.AddRequestHeader("host", host);
 
