@@ -36,8 +36,7 @@ namespace Ellemex.Recode.Encoding.PTT.MediaSource
       // named by language and format alone.
       if (streamMetaData.HasProperty(Framework.SmmBasics.PropertyKeyFactory.Create(PredefinedPropertyKey.NumberOfChannels)))
       {
-        object descValue = audioDesc;
-        audioDesc = (string)descValue + " " + streamMetaData.GetInt32(Ellemex.Framework.SmmBasics.PropertyKeyFactory.Create(PredefinedPropertyKey.NumberOfChannels)) + StringLoader.LoadString("idsChannelSuffix");
+        audioDesc = audioDesc + " " + streamMetaData.GetInt32(Ellemex.Framework.SmmBasics.PropertyKeyFactory.Create(PredefinedPropertyKey.NumberOfChannels)) + StringLoader.LoadString("idsChannelSuffix");
       }
       Name = audioDesc;
     }
