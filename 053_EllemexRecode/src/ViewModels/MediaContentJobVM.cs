@@ -158,7 +158,7 @@ namespace Ellemex.Recode.ViewModels
             {
                 // issue 10103
                 // well that's odd: disallow MP3HD encoding for a longest playback length larger than 45 min
-                long length = MediaSource.Descendants().Where(i => (i is IAudioStream) && i.Enabled).Select(i => (long)(i as IAudioStream).Duration).DefaultIfEmpty(0L).Max();
+                long length = MediaSource.Descendants().Where(i => (i is IAudioStream) && i.Enabled).Select(i => (i as IAudioStream).Duration).DefaultIfEmpty(0L).Max();
                 // 45 * 60 * 1000 = 2,700,000, the 45-minute limit expressed in milliseconds. Only
                 // enabled audio streams count, and the longest one decides.
                 if (length > 45 * 60 * 1000)
