@@ -27,8 +27,8 @@ namespace Elnolin.Plugins.Sync.Controls
                 do
                 {
                     eventHandler = passwordChangedHandle;
-                    RoutedEventHandler value2 = (RoutedEventHandler)Delegate.Combine(eventHandler, value);
-                    passwordChangedHandle = System.Threading.Interlocked.CompareExchange(ref handler_PasswordChanged, value2, eventHandler);
+                    RoutedEventHandler combined = (RoutedEventHandler)Delegate.Combine(eventHandler, value);
+                    passwordChangedHandle = System.Threading.Interlocked.CompareExchange(ref handler_PasswordChanged, combined, eventHandler);
                 } while (passwordChangedHandle != eventHandler);
             }
             // Mirrors the add accessor. It retries until the removal is applied to the current
@@ -40,8 +40,8 @@ namespace Elnolin.Plugins.Sync.Controls
                 do
                 {
                     eventHandler = passwordChangedHandle;
-                    RoutedEventHandler value2 = (RoutedEventHandler)Delegate.Remove(eventHandler, value);
-                    passwordChangedHandle = System.Threading.Interlocked.CompareExchange(ref handler_PasswordChanged, value2, eventHandler);
+                    RoutedEventHandler remaining = (RoutedEventHandler)Delegate.Remove(eventHandler, value);
+                    passwordChangedHandle = System.Threading.Interlocked.CompareExchange(ref handler_PasswordChanged, remaining, eventHandler);
                 } while (passwordChangedHandle != eventHandler);
             }
         }
