@@ -116,8 +116,8 @@ namespace Ellemex.Framework.GlobalThumbnailProvider
             }
 
             // Rule 3: every listed entry is also in the dictionary.
-            IEnumerable<ThumbnailEntry> sglinveryD = this.SortedByLength.Except(deleted.Values);
-            if (sglinveryD.Any())
+            IEnumerable<ThumbnailEntry> notInDictionary = this.SortedByLength.Except(deleted.Values);
+            if (notInDictionary.Any())
             {
                 throw new Ellemex.Framework.SmmBasics.SmmException("DeletedCatalog is not valid: 3, " + message);
             }
