@@ -106,14 +106,14 @@ namespace Ellemex.Framework.GlobalThumbnailProvider
             if (userThumbnail != null)
             {
 
-                // StdS scales to 160 px and StdL to 320 px. Each result goes to its own fresh temp
+                // Small scales to 160 px and Large to 320 px. Each result goes to its own fresh temp
                 // file, which is deleted once both sizes are stored.
-                string midSizedThumbnailTempFileName = ScaleThumbnail(userThumbnail, ThumbnailSize.Small);
-                string smallSizedThumbnailTempFileName = ScaleThumbnail(userThumbnail, ThumbnailSize.Large);
-                StoreUserThumbnail(sourceFile, midSizedThumbnailTempFileName, ThumbnailSize.Small, fileModificationTime);
-                StoreUserThumbnail(sourceFile, smallSizedThumbnailTempFileName, ThumbnailSize.Large, fileModificationTime);
-                DeleteFile(midSizedThumbnailTempFileName);
-                DeleteFile(smallSizedThumbnailTempFileName);
+                string smallThumbnailTempFileName = ScaleThumbnail(userThumbnail, ThumbnailSize.Small);
+                string largeThumbnailTempFileName = ScaleThumbnail(userThumbnail, ThumbnailSize.Large);
+                StoreUserThumbnail(sourceFile, smallThumbnailTempFileName, ThumbnailSize.Small, fileModificationTime);
+                StoreUserThumbnail(sourceFile, largeThumbnailTempFileName, ThumbnailSize.Large, fileModificationTime);
+                DeleteFile(smallThumbnailTempFileName);
+                DeleteFile(largeThumbnailTempFileName);
             }
             else
             {
@@ -178,7 +178,7 @@ namespace Ellemex.Framework.GlobalThumbnailProvider
             if (neededThumbnails.Any())
             {
                 // Sizes still to be extracted must come largest first by pixel size, and equal
-                // sizes are allowed. StdL, StdS, StdM (320, 160, 80) passes, while StdS then StdL
+                // sizes are allowed. Large, Small, Mini (320, 160, 80) passes, while Small then Large
                 // (160, 320) throws. Sizes that are already current are not part of this check,
                 // and a single missing size skips it.
                 if (neededThumbnails.Count() > 1) //check for correct thumbnail order
@@ -335,7 +335,7 @@ namespace Ellemex.Framework.GlobalThumbnailProvider
 
         public static int ConvertSize(ThumbnailSize size)
         {
-            // This value is overwritten on every path. Sizes without a case, StdN among them,
+            // This value is overwritten on every path. Sizes without a case, None among them,
             // throw instead of falling back to 160.
             int sizeInPixel = thumbnailSmallPixel;
             switch (size)
@@ -384,8 +384,8 @@ namespace Ellemex.Framework.GlobalThumbnailProvider
             // GetThumbnailsWithCourseInfo.
             MediaObjectId sourceId = PathMapper.GetObjectId(sourceFile);
 
-            IEnumerable<IMediaPath> smallSizedThumbnail = GetThumbnailsWithCourseInfo(sourceId, sizes, fileModificationTime, updateMode, thumbnailExtractionMode, ref course);
-            return smallSizedThumbnail;
+            IEnumerable<IMediaPath> thumbPaths = GetThumbnailsWithCourseInfo(sourceId, sizes, fileModificationTime, updateMode, thumbnailExtractionMode, ref course);
+            return thumbPaths;
         }
 
         public IMediaPath GetThumbnail(IMediaPath sourceFile, ThumbnailSize size, DateTime fileModificationTime, GmdsUpdate updateMode, ThumbnailExtraction thumbnailExtractionMode)
