@@ -35,7 +35,7 @@ namespace MiniHub.ViewModels
         private static bool Carries(TagItemViewModel tag, long fileKey, IDictionary<long, List<long>> tagsOfFiles, IDictionary<long, List<long>> personsOfFiles)
         {
             List<long> keys;
-            var table = tag.Kind == 2 ? personsOfFiles : tagsOfFiles;
+            var table = tag.Kind == (int)TagKind.Person ? personsOfFiles : tagsOfFiles;
             return table.TryGetValue(fileKey, out keys) && keys.Contains(tag.Key);
         }
 

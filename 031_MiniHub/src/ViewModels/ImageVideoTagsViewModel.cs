@@ -247,7 +247,7 @@ namespace MiniHub.ViewModels
                     Name = person.PersonName,
                     Occurrence = entities.Face.Where(f => f.FKPerson == person.PKPerson && f.StateInternal == (int)DetectedFaceLibraryState.isUsedForRepresentativeImage)
                         .Select(f => f.FKFile).Distinct().Count(),
-                    Kind = 2,
+                    Kind = (int)TagKind.Person,
                     SubKind = (int)SubKind.Unknown
                 });
                 // The full list is built on the library thread and swapped in on the UI thread, so
@@ -384,7 +384,7 @@ namespace MiniHub.ViewModels
                         Name = h.person.PersonName,
                         Occurrence = entities.Face.Where(f => f.FKPerson == h.person.PKPerson && f.StateInternal == (int)DetectedFaceLibraryState.isUsedForRepresentativeImage)
                             .Select(f => f.FKFile).Distinct().Count(),
-                        Kind = 2,
+                        Kind = (int)TagKind.Person,
                         SubKind = (int)SubKind.Unknown
                     });
                 allTags = normalTagQuery.Union(personTagQuery.Distinct()).ToList();
@@ -414,7 +414,7 @@ namespace MiniHub.ViewModels
                       Kind = (int)Ellemex.MediaLibrary.TagKeyType.NormalTag,
                       SubKind = h.tag.TagType
                   });
-                var selectedPerson = internalSelectedTags.Where(item => item.Kind == 2).Select(item => item.Key).ToList();
+                var selectedPerson = internalSelectedTags.Where(item => item.Kind == (int)TagKind.Person).Select(item => item.Key).ToList();
                 var persons = entities.Person;
                 var faces = entities.Face;
                 // Only persons with a representative face in one of the current files are offered,
@@ -430,7 +430,7 @@ namespace MiniHub.ViewModels
                         Name = h.person.PersonName,
                         Occurrence = entities.Face.Where(f => f.FKPerson == h.person.PKPerson && f.StateInternal == (int)DetectedFaceLibraryState.isUsedForRepresentativeImage)
                             .Select(f => f.FKFile).Distinct().Count(),
-                        Kind = 2,
+                        Kind = (int)TagKind.Person,
                         SubKind = (int)SubKind.Unknown
                     });
                 // Distinct is applied after the Union, which combines both queries. How duplicates
