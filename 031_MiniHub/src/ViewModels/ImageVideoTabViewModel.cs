@@ -218,8 +218,8 @@ namespace MiniHub.ViewModels
                 viewModeInfos.Add(markedViewModeInfo);
             }
 
-            // Types 1 and 2 are the recently added and recently modified albums, and line 231
-            // depends on this. Any type other than 1 gets the modified title.
+            // Types 1 and 2 are the recently added and recently modified albums, and the title
+            // choice below depends on this. Any type other than 1 gets the modified title.
             IEnumerable<SmartAlbum> predefinedSmartAlbumList = this.smartAlbumList
                 .Where(a => (a.AlbumType == 1) ||
                           (a.AlbumType == 2));
