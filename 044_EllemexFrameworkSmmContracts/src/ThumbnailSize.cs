@@ -4,7 +4,7 @@ using System.Runtime.InteropServices;
 namespace Ellemex.Framework.SmmContracts
 {
     /// <summary>
-    /// Values run from smallest, 1, to largest, 6; 0 means no size requested.
+    /// Pico to Large (1 to 6) run from smallest to largest; 0 means no size requested.
     /// </summary>
     [ComVisible(true)]
     [Guid("7F14C433-BCDB-4223-8752-51878610489A")]
