@@ -338,6 +338,7 @@ namespace Ellemex.Framework.Burn.BurnAPIModel.Actions
             // are re-read at the end of every pass.
             while (!this._inShutDownMode && (numberOfWorkItems != 0 || numberOfMultiBurnItems >= 2))
             {
+                bool nextCopy = false;
                 lock (this._syncWorkItemsAccess)
                 {
                     if (this._workItems.Count > 0)
@@ -346,9 +347,6 @@ namespace Ellemex.Framework.Burn.BurnAPIModel.Actions
                     }
                     else if (this._workItemsMultiBurn.Count >= 2)
                     {
-                        // Handle waiting for a second medium for multiburn:1. Are we on a reinsert two workitems remain without doing anything.
-                        WaitForDiscRecognitionStatus(DiscRecognitionStatus.DiscInDrive);
-                        
                         // The pair is moved to the ordinary queue, so the following passes run
                         // both items in order. CopyNumber rises once per pair. For example, six
                         // multi-burn items give three copies, numbered 1, 2 and 3.
@@ -358,11 +356,20 @@ namespace Ellemex.Framework.Burn.BurnAPIModel.Actions
                         // locks are reentrant, so this call does not block.
                         this.AddWorkItem(first);
                         this.AddWorkItem(second);
-                        this.Execute(delegate() { this.BurnContext.CopyNumber++; });
                         numberOfWorkItems = this._workItems.Count;
                         numberOfMultiBurnItems = this._workItemsMultiBurn.Count;
-                        continue;
+                        nextCopy = true;
                     }
+                }
+
+                // The wait and the copy count call onto the UI thread, which may itself be waiting
+                // for the lock in Stop or AddWorkItem, so they run after the lock is left.
+                if (nextCopy)
+                {
+                    // Handle waiting for a second medium for multiburn:1. Are we on a reinsert two workitems remain without doing anything.
+                    WaitForDiscRecognitionStatus(DiscRecognitionStatus.DiscInDrive);
+                    this.Execute(delegate() { this.BurnContext.CopyNumber++; });
+                    continue;
                 }
 
                 // When no item has been dequeued, the worker sleeps 100 ms and re-reads the
