@@ -35,7 +35,8 @@ namespace Elnolin.Plugins.DiscCopy.ViewModels
         /// </summary>
         /// <param name="device">The device.</param>
         /// <param name="name">The name.</param>
-        public static void ToDebugInfo(this OpticalDevice device, string name)
+        /// <returns>The name followed by what is known of the disc in the device.</returns>
+        public static string ToDebugInfo(this OpticalDevice device, string name)
         {
             if (device == null)
             {
@@ -49,14 +50,14 @@ namespace Elnolin.Plugins.DiscCopy.ViewModels
             if (device.IsImageRecorder)
             {
                 deviceName += "Image disc";
-                return;
+                return deviceName;
             }
 
             // A disc still being analysed ends the method before any media is read from the drive.
             if (device.DiscRecognitionStatus == DiscRecognitionStatus.Analyzing)
             {
                 deviceName += "Analyzing...";
-                return;
+                return deviceName;
             }
 
             // Media details are read only once recognition has finished, and only if a disc is
@@ -71,6 +72,8 @@ namespace Elnolin.Plugins.DiscCopy.ViewModels
                     deviceName += opticalMedia.Sessions.Count == 0 && opticalMedia.Tracks.Count == 0 ? " Empty" : " Non empty";
                 }
             }
+
+            return deviceName;
         }
     }
 }
