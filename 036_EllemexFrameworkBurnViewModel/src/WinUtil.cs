@@ -135,9 +135,9 @@ namespace Ellemex.Framework.Burn.ViewModel
                     {
                         if (icon == null)
                             return;
-                        // The icon is disposed once the bitmap has been made from it, including
-                        // the shared folder icon.
-                        using (icon)
+                        // The icon is disposed once the bitmap has been made from it, except the
+                        // shared folder icon, which later folder nodes still use.
+                        using (icon == _FolderIcon ? null : icon)
                         {
                             item.Icon = System.Windows.Interop.Imaging.CreateBitmapSourceFromHIcon(
                                 icon.Handle,
