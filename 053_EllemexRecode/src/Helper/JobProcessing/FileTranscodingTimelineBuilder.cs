@@ -196,9 +196,8 @@ namespace Ellemex.Recode.Helper.JobProcessing
 				INMTranscoderConfiguratorTimeline configurator = source.GetSourceConfigurator(timelineConfigId) as INMTranscoderConfiguratorTimeline;
 				using (var stream = new Ellemex.Framework.GlobalThumbnailProvider.StreamAdapter(new MemoryStream(), true))
 				{
-					// The XML text is re-encoded as ASCII, so characters outside ASCII, for
-					// example in a file path, become '?'.
-					ASCIIEncoding encoding = new ASCIIEncoding();
+					// The XML text is encoded as UTF-8, so a file path outside ASCII stays as it is.
+					UTF8Encoding encoding = new UTF8Encoding(false);
 					byte[] bytes = encoding.GetBytes(timelineXml.ToString());
 					stream.OriginalStream.Write(bytes, 0, bytes.GetLength(0));
 					stream.OriginalStream.Seek(0, SeekOrigin.Begin);
