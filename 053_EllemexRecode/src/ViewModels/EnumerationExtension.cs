@@ -72,12 +72,11 @@ namespace Ellemex.Recode.ViewModels
         #region Overrides of MarkupExtension
 
         /// <summary>
-        /// Enum.GetValues throws for a nullable enum type, so only plain enum types work here even
-        /// though the setter accepts nullable ones.
+        /// A nullable enum type lists the values of its underlying enum.
         /// </summary>
         public override object ProvideValue(IServiceProvider serviceProvider)
         {
-            var enumValues = Enum.GetValues(EnumType);
+            var enumValues = Enum.GetValues(Nullable.GetUnderlyingType(EnumType) ?? EnumType);
 
             return (from object enumValue in enumValues
                     select

@@ -64,5 +64,16 @@ namespace Suite.Tests.P053
                 if (Directory.Exists(home)) Directory.Delete(home, true);
             }
         }
+
+        // The output page lists its audio formats through the Enumeration extension, whose localized captions
+        // need WPF; an enum without them is listed here. A nullable enum type, which the extension takes,
+        // lists the values of its enum.
+        [Fact]
+        public void NullableEnumIsListedByItsValues()
+        {
+            var members = (EnumerationExtension.EnumerationMember[])new EnumerationExtension(typeof(VideoEditMode?)).ProvideValue(null);
+            Assert.Equal(new object[] { VideoEditMode.None, VideoEditMode.Trim, VideoEditMode.Crop }, members.Select(m => m.Value));
+            Assert.Equal(new[] { "None", "Trim", "Crop" }, members.Select(m => m.Description));
+        }
     }
 }
