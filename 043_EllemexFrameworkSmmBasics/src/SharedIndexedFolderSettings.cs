@@ -182,6 +182,8 @@ namespace Ellemex.Framework.SmmBasics
                 storable.Merge(IndexedFolderSettings);
                 // A second conflict in this retry is not caught and reaches the caller.
                 newSharedStorable.SharedDataStoreIndexedFolderSettings.Store();
+                // Take up what was stored and its version, so the next Store does not conflict.
+                Retrieve();
             }
         }
 
@@ -230,7 +232,9 @@ namespace Ellemex.Framework.SmmBasics
         /// </summary>
         public void AddFolder(IMediaObjectId folderId)
         {
-            // Nothing is stored when no folder was actually added.
+            // Reads what others stored first, so the change is made to it and not undone by
+            // the merge in Store. Nothing is stored when no folder was actually added.
+            Retrieve();
             if (IndexedFolderSettings.Folders.Add(folderId))
             {
                 Store();
@@ -243,6 +247,7 @@ namespace Ellemex.Framework.SmmBasics
         /// </summary>
         public void AddFolders(IEnumerable<IMediaObjectId> folderIds)
         {
+            Retrieve();
             if (IndexedFolderSettings.Folders.Add(folderIds))
             {
                 Store();
@@ -255,6 +260,7 @@ namespace Ellemex.Framework.SmmBasics
         /// </summary>
         public void RemoveFolder(IMediaObjectId folderId)
         {
+            Retrieve();
             IndexedFolderSettings.Folders.Remove(folderId);
             // Stores even if the folder was not in the list.
             Store();
@@ -266,6 +272,7 @@ namespace Ellemex.Framework.SmmBasics
         /// </summary>
         public void Clear()
         {
+            Retrieve();
             IndexedFolderSettings.Folders.Clear();
             Store();
         }
@@ -278,6 +285,7 @@ namespace Ellemex.Framework.SmmBasics
         /// <param name="newId">id to be used instead or empty if removed</param>
         public void MediaObjectIdsChanged(IMediaObjectId oldId, IMediaObjectId newId)
         {
+            Retrieve();
             IndexedFolderSettings.Folders.Change(oldId, newId);
             Store();
         }
@@ -313,6 +321,7 @@ namespace Ellemex.Framework.SmmBasics
             }
             set
             {
+                Retrieve();
                 IndexedFolderSettings.IndexSmallFiles = value;
                 Store();
             }
@@ -329,6 +338,7 @@ namespace Ellemex.Framework.SmmBasics
             }
             set
             {
+                Retrieve();
                 IndexedFolderSettings.IncludeWindowsLibrary = value;
                 Store();
             }

@@ -94,6 +94,39 @@ namespace Suite.Tests.P043
         }
 
         [Fact]
+        public void FolderSettingsKeepChangesMadeAfterAnotherProgramStored()
+        {
+            string home = Path.Combine(Path.GetTempPath(), "p043-" + Guid.NewGuid().ToString("N"));
+            string oldXdg = Environment.GetEnvironmentVariable("XDG_DATA_HOME");
+            string oldLocal = Environment.GetEnvironmentVariable("LOCALAPPDATA");
+            Environment.SetEnvironmentVariable("XDG_DATA_HOME", home);
+            Environment.SetEnvironmentVariable("LOCALAPPDATA", home);
+            try
+            {
+                var factory = new Ellemex.Framework.SmmAppConfig.SmmAppConfigFactory();
+                var other = factory.GetSharedIndexedFolderSettings();
+                var settings = factory.GetSharedIndexedFolderSettings();
+                Assert.False(settings.IndexSmallFiles);
+                var folder = new MediaObjectId(7, "x");
+                other.AddFolder(folder);
+
+                // settings read the store before other wrote it, and other before settings write it
+                settings.IndexSmallFiles = true;
+                settings.RemoveFolder(folder);
+                other.AddFolder(new MediaObjectId(8, "y"));
+                var reader = factory.GetSharedIndexedFolderSettings();
+                Assert.True(reader.IndexSmallFiles);
+                Assert.Equal(new IMediaObjectId[] { new MediaObjectId(8, "y") }, reader.FolderIds);
+            }
+            finally
+            {
+                Environment.SetEnvironmentVariable("XDG_DATA_HOME", oldXdg);
+                Environment.SetEnvironmentVariable("LOCALAPPDATA", oldLocal);
+                Directory.Delete(home, true);
+            }
+        }
+
+        [Fact]
         public void NestedReadGoesOnWhileAWriterWaits()
         {
             var rw = new Ellemex.Framework.SmmBasics.Helper.NamedMultiReaderSingleWriter("p043-" + Guid.NewGuid().ToString("N"));
