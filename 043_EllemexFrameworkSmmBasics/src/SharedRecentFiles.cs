@@ -149,6 +149,8 @@ namespace Ellemex.Framework.SmmBasics
                 sharedRecentFiles.Retrieve();
                 recentFiles.Merge(RecentFiles);
                 sharedRecentFiles.SharedDataStoreRecentFiles.Store();
+                // Take up what was stored and its version, so the next Store does not conflict.
+                Retrieve();
             }
         }
 
@@ -191,24 +193,30 @@ namespace Ellemex.Framework.SmmBasics
         #region ISharedRecentFiles Members
         public void OnFileUsed(IMediaObjectId fileId)
         {
+            // Reads what others stored first, so the change is made to it and not undone by the
+            // merge in Store.
+            Retrieve();
             RecentFiles.OnFileUsed(fileId);
             Store();
         }
 
         public void OnFilesUsed(IEnumerable<IMediaObjectId> fileIds)
         {
+            Retrieve();
             RecentFiles.OnFilesUsed(fileIds);
             Store();
         }
 
         public void OnFileRemoved(IMediaObjectId fileId)
         {
+            Retrieve();
             RecentFiles.OnFileRemoved(fileId);
             Store();
         }
 
         public void OnFileChanged(IMediaObjectId oldFileId, IMediaObjectId newFileId)
         {
+            Retrieve();
             RecentFiles.OnFileChanged(oldFileId, newFileId);
             Store();
         }
@@ -237,6 +245,7 @@ namespace Ellemex.Framework.SmmBasics
             }
             set
             {
+                Retrieve();
                 // Lowering the cap trims the oldest entries at once, before the store.
                 RecentFiles.MaxFilesCount = value;
                 Store();

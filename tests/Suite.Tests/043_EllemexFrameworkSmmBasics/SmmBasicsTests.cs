@@ -80,10 +80,17 @@ namespace Suite.Tests.P043
                 Assert.Equal(new IMediaObjectId[] { new MediaObjectId(7, "x.jpg") }, reader.FileIds);
                 Assert.True(changed.WaitOne(5000));
 
-                // stale never read the file: its store conflicts and is merged with what is there
+                // stale never read the file: it reads it before its change, which keeps what is there
                 stale.OnFileUsed(new MediaObjectId(8, "y.jpg"));
                 reader.Retrieve();
                 Assert.Equal(2, reader.FileIds.Count);
+
+                // reader removes a file after writer stored another one
+                writer.OnFileUsed(new MediaObjectId(9, "z.jpg"));
+                reader.OnFileRemoved(new MediaObjectId(7, "x.jpg"));
+                var last = new SharedRecentFiles();
+                last.Retrieve();
+                Assert.DoesNotContain(new MediaObjectId(7, "x.jpg"), last.FileIds);
             }
             finally
             {
