@@ -146,7 +146,7 @@ namespace Ellemex.Framework.SmmBasics
         }
     }
 
-    public class SharedIndexedFolderSettings : ISharedIndexedFolderSettings
+    public class SharedIndexedFolderSettings : ISharedIndexedFolderSettings, ISharedDataStoreObject
     {
         #region local member
         private IndexedFolderSettings folderSettings;

@@ -124,6 +124,11 @@ namespace Suite.Tests.P043
                 var reader = factory.GetSharedIndexedFolderSettings();
                 Assert.True(reader.IndexSmallFiles);
                 Assert.Equal(new IMediaObjectId[] { new MediaObjectId(8, "y") }, reader.FolderIds);
+
+                // a reader that holds the settings takes up another's change through the shared store object
+                other.AddFolder(folder);
+                ((ISharedDataStoreObject)reader).Retrieve();
+                Assert.Contains(folder, reader.FolderIds);
             }
             finally
             {
