@@ -182,19 +182,13 @@ namespace Elnolin.IndexingManager
                                 continue;
                             }
 
-                            // The child directory is released only after its whole subtree has
-                            // been enumerated, and also if the caller stops iterating early,
-                            // because disposing the iterator runs this finally.
-                            try
+                            // The recursive call takes the child directory over and releases it in
+                            // its own finally, after its whole subtree has been enumerated, and also
+                            // if the caller stops iterating early, because disposing this iterator
+                            // disposes the inner one.
+                            foreach (IDirectoryInfo dirInfo in GetDirectoriesRecursive(childDir))
                             {
-                                foreach (IDirectoryInfo dirInfo in GetDirectoriesRecursive(childDir))
-                                {
-                                    yield return dirInfo;
-                                }
-                            }
-                            finally
-                            {
-                                Marshal.ReleaseComObject(childDir);
+                                yield return dirInfo;
                             }
                         }
                         else
