@@ -57,5 +57,53 @@ namespace Suite.Tests.P029
             AppDomain.CurrentDomain.SetData("started", started.ToArray());
             AppDomain.CurrentDomain.SetData("toUpgradeAtNextStart", nextStart.GetUpgradeContent(library).Count());
         }
+
+        /// <summary>
+        /// Scanning is stopped (as StartScanning does first) just as the thumbnail upgrade starts, so
+        /// that task ends at once; the upgrade is over only when the time source upgrade has run too.
+        /// </summary>
+        [Fact]
+        public void UpgradeIsOverOnceWhenATaskEndsAsSoonAsItStarts()
+        {
+            var domain = AppDomain.CreateDomain("P029Stop", null, AppDomain.CurrentDomain.SetupInformation);
+            domain.DoCallBack(StopScanningAsTheUpgradeStarts);
+
+            Assert.Equal(new[] { true }, (bool[])domain.GetData("upgradedAfterTimeSource"));
+        }
+
+        private static void StopScanningAsTheUpgradeStarts()
+        {
+            var manager = MediaLibraryIndexingManager.Instance;
+            var thumbnailsEnded = new ManualResetEvent(false);
+            var timeSourceEnded = new ManualResetEvent(false);
+            Ellemex.Framework.SmmBasics.Task timeSourceTask = null;
+            var upgraded = new List<bool>();
+            manager.StateChanged += (sender, e) =>
+            {
+                bool started = e.ActiveTasks.Contains(e.ProcessedTask);
+                if (e.ProcessedTask is Ellemex.FileScannerLib.ThumbnailUpgradeTask)
+                {
+                    if (started)
+                        manager.StopScanning();
+                    else
+                        thumbnailsEnded.Set();
+                }
+                if (e.ProcessedTask is TimeSourceUpdateTask)
+                {
+                    if (started)
+                    {
+                        timeSourceTask = e.ProcessedTask;
+                        thumbnailsEnded.WaitOne(10000);
+                    }
+                    else
+                        timeSourceEnded.Set();
+                }
+            };
+            manager.MediaLibraryUpgraded += (sender, e) => { lock (upgraded) upgraded.Add(timeSourceTask != null && timeSourceTask.HasStarted); };
+            manager.MediaLibraryUpgrade(new[] { UpgradeContent.Thumbnail, UpgradeContent.TimeSource });
+            timeSourceEnded.WaitOne(60000);
+            lock (upgraded)
+                AppDomain.CurrentDomain.SetData("upgradedAfterTimeSource", upgraded.ToArray());
+        }
     }
 }

@@ -62,13 +62,14 @@ namespace Elnolin.IndexingManager
                                         // Filled locally and swapped in under the lock, so readers
                                         // never see a half-built dictionary.
                                         var tempUpgradeContentDict = new Dictionary<UpgradeContent, Task>();
+                                        ThumbnailUpgradeTask thumbUpgradeTask = null;
+                                        TimeSourceUpdateTask timeUpgradeTask = null;
 
                                         if (upgradeContent.Contains(UpgradeContent.Thumbnail))
                                         {
-                                            var thumbUpgradeTask = new ThumbnailUpgradeTask(LibraryAdapter);
+                                            thumbUpgradeTask = new ThumbnailUpgradeTask(LibraryAdapter);
                                             tempUpgradeContentDict.Add(UpgradeContent.Thumbnail, thumbUpgradeTask);
                                             thumbUpgradeTask.Completed += ThumbnailUpgradeTask_TaskFinished;
-                                            StartTask(thumbUpgradeTask);
                                         }
                                         if (upgradeContent.Contains(UpgradeContent.Tag))
                                         {
@@ -78,15 +79,25 @@ namespace Elnolin.IndexingManager
                                         }
                                         if (upgradeContent.Contains(UpgradeContent.TimeSource))
                                         {
-                                            var timeUpgradeTask = new TimeSourceUpdateTask(LibraryAdapter);
+                                            timeUpgradeTask = new TimeSourceUpdateTask(LibraryAdapter);
                                             tempUpgradeContentDict.Add(UpgradeContent.TimeSource, timeUpgradeTask);
                                             timeUpgradeTask.Completed += TimeSourceUpdateTask_TaskFinished;
-                                            StartTask(timeUpgradeTask);
                                         }
 
                                         lock (upgradeLocker)
                                         {
                                             upgradeContentDict = tempUpgradeContentDict;
+                                        }
+
+                                        // Started only once the dictionary is in place, so a task that
+                                        // ends at once still finds its entry.
+                                        if (thumbUpgradeTask != null)
+                                        {
+                                            StartTask(thumbUpgradeTask);
+                                        }
+                                        if (timeUpgradeTask != null)
+                                        {
+                                            StartTask(timeUpgradeTask);
                                         }
                                     });
 
