@@ -472,7 +472,7 @@ namespace MiniHub.ViewModels
         }
 
         /// <summary>
-        /// Both event sources outlive this view model, so handlers must be removed to release it.
+        /// The event sources outlive this view model, so handlers must be removed to release it.
         /// </summary>
         protected override void Dispose(bool disposing)
         {
@@ -481,6 +481,7 @@ namespace MiniHub.ViewModels
             if (disposing)
             {
                 // unregister
+                coreSettings.PropertyChanged -= coreSettings_PropertyChanged;
                 SmmNotificationHandler.Instance.ExternalMediaLibraryUpdate -= SmmNotificationHandler_ExternalMediaLibraryUpdateReceived;
                 MediaLibraries.LocalLibrary.FilesChanged -= LocalLibrary_FilesChanged;
             }
