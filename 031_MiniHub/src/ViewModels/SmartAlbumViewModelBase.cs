@@ -340,16 +340,16 @@ namespace MiniHub.ViewModels
                         // The stored SortMode is an integer cast to SmartPlaylistSortMode.
                         SmartPlaylistSortMode sortMode = (SmartPlaylistSortMode)this.MiniHubSmartAlbum.SmartAlbum.SortMode;
 
-                        if (sortMode == SmartPlaylistSortMode.MediaKind)
+                        if (sortMode == SmartPlaylistSortMode.ItemCreationTime)
                         {
                             view.SortDescriptions.Add(new SortDescription("ItemCreationTime", ListSortDirection.Ascending));
                         }
-                        else if (sortMode == SmartPlaylistSortMode.Path)
+                        else if (sortMode == SmartPlaylistSortMode.MediaKind)
                         {
                             view.SortDescriptions.Add(new SortDescription("MediaKind", ListSortDirection.Ascending));
                             view.SortDescriptions.Add(new SortDescription("FileName", ListSortDirection.Ascending));
                         }
-                        else if (sortMode == SmartPlaylistSortMode.ItemCreationTime)
+                        else if (sortMode == SmartPlaylistSortMode.Path)
                         {
                             view.SortDescriptions.Add(new SortDescription("FileName", ListSortDirection.Ascending));
                         }
