@@ -226,9 +226,9 @@ namespace ZennoRo.Data
                             computer.ChildNodes[i] = null;
                             continue;
                         }
-                        // Despite the field's name, a drive is kept only when its type is in
-                        // FilterDriveTypes. An empty or null list keeps every type.
-                        if (!FilterDriveTypes.Contains(type.Value))
+                        // A drive whose type is in FilterDriveTypes is removed. An empty or null
+                        // list keeps every type.
+                        if (FilterDriveTypes.Contains(type.Value))
                         {
                             computer.ChildNodes[i] = null;
                         }
