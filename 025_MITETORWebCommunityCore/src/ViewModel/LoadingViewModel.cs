@@ -10,8 +10,7 @@ namespace MITETOR.WebCommunity.Core.ViewModel
         public string Message
         {
             get { return mMessage; }
-            // The setter raises no change notification, so set Message before binding reads it.
-            set{ mMessage = value;}
+            set{ mMessage = value; OnPropertyChanged(() => Message);}
         }
     }
 }
