@@ -41,8 +41,8 @@ namespace Ellemex.Recode.ViewModels
 			: base(mediaType, viewModeName)
 		{
 			// Initialize the synchronization object for file importing progress
-			_waitForViewInitialization = new AutoResetEvent(false);
-			_waitForProgressAnimation = new AutoResetEvent(false);
+			_waitForViewInitialization = new ManualResetEvent(false);
+			_waitForProgressAnimation = new ManualResetEvent(false);
 			_viewIsAlreadyInitialized = false;
 			
 			this.JobType = jobType;
@@ -646,7 +646,7 @@ namespace Ellemex.Recode.ViewModels
 				_waitForViewInitialization.Reset();
 				// A new event replaces the old one, so later imports wait for the next
 				// initialization.
-				_waitForViewInitialization = new AutoResetEvent(false);
+				_waitForViewInitialization = new ManualResetEvent(false);
 			}
 		}
 
@@ -679,8 +679,8 @@ namespace Ellemex.Recode.ViewModels
 		private bool _viewIsAlreadyInitialized;
 		private bool _newMediaImported;
 
-		private AutoResetEvent _waitForViewInitialization;
-		private AutoResetEvent _waitForProgressAnimation;
+		private ManualResetEvent _waitForViewInitialization;
+		private ManualResetEvent _waitForProgressAnimation;
 
 		private bool _isMergingFiles;
 		private volatile bool _cancelImport;
