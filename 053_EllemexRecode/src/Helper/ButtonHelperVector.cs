@@ -177,7 +177,7 @@ namespace Ellemex.Recode.Helper
             if (obj == null) throw new ArgumentNullException("obj");
             return (Style)obj.GetValue(ButtonIconDisabledProperty);
         }
-        public static void SetButtonIconDisabled(DependencyObject obj, System.Windows.Media.ImageSource value)
+        public static void SetButtonIconDisabled(DependencyObject obj, Style value)
         {
             if (obj == null) throw new ArgumentNullException("obj");
             obj.SetValue(ButtonIconDisabledProperty, value);
