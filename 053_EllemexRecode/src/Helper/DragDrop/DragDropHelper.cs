@@ -1,4 +1,4 @@
-using System.Collections.Generic;
+using System.Runtime.CompilerServices;
 using System.Windows;
 using System.Windows.Controls;
 
@@ -15,8 +15,8 @@ namespace Ellemex.Recode.Helper.DragDrop
 	public sealed class DragDropHelper
 	{
 		// Map holding all DragDropHandler for ItemsControls with Attached Property HandlerProperty set.
-        static Dictionary<ItemsControl, IDragDropHandler> _handlers = 
-            new Dictionary<ItemsControl, IDragDropHandler>();
+        static ConditionalWeakTable<ItemsControl, IDragDropHandler> _handlers = 
+            new ConditionalWeakTable<ItemsControl, IDragDropHandler>();
 
         #region Attached Property TargetScrollViewer ##########################
 		/// <summary>
@@ -99,9 +99,9 @@ namespace Ellemex.Recode.Helper.DragDrop
                     if (null != oldHandler)
                         oldHandler.Detach();
                     handler.Attach(itemsControl);
-                    // The map holds a strong reference to the control until the property is
-                    // cleared, keeping it alive until then.
-                    _handlers[itemsControl] = handler;
+                    // The map holds the control weakly, so a control left set is still collected.
+                    _handlers.Remove(itemsControl);
+                    _handlers.Add(itemsControl, handler);
                 }
                 else
                 {
