@@ -215,18 +215,17 @@ namespace Ellemex.Recode.Helper
         #region Attached properties
 
         /// <summary>
-        /// Registered with ImageSource type while the getter returns Style; a value that is not
-        /// a Style reads as null.
+        /// The style shown while a toggle button is checked.
         /// </summary>
         public static readonly DependencyProperty ButtonIconCheckedProperty =
-            DependencyProperty.RegisterAttached("ButtonIconChecked", typeof(System.Windows.Media.ImageSource), typeof(ButtonHelperVector), new UIPropertyMetadata(null, ButtonIconCheckedChanged));
+            DependencyProperty.RegisterAttached("ButtonIconChecked", typeof(Style), typeof(ButtonHelperVector), new UIPropertyMetadata(null, ButtonIconCheckedChanged));
 
         public static Style GetButtonIconChecked(DependencyObject obj)
         {
             if (obj == null) throw new ArgumentNullException("obj");
             return obj.GetValue(ButtonIconCheckedProperty) as Style;
         }
-        public static void SetButtonIconChecked(DependencyObject obj, System.Windows.Media.ImageSource value)
+        public static void SetButtonIconChecked(DependencyObject obj, Style value)
         {
             if (obj == null) throw new ArgumentNullException("obj");
             obj.SetValue(ButtonIconCheckedProperty, value);
