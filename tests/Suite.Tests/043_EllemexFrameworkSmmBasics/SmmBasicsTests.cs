@@ -91,25 +91,8 @@ namespace Suite.Tests.P043
                 var last = new SharedRecentFiles();
                 last.Retrieve();
                 Assert.DoesNotContain(new MediaObjectId(7, "x.jpg"), last.FileIds);
-            }
-            finally
-            {
-                Environment.SetEnvironmentVariable("XDG_DATA_HOME", oldXdg);
-                Environment.SetEnvironmentVariable("LOCALAPPDATA", oldLocal);
-                Directory.Delete(home, true);
-            }
-        }
 
-        [Fact]
-        public void FolderSettingsKeepChangesMadeAfterAnotherProgramStored()
-        {
-            string home = Path.Combine(Path.GetTempPath(), "p043-" + Guid.NewGuid().ToString("N"));
-            string oldXdg = Environment.GetEnvironmentVariable("XDG_DATA_HOME");
-            string oldLocal = Environment.GetEnvironmentVariable("LOCALAPPDATA");
-            Environment.SetEnvironmentVariable("XDG_DATA_HOME", home);
-            Environment.SetEnvironmentVariable("LOCALAPPDATA", home);
-            try
-            {
+                // the indexed folder settings keep a change made after another program stored
                 var factory = new Ellemex.Framework.SmmAppConfig.SmmAppConfigFactory();
                 var other = factory.GetSharedIndexedFolderSettings();
                 var settings = factory.GetSharedIndexedFolderSettings();
@@ -121,14 +104,14 @@ namespace Suite.Tests.P043
                 settings.IndexSmallFiles = true;
                 settings.RemoveFolder(folder);
                 other.AddFolder(new MediaObjectId(8, "y"));
-                var reader = factory.GetSharedIndexedFolderSettings();
-                Assert.True(reader.IndexSmallFiles);
-                Assert.Equal(new IMediaObjectId[] { new MediaObjectId(8, "y") }, reader.FolderIds);
+                var folderReader = factory.GetSharedIndexedFolderSettings();
+                Assert.True(folderReader.IndexSmallFiles);
+                Assert.Equal(new IMediaObjectId[] { new MediaObjectId(8, "y") }, folderReader.FolderIds);
 
                 // a reader that holds the settings takes up another's change through the shared store object
                 other.AddFolder(folder);
-                ((ISharedDataStoreObject)reader).Retrieve();
-                Assert.Contains(folder, reader.FolderIds);
+                ((ISharedDataStoreObject)folderReader).Retrieve();
+                Assert.Contains(folder, folderReader.FolderIds);
             }
             finally
             {
