@@ -453,6 +453,11 @@ namespace NetworkFileTransferLibrary.Download
 
         private void contentLength_ContentLengthChanged(object sender, EventArgs e)
         {
+            isGettingContentSize = false;
+            // The handler unsubscribes itself after every answer, so DoStart and DoRestart can each
+            // subscribe again without duplicate calls.
+            contentLength.ContentLengthChanged -= contentLength_ContentLengthChanged;
+
             // A non-positive length means the size query failed. The saved state is Aborted, so a
             // reload can try again, while the live task reports Failed.
             if (contentLength.ContentLength <= 0)
@@ -464,11 +469,6 @@ namespace NetworkFileTransferLibrary.Download
             }
             else
             {
-                isGettingContentSize = false;
-                // The handler unsubscribes itself after success, so DoStart and DoRestart can each
-                // subscribe again without duplicate calls.
-                contentLength.ContentLengthChanged -= contentLength_ContentLengthChanged;
-
                 if (Path.HasExtension(Parameter.LocalPath))
                 {
                     targetFileDirectory = Path.GetDirectoryName(Parameter.LocalPath);

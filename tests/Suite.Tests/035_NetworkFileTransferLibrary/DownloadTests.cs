@@ -101,6 +101,15 @@ namespace Suite.Tests.P035
             Assert.Equal(TaskCompletedCode.Failed, run.Code);
             Assert.Equal(TaskState.Failed, run.Task.State);
             Assert.False(File.Exists(Path.Combine(dir, "missing.bin")));
+
+            // A failed size query leaves the task free to start or restart, and each fails once.
+            int failed = 0;
+            run.Task.Completed += (s, e) => { if (e.Code == TaskCompletedCode.Failed) Interlocked.Increment(ref failed); };
+            run.Task.Start();
+            Assert.True(SpinWait.SpinUntil(() => failed >= 1, 10000));
+            run.Task.Restart();
+            Assert.True(SpinWait.SpinUntil(() => failed >= 2, 10000));
+            Assert.False(SpinWait.SpinUntil(() => failed > 2, 500));
         }
 
         public void Dispose()
