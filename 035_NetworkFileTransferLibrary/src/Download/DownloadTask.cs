@@ -182,6 +182,7 @@ namespace NetworkFileTransferLibrary.Download
         {
             contentLength.Stop();
             isGettingContentSize = false;
+            contentLength.ContentLengthChanged -= this.contentLength_ContentLengthChanged;
 
             if (State == TaskState.InProgress || State == TaskState.NotStarted || State == TaskState.Suspended)
             {
@@ -906,6 +907,7 @@ namespace NetworkFileTransferLibrary.Download
         protected override void DoRestart()
         {
             contentLength.Stop();
+            contentLength.ContentLengthChanged -= this.contentLength_ContentLengthChanged;
             StopAllInProessSegments();
             lock (SyncObject)
             {

@@ -102,14 +102,23 @@ namespace Suite.Tests.P035
             Assert.Equal(TaskState.Failed, run.Task.State);
             Assert.False(File.Exists(Path.Combine(dir, "missing.bin")));
 
-            // A failed size query leaves the task free to start or restart, and each fails once.
+            // Each later start or restart fails once, also one that follows a stop or a restart
+            // during a slow size query.
             int failed = 0;
             run.Task.Completed += (s, e) => { if (e.Code == TaskCompletedCode.Failed) Interlocked.Increment(ref failed); };
             run.Task.Start();
             Assert.True(SpinWait.SpinUntil(() => failed >= 1, 10000));
             run.Task.Restart();
             Assert.True(SpinWait.SpinUntil(() => failed >= 2, 10000));
-            Assert.False(SpinWait.SpinUntil(() => failed > 2, 500));
+            delayMs = 300;
+            run.Task.Start();
+            run.Task.Stop();
+            run.Task.Start();
+            Assert.True(SpinWait.SpinUntil(() => failed >= 3, 10000));
+            run.Task.Start();
+            run.Task.Restart();
+            Assert.True(SpinWait.SpinUntil(() => failed >= 4, 10000));
+            Assert.False(SpinWait.SpinUntil(() => failed > 4, 500));
         }
 
         public void Dispose()
@@ -176,6 +185,7 @@ namespace Suite.Tests.P035
             {
                 if (c.Request.Url.AbsolutePath != "/file.bin")
                 {
+                    Thread.Sleep(delayMs);
                     c.Response.StatusCode = 404;
                     c.Response.Close();
                     return;
