@@ -127,6 +127,7 @@ namespace EvdaZa
                 IntPtr parentFolder;
                 ShellLib.ShellApi.SHBindToParent(pidl, ShellLib.ShellGuids.IID_IShellFolder, out parentFolder, ref itemID);
                 folder = (ShellLib.IShellFolder)Marshal.GetTypedObjectForIUnknown(parentFolder, typeof(ShellLib.IShellFolder));
+                Marshal.Release(parentFolder);
                 ShellLib.ShellApi.STRRET strret;
                 folder.GetDisplayNameOf(itemID, (uint)ShellLib.ShellApi.SHGNO.SHGDN_NORMAL, out strret);
                 // Return codes of the shell calls are not checked.
