@@ -360,6 +360,12 @@ namespace Ellemex.Framework.Burn.BurnAPIModel.Actions
                         numberOfMultiBurnItems = this._workItemsMultiBurn.Count;
                         nextCopy = true;
                     }
+                    else
+                    {
+                        // Stop emptied the queues after the loop check, so the last item is not
+                        // started again.
+                        this._currentWorkItem = null;
+                    }
                 }
 
                 // The wait and the copy count call onto the UI thread, which may itself be waiting
