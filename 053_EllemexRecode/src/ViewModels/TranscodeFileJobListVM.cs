@@ -154,6 +154,17 @@ namespace Ellemex.Recode.ViewModels
 																 }));
 															 if (bCancel)
 															 {
+																 // The declined files leave the count; when no other batch is left, the import
+																 // ends as after its last task, so the next ImportItems starts a new batch.
+																 _countOfTasks -= e.FoundPaths.Length;
+																 if (_listOfTasks == null || _listOfTasks.Count == _countOfTasks)
+																 {
+																	 IsImporting = false;
+																	 _finishedTasksCounter = 0;
+																	 _newMediaImported = false;
+																	 _individualTaskProgressDictionary = null;
+																	 _listOfTasks = null;
+																 }
 																 ImportStateChange(this, new EventArgsProgressState { State = ProgressState.Aborted });
 																 return;
 															 }
